@@ -1,0 +1,12 @@
+namespace EldaNix.Types.Enums
+{
+    /// <summary>
+    /// None is the zero default for unset values.
+    /// </summary>
+    public enum GenderTypes
+    {
+        None = 0,
+        Male = 1,
+        Female = 2
+    }
+}

@@ -1,0 +1,13 @@
+namespace EldaNix.Types.Enums
+{
+    /// <summary>
+    /// None is -1, so a default zero is not None and matches no camera.
+    /// </summary>
+    public enum NetcamType
+    {
+        None = -1,
+        Axis = 1,
+        Sony = 2,
+        GenericMJPEG = 100
+    }
+}

@@ -1,0 +1,12 @@
+namespace EldaNix.Types.Enums
+{
+    /// <summary>
+    /// Ordered from Low 1 to High 3, so severities can be compared numerically.
+    /// </summary>
+    public enum Severities
+    {
+        Low = 1, 
+        Medium = 2,
+        High = 3
+    }
+}

@@ -1,0 +1,68 @@
+namespace EldaNix.Integration.ICS.OT.Api.Rest
+{
+    /// <summary>
+    /// List of supported destination types.
+    /// </summary>
+    public enum DestinationType
+    {
+        /// <summary>
+        /// Unknown destination type.
+        /// </summary>
+        UNKNOWN = 0,
+
+        /// <summary>
+        /// The office destination type.
+        /// </summary>
+        OFFICE = 1,
+
+        /// <summary>
+        /// The mobile destination type.
+        /// </summary>
+        MOBILE = 2,
+
+        /// <summary>
+        /// The pc destination type.
+        /// </summary>
+        PC = 3,
+
+        /// <summary>
+        /// The tablet destination type.
+        /// </summary>
+        TABLET = 4,
+
+        /// <summary>
+        /// The video destination type.
+        /// </summary>
+        VIDEO = 5,
+
+        /// <summary>
+        /// The home destination type.
+        /// </summary>
+        HOME = 6,
+
+        /// <summary>
+        /// The other destination type.
+        /// </summary>
+        OTHER = 7,
+
+        /// <summary>
+        /// The voicemail destination type.
+        /// </summary>
+        VOICEMAIL = 8,
+
+        /// <summary>
+        /// The user destination type.
+        /// </summary>
+        USER = 9,
+
+        /// <summary>
+        /// The number destination type.
+        /// </summary>
+        NUMBER = 10,
+
+        /// <summary>
+        /// The associate destination type.
+        /// </summary>
+        ASSOCIATE = 11
+    };
+}

@@ -1,0 +1,16 @@
+namespace EldaNix.Integration.ICS.OT.IcsLocatorService
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Xml.Serialization;
+
+    [GeneratedCode("System.Xml", "4.0.30319.233")]
+    [Serializable]
+    [XmlType(Namespace = "http://www.lormevan-lucent.com/wsp/ns/2009/10/01/ics/locator")]
+    public enum OperatorCode
+    {
+        OR,
+
+        AND
+    }
+}

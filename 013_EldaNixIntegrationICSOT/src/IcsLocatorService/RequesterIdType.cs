@@ -1,0 +1,22 @@
+namespace EldaNix.Integration.ICS.OT.IcsLocatorService
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Xml.Serialization;
+
+    [GeneratedCode("System.Xml", "4.0.30319.233")]
+    [Serializable]
+    [XmlType(Namespace = "http://www.lormevan-lucent.com/wsp/ns/2009/10/01/ics/locator")]
+    public enum RequesterIdType
+    {
+        LOGIN_NAME,
+
+        EMAIL_ADDRESS,
+
+        DIRECTORY_NUMBER,
+
+        SESSION_ID,
+
+        SERVER_NAME
+    }
+}

@@ -1,0 +1,11 @@
+namespace EldaNix.Operator.Interfaces.Enums
+{
+    public enum CallQueueAction
+    {
+        None = 0,
+        Insert,
+        Move,
+        Delete,
+        Clear,
+    }
+}

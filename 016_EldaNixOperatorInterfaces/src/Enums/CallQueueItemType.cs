@@ -1,0 +1,10 @@
+namespace EldaNix.Operator.Interfaces.Enums
+{
+    public enum CallQueueItemType
+    {
+        None = 0,
+        Normal,
+        Emergency,
+        Vip,
+    }
+}

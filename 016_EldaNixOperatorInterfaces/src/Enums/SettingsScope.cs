@@ -1,0 +1,7 @@
+namespace EldaNix.Operator.Interfaces.Enums
+{
+    /// <summary>
+    /// None is 0, so an uninitialized value belongs to neither scope.
+    /// </summary>
+    public enum SettingsScope { None, User, System }
+}

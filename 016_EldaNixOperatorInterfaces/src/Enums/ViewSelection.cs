@@ -1,0 +1,14 @@
+namespace EldaNix.Operator.Interfaces.Enums
+{
+    /// <summary>
+    /// None is 0, so a default value selects no view.
+    /// </summary>
+    public enum ViewSelection
+    {
+        None,
+        Day, 
+        Week,
+        Month,
+        Year
+    }
+}

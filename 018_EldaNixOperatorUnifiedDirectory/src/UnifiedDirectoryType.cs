@@ -1,0 +1,16 @@
+namespace EldaNix.Operator.UnifiedDirectory
+{
+    /// <summary>
+    /// None is the default value and marks no source.
+    /// </summary>
+    public enum UnifiedDirectoryType
+    {
+        None,
+        Ldap,
+        DialByName,
+        PersonalDirectory,
+        Pam,
+        Rainbow,
+        Other
+    }
+}

@@ -1,0 +1,11 @@
+namespace EldaNix.Windows.Forms.Dialogs
+{
+    /// <summary>
+    /// Tells whether a keyboard schema is being written out or read in.
+    /// </summary>
+    public enum KeyboardSchemaAction
+    {
+        Save,
+        Load
+    }
+}
