@@ -105,9 +105,9 @@ namespace EldaNix.Sockets
         /// Sends a UDP packet to the specified endpoint
         /// </summary>
         /// <param name="data">The byte[] data to send</param>
-        /// <param name="endPoint">The Internet.Net.IPEndPoint endpoint to send it to</param>
+        /// <param name="remote">The Internet.Net.IPEndPoint endpoint to send it to</param>
         /// <returns>The number of bytes actually sent</returns>
-        public int Send(byte[] data, IPEndPoint endPoint)
+        public int Send(byte[] data, IPEndPoint remote)
         {
             try
             {
@@ -120,9 +120,9 @@ namespace EldaNix.Sockets
                         && _socket != null
                         && data != null
                         && data.Length > 0
-                        && !endPoint.Address.Equals(IPAddress.Any))
+                        && !remote.Address.Equals(IPAddress.Any))
                     {
-                        return _socket.SendTo(data, data.Length, SocketFlags.None, endPoint);
+                        return _socket.SendTo(data, data.Length, SocketFlags.None, remote);
                     }
                 }
                 else
@@ -132,9 +132,9 @@ namespace EldaNix.Sockets
                         && _udpServer != null
                         && data != null
                         && data.Length > 0
-                        && !endPoint.Address.Equals(IPAddress.Any))
+                        && !remote.Address.Equals(IPAddress.Any))
                     {
-                        return _udpServer.Send(data, data.Length, endPoint);
+                        return _udpServer.Send(data, data.Length, remote);
                     }
                 }
                 // -1 marks "nothing sent" and is distinct from a real byte count, which is never

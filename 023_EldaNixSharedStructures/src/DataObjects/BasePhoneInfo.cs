@@ -1,6 +1,5 @@
 using System;
 
-using EldaNix.SharedStructures.Interfaces;
 using EldaNix.SharedStructures.Utilities;
 using EldaNix.Types.Enums;
 

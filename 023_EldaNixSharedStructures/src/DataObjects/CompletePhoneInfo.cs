@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using EldaNix.Common;
-using EldaNix.SharedStructures.Interfaces;
 using EldaNix.SharedStructures.Utilities;
 using EldaNix.Types.Enums;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using EldaNix.Common;
-using EldaNix.SharedStructures.Interfaces;
 using EldaNix.SharedStructures.Utilities;
 
 namespace EldaNix.SharedStructures.DataObjects

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 
-using EldaNix.Communications.Shared.XML.DataStructures;
-using EldaNix.SharedStructures.Operator.Profile;
 using EldaNix.SharedStructures.Utilities;
 
 namespace EldaNix.SharedStructures.DataObjects

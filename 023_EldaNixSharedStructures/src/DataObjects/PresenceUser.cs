@@ -3,7 +3,6 @@ using System.Data;
 
 using EldaNix.Common;
 
-using EldaNix.SharedStructures.Interfaces;
 using EldaNix.SharedStructures.Utilities;
 using EldaNix.SharedStructures.DataObjects;
 

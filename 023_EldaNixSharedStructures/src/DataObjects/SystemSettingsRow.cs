@@ -1,4 +1,3 @@
-using EldaNix.SharedStructures.Interfaces;
 using EldaNix.SharedStructures.Utilities;
 
 namespace EldaNix.SharedStructures.DataObjects

@@ -7,10 +7,14 @@ namespace EldaNix.Types.Enums
 		/// Void is zero, so an unset AbsenceTypes field reads as Void.
 		/// </summary>
 		Void = 0,
+		None = Void,
+		Undefined = Void,
 
 		Present = 1,
+		Work = Present,
 		OutOfOffice = 2,
 		DutyFree = 3,
+		Free = DutyFree,
 		DutyMission = 4,
 		DutyTravel = 5,
 		HomeSickChild = 6,
@@ -42,7 +46,9 @@ namespace EldaNix.Types.Enums
 		BackAt = 32,
 		Busy = 33,
 
+		DisableEntry = 998,
 		Forwarded = 999,
+		PhoneForwarding = Forwarded,
 
 		/// <summary>
 		/// MultipleAbsences and Undefined1 to Undefined20 take 1000 through 1020, apart from the

@@ -6,6 +6,7 @@ namespace EldaNix.Types.Enums
 		Open 				= 1,
 		Close 				= 2,
 		Forward 			= 3,
+		Transfer			= Forward,
 		MsgWaitOn 			= 4,
 		MsgWaitOff			= 5,
 		NameUpdate			= 6,

@@ -8,6 +8,7 @@ namespace EldaNix.Types.Enums
     [Flags]
     public enum CalendarSubscriptionStatusFlags
     {
+        Unknown = 0,
         Valid = 0x00000001,
         Pending = 0x00000002,
         Warning = 0x00000004,

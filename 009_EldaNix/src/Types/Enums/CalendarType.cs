@@ -6,6 +6,7 @@ namespace EldaNix.Types.Enums
     public enum CalendarType
     {
         None = 0,
+        Unknown = None,
         Exchange = 1,
         GroupWise = 101,
         FirstClass = 201,

@@ -10,6 +10,7 @@ namespace EldaNix.Types.Enums
     public enum DaysSelected
     {
         NoDay = 0x00000000,
+        NoDays = NoDay,
         Sunday = 0x00000001,
         Monday = 0x00000002,
         Tuesday = 0x00000004,

@@ -6,6 +6,8 @@ namespace EldaNix.Types.Enums
     public enum GenderTypes
     {
         None = 0,
+        Undefined = None,
+        Default = None,
         Male = 1,
         Female = 2
     }

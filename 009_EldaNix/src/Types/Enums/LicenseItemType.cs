@@ -6,6 +6,7 @@ namespace EldaNix.Types.Enums
     /// </summary>
     public enum LicenseItemType
     {
+        Undefined = -1, // no kind; the default of an empty item
         Admin = 0,
         Booking = 1,
         Calendar = 2,

@@ -15,7 +15,9 @@ namespace EldaNix.Types.Enums
         Replied = 0x0008,
         Forwarded = 0x0010,
         Delivered = 0x0020,
+        Sent = Delivered,
         Pending = 0x0040,
+        Queued = Pending,
         Failed = 0x0080,
         All = 0xFF
     }

@@ -11,6 +11,7 @@ namespace EldaNix.Types.Enums
         /// value is 0x2FF: all bits up to 0x200 except 0x100.
         /// </summary>
         None                        = 0x0000,
+        Unknown                     = None,
         Operator                    = 0x0001,
         Email                       = 0x0002,
         SMS                         = 0x0004,

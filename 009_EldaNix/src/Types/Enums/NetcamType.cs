@@ -6,6 +6,7 @@ namespace EldaNix.Types.Enums
     public enum NetcamType
     {
         None = -1,
+        Unknown = None,
         Axis = 1,
         Sony = 2,
         GenericMJPEG = 100

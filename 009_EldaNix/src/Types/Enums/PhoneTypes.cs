@@ -13,6 +13,7 @@ namespace EldaNix.Types.Enums
 
         #region PCX Devices (0 - 999)
         PcxOther = 1,
+        Other = PcxOther,
         PcxExtension = 2,
         PcxDect = 3,
         PcxMobileExtension = 4,
@@ -32,14 +33,22 @@ namespace EldaNix.Types.Enums
         PcxHuntingGroup = 300,
         #endregion
 
+        /// <summary>
+        /// Last PCX value: numbers of types below it are shown as dialled, from it up they are formatted.
+        /// </summary>
+        TransferCode = 999,
+
         #region Public Devices (1000 - 1999)
         PubOther = 1000,
+        External = PubOther,
         PubHome = 1001,
         PubMobile = 1002,
+        Cellphone = PubMobile,
         #endregion
 
         #region Public Voice Devices (1100 - 1199)
         PubFax = 1100,
+        Fax = PubFax,
         PubModem = 1101,
         PubPager = 1102, // Generic pagers
         #endregion

@@ -7,6 +7,7 @@ namespace EldaNix.Types.Enums
     /// </summary>
     public enum SearchTypes
     {
+        stFilter = 0,
         Name = 2,
         Number = 4,
         NameAndNumber = Name | Number,

@@ -6,6 +6,8 @@ namespace EldaNix.Types.Enums
     public enum Severities
     {
         Low = 1, 
+        Information = Low,
+        Informational = Low,
         Medium = 2,
         High = 3
     }

@@ -5,6 +5,7 @@ namespace EldaNix.Types.Enums
     /// </summary>
     public enum TextTypes
     {
+        Undefined = -1,
         Text = 0,
         UsersExtraColumn=1,
         Absence = 2,
