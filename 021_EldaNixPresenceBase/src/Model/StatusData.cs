@@ -28,6 +28,10 @@ namespace EldaNix.Presence.Base.Model
         /// if this object is default or not.
         /// </summary>
         public bool IsDefault { get; set; }
+        /// <summary>
+        /// What the receiver is asked to do with this device, e.g. start monitoring it.
+        /// </summary>
+        public DeviceActions Action { get; set; }
 
         /// <summary>
         /// プレゼンス情報オブジェクトを初期化する
