@@ -12,7 +12,9 @@ namespace EldaNix.Diagnostics
     public class UdpPortWriter : TraceListenerBase
     {
         private UdpClient connectionClient;
-        private IPEndPoint ipe;
+        // The default port is 6321. Set here, before the base constructor applies the init string
+        // to ServerAddress and Port.
+        private IPEndPoint ipe = new IPEndPoint(IPAddress.Any, 6321);
 
         public UdpPortWriter()
             : this(string.Empty)
@@ -23,8 +25,6 @@ namespace EldaNix.Diagnostics
             : base(initData)
         {
             connectionClient = null;
-            // The default port is 6321.
-            ipe = new IPEndPoint(IPAddress.Any, 6321);
         }
 
         public UdpPortWriter(string server, int port)
