@@ -16,7 +16,7 @@ namespace EldaNix.Tests
                 (typeof(General), "MainMenu.SignOn"), (typeof(CallHandling), "Abca.T_C_CAUSE.E_C_ABC_BAD_IE"),
                 (typeof(CallFunctions), "Abca.T_SBC_FI_FUNCTION.E_FI_ABBRV_NUM"), (typeof(OperatorKeys), "Abca.T_KF_KEY_FUNCT.E_KF_HANDS_FREE"),
                 (typeof(StatusImages), "StatusImages.ImageMute"), (typeof(Settings), "Settings.Connection.Devices"),
-                (typeof(Presence), "PresenceState.Busy"),
+                (typeof(Lormevan.OXE.Culture.Presence), "PresenceState.Busy"),
             };
             foreach (var (type, key) in pairs)
                 Assert.False(string.IsNullOrEmpty(new ComponentResourceManager(type).GetString(key)), key);
