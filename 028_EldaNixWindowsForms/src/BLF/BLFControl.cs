@@ -249,6 +249,8 @@ namespace EldaNix.Windows.Forms.BLF
                 .Any(it => OnBLFCompare(t, it.Devices));
         }
 
+        public Form ParentForm => FindForm();
+
         public bool ContainsTab(string uniqueId)
         {
             // The cast assumes tags are strings. A tab whose Tag is some other type will throw
@@ -256,7 +258,7 @@ namespace EldaNix.Windows.Forms.BLF
             return tcTabs.Tabs.Cast<TabItem>().Any(tab => tab.Tag != null && (string) tab.Tag == uniqueId);
         }
 
-        public void AlignDevicesToGrid(bool applyToAllTabs)
+        public void AlignDevicesToGrid(bool applyToAllTabs = false)
         {
             if (!applyToAllTabs)
             {
@@ -481,7 +483,7 @@ namespace EldaNix.Windows.Forms.BLF
 
         public bool AddDeviceToTab(BLFItem<T> item)
         {
-            if (item?.Devices == null) return false;
+            if (item == null || item.Devices == null) return false;
             if (tcTabs == null || tcTabs.SelectedTab == null) return false;
             // Adding an item to this control runs OnControlAdded, which moves the item into the
             // selected tab's container.

@@ -473,7 +473,10 @@ namespace EldaNix.Windows.Forms.BLF
             User,
             Device,
             TrunkLine,
-            TrunkGroup
+            TrunkGroup,
+            PCX,
+            PVX,
+            SpearFish
         }
     }
 }

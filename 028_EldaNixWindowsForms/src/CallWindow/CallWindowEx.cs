@@ -25,6 +25,14 @@ namespace EldaNix.Windows.Forms.CallWindow
             Row9
         }
 
+        /// <summary>
+        /// Names the rows by what they show; the user name is the looked-up name in Row6.
+        /// </summary>
+        public enum TCallInfoTexts
+        {
+            ctUserName = CallInfoRow.Row6
+        }
+
         public enum WindowPosition
         {
             None,
@@ -332,6 +340,14 @@ namespace EldaNix.Windows.Forms.CallWindow
                 }
             }
         }
+
+        public void SetCallInfo(int row, string text) => SetCallInfo((CallInfoRow)row, text);
+
+        public void SetCallInfo(int row, string text, Image image) => SetCallInfo((CallInfoRow)row, text, image);
+
+        public string GetCallInfoText(int row) => GetCallInfoText((CallInfoRow)row);
+
+        public string GetCallInfoText(TCallInfoTexts text) => GetCallInfoText((CallInfoRow)text);
 
         public void SetCallInfo(CallInfoRow row, string text)
         {

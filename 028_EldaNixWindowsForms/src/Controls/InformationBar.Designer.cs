@@ -15,8 +15,8 @@ namespace EldaNix.Windows.Forms.Controls
 
 		#region Fields
 
-		private PanelEx panelContainer;
-		private PanelEx panelRtfBackground;
+		private DevComponents.DotNetBar.PanelEx panelContainer;
+		private DevComponents.DotNetBar.PanelEx panelRtfBackground;
 		private ButtonX btnDeleteInfo;
 		private ButtonX btnEditInfo;
 		private RtfTextBox rtfInformation;

@@ -6,6 +6,8 @@ namespace EldaNix.Windows.Forms.Dialogs
     public enum KeyboardSchemaAction
     {
         Save,
-        Load
+        Load,
+        Import,
+        Export
     }
 }

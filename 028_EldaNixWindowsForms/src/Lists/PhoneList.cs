@@ -6,13 +6,12 @@ using System.Drawing;
 using System.Linq;
 
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.Rendering;
 
 namespace EldaNix.Windows.Forms.Lists
 {
-    public delegate string DateFormatNeeded(object sender, DateTime date);
-
     public class PhoneList : UserControl, IPage, IColorProfile
     {
         private const int ColumnIndexState  = 0;

@@ -26,6 +26,11 @@ namespace EldaNix.Windows.Forms.Lists
 
         #region CTOR
 
+        public PhoneListGroup()
+            : this(string.Empty, null)
+        {
+        }
+
         public PhoneListGroup(string text, Image image)
             : this(text, image, null)
         {

@@ -17,7 +17,19 @@ namespace EldaNix.Windows.Forms.Lists
             InboundNotAnswered = 2,
             OutboundAnswered = 3,
             OutboundNotAnswered = 4,
-            Cleared = 5
+            Cleared = 5,
+            Unknown = 6,
+            Call = 7,
+            Idle = 8,
+            Incoming = 9,
+            IncomingCall = Incoming,
+            Missed = 10,
+            MissedCall = Missed,
+            Outgoing = 11,
+            OutgoingCall = Outgoing,
+            Push = 12,
+            Queued = 13,
+            Reserved = 14
         }
         #endregion
 

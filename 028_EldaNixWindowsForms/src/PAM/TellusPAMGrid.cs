@@ -17,6 +17,10 @@ namespace EldaNix.Windows.Forms.PAM
             ApplyPamStyles();
         }
 
+        public void BeginInit() => ((System.ComponentModel.ISupportInitialize)this).BeginInit();
+
+        public void EndInit() => ((System.ComponentModel.ISupportInitialize)this).EndInit();
+
         /// <summary>
         /// Grid controls contain some sub controls that have input field for each cell, 
         /// this one intercepts the key events to prevent cell editing.

@@ -32,7 +32,7 @@ namespace EldaNix.Windows.Forms.PAM.Specific
             this.ipAddresses = new DevComponents.DotNetBar.ItemPanel();
             this.imgUserImage = new System.Windows.Forms.PictureBox();
             this.imgUserImage2 = new DevComponents.DotNetBar.Controls.ReflectionImage();
-            this.speechBubble = new EldaNix.Windows.Forms.PAM.Specific.SpeechBubble();
+            this.speechBubble = new EldaNix.Windows.Forms.SpeechBubble();
             ((System.ComponentModel.ISupportInitialize)(this.imgUserImage)).BeginInit();
             this.SuspendLayout();
             // 

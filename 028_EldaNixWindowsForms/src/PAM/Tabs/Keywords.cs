@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using DevComponents.DotNetBar;
-using EldaNix.Windows.Forms.Data;
 
 namespace EldaNix.Windows.Forms.PAM.Tabs
 {

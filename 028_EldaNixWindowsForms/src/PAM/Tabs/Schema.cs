@@ -1,7 +1,6 @@
 namespace EldaNix.Windows.Forms.PAM.Tabs
 {
     using DevComponents.DotNetBar;
-    using EldaNix.Windows.Forms.PAM.Forms;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
