@@ -179,7 +179,7 @@ namespace DevComponents.DotNetBar
             int padW = PaddingLeft + PaddingRight + (Image?.Width + 2 ?? 0), padH = PaddingTop + PaddingBottom;
             Size s;
             if (string.IsNullOrEmpty(Text))
-                s = new Size(Math.Max(_size.Width, padW), Math.Max(_size.Height, Math.Max(padH + (Image?.Height ?? 0), _size.Height)));
+                s = new Size(Math.Max(_size.Width, padW), Math.Max(_size.Height, padH + (Image?.Height ?? 0)));
             else
             {
                 var t = Markup.Measure(g, Text, font, Math.Max(1, width - padW), WordWrap);
