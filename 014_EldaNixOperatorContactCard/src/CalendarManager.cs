@@ -86,7 +86,7 @@ namespace EldaNix.Operator.ContactCard
 			{
 				// Raised in finally so subscribers get exactly one completion per call, on success
 				// or failure alike.
-				RequestCalendarItemsComplete?.Invoke(this, new CalendarItemResponseEventArgs(response));
+				RequestCalendarItemsComplete?.Invoke(this, new CalendarItemResponseEventArgs(response, null));
 			}
 
 			void SendIfHostIsReachable()

@@ -9,7 +9,7 @@ using EldaNix.Operator.ContactCard.Interfaces;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.EventSink.Callhandling;
 using EldaNix.Operator.Interfaces.Enums;
-using Extensions = EldaNix.Extensions.StringExtensions;
+using StringExtensions = EldaNix.Extensions.StringExtensions;
 
 namespace EldaNix.Operator.ContactCard
 {
@@ -192,7 +192,7 @@ namespace EldaNix.Operator.ContactCard
             body = body.Replace(MessageMacroNumber, caller);
             body = body.Replace(MessageMacroName, name);
             // The user macro is filled from the Windows login name, passed through Capitalize.
-            body = body.Replace(MessageMacroUser, Extensions.Capitalize(Environment.UserName));
+            body = body.Replace(MessageMacroUser, StringExtensions.Capitalize(Environment.UserName));
             // Recipient names come from fields set by the public FormatMessage, so this must run
             // after those fields are assigned.
             body = body.Replace(MessageMacroRcptfn, _recipientFirstName);

@@ -21,7 +21,15 @@ namespace EldaNix.Operator.Interfaces
     public enum RunningMode
     {
         Application = 1,
-        Settings = 10
+        Settings = 10,
+        Plugin = 20,
+        ExplorerViaOperator = 30,
+        UnifiedDirectoryExtension = 40,
+
+        // The console runs as the application, and starts its feature set and plugins so.
+        Full = Application,
+        Operator = Application,
+        Production = Application
     }
 
     /// <summary>

@@ -783,7 +783,7 @@ namespace EldaNix.Operator.Interfaces
         /// preferedIndex is the position the item asks for in the status bar.
         /// </summary>
         bool RegisterStatusbarItem(ToolStripItem toolstripItem, int preferedIndex);
-        bool RegisterSearchTypes(KeyValueItem[] items);
+        bool RegisterSearchTypes(params KeyValueItem[] items);
         bool RemoveSearchTypes(KeyValueItem[] items);
         bool RemoveStatusbarItem(ToolStripItem toolstripItem);
         /// <summary>

@@ -11,6 +11,10 @@ namespace EldaNix.Operator.Interfaces
       public string Text { get; set; }
       public WellKnownSearchType SearchType { get; set; }
       public bool IsFixed { get; set; }
+      /// <summary>
+      /// Marks the item the search bar starts with.
+      /// </summary>
+      public bool Initial { get; set; }
 
       public KeyValueItem()
           : this(string.Empty, WellKnownSearchType.None)

@@ -1,5 +1,3 @@
-using EldaNix.Operator.Interfaces.Cti;
-
 namespace EldaNix.Operator.UnifiedDirectory
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using EldaNix.Operator.Interfaces.Cti;
 
 namespace EldaNix.Operator.UnifiedDirectory
 {

@@ -3,7 +3,8 @@ using System;
 namespace EldaNix.Operator.UnifiedDirectory
 {
     /// <summary>
-    /// Flag values, so one number can carry several types, e.g. Office | Mobile is 0x14.
+    /// Flag values, so one number can carry several types, e.g. Office | Mobile is 0x14. Work,
+    /// Cellphone and Internal are other names for Office, Mobile and Extension.
     /// </summary>
     [Flags]
     public enum PhoneType
@@ -14,6 +15,14 @@ namespace EldaNix.Operator.UnifiedDirectory
         Home = 8,
         Mobile = 0x10,
         Fax = 0x20,
-        CompleteNumber = 0x40
+        CompleteNumber = 0x40,
+        Phone = 0x80,
+        Pager = 0x100,
+        Business = 0x200,
+        Other = 0x400,
+        UnifiedMessageRouting = 0x800,
+        Work = Office,
+        Cellphone = Mobile,
+        Internal = Extension
     }
 }

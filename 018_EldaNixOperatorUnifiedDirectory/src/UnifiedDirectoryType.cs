@@ -11,6 +11,19 @@ namespace EldaNix.Operator.UnifiedDirectory
         PersonalDirectory,
         Pam,
         Rainbow,
-        Other
+        Other,
+        Personal,
+        ContactEntry,
+        Local,
+        Person,
+        Remote,
+        Phone,
+        EasyServiceDesk,
+        SipProfiles,
+        CalendarDirectory,
+        SkypeFederated,
+        SkypeOnPremises,
+        FriendOfAFriend,
+        Directory2
     }
 }

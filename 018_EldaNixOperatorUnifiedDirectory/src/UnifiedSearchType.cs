@@ -8,6 +8,24 @@ namespace EldaNix.Operator.UnifiedDirectory
         Auto,
         Manual,
         Unique,
-        Image
+        Image,
+        Default,
+        Unknown,
+        General,
+        Directory,
+        CompanyDirectory,
+        InDirectory,
+        History,
+        Presence,
+        Synchronous,
+        SearchContact,
+        Number,
+        Exact,
+        ExactNumber,
+        ImCallerId,
+        CallByName,
+        CallByDigits,
+        SingleContactUnique,
+        SingleContactForNotification
     }
 }

@@ -177,7 +177,7 @@ namespace EldaNix.Operator.ContactCard.Views
                     var img = new Bitmap(baseImage.Width + overlayImage.Width, baseImage.Height + overlayImage.Height);
                     var dest = new Rectangle(new Point(img.Width - overlayImage.Width, img.Height - (int)(overlayImage.Height * 1.5)), overlayImage.Size);
 
-                    using (var g = Graphics.FromImage(img))
+                    using (var g = System.Drawing.Graphics.FromImage(img))
                     {
                         // DrawImageUnscaled uses only the rectangle's location; the image keeps
                         // its own size.
@@ -396,7 +396,7 @@ namespace EldaNix.Operator.ContactCard.Views
                        ? ItemInformationAction.Dial
                        : value.IsEmail()
                            ? ItemInformationAction.SendMessage
-                           : ItemInformationAction.Locate;
+                           : ItemInformationAction.Search;
         }
 
         private static bool IsValidPhoneNumber(string number)

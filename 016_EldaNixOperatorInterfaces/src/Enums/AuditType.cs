@@ -9,5 +9,17 @@ namespace EldaNix.Operator.Interfaces.Enums
         Create,
         Update,
         Delete,
+        Connect,
+        Alarm,
+        EventLog,
+        AdministrativeEvent,
+        ApplicationConfigurationChange,
+        INFO,
+
+        // The other names the parts use for the kinds above, each the same value.
+        Add = Create,
+        Edit = Update,
+        Change = Update,
+        DELETE = Delete,
     }
 }

@@ -16,5 +16,13 @@ namespace EldaNix.Operator.Interfaces.Enums
         Conference,
         Cancel,
         Transfer,
+        Hold,
+        HoldAndSwitch,
+        Release,
+        Dismiss,
+        Close,
+        EndTransfer,
+        CompleteTransfer,
+        TransferToAddress,
     }
 }

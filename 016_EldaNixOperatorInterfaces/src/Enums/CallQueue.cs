@@ -10,5 +10,9 @@ namespace EldaNix.Operator.Interfaces.Enums
         Camped,
         Routing,
         Parked,
+        ArrivalQueue,
+        CampOnQueue,
+        RoutingQueue,
+        HoldQueue,
     }
 }

@@ -7,5 +7,9 @@ namespace EldaNix.Operator.Interfaces.Enums
         Move,
         Delete,
         Clear,
+        ListInsert,
+        ListMove,
+        ListDelete,
+        ListReset,
     }
 }

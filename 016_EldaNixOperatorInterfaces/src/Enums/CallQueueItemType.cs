@@ -6,5 +6,7 @@ namespace EldaNix.Operator.Interfaces.Enums
         Normal,
         Emergency,
         Vip,
+        HotLine,
+        VIP = Vip,
     }
 }

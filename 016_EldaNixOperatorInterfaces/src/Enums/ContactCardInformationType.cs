@@ -6,6 +6,7 @@ namespace EldaNix.Operator.Interfaces.Enums
         General=1,
         Absence=2,
         Organisation=3,
-        Phone=4
+        Phone=4,
+        Details=5
     }
 }

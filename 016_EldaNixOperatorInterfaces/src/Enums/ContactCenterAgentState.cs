@@ -11,5 +11,9 @@ namespace EldaNix.Operator.Interfaces.Enums
         Transfered,
         Held,
         Failed,
+        Ready,
+        Initiated,
+        Reserved,
+        Connected,
     }
 }

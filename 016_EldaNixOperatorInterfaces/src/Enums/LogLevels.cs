@@ -32,6 +32,40 @@ namespace EldaNix.Operator.Interfaces.Enums
         /// <summary>
         /// Complete information about all events in the engine
         /// </summary>
-        VeryVerbose
+        VeryVerbose,
+
+        /// <summary>
+        /// VeryVerbose, and each trace line also names its calling method.
+        /// </summary>
+        TraceCaller,
+
+        /// <summary>
+        /// No level chosen yet, as in new machine settings.
+        /// </summary>
+        NotSet = 0,
+
+        // The other names the parts use, each the same value as the level it stands for.
+        none = None,
+        NoLogging = None,
+        Disabled = None,
+        Fatal = Low,
+        Error = Low,
+        error = Low,
+        Errors = Low,
+        LOGLEVEL_ERROR = Low,
+        Warning = Intermediate,
+        LogWarning = Intermediate,
+        Normal = High,
+        Info = High,
+        Information = High,
+        information = High,
+        INFORMATION = High,
+        Debug = Verbose,
+        DEBUG = Verbose,
+        LogDebug = Verbose,
+        DebugNonCrit = Verbose,
+        Trace = VeryVerbose,
+        HighVerbose = VeryVerbose,
+        LOGLEVEL_DEBUG_VERBOSE = VeryVerbose
     }    
 }

@@ -261,6 +261,22 @@ namespace EldaNix.Operator.Interfaces.Keyboard
 		}
 
 		/// <summary>
+		/// The whole combination, compared with KeyEventArgs.KeyData.
+		/// </summary>
+		public Keys Key
+		{
+			get { return _keys; }
+		}
+
+		/// <summary>
+		/// Only the modifier flags (Shift, Control, Alt) of Keys.
+		/// </summary>
+		public Keys Modifiers
+		{
+			get { return _keys & Keys.Modifiers; }
+		}
+
+		/// <summary>
 		/// Name bzw. Beschreibung der Aktion, die vom NIMacChannel_HotkeyEvent ausgelöst werden soll (beim verarbeiten der Events an den NIMacChannel_HotkeyEvent hier "zurückgeben")
 		/// </summary>
 		public string Name

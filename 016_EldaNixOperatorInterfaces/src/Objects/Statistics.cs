@@ -59,7 +59,8 @@ namespace EldaNix.Operator.Interfaces.Objects
       {
          None = 0,
          Inserted,
-         Removed
+         Removed,
+         Added
       }
 
       public enum CallQueueType
@@ -68,7 +69,11 @@ namespace EldaNix.Operator.Interfaces.Objects
          Next,
          Camped,
          Held,
-         CampedAndHeld
+         CampedAndHeld,
+         NextCall,
+         CampOn,
+         OnHold,
+         AutoRouting
       }
 
       public OXECallQueueStatistics()
@@ -365,7 +370,17 @@ namespace EldaNix.Operator.Interfaces.Objects
          /// <summary>
          /// Sent Logon Success
          /// </summary>
-         AbcaOK
+         AbcaOK,
+         TechnicalNetwork,
+         NetworkTimeOut,
+         AUTOLOG_INFO_ON,
+         AUTOLOG_INFO_OFF,
+         AUTOLOG_INFO_NOT_CONFIGURED,
+         ApplicationShutdown,
+         /// <summary>
+         /// Never recorded.
+         /// </summary>
+         Unknown
       }
       public OXEMaintenanceStatistics()
           : this(string.Empty)

@@ -21,6 +21,15 @@ namespace EldaNix.Operator.Interfaces.Storage
       }
 
       /// <summary>
+      /// Initializes a new, empty instance of <see cref="SettingsDocument"/> stored in roaming appdata.
+      /// </summary>
+      /// <param name="name">Name of the sector.</param>
+      public SettingsDocument(string name)
+         : this(name, null, true)
+      {
+      }
+
+      /// <summary>
       /// Initializes a new instance of <see cref="SettingsDocument"/>.
       /// </summary>
       /// <param name="name">Name of the sector.</param>

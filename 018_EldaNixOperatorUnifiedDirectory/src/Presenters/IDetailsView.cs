@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.Schedule.Model;
-using EldaNix.Windows.Forms.Controls.DateNavigator;
+using static EldaNix.Windows.Forms.Controls.DateNavigator;
 
 namespace EldaNix.Operator.UnifiedDirectory.Presenters
 {

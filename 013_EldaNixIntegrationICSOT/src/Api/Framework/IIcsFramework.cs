@@ -1,5 +1,4 @@
 using System;
-using EldaNix.Integration.ICS.OT.IcsFramework;
 
 namespace EldaNix.Integration.ICS.OT.Api.Framework
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Linq;
 using EldaNix.Integration.ICS.OT.IcsPresence;
-using EldaNix.Operator.Interfaces.Api;
 
 
 #endregion

@@ -22,6 +22,11 @@ namespace EldaNix.Integration.ICS.OT.Api.Presence
             _notLoggedIn = notLoggedIn;
         }
 
+        public PresenceRichPresenceCompleteArg(bool success, object userState)
+            : this(success, userState, string.Empty, string.Empty, null, false)
+        {
+        }
+
 
         public bool NotLoggedIn
         {

@@ -7,7 +7,6 @@ using System.Net;
 using System.Threading;
 using EldaNix.Extensions;
 using EldaNix.Integration.ICS.OT.Api.Rest;
-using EldaNix.Operator.Interfaces.Api;
 using Trace = System.Diagnostics.Trace;
 
 #endregion

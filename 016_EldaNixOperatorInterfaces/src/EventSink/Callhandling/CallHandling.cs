@@ -44,6 +44,7 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
         Parked = 3,
         Answered = 4,
         DoNotDisturb = 5,
+        Connected = 6,
         /// <summary>
         /// Set far apart from the other values. Keep it at 100 when adding new states.
         /// </summary>

@@ -1,0 +1,4 @@
+// Namespaces that files of this part import but take no type from. They are declared here,
+// empty, so those using directives resolve.
+namespace EldaNix.Integration.ICS.OT.IcsApi { }
+namespace EldaNix.Integration.ICS.OT.Api.Login { }
