@@ -19,7 +19,7 @@ namespace EldaNix.Operator.UnifiedDirectoryExtension
         ISearchableResultHandler SearchMergeResultHandler { get; }
         IClearSearchResultHandler ClearSearchResultHandler { get; }
         IUnifiedDirectorySearchAsync SearchManager { get; }
-        UnifiedDirectory.UnifiedDirectory UnifiedDirectory { get; }
+        UnifiedDirectory UnifiedDirectory { get; }
         UnifiedDirectoryFeatureView UnifiedDirectoryFeatureView { get; }
         bool Initialized { get; set; }
     }

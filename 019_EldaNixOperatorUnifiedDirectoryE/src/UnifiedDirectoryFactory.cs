@@ -13,6 +13,7 @@ namespace EldaNix.Operator.UnifiedDirectoryExtension
     using EldaNix.Operator.ContactCard;
     using EldaNix.Operator.ContactCard.Interfaces;
     using EldaNix.Operator.Interfaces;
+    using EldaNix.Operator.Interfaces.Enums;
     using EldaNix.Operator.UnifiedDirectory;
     using EldaNix.Operator.UnifiedDirectoryImpl;
 
@@ -94,7 +95,7 @@ namespace EldaNix.Operator.UnifiedDirectoryExtension
             // focusing the search controls, and only when there are hits.
             this.SearchManager.Completed += (sender, args) =>
             {
-                this.SearchMergeResultHandler.Process(args);
+                this.SearchMergeResultHandler.Process(args.Result);
 
                 if (args.Result.Count > 0)
                     this.UnifiedDirectory.ActivateDirectoryTab(false, args.Result.SearchQuery.Type);

@@ -8,7 +8,7 @@ using DevComponents.DotNetBar.Schedule;
 using DevComponents.Schedule.Model;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.UnifiedDirectory.Presenters;
-using EldaNix.Windows.Forms.Controls.DateNavigator;
+using static EldaNix.Windows.Forms.Controls.DateNavigator;
 using EldaNix.Windows.Forms.Rendering;
 
 namespace EldaNix.Operator.UnifiedDirectoryImpl.Views
