@@ -4,9 +4,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using IEldaNixBase = EldaNix.Operator.Interfaces.IEldaNixBase;
-using EldaNix.Extensions.Collections;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Features;
@@ -26,9 +25,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll")]
-        private static extern bool Beep(uint pFreq, uint pDuration);
-
         UnifiedDirectoryResult ToUnifiedDirectoryResult2(List<TABCA_DIRECTORY.DirInfo> abc_entries)
         {
             LogInfo("ToUnifiedDirectoryResult()");
@@ -387,11 +383,11 @@ namespace Lormevan.OXE
                     info.AppendFormat("<strong>{0}</strong>", device.GetDestinationTypeString(item.type));
                     switch (item.type)
                     {
-                        case DestinationType.TelephoneFixed:
-                        case DestinationType.TelephoneMobile:
-                        case DestinationType.TelephonePersonal:
-                        case DestinationType.TelephoneOther:
-                        case DestinationType.FollowMe:
+                        case DestinationType.TELEPHONE_FIXED:
+                        case DestinationType.TELEPHONE_MOBILE:
+                        case DestinationType.TELEPHONE_PERSONAL:
+                        case DestinationType.TELEPHONE_OTHER:
+                        case DestinationType.FOLLOW_ME:
                             // A phone number from the information object takes precedence over the
                             // destination's own number.
                             if (item.information != null)

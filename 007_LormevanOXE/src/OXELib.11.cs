@@ -14,7 +14,6 @@ using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Operator.Interfaces.Objects;
-using EldaNix.Operator.Start;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Presence.Base;
 using EldaNix.Presence.Base.Enums;
@@ -160,20 +159,20 @@ namespace Lormevan.OXE
             TelStatus value;
             switch (phoneState)
             {
-                case MediaState.Alerting:
-                case MediaState.InCall:
-                case MediaState.InModify:
-                case MediaState.OnHold:
+                case MediaState.RINGING_INCOMING:
+                case MediaState.ACTIVE:
+                case MediaState.IN_MODIFY:
+                case MediaState.HELD:
                     value = TelStatus.OnTelephone;
                     break;
-                case MediaState.Idle:
-                case MediaState.Disconnect:
+                case MediaState.IDLE:
+                case MediaState.RELEASING:
                     value = TelStatus.None;
                     break;
-                case MediaState.Subscribed:
+                case MediaState.SUBSCRIBED:
                     value = TelStatus.OfflineOfNetwork;
                     break;
-                case MediaState.InPrivate:
+                case MediaState.IN_PRIVATE:
                     value = TelStatus.Busy;
                     break;
                 default:
@@ -243,7 +242,7 @@ namespace Lormevan.OXE
                 return null;
             // Only destinations whose purpose includes the Tel purpose name are drawn; when none
             // match there is no image at all.
-            List<Destination> tels = presentationRoute.destinations.FindAll(it => it.purpose.Contains(Routing.Purpose.Tel.ToString()));
+            List<Destination> tels = presentationRoute.destinations.FindAll(it => it.purpose.Contains(Destination.Purpose.Tel.ToString()));
             if (tels.Count == 0)
                 return null;
             List<DestinationType> types = new List<DestinationType>(tels.Count);
@@ -315,21 +314,21 @@ namespace Lormevan.OXE
         {
             switch (type)
             {
-                case DestinationType.Home:
+                case DestinationType.HOME:
                     return Routing.WhiteRoutingHomeIcon;
-                case DestinationType.Mobile:
+                case DestinationType.MOBILE:
                     return Routing.WhiteRoutingMobileIcon;
-                case DestinationType.Office:
+                case DestinationType.OFFICE:
                     return Routing.WhiteRoutingOfficeIcon;
-                case DestinationType.Other:
+                case DestinationType.OTHER:
                     return Routing.WhiteRoutingOtherIcon;
-                case DestinationType.Pc:
+                case DestinationType.PC:
                     return Routing.WhiteRoutingPcIcon;
-                case DestinationType.Tablet:
+                case DestinationType.TABLET:
                     return Routing.WhiteRoutingTabletIcon;
-                case DestinationType.User:
+                case DestinationType.USER:
                     return Routing.WhiteRoutingUserIcon;
-                case DestinationType.Voicemail:
+                case DestinationType.VOICEMAIL:
                     return Routing.WhiteRoutingVoicemailIcon;
             }
             return null;
@@ -436,14 +435,14 @@ namespace Lormevan.OXE
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.DoNoDisturb:
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.Busy:
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.BeRightBack:
-                    result.DeliveredByInformation.Logo = Presence.cpt;
+                    result.DeliveredByInformation.Logo = Graphics.Presence.Presence.IcsOnlineBusyIcon;
                     break;
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.Meeting:
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.OnThePhone:
-                    result.DeliveredByInformation.Logo = Presence.cps;
+                    result.DeliveredByInformation.Logo = Graphics.Presence.Presence.IcsOnlineOnThePhoneIcon;
                     break;
                 case EldaNix.Integration.ICS.OT.IcsPresence.PresenceState.Away:
-                    result.DeliveredByInformation.Logo = Presence.cpr;
+                    result.DeliveredByInformation.Logo = Graphics.Presence.Presence.IcsOnlineAwayIcon;
                     break;
             }
             return result;
@@ -465,7 +464,7 @@ namespace Lormevan.OXE
                     // The long-number path is tried only with CC enabled, the transfer-hold key
                     // present, a positive configured length and a longer number; if it returns
                     // false the digits are sent as usual.
-                    if (machineSettings.NumberLength > 0 && number.Length > machineSettings.NumberLength && TryHandleLongNumber(number))
+                    if (machineSettings.NumberLength > 0 && number.Length > machineSettings.NumberLength && TransferThroughContactCenter(number))
                     {
                         return;
                     }
@@ -591,9 +590,6 @@ namespace Lormevan.OXE
             }
             LogInfo(stringBuilder.ToString());
         }
-
-        [System.Runtime.InteropServices.DllImport("Kernel32.dll")]
-        private static extern bool Beep(uint frequency, uint duration);
 
     }
 

@@ -25,9 +25,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll")]
-        private static extern bool Beep(uint dwFreq, uint dwDuration);
-
         #region Handle RGM call transfer 
         /// <summary>
         /// Drops one '0' found right after a leading code in the number, then prepends the prefix.
@@ -344,7 +341,7 @@ namespace Lormevan.OXE
         /// <param name="key">The key code reported from hardware peripheral.</param>
         public void HandlePhoneKeyboardKey(int key)
         {
-            HandleKeyboardEvent((CallMonitor.PhoneKey)key);
+            HandleKeyboardEvent((PhoneKeyboard.HidKey)key);
         }
 
         /// <summary>
@@ -526,7 +523,7 @@ namespace Lormevan.OXE
             LogVerbose("operatorEngine_OnApplicationReceivesFocus");
             if (bravotecKeyboard)
             {
-                callMonitor.SetKeyState(CallMonitor.KeyCode.WHICH_MESSAGE_CALLER, CallMonitor.KeyState.OFF);
+                callMonitor.SetKeyMapping(PhoneKeyboard.KeyboardSetting.WHICH_MESSAGE_CALLER, PhoneKeyboard.KeyboardMode.Off);
             }
             // Host key 31 mirrors the message key: it is off while focused and on when focus is
             // lost (it blinks on the hardware keyboard).
@@ -538,7 +535,7 @@ namespace Lormevan.OXE
             LogVerbose("operatorEngine_OnApplicationLostFocus");
             if (bravotecKeyboard)
             {
-                callMonitor.SetKeyState(CallMonitor.KeyCode.WHICH_MESSAGE_CALLER, CallMonitor.KeyState.BLINK);
+                callMonitor.SetKeyMapping(PhoneKeyboard.KeyboardSetting.WHICH_MESSAGE_CALLER, PhoneKeyboard.KeyboardMode.Blink);
             }
             operatorEngine.SetKeyboardKeyState(31, 1);
         }
@@ -604,7 +601,7 @@ namespace Lormevan.OXE
                         if (bravotecKeyboard)
                         {
                             keyStates[3] = 1;
-                            callMonitor.SetKeyState(CallMonitor.KeyCode.WHICH_TELEPHONE, CallMonitor.KeyState.BLINK);
+                            callMonitor.SetKeyMapping(PhoneKeyboard.KeyboardSetting.FavoritesKey, PhoneKeyboard.KeyboardMode.Blink);
                         }
                         operatorEngine.SetKeyboardKeyState(26, 1);
                     }
@@ -613,7 +610,7 @@ namespace Lormevan.OXE
                         if (bravotecKeyboard)
                         {
                             keyStates[3] = 0;
-                            callMonitor.SetKeyState(CallMonitor.KeyCode.WHICH_TELEPHONE, CallMonitor.KeyState.OFF);
+                            callMonitor.SetKeyMapping(PhoneKeyboard.KeyboardSetting.FavoritesKey, PhoneKeyboard.KeyboardMode.Off);
                         }
                         operatorEngine.SetKeyboardKeyState(26, 0);
                     }

@@ -10,7 +10,7 @@ using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Windows.Forms.CallWindow;
 using EldaNix.Windows.Forms.Rendering;
 using Lormevan.OXE.Abca;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable

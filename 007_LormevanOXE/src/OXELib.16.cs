@@ -22,12 +22,6 @@ namespace Lormevan.OXE
 {
 	public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
 	{
-		#region Fields
-		[DllImport("Kernel32.dll")]
-		private static extern bool Beep(uint dwFreq, uint dwDuration);
-
-		#endregion Fields
-
 		#region Event Handlers
 
 		private void HandleStatusBarClick(object sender, EventArgs e)
@@ -238,7 +232,7 @@ namespace Lormevan.OXE
 					// Compare the old and new switch settings before machineSettings is replaced.
 					// Afterwards the old value is gone and the device list could no longer be
 					// checked for a change.
-					bool refreshMoveToDestination = CompareAbcaSettings(machineSettings?.AbcaSettings, osc.Settings.AbcaSettings) != 0;
+					bool refreshMoveToDestination = CompareAbcaComSettings(machineSettings?.AbcaSettings, osc.Settings.AbcaSettings) != 0;
 					machineSettings = osc.Settings;
 					if (!string.IsNullOrEmpty(machineSettings.OpenTouchSettings.LocatorHostname)) StartOpenTouchIntegration2();
 					if (refreshMoveToDestination)
@@ -317,7 +311,7 @@ namespace Lormevan.OXE
 		{
 			// A missing machine document yields default settings under the OxeMachineSettings
 			// name, and no device is started.
-			this.machineSettings = OxeMachineSettings.FromSettingsDocument(savedSettings ?? new EldaNix.Operator.Interfaces.Storage.SettingsDocument(nameof(OxeMachineSettings), Array.Empty<SettingsElement>(), false));
+			this.machineSettings = OxeMachineSettings.FromSettingsDocument(savedSettings ?? new EldaNix.Operator.Interfaces.Storage.SettingsDocument(nameof(OxeMachineSettings), Array.Empty<SettingsElement>(), false), AbcaComRegistry.LoadSettings());
 			int serverListCount = machineSettings?.AbcaSettings?.Devices?.Count ?? 0;
 			if (serverListCount > 0)
 			{

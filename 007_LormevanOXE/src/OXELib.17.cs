@@ -38,13 +38,6 @@ namespace Lormevan.OXE
         EldaNix.Operator.Interfaces.Features.IOperatorFeature,
         System.IDisposable
     {
-        #region Lib - Native
-
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
-        #endregion
-
         #region Core (Overriden) Methods
 
 
@@ -63,41 +56,41 @@ namespace Lormevan.OXE
             if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21000")
             {
                 //---
-                this.ks.GoToDefaultView();
+                this.operatorEngine.GoToDefaultView();
                 // The view and search are reset on every press. The key state and favourites are
                 // reset only when neither call window holds a call (a CallId of 0 or less).
-                this.ks.ClearSearchInputToDefault(true);
-                this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                this.operatorEngine.ClearSearchInputToDefault(true);
+                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
 
                 //---
-                if ((this.ld.CallWindowLeft.CallId <= 0) && (this.ld.CallWindowRight.CallId <= 0))
+                if ((this.callWindowContainer.CallWindowLeft.CallId <= 0) && (this.callWindowContainer.CallWindowRight.CallId <= 0))
                 {
                     //---
-                    if (this.jo)
+                    if (this.bravotecKeyboard)
                     {
-                        // The favourites reset runs only when jo is set.
-                        this.pg[3] = 0;
-                        this.jj.SetKeyMapping(PhoneKeyboard.KeyboardSetting.FavoritesKey, PhoneKeyboard.KeyboardMode.Off);
+                        // The favourites reset runs only when bravotecKeyboard is set.
+                        this.keyStates[3] = 0;
+                        this.callMonitor.SetKeyMapping(PhoneKeyboard.KeyboardSetting.FavoritesKey, PhoneKeyboard.KeyboardMode.Off);
                     }
 
                     //---
-                    this.ks.SetKeyboardKeyState(26, 0);
+                    this.operatorEngine.SetKeyboardKeyState(26, 0);
                 }
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21abb")
             {
                 //---
-                this.ks.ActivateFeatureControl(this.kz);
+                this.operatorEngine.ActivateFeatureControl(this.callQueueList);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21abc")
             {
                 //---
-                this.ks.ActivateFeatureControl(this.la);
+                this.operatorEngine.ActivateFeatureControl(this.phoneList);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21caa")
             {
                 //---
-                if (this.kt)
+                if (this.isCallBlocked)
                 {
                     //---
                     var da = this.FindReturnNumber();
@@ -109,7 +102,7 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aaa")
             {
                 //---
-                var a = this.ks.GetCurrentEnteredPhoneNumber();
+                var a = this.operatorEngine.GetCurrentEnteredPhoneNumber();
 
                 //---
                 if (this.IsValidKeySequence(a))
@@ -121,7 +114,7 @@ namespace Lormevan.OXE
                     if (this.MakeCall(a))
                     {
                         //---
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         // The entered number is dialled first. The function-key actions below run
                         // only if it is not a valid key sequence or MakeCall fails.
                         return true;
@@ -131,14 +124,14 @@ namespace Lormevan.OXE
                 //---
                 #region Dial
 
-                if (this.kp == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Alert)
                 {
                     // In Alert mode a reserved call is tried before any function-key action. When
-                    // it succeeds with blind transfer enabled, ir is set.
+                    // it succeeds with blind transfer enabled, isBlindTransferPending is set.
                     if (this.TryMakeReservedCall())
                     {
                         //---
-                        if (this.rd.OptBlindTransfer) this.ir = true;
+                        if (this.userSettings.OptBlindTransfer) this.isBlindTransferPending = true;
                         return true;
                     }
                 }
@@ -148,22 +141,22 @@ namespace Lormevan.OXE
                     this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_TRANS_HOLD))
                 {
                     //---
-                    if (this.rd.OptBlindTransfer)
+                    if (this.userSettings.OptBlindTransfer)
                     {
                         //---
                         if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_TRANS_HOLD))
                         {
                             //---
-                            if (this.js)
+                            if (this.ccEnabled)
                             {
                                 //---
                                 if (this.TransferThroughContactCenter("")) return true;
                             }
 
                             //---
-                            if (this.ji.SendAbcaTransferCall())
+                            if (this.abcaClient.SendAbcaTransferCall())
                             {
-                                this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                                 return true;
                             }
                         }
@@ -171,9 +164,9 @@ namespace Lormevan.OXE
                         {
                             // Blind transfer without a transfer/hold key falls back to starting a
                             // call.
-                            if (this.ji.SendAbcaStartCall())
+                            if (this.abcaClient.SendAbcaStartCall())
                             {
-                                this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                                 return true;
                             }
                         }
@@ -185,25 +178,25 @@ namespace Lormevan.OXE
                         {
                             // Without blind transfer, a call key takes precedence over
                             // transfer/hold. With blind transfer, transfer/hold takes precedence.
-                            if (this.ji.SendAbcaStartCall())
+                            if (this.abcaClient.SendAbcaStartCall())
                             {
-                                this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                                 return true;
                             }
                         }
                         else
                         {
                             //---
-                            if (this.js)
+                            if (this.ccEnabled)
                             {
                                 //---
                                 if (this.TransferThroughContactCenter("")) return true;
                             }
 
                             //---
-                            if (this.ji.SendAbcaTransferCall())
+                            if (this.abcaClient.SendAbcaTransferCall())
                             {
-                                this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                                 return true;
                             }
                         }
@@ -215,9 +208,9 @@ namespace Lormevan.OXE
                 {
                     // The trunk key is reached only when none of the call or transfer actions
                     // above returned true.
-                    if (this.ji.SendAbcaAnswerNextCall())
+                    if (this.abcaClient.SendAbcaAnswerNextCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -233,9 +226,9 @@ namespace Lormevan.OXE
                 // A camped call is answered only when the extended trunk key is present.
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_EXTD_TRUNK))
                 {
-                    if (this.ji.SendAbcaAnswerCampedCall())
+                    if (this.abcaClient.SendAbcaAnswerCampedCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -244,7 +237,7 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.kp == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Alert)
                 {
                     // Same order as the dial shortcut: a reserved call in Alert mode first, then
                     // the call key. No entered number and no transfer are involved.
@@ -255,9 +248,9 @@ namespace Lormevan.OXE
                 //---
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_CALL))
                 {
-                    if (this.ji.SendAbcaStartCall())
+                    if (this.abcaClient.SendAbcaStartCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -266,7 +259,7 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.kp == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Alert)
                 {
                     // In Alert mode, ending the current call comes before any contact-centre or
                     // ABC-A release.
@@ -276,13 +269,13 @@ namespace Lormevan.OXE
 
                 //---
                
-                if (this.js)
+                if (this.ccEnabled)
                 {
                     if (this.IsAgentCallActive())
                     {
                         // The contact-centre release is used only while the agent's inbound leg is
                         // reserved or connected. Otherwise the ABC-A clear below is used.
-                        if (this.ks.InvokeCallAction(new ContactCenterCallAction(){ Action = CallAction.Release}))
+                        if (this.operatorEngine.InvokeCallAction(new ContactCenterCallAction(){ Action = CallAction.Release}))
                         {
                             return true;
                         }
@@ -291,23 +284,23 @@ namespace Lormevan.OXE
 
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_RELEASE))
                 {
-                    if (this.ji.SendAbcaClearCall())
+                    if (this.abcaClient.SendAbcaClearCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aac" || callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aan")
             {
-                if (this.js)
+                if (this.ccEnabled)
                 {
                     // Switching through the contact centre needs one leg connected and the other
                     // reserved. If it is refused or not possible, the ABC-A alternate key is
                     // tried.
                     if (this.CanSwitchAgentCalls())
                     {
-                        if (this.ks.InvokeCallAction(new ContactCenterCallAction(){ Action = CallAction.HoldAndSwitch}))
+                        if (this.operatorEngine.InvokeCallAction(new ContactCenterCallAction(){ Action = CallAction.HoldAndSwitch}))
                         {
                             return true;
                         }
@@ -316,9 +309,9 @@ namespace Lormevan.OXE
 
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_ALTERNATE))
                 {
-                    if (this.ji.SendAbcaAlternateCall())
+                    if (this.abcaClient.SendAbcaAlternateCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -327,20 +320,20 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aad")
             {
                 //---
-                if (this.kp == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Alert)
                 {
                     if (this.EndCurrentCall())
                         return true;
                 }
 
                 //---
-                if (this.js)
+                if (this.ccEnabled)
                 {
                     // A consultation that is still ringing is ended through the contact centre
                     // before the ABC-A cancel is considered.
                     if (this.IsConsultationAlerting())
                     {
-                        if (this.ks.InvokeCallAction(new ContactCenterCallAction() { Action = CallAction.EndTransfer }))
+                        if (this.operatorEngine.InvokeCallAction(new ContactCenterCallAction() { Action = CallAction.EndTransfer }))
                         {
                             return true;
                         }
@@ -349,12 +342,12 @@ namespace Lormevan.OXE
 
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_CANCEL))
                 {
-                    if (this.ji.SendAbcaCancelOperation())
+                    if (this.abcaClient.SendAbcaCancelOperation())
                     {
-                        // ju is set only when the exchange accepted the cancel, the same as in
+                        // cancelPending is set only when the exchange accepted the cancel, the same as in
                         // TransferThroughContactCenter.
-                        this.ju = true; 
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.cancelPending = true; 
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -363,9 +356,9 @@ namespace Lormevan.OXE
             {
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_CALLBACK))
                 {
-                    if (this.ji.SendAbcaCallBack())
+                    if (this.abcaClient.SendAbcaCallBack())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -376,17 +369,17 @@ namespace Lormevan.OXE
                 // present.
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_RECORD_START))
                 {
-                    if (this.ji.SendAbcaRecordStartStop(true))
+                    if (this.abcaClient.SendAbcaRecordStartStop(true))
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
                 else if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_RECORD_STOP))
                 {
-                    if (this.ji.SendAbcaRecordStartStop(false))
+                    if (this.abcaClient.SendAbcaRecordStartStop(false))
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -395,9 +388,9 @@ namespace Lormevan.OXE
             {
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_ASSOCIATE))
                 {
-                    if (this.ji.SendAbcaAssociateCall())
+                    if (this.abcaClient.SendAbcaAssociateCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -406,9 +399,9 @@ namespace Lormevan.OXE
             {
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_VOICE_MAIL))
                 {
-                    if (this.ji.SendAbcaVoicemailCall())
+                    if (this.abcaClient.SendAbcaVoicemailCall())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -417,9 +410,9 @@ namespace Lormevan.OXE
             {
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_BWD_OVERRIDE))
                 {
-                    if (this.ji.SendAbcaBackwardOverride())
+                    if (this.abcaClient.SendAbcaBackwardOverride())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -428,9 +421,9 @@ namespace Lormevan.OXE
             {
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_FWD_OVERRIDE))
                 {
-                    if (this.ji.SendAbcaForwardOverride())
+                    if (this.abcaClient.SendAbcaForwardOverride())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
@@ -441,46 +434,46 @@ namespace Lormevan.OXE
                 // request fails.
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_INTRUDE_ON))
                 {
-                    if (this.ji.SendAbcaIntrude())
+                    if (this.abcaClient.SendAbcaIntrude())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
                 if (this.HasFunctionKey(T_SBC_FI_FUNCTION.E_FI_INTRUDE_OFF))
                 {
-                    if (this.ji.SendAbcaCancelIntrusion())
+                    if (this.abcaClient.SendAbcaCancelIntrusion())
                     {
-                        this.ks.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
+                        this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(string.Empty);
                         return true;
                     }
                 }
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aaa")
             {
-                // The volume, auto-answer and mode shortcuts act only when jl is set. The soft-key
+                // The volume, auto-answer and mode shortcuts act only when isConnected is set. The soft-key
                 // and scroll shortcuts below have no such condition.
-                if (this.jl) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.VolumeUp);
+                if (this.isConnected) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.AudioUp);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aac")
             {
-                if (this.jl) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.VolumeDown);
+                if (this.isConnected) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.AudioDown);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aab")
             {
-                if (this.jl) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.VolumeMute);
+                if (this.isConnected) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.Mute);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aag")
             {
-                if (this.jl) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.AutoAnswer);
+                if (this.isConnected) this.HandleKeyboardEvent(PhoneKeyboard.HidKey.AutoAnswer);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aad")
             {
-                if (this.jl) this.ji.SendAbcaSetGuideMode();
+                if (this.isConnected) this.abcaClient.SendAbcaSetGuideMode();
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aae")
             {
-                if (this.jl) this.ji.SendAbcaSetServiceMode();
+                if (this.isConnected) this.abcaClient.SendAbcaSetServiceMode();
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aaf")
             {
@@ -490,88 +483,88 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zha")
             {
                 //---
-                this.ks.SetCurrentPhoneNumberOrSearchCriteria(this.ks.GetCurrentEnteredPhoneNumber() + "#");
+                this.operatorEngine.SetCurrentPhoneNumberOrSearchCriteria(this.operatorEngine.GetCurrentEnteredPhoneNumber() + "#");
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf1")
             {
                 // Hard keys 1 to 12 are sent only when IsSelectedKey accepts the same index.
-                if (this.IsSelectedKey(1)) this.ji.SendAbcaHardKeyInput(1);
+                if (this.IsSelectedKey(1)) this.abcaClient.SendAbcaHardKeyInput(1);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf2")
             {
-                if (this.IsSelectedKey(2)) this.ji.SendAbcaHardKeyInput(2);
+                if (this.IsSelectedKey(2)) this.abcaClient.SendAbcaHardKeyInput(2);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf3")
             {
-                if (this.IsSelectedKey(3)) this.ji.SendAbcaHardKeyInput(3);
+                if (this.IsSelectedKey(3)) this.abcaClient.SendAbcaHardKeyInput(3);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf4")
             {
-                if (this.IsSelectedKey(4)) this.ji.SendAbcaHardKeyInput(4);
+                if (this.IsSelectedKey(4)) this.abcaClient.SendAbcaHardKeyInput(4);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf5")
             {
-                if (this.IsSelectedKey(5)) this.ji.SendAbcaHardKeyInput(5);
+                if (this.IsSelectedKey(5)) this.abcaClient.SendAbcaHardKeyInput(5);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf6")
             {
-                if (this.IsSelectedKey(6)) this.ji.SendAbcaHardKeyInput(6);
+                if (this.IsSelectedKey(6)) this.abcaClient.SendAbcaHardKeyInput(6);
             } 
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf7")
             {
-                if (this.IsSelectedKey(7)) this.ji.SendAbcaHardKeyInput(7);
+                if (this.IsSelectedKey(7)) this.abcaClient.SendAbcaHardKeyInput(7);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf8")
             {
-                if (this.IsSelectedKey(8)) this.ji.SendAbcaHardKeyInput(8);
+                if (this.IsSelectedKey(8)) this.abcaClient.SendAbcaHardKeyInput(8);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zf9")
             {
-                if (this.IsSelectedKey(9)) this.ji.SendAbcaHardKeyInput(9);
+                if (this.IsSelectedKey(9)) this.abcaClient.SendAbcaHardKeyInput(9);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zfa")
             {
-                if (this.IsSelectedKey(10)) this.ji.SendAbcaHardKeyInput(10);
+                if (this.IsSelectedKey(10)) this.abcaClient.SendAbcaHardKeyInput(10);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zfb")
             {
-                if (this.IsSelectedKey(11)) this.ji.SendAbcaHardKeyInput(11);
+                if (this.IsSelectedKey(11)) this.abcaClient.SendAbcaHardKeyInput(11);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zfc")
             {
-                if (this.IsSelectedKey(12)) this.ji.SendAbcaHardKeyInput(12);
+                if (this.IsSelectedKey(12)) this.abcaClient.SendAbcaHardKeyInput(12);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs1")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey1);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S1);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs2")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey2);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S2);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs3")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey3);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S3);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs4")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey4);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S4);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs5")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey5);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S5);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zs6")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SoftKey6);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.S6);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zsl")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.ScrollLeft);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SLeft);
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zsr")
             {
-                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.ScrollRight);
+                this.HandleKeyboardEvent(PhoneKeyboard.HidKey.SRight);
             }
 
             // The only return for branches that do not return explicitly.
@@ -581,16 +574,16 @@ namespace Lormevan.OXE
         
 
         /// <summary>
-        /// Requires js. True while the inbound leg is reserved or connected, whatever the outbound
+        /// Requires ccEnabled. True while the inbound leg is reserved or connected, whatever the outbound
         /// leg's state.
         /// </summary>
         private bool IsAgentCallActive()
         {
-            if (this.js)
+            if (this.ccEnabled)
             {
-                if (this.ks.ContactCenterAgentState != null &&
-                    (this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Reserved ||
-                     this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected))
+                if (this.operatorEngine.ContactCenterAgentState != null &&
+                    (this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Reserved ||
+                     this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected))
                 {
                     return true;
                 }
@@ -604,11 +597,11 @@ namespace Lormevan.OXE
         /// </summary>
         private bool IsConsultationAlerting()
         {
-            if (this.js)
+            if (this.ccEnabled)
             {
-                if (this.ks.ContactCenterAgentState != null &&
-                     this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
-                     this.ks.ContactCenterAgentState.Outbound == ContactCenterAgentState.Initiated)
+                if (this.operatorEngine.ContactCenterAgentState != null &&
+                     this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
+                     this.operatorEngine.ContactCenterAgentState.Outbound == ContactCenterAgentState.Initiated)
                 {
                     return true;
                 }
@@ -622,17 +615,17 @@ namespace Lormevan.OXE
         /// </summary>
         private bool CanSwitchAgentCalls()
         {
-            if (this.js)
+            if (this.ccEnabled)
             {
-                if (this.ks.ContactCenterAgentState != null &&
-                     this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
-                     this.ks.ContactCenterAgentState.Outbound == ContactCenterAgentState.Reserved)
+                if (this.operatorEngine.ContactCenterAgentState != null &&
+                     this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
+                     this.operatorEngine.ContactCenterAgentState.Outbound == ContactCenterAgentState.Reserved)
                 {
                     return true;
                 }
-                else if (this.ks.ContactCenterAgentState != null &&
-                         this.ks.ContactCenterAgentState.Outbound == ContactCenterAgentState.Connected &&
-                         this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Reserved)
+                else if (this.operatorEngine.ContactCenterAgentState != null &&
+                         this.operatorEngine.ContactCenterAgentState.Outbound == ContactCenterAgentState.Connected &&
+                         this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Reserved)
                 {
                     return true;
                 }
@@ -646,11 +639,11 @@ namespace Lormevan.OXE
          /// </summary>
          private bool IsConsultationEstablished()
          {
-            if (this.js == true)
+            if (this.ccEnabled == true)
             {
-                if (this.ks.ContactCenterAgentState != null && 
-                    this.ks.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
-                    this.ks.ContactCenterAgentState.Outbound == ContactCenterAgentState.Reserved)
+                if (this.operatorEngine.ContactCenterAgentState != null && 
+                    this.operatorEngine.ContactCenterAgentState.Inbound == ContactCenterAgentState.Connected &&
+                    this.operatorEngine.ContactCenterAgentState.Outbound == ContactCenterAgentState.Reserved)
                 {
                         return true;
                 }
@@ -661,9 +654,9 @@ namespace Lormevan.OXE
 
         /// <summary>
         /// Order matters here. An established consultation is completed first, then an alerting
-        /// one. Only after that is a new transfer started. The destination is iv when iv is
+        /// one. Only after that is a new transfer started. The destination is lastMessage2 when lastMessage2 is
         /// non-empty, and e is then ignored. Both callers in this file pass an empty e, so in
-        /// practice only iv can supply a destination.
+        /// practice only lastMessage2 can supply a destination.
         /// </summary>
         private bool TransferThroughContactCenter(string e = "")
         {
@@ -676,13 +669,13 @@ namespace Lormevan.OXE
                 this.LogVerbose("TransferThroughContactCenter::Completing supervised transfer (established)...");
                 // An established consultation is completed by clearing the ABC-A call, not by a
                 // contact-centre action.
-                return this.ji.SendAbcaClearCall();
+                return this.abcaClient.SendAbcaClearCall();
             }
 
             if (this.IsConsultationAlerting() == true)
             {
                 this.LogVerbose("TransferThroughContactCenter::Completing supervised transfer (alerting)...");
-                return this.ks.InvokeCallAction(new ContactCenterCallAction
+                return this.operatorEngine.InvokeCallAction(new ContactCenterCallAction
                 {
                     Action = CallAction.CompleteTransfer,
                     CallIsReserved = false,
@@ -691,10 +684,10 @@ namespace Lormevan.OXE
             }
 
             //---
-            bool h = !string.IsNullOrEmpty(this.iv);
+            bool h = !string.IsNullOrEmpty(this.lastMessage2);
 
             //---
-            var f = (h == true) ? this.iv : e;
+            var f = (h == true) ? this.lastMessage2 : e;
 
             //---
             if (this.IsAgentCallActive() == true)
@@ -707,29 +700,29 @@ namespace Lormevan.OXE
                     {
                         // The reserved ABC-A call is cancelled before the contact-centre transfer
                         // is requested. The clear is sent only if that transfer is accepted. If
-                        // the cancel succeeds but the transfer is refused, ju stays set and the
+                        // the cancel succeeds but the transfer is refused, cancelPending stays set and the
                         // method falls through to return false.
                         this.LogVerbose("TransferThroughContactCenter:Cancelling reserved abc-a call and transferring through OTCS to {0}", f);
-                        if (this.ji.SendAbcaCancelOperation())
+                        if (this.abcaClient.SendAbcaCancelOperation())
                         {
-                            this.ju = true;
-                            if (this.ks.InvokeCallAction(new ContactCenterCallAction
+                            this.cancelPending = true;
+                            if (this.operatorEngine.InvokeCallAction(new ContactCenterCallAction
                             {
                                 Action = CallAction.Transfer,
                                 CallIsReserved = true,
                                 TransferDestination = f
                             }))
-                            return this.ji.SendAbcaClearCall();
+                            return this.abcaClient.SendAbcaClearCall();
                         }
                     }
                     else
                     {
                         // Only a destination taken from e is checked with IsValidKeySequence. A
-                        // destination taken from iv is used as it stands.
+                        // destination taken from lastMessage2 is used as it stands.
                         if (this.IsValidKeySequence(f))
                         {
                             this.LogVerbose("TransferThroughContactCenter: Attempting to transfer call through OTCS to {0}", f);
-                            if (this.ks.InvokeCallAction(new ContactCenterCallAction
+                            if (this.operatorEngine.InvokeCallAction(new ContactCenterCallAction
                                                                         {
                                                                             Action = CallAction.TransferToAddress,
                                                                             CallIsReserved = false,
@@ -754,7 +747,7 @@ namespace Lormevan.OXE
         public bool GetSettingsControls(out IEnumerable<SettingsControlInfo> settingsControls)
         {
             //---
-            var a = this.rc.AbcaSettings;
+            var a = this.machineSettings.AbcaSettings;
 
             //---
             this.DumpAbcaComSettings(a);
@@ -776,31 +769,31 @@ namespace Lormevan.OXE
             }
 
             //---
-            this.rc.AbcaSettings.AbcaComPath = AbcaComRegistry.ReadAbcaComPath(ms);
+            this.machineSettings.AbcaSettings.AbcaComPath = AbcaComRegistry.ReadAbcaComPath(ms);
 
             //---
-            var g = new OXESystemSettings(this.rc, ref this.jf, ref this.jg)
+            var g = new OXESystemSettings(this.machineSettings, ref this.schemaResources, ref this.statusResources)
             {
                 Dock = DockStyle.Fill,
-                Name = this.jf.GetString("Settings.SystemSettings.PCXConnection")
+                Name = this.schemaResources.GetString("Settings.SystemSettings.PCXConnection")
             };
 
             //---
             this.UpdateShortcutDescriptions();
 
             //---
-            this.lf = new OXEUserSettings(this.rd, ref this.jf, ref this.je)
+            this.settingsControl = new OXEUserSettings(this.userSettings, ref this.schemaResources, ref this.callResources)
             {
-                AhlPluginLoaded = this.jp,
-                Name = this.jf.GetString("Settings.UserSettings.CallHandling")
+                AhlPluginLoaded = this.hasAhlPlugin,
+                Name = this.schemaResources.GetString("Settings.UserSettings.CallHandling")
             };
 
             //---
-            this.lf.SetDefault += this.OnRestoreDefaultsClick;
+            this.settingsControl.SetDefault += this.OnRestoreDefaultsClick;
             // The handlers are attached to the newly created user settings page each time this
             // method runs.
-            this.lf.Import += this.OnLoadKeyboardSchemaClick;
-            this.lf.Export += this.OnSaveKeyboardSchemaClick;
+            this.settingsControl.Import += this.OnLoadKeyboardSchemaClick;
+            this.settingsControl.Export += this.OnSaveKeyboardSchemaClick;
 
             //---
             settingsControls = new[]
@@ -816,10 +809,10 @@ namespace Lormevan.OXE
                 },
                 new SettingsControlInfo()
                 {
-                    Control = this.lf,
+                    Control = this.settingsControl,
                     Scope = SettingsScope.User,
                     Uid = this.UniqueUUID,
-                    Title = this.lf.Name
+                    Title = this.settingsControl.Name
                 },
             };
 
@@ -883,7 +876,7 @@ namespace Lormevan.OXE
         }
 
         /// <summary>
-        /// Exports the shortcuts currently held in rd, under SettingsDocumentName. The result is
+        /// Exports the shortcuts currently held in userSettings, under SettingsDocumentName. The result is
         /// whatever the export returns.
         /// </summary>
         public bool SaveKeyboardSchemaToFile(string targetPath)
@@ -894,12 +887,12 @@ namespace Lormevan.OXE
             //---
             return ShortcutAction.ExportShortcutsToFile(targetPath,
                                                         this.SettingsDocumentName,
-                                                        this.rd.KeyboardShortCuts.ToArray());
+                                                        this.userSettings.KeyboardShortCuts.ToArray());
         }
 
         /// <summary>
-        /// Starting always restarts: a running server is stopped first. kf is handled only when kh
-        /// is set. Exceptions are logged and not rethrown, so if ke fails to start, kf is left
+        /// Starting always restarts: a running server is stopped first. secondaryServer is handled only when isDebugMode
+        /// is set. Exceptions are logged and not rethrown, so if primaryServer fails to start, secondaryServer is left
         /// untouched.
         /// </summary>
         public void SetCGIMakeCallServerState(bool startServer)
@@ -915,14 +908,14 @@ namespace Lormevan.OXE
                     this.LogVerbose("SetCGIMakeCallServerState()::(Re)starting server");
 
                     //---
-                    if (this.ke.IsStarted) this.ke.Stop();
-                    this.ke.Start();
+                    if (this.primaryServer.IsStarted) this.primaryServer.Stop();
+                    this.primaryServer.Start();
                     //---
-                    if (this.kh)
+                    if (this.isDebugMode)
                     {
                         //---
-                        if (this.kf.IsStarted) this.kf.Stop();
-                        this.kf.Start();
+                        if (this.secondaryServer.IsStarted) this.secondaryServer.Stop();
+                        this.secondaryServer.Start();
                     }
                     //---
                 }
@@ -930,12 +923,12 @@ namespace Lormevan.OXE
                 {
                     //---
                     this.LogVerbose("SetCGIMakeCallServerState()::Stopping server");
-                    if (this.ke.IsStarted) this.ke.Stop();
+                    if (this.primaryServer.IsStarted) this.primaryServer.Stop();
                     //---
-                    if (this.kh)
+                    if (this.isDebugMode)
                     {
                         //---
-                        if (this.kf.IsStarted) this.kf.Stop();
+                        if (this.secondaryServer.IsStarted) this.secondaryServer.Stop();
                     }
                     //---
                 }

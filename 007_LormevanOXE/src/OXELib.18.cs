@@ -10,24 +10,14 @@ using System.Windows.Forms;
 using Lormevan.OXE.Abca;
 using Lormevan.OXE.Controls.CallQueue;
 
-using Lormevan.OXE.CultureModule;
-using Lormevan.OXE.CultureModule.Properties;
 using Lormevan.OXE.Dialogs;
 
-using Img = Lormevan.OXE.Images;
-using Lormevan.OXE.Localizations.Properties;
-using Lormevan.OXE.Search;
 
-using EldaNix.Core.Functions.Dates;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.EventArgs;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Controls;
-using EldaNix.Operator.Interfaces.Extensions;
 using EldaNix.Operator.Interfaces.Features;
-using EldaNix.Operator.Interfaces.Helpers;
-using EldaNix.Operator.Interfaces.Interfaces;
-using EldaNix.Operator.Interfaces.Interfaces.Events;
 using EldaNix.Operator.Interfaces.Objects;
 
 using EldaNix.Presence.Base.Enums;
@@ -35,33 +25,21 @@ using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Presence.Base.Model;
 using EldaNix.Windows.Forms;
-using EldaNix.Windows.Forms.Forms;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.Lists;
-using EldaNix.Windows.Forms.Services;
 
 using static Lormevan.OXE.Abca.Abca;
 using static Lormevan.OXE.Abca.Abca.AbcaCallHandlingMessage;
-using static Lormevan.OXE.Abca.Abca.AbcaConfigurationMessage;
-using static Lormevan.OXE.Abca.Abca.AbcaInformationMessage;
-using static Lormevan.OXE.Abca.Abca.AbcaMove;
-using static Lormevan.OXE.Abca.Abca.AbcaSendElt;
 
-using Msg = Lormevan.OXE.CultureModule.Messages;
 using Statistics = EldaNix.Operator.Interfaces.Objects.Statistics;
-using EnvironmentFolder = EldaNix.Operator.Interfaces.EnvironmentFolder;
 
 using T = System.Threading.Tasks.Task;
 using static Lormevan.OXE.Dialogs.frmOxeWindow;
-using static Lormevan.OXE.Abca.Abca.AbcaCallHandlingMessage.TCALL_HANDLING;
 
 namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
         #region IEldaNixBase Members
         public bool Unload()
         {
@@ -299,7 +277,7 @@ namespace Lormevan.OXE
                     case UnifiedSearchType.CallByName:
                     case UnifiedSearchType.CallByDigits:
                         //ignore combo searches            
-                        if (query.QueryInfos.All(a => a.FieldType == UnifiedDirectorySearchFieldType.Email) ||
+                        if (query.QueryInfos.All(a => a.FieldType == WellKnownSearchType.Email) ||
                             query.IsComboSearch)
                             break;
                         // The event is set and the result is cleared before any request is sent.
@@ -308,7 +286,7 @@ namespace Lormevan.OXE
                         directoryDone.Set();
                         directoryResult = CreateEmptyResult();
                         
-                        var queryInfoFound = query.QueryInfos.FirstOrDefault(a => a.FieldType == UnifiedDirectorySearchFieldType.DisplayName);
+                        var queryInfoFound = query.QueryInfos.FirstOrDefault(a => a.FieldType == WellKnownSearchType.DisplayName);
                         var searchstring = queryInfoFound?.Query ?? string.Empty;
                         // The exchange is queried only when isCallBlocked is set and a
                         // display-name query is present. Otherwise the result is empty.

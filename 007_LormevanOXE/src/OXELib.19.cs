@@ -423,9 +423,6 @@ namespace Lormevan.OXE
             return ss1.Description.CompareTo(ss2.Description);
         }
 
-        [DllImport("Kernel32.dll")]
-        private static extern bool Beep(uint dwFreq, uint dwDuration);
-
         #endregion
     }
 }

@@ -11,26 +11,15 @@ namespace Lormevan.OXE
     using EldaNix.Presence.Base.Enums;
     using EldaNix.Presence.Base.Model;
     using EldaNix.Windows.Forms.CallWindow;
-    using Lormevan.OXE.Abca.Abca;
+    using static Lormevan.OXE.Abca.Abca;
 
     public partial class OXELib : EldaNix.Operator.Interfaces.ThirdParty.IPresenceProvider, EldaNix.Operator.Interfaces.IEldaNixBase, EldaNix.Operator.UnifiedDirectory.ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll")]
-        private static extern bool Beep(uint frequency, uint duration);
-
         private readonly List<string> BlfIdentifiers = new List<string>();
 
         private readonly List<DeviceAddress> GroupDevices = new List<DeviceAddress>();
 
         private readonly List<DeviceAddress> LineDevices = new List<DeviceAddress>();
-
-        private ComponentResourceManager resources2 = null;
-
-        private IOperatorEngine operatorEngine;
-
-        private CallWindowContainer<AbcaCallHandlingMessage> callWindowContainer = null;
-
-        private readonly Dictionary<SKeyInfo, int> keyCounts = new Dictionary<SKeyInfo, int>();
 
         /// <summary>
         /// This maps exchange device states onto presence states. Several busy variants fold into
@@ -595,7 +584,7 @@ namespace Lormevan.OXE
         private void LogWaitingCall(AbcaWaitingCallMessage message)
         {
             System.Text.StringBuilder msg = new System.Text.StringBuilder(Environment.NewLine + "------------ Begin Call Waiting Message -------------" + Environment.NewLine);
-            if (message.ListAction != AbcaWaitingCallMessage.WLIST_ACTION.Unknown)
+            if (message.ListAction != T_LIST_ACTION.E_A_LIST_NOT_DEFINED)
             {
                 msg.AppendFormat("ListAction:{0}{1}", message.ListAction, Environment.NewLine);
                 msg.AppendFormat("ListNumber:{0}{1}", message.ListNumber, Environment.NewLine);

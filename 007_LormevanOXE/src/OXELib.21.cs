@@ -22,11 +22,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        #region Import functions
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(UInt32 frequency, UInt32 timeMilliseconds);
-        #endregion
-
         #region setup shortcuts
         /// <summary>
         /// Rebuilds the default shortcut list in userSettings from scratch. Each action is
@@ -210,7 +205,7 @@ namespace Lormevan.OXE
                 }
                 case PhoneKeyboard.HidKey.Broker: // broker
                 {
-                    if (ccEnabled && IsContactCenterHoldAllowed())
+                    if (ccEnabled && CanSwitchAgentCalls())
                     {
                         // The contact-center hold is tried first. The PBX alternate-call is the
                         // fallback when that action is not handled, and the only path when the
@@ -244,7 +239,7 @@ namespace Lormevan.OXE
                 }
                 case PhoneKeyboard.HidKey.Cancel: // Cancel
                 {
-                    if (ccEnabled && IsContactCenterDismissAllowed())
+                    if (ccEnabled && IsConsultationAlerting())
                     {
                         // The inner if has no braces, so the following else binds to it. If the
                         // contact-center dismiss is handled (returns true), nothing else happens.
@@ -319,7 +314,7 @@ namespace Lormevan.OXE
                 }
                 case PhoneKeyboard.HidKey.Release: // Release call
                 {
-                    if (ccEnabled && IsContactCenterCloseAllowed())
+                    if (ccEnabled && IsAgentCallActive())
                     {
                         // As with Cancel, the PBX release only runs when the contact-center close
                         // action returns false.
@@ -469,9 +464,9 @@ namespace Lormevan.OXE
                     {
                         if (ccEnabled)
                         {
-                            // With the contact center enabled, OpenIM is tried first. The PBX
-                            // transfer is sent only if it returns false.
-                            if (!OpenIM(string.Empty))
+                            // With the contact center enabled, TransferThroughContactCenter is tried
+                            // first. The PBX transfer is sent only if it returns false.
+                            if (!TransferThroughContactCenter(string.Empty))
                                 abcaClient.SendAbcaTransferCall();
                         }
                         else

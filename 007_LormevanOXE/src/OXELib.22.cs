@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.ThirdParty;
@@ -20,9 +20,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [System.Runtime.InteropServices.DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
         private void RegisterFixedKey(ref TKEY_INFO keyInfo)
         {
             if (fixedKeyNumbers == null)

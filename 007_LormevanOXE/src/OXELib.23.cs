@@ -14,7 +14,7 @@ using EldaNix.Sockets;
 using EldaNix.Operator.UnifiedDirectory;
 using Lormevan.OXE.Controls.CallQueue;
 using Lormevan.OXE.CallHistory;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using EldaNix.Windows.Forms.CallWindow;
 using EldaNix.Windows.Forms.Dialogs;
 using EldaNix.Presence.Base;
@@ -31,9 +31,6 @@ namespace Lormevan.OXE
     /// </summary>
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(UInt32 frequency, UInt32 duration);
-
         /// <summary>
         /// Update the loudspeaker volume icon
         /// </summary>
@@ -669,8 +666,8 @@ namespace Lormevan.OXE
             callWindowContainer = new CallWindowContainer<AbcaCallHandlingMessage>();
             // Both windows share the tooltip and dropped-text handlers, so either side behaves the
             // same.
-            callWindowContainer.CallWindowLeft.OnNeedsTooltipInformation += BuildCallInfo;
-            callWindowContainer.CallWindowRight.OnNeedsTooltipInformation += BuildCallInfo;
+            callWindowContainer.CallWindowLeft.OnNeedsTooltipInformation += GetRoutingDetails;
+            callWindowContainer.CallWindowRight.OnNeedsTooltipInformation += GetRoutingDetails;
             callWindowContainer.CallWindowLeft.OnDroppedText += RequestExternalCall;
             callWindowContainer.CallWindowRight.OnDroppedText += RequestExternalCall;
             operatorEngine.RegisterFeatureControl(this, LoadedFeatures.CallWindow, callWindowContainer);

@@ -9,9 +9,6 @@ namespace Lormevan.OXE
 
     partial class OXELib
     {
-        [System.Runtime.InteropServices.DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
         private System.Drawing.Image FindImage(string categoryName, string profileName = "")
         {
 
@@ -355,7 +352,7 @@ namespace Lormevan.OXE
         private void InitializePhoneLists()
         {
             phoneList = new EldaNix.Windows.Forms.Lists.PhoneList(resources2);
-            phoneListGroup = new EldaNix.Windows.Forms.Lists.PhoneListGroup(resources2.GetString("PhoneLists.CallLog"), Lormevan.OXE.Graphics.Resources.PhoneLists.phonelists_group_logging_16)
+            phoneListGroup = new EldaNix.Windows.Forms.Lists.PhoneListGroup(resources2.GetString("PhoneLists.CallLog"), Lormevan.OXE.Graphics.Resources.PhoneLists.LogIcon)
             {
                 MaxNumberOfItems = 400,
                 Tag = 3
@@ -370,10 +367,10 @@ namespace Lormevan.OXE
             // The image order sets the ImageIndex values that CallTypeToIndex returns.
             phoneListGroup.ItemImages.Images.AddRange(new Image[]
             {
-                Lormevan.OXE.Graphics.Resources.PhoneLists.phonelists_nodirection_16,
-                Lormevan.OXE.Graphics.Resources.PhoneLists.phonelists_outgoing_16,
-                Lormevan.OXE.Graphics.Resources.PhoneLists.phonelists_incoming_16,
-                Lormevan.OXE.Graphics.Resources.PhoneLists.phonelists_missed_16
+                Lormevan.OXE.Graphics.Resources.PhoneLists.TransferredCallIcon,
+                Lormevan.OXE.Graphics.Resources.PhoneLists.OutgoingUnansweredIcon,
+                Lormevan.OXE.Graphics.Resources.PhoneLists.AnsweredCallIcon,
+                Lormevan.OXE.Graphics.Resources.PhoneLists.MissedCallIcon
             });
 
             phoneList.Name = "OXE.PhoneLists";

@@ -635,7 +635,7 @@ namespace Lormevan.OXE
                 // The start response only opens a download when the switch reports at least one
                 // block; a zero-block response falls through to the data branch, which does
                 // nothing while no progress bar exists.
-                if (info.Msg == Abca.Abca.TABCA_MESSAGES.M_DOWNLOAD_START_RESP && info.TotalBlocks > 0)
+                if (info.Msg == Abca.Abca.TABCA_MESSAGES.M_DOWNLOAD_START_ACK && info.TotalBlocks > 0)
                 {
                     // We got data so start downloading...
                     #region Received OXE download response
@@ -913,11 +913,11 @@ namespace Lormevan.OXE
 
         private class DeviceAddress
         {
-            public int First = -1;
+            public int Network = -1;
 
-            public int Second = -1;
+            public int Node = -1;
 
-            public int Third = -1;
+            public int LineId = -1;
         }
 
         public class ToolStripButtonEx : ToolStripButton, IColorProfile

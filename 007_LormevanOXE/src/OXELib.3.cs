@@ -8,13 +8,12 @@ using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Windows.Forms.CallWindow;
 using System.Runtime.InteropServices;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using Lormevan.OXE.Controls.CallQueue;
 using IEldaNixBase = EldaNix.Operator.Interfaces.IEldaNixBase;
 
 using AbcaCallHandlingMessage = Lormevan.OXE.Abca.Abca.AbcaCallHandlingMessage;
 using AbcaMessage = Lormevan.OXE.Abca.Abca.AbcaMessage;
-using OpenTouchPresenceLookup = EldaNix.Integration.ICS.OT.OpenTouchPresenceLookup;
 
 namespace Lormevan.OXE
 {

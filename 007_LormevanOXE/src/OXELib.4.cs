@@ -9,13 +9,10 @@ using EldaNix.Common;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.ThirdParty;
-using EldaNix.Operator.Interfaces.ThirdParty.LoginManager;
-using EldaNix.Operator.Interfaces.UA;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Presence.Base;
 using EldaNix.Windows.Forms;
 using EldaNix.Windows.Forms.CallWindow;
-using TDirectoryUpdateMessage = EldaNix.Operator.Interfaces.ThirdParty.TDirectoryUpdateMessage;
 
 namespace Lormevan.OXE
 {
@@ -24,15 +21,6 @@ namespace Lormevan.OXE
 	/// </summary>
 	public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
 	{
-		/// <summary>
-		/// The Beep
-		/// </summary>
-		/// <param name="dwFreq">The dwFreq<see cref="uint"/></param>
-		/// <param name="dwDuration">The dwDuration<see cref="uint"/></param>
-		/// <returns>The <see cref="bool"/></returns>
-		[DllImport("Kernel32.dll", EntryPoint = "Beep")]
-		private static extern bool Beep(uint dwFreq, uint dwDuration);
-
         /// <summary>
         /// Maps the PBX device type to the switchboard category. Groups, including ACD v2, count as
         /// hunt groups, and operator sets have their own category. Any type not listed, including

@@ -16,12 +16,6 @@ namespace Lormevan.OXE
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
         /// <summary>
-        /// Imported from the Windows kernel library. The return value is true on success.
-        /// </summary>
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
-        /// <summary>
         /// Chooses the line-type icon for a device. Trunks, PCM channels, public exchange lines and
         /// network links are external. Every other known type, and any unknown type, is internal.
         /// </summary>
@@ -29,7 +23,7 @@ namespace Lormevan.OXE
         {
             // The office-coded flag is read on every call. It is used only to choose between the
             // two external icons.
-            bool officeCoded = csu();
+            bool officeCoded = ccEnabled;
 
             switch (deviceType)
             {

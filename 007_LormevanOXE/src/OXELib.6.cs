@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Text;
 using System.Runtime.InteropServices;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using Lormevan.OXE.Objects;
 using EldaNix.Sockets;
 using EldaNix.Windows.Forms.CallWindow;
@@ -18,12 +18,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib: IPresenceProvider, ISearchableDirectory, ICallhandler
     {
-        // Unmanaged dll's
-        #region public [unmanaged]Beep
-        [DllImport("Kernel32.dll")]
-        static extern bool Beep(uint frequency, uint duration);
-        #endregion
-
         #region Operator interface members
 
         #region Private members
@@ -631,7 +625,7 @@ namespace Lormevan.OXE
                     append = true;
                 }
 
-                if (e.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CC_NOT_DEFINED)
+                if (e.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
                 {
                     if (append) conditionsClean.Append(", ");
 

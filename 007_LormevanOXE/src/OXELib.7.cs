@@ -11,7 +11,7 @@ using Lormevan.OXE.Culture;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Features;
-using EldaNix.Operator.Interfaces.Objects.OXEMaintenanceStatistics;
+using static EldaNix.Operator.Interfaces.Objects.OXEMaintenanceStatistics;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Sockets;
@@ -595,7 +595,7 @@ namespace Lormevan.OXE
                 heldQueueEnabled = abcaMinor > 0x01;
                 if (heldQueueEnabled) LogInfo("abca_OnAbcaStartSessionAck()::Transfer enhancement is enabled.");
             }
-            if (startSessionInfo.Cause != T_C_CAUSE.OK)
+            if (startSessionInfo.Cause != T_C_CAUSE.E_C_NORMAL)
                 operatorEngine.ShowMessageNotification(this, string.Format("OmniPCX Session Failure::{0}:{1}", startSessionInfo.Session, startSessionInfo.Cause));
         }
 

@@ -10,12 +10,9 @@ using Lormevan.OXE.Abca;
 using Lormevan.OXE.Controls.CallQueue;
 using Lormevan.OXE.Properties;
 using EldaNix.Operator.Interfaces;
-using EldaNix.Operator.Interfaces.DirectMessaging;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Features;
-using EldaNix.Operator.Interfaces.ICS.OT.Shell.Features;
 using EldaNix.Operator.Interfaces.ThirdParty;
-using EldaNix.Operator.Interfaces.ThirdParty.OperatorEngine;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Windows.Forms;
 using EldaNix.Windows.Forms.CallWindow;
@@ -27,9 +24,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        private static extern bool Beep(uint frequency, uint duration);
-
         #region Methods and Implementation Event Handlers
 
         /// <summary>
@@ -319,7 +313,7 @@ namespace Lormevan.OXE
                                                 {
                                                     Actions =
                                                     {
-                                                        new PopupAlertAction(message2, FindImage("Toast.Answer", ""), OnPopupAlertAnswer)
+                                                        new EldaNix.Operator.Interfaces.PopupAlertAction(message2, FindImage("Toast.Answer", ""), OnPopupAlertAnswer)
                                                     }
                                                 };
                                                 operatorEngine.ShowPopupAlert(alertInfo);

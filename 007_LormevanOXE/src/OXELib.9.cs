@@ -13,7 +13,7 @@ using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.EventSink.Callhandling;
 using EldaNix.Operator.Interfaces.Features;
-using EldaNix.Operator.Interfaces.Objects.OXEMaintenanceStatistics;
+using static EldaNix.Operator.Interfaces.Objects.OXEMaintenanceStatistics;
 using EldaNix.Operator.Interfaces.ThirdParty;
 
 using EldaNix.Operator.UnifiedDirectory;
@@ -22,12 +22,6 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        /// <summary>
-        /// Defines the BEEP Kernel function
-        /// </summary>
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")]
-        static extern bool Beep(uint p0, uint p1);
-
         private const WellKnownSearchType NumberSearchType = (WellKnownSearchType)81;
         private const LogLevels SessionTraceLevel = (LogLevels)1;
         private const OXEMaintenanceType SessionMaintenanceType = (OXEMaintenanceType)4;
@@ -100,13 +94,13 @@ namespace Lormevan.OXE
 
                     // Unknown condition, characteristics and device status are left unset rather
                     // than sent as the text of the unknown value.
-                    if (e.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_UNKNOWN)
+                    if (e.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_NOT_DEFINED)
                         notification.Event.CallCondition.CallCondition = e.CallCondition.ToString();
 
-                    if (e.CallCharacteristics != Abca.Abca.T_CC_NORMAL_CONNECT.E_CC_CONN_UNKNOWN)
+                    if (e.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
                         notification.Event.CallCharacteristics.CallCharacteristics = e.CallCharacteristics.ToString();
 
-                    if (e.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_UNKNOWN)
+                    if (e.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
                         notification.Event.DeviceState.DeviceState = e.DeviceStatus.ToString();
 
                     if (!string.IsNullOrEmpty(e.CalledDevice))
@@ -643,7 +637,7 @@ namespace Lormevan.OXE
             builder.AppendFormat("app_name:{0}{1}", header.app_name, Environment.NewLine);
             builder.AppendFormat("message_id:{0}{1}", header.message_id, Environment.NewLine);
             builder.AppendFormat("sess_state:{0}{1}", header.sess_state, Environment.NewLine);
-            builder.AppendFormat("sess_status:{0} ({1}){2}", header.sess_status, GetCauseText(header.sess_status), Environment.NewLine);
+            builder.AppendFormat("sess_status:{0} ({1}){2}", header.sess_status, GetCauseText(cause), Environment.NewLine);
             builder.AppendFormat("trans_id:{0}{1}", header.trans_id, Environment.NewLine);
             builder.AppendLine("****************************************************");
 

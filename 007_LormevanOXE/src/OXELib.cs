@@ -36,10 +36,7 @@ namespace Lormevan.OXE
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
         #region Fields
-        private readonly List<string> BlfIdentifiers;
         private readonly List<string> ExcludedIdentifiers;
-        private readonly List<OXELib.DeviceAddress> GroupDevices;
-        private readonly List<OXELib.DeviceAddress> LineDevices;
         private readonly List<string> BlfQueue;
         private readonly List<List<Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE>> DeviceBatchQueue;
         private readonly System.Timers.Timer blfTimer;
@@ -57,7 +54,7 @@ namespace Lormevan.OXE
         private ComponentResourceManager statusResources;
         private Form mainForm;
         private Abca.Abca abcaClient;
-        private CallMonitor callMonitor;
+        private PhoneKeyboard callMonitor;
         private bool finishedLoading;
         private bool isConnected;
         private bool isMonitoring;
@@ -282,10 +279,6 @@ namespace Lormevan.OXE
         private Dictionary<int, string> deviceNames;
         #endregion
 
-        #region Sound
-        [DllImport("Kernel32.dll", EntryPoint = "Beep")] private static extern bool Beep(uint frequency, uint duration);
-        #endregion
-
         #region Timers
         /// <summary>
         /// Timer handler that drains the BLF start queues, sending at most one string identifier
@@ -378,7 +371,7 @@ namespace Lormevan.OXE
         #region Private methods
         /// <summary>
         /// Parses a queue or phone-number presence identifier of the form "a_b_c" into a
-        /// DeviceAddress with three integer parts, for example "1_2_345" gives ue 1, uf 2, ug 345.
+        /// DeviceAddress with three integer parts, for example "1_2_345" gives Network 1, Node 2, LineId 345.
         /// Returns null for any other status type, a null or empty identifier, a wrong part count,
         /// or a part that is not an integer.
         /// </summary>
@@ -401,13 +394,13 @@ namespace Lormevan.OXE
                 int num;
                 if (!int.TryParse(array[0], out num))
                     return null;
-                data.ue = num;
+                data.Network = num;
                 if (!int.TryParse(array[1], out num))
                     return null;
-                data.uf = num;
+                data.Node = num;
                 if (!int.TryParse(array[2], out num))
                     return null;
-                data.ug = num;
+                data.LineId = num;
                 return data;
             }
 
@@ -470,9 +463,9 @@ namespace Lormevan.OXE
                     var item = new Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE
                     {
                         Type = statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Queue ? Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Group : Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Line,
-                        Network = address.ue,
-                        Node = address.uf,
-                        Value = address.ug
+                        Network = address.Network,
+                        Node = address.Node,
+                        Value = address.LineId
                     };
                     list.Add(item);
                     result = this.abcaClient.SendAbcaStartBLFMonitor(list);
@@ -512,9 +505,9 @@ namespace Lormevan.OXE
                     var item = new Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE
                     {
                         Type = statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Queue ? Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Group : Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Line,
-                        Network = address.ue,
-                        Node = address.uf,
-                        Value = address.ug
+                        Network = address.Network,
+                        Node = address.Node,
+                        Value = address.LineId
                     };
                     list.Add(item);
                     result = this.abcaClient.SendAbcaStopBLFMonitor(list);
@@ -569,9 +562,9 @@ namespace Lormevan.OXE
                 {
                     var device = new Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE()
                     {
-                        Network = groupDevice.ue,
-                        Node = groupDevice.uf,
-                        Value = groupDevice.ug,
+                        Network = groupDevice.Network,
+                        Node = groupDevice.Node,
+                        Value = groupDevice.LineId,
                         Type = Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Group
                     };
 
@@ -591,9 +584,9 @@ namespace Lormevan.OXE
                 {
                     var device = new Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE()
                     {
-                        Network = lineDevice.ue,
-                        Node = lineDevice.uf,
-                        Value = lineDevice.ug,
+                        Network = lineDevice.Network,
+                        Node = lineDevice.Node,
+                        Value = lineDevice.LineId,
                         Type = Abca.Abca.TABCA_DEVICE_STATUS.TABCA_NEW_LINE_DEVICE.LineType.Line
                     };
 

@@ -23,9 +23,6 @@ namespace Lormevan.OXE
     public partial class OXELib
         : IPresenceProvider, ISearchableDirectory
     {
-        [DllImport("Kernel32.dll", SetLastError = false)]
-        private static extern bool Beep(uint hz, uint duration);
-    
         private Abca.Abca.AbcaCallHandlingMessage BuildCallHandlingMessage(PresenceRichPresenceCompleteArg e, ContactProfile m)
         {
             // An out-of-service device gets a call-failed message with an inaccessible-station
@@ -67,8 +64,8 @@ namespace Lormevan.OXE
         }
 
         /// <summary>
-        /// Joins the route keys in enumeration order with " | " and skips None and Unregistered.
-        /// For example, Mailbox and Registered give "Mailbox | Registered". It returns an empty
+        /// Joins the route keys in enumeration order with " | " and skips UNKNOWN and UNREGISTERED.
+        /// For example, MAILBOX and REGISTERED give "MAILBOX | REGISTERED". It returns an empty
         /// string when no route qualifies.
         /// </summary>
         private string GetRoutingPresentation(EldaNix.Integration.ICS.OT.Api.Presence.PresenceRichPresenceCompleteArg e)
@@ -81,12 +78,12 @@ namespace Lormevan.OXE
                 var route = pair.Value;
                 switch (key)
                 {
-                    case DestinationType.Mailbox:
-                    case DestinationType.Registered:
+                    case DestinationType.MAILBOX:
+                    case DestinationType.REGISTERED:
                         o = string.IsNullOrEmpty(o) ? string.Format("{0}", key) : string.Format("{0} | {1}", o, key);
                         break;
-                    case DestinationType.None:
-                    case DestinationType.Unregistered:
+                    case DestinationType.UNKNOWN:
+                    case DestinationType.UNREGISTERED:
                         break;
                     default:
                         o = string.IsNullOrEmpty(o) ? string.Format("{0}", key) : string.Format("{0} | {1}", o, key);
@@ -180,13 +177,13 @@ namespace Lormevan.OXE
                         if (call != null)
                             switch (call.callData.state)
                             {
-                                case MediaState.Holding: return Abca.Abca.T_DS_STATUS.E_DS_SS_BUSY_NO_CONV;
-                                case MediaState.Connected: return Abca.Abca.T_DS_STATUS.E_DS_SS_BUSY_CONV;
-                                case MediaState.Idle:
-                                case MediaState.Disconnected: return Abca.Abca.T_DS_STATUS.E_DS_SS_IDLE;
-                                case MediaState.Ringing:
-                                case MediaState.Ringback:
-                                case MediaState.Unholding:
+                                case MediaState.HELD: return Abca.Abca.T_DS_STATUS.E_DS_SS_BUSY_NO_CONV;
+                                case MediaState.ACTIVE: return Abca.Abca.T_DS_STATUS.E_DS_SS_BUSY_CONV;
+                                case MediaState.IDLE:
+                                case MediaState.RELEASING: return Abca.Abca.T_DS_STATUS.E_DS_SS_IDLE;
+                                case MediaState.RINGING_INCOMING:
+                                case MediaState.RINGING_OUTGOING:
+                                case MediaState.UNHOLDING:
                                 default: return Abca.Abca.T_DS_STATUS.E_DS_SS_UNOBT;
                             }
                     }
@@ -278,12 +275,12 @@ namespace Lormevan.OXE
                         // switch below.
                         switch (e.Presence.RoutingOverflowType)
                         {
-                            case OverflowType.NoAnswer:
+                            case OverflowType.NO_ANSWER:
                                 return isExternalForward
                                     ? Abca.Abca.T_CC_CONDIT.E_CC_REMOTE_NO_ANSWER
                                     : Abca.Abca.T_CC_CONDIT.E_CC_LOCAL_NO_ANSWER;
-                            case OverflowType.Busy:
-                            case OverflowType.BusyOrNoAnswer:
+                            case OverflowType.BUSY:
+                            case OverflowType.BUSY_NO_ANSWER:
                                 return isExternalForward
                                     ? Abca.Abca.T_CC_CONDIT.E_CC_REMOTE_BUSY
                                     : Abca.Abca.T_CC_CONDIT.E_CC_LOCAL_BUSY;
@@ -472,7 +469,7 @@ namespace Lormevan.OXE
                                 // number length while the transfer-hold key is present. Every
                                 // other case falls back to sending the digits.
                                 if(machineSettings.NumberLength > 0 && phoneNumber.Length > machineSettings.NumberLength)
-                                {   result = SendHook(phoneNumber);
+                                {   result = TransferThroughContactCenter(phoneNumber);
                                 }
                             }
                         }

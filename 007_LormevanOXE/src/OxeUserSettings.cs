@@ -1,7 +1,7 @@
 namespace Lormevan.OXE
 {
     using Abca;
-    using Abca.Abca;
+    using static Abca.Abca;
     using Objects;
     using EldaNix.Common;
     using EldaNix.Cryptography;

@@ -1,4 +1,4 @@
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.ThirdParty;
@@ -185,29 +185,37 @@ namespace Lormevan.OXE
 		}
 		private enum ConnectionState
 		{
-			Disconnected,
-			Connecting,
-			Connected,
-			Registering,
-			Registered,
-			Failed,
-			Closing
+			IsNormal,
+			IsCleared,
+			IsFailed,
+			Hold,
+			IsIntrusion,
+			IsLastRedirected,
+			IsRedircted
 		}
 		private enum PresenceMode
 		{
-			Off,
-			Available,
-			Busy,
-			Away,
-			DoNotDisturb
+			IsFree,
+			IsBusy,
+			IsTotalBusy,
+			IsWaitingCall,
+			IsOther
 		}
 		private enum DisplayMode
 		{
-			Debug,
-			Information,
-			Warning,
-			Error,
-			Fatal
+			Uninitialized,
+			Initializing,
+			Initialized,
+			Ready,
+			Online,
+			Stopped,
+			Alert,
+			Operation,
+			NotSupported,
+			OXO3,
+			UNAVAILABLE,
+			X731_CONNECT,
+			Yes
 		}
 		private enum DisplayMode2
 		{
@@ -220,30 +228,16 @@ namespace Lormevan.OXE
 			Light,
 			Custom
 		}
+		/// <summary>
+		/// Bits of the status bar items (see SetStatusBarButtonsEnabled): SignOn is IMG_PLUGIN,
+		/// Update is IMG_USRMAIL.
+		/// </summary>
 		[Flags]
 		private enum FeatureFlag
 		{
-			None3 = 0x0,
-			Voice = 0x1,
-			Video = 0x2,
-			Chat = 0x4,
-			Fax = 0x8,
-			Presence = 0x10,
-			Voicemail = 0x20,
-			Recording = 0x40,
-			Conference = 0x80,
-			Transfer = 0x100,
-			Hold = 0x200,
-			Park = 0x400,
-			Pickup = 0x800,
-			Forward = 0x1000,
-			Directory = 0x2000,
-			Shortcuts = 0x4000,
-			StatusBar = 0x8000,
-			Logging = 0x10000,
-			Diagnostics = 0x20000,
-			AllFeatures = 0x2FFFF,
-			AllExceptDiagnostics = 0x7FFE
+			SignOn = 0x1,
+			Update = 0x2000,
+			All = 0x1FFFF
 		}
 		private enum Direction
 		{
@@ -337,13 +331,13 @@ namespace Lormevan.OXE
 		}
 		private enum Encoding2
 		{
-			Plain = 1,
-			Encrypted
+			Off = 1,
+			On
 		}
 		private enum Side
 		{
-			Left = 1,
-			Right
+			Off = 1,
+			On
 		}
 		private enum SearchScope
 		{
@@ -363,8 +357,8 @@ namespace Lormevan.OXE
 		}
 		private enum HandsFreeState
 		{
-			Udp = 1,
-			Tcp
+			Off = 1,
+			On
 		}
 		private enum Region
 		{
@@ -423,12 +417,12 @@ namespace Lormevan.OXE
 			Pager,
 			Voicemail
 		}
+		/// <summary>
+		/// The Tag of the call log group is 3.
+		/// </summary>
 		private enum BlinkMode
 		{
-			None2,
-			Slow,
-			Fast,
-			Steady
+			CallHistory = 3
 		}
 		public class CallWaitingItem
 		{

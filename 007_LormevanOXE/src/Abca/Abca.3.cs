@@ -13,24 +13,6 @@ namespace Lormevan.OXE.Abca
 {
     public partial class Abca : IDisposable
     {
-        #region " Abca API wrappers "
-
-        [DllImport("EldaNixAbca.dll")]
-        private static extern bool InitAbca([In] Int32 hWnd);
-
-        [DllImport("EldaNixAbca.dll")]
-        private static extern bool OpenSession(TSESSION_NAME SessionName);
-
-        [DllImport("EldaNixAbca.dll")]
-        private static extern unsafe bool OpenSessionToHost(TSESSION_NAME SessionName, Byte* Host, Byte* Servers);
-
-        [DllImport("EldaNixAbca.dll")]
-        private static extern bool CloseSession(TSESSION_NAME SessionName);
-
-        [DllImport("EldaNixAbca.dll")]
-        private static extern unsafe bool SendAbcaData(TSESSION_NAME SessionName, TABCA_MESSAGES AbcaMessage, Byte* Buf, Int32 BufferLength, Int32 WParam);
-        #endregion
-
         public Boolean Start(String device, String hosts)
         {
             logFilePath = device;

@@ -13,23 +13,6 @@ namespace Lormevan.OXE.Abca
     {
 
 
-        #region DLL Imports
-        [DllImport("EldaNixAbca.dll", CharSet = CharSet.Ansi, SetLastError = false)]
-        private static extern bool InitAbca(int parentHwnd);
-
-        [DllImport("EldaNixAbca.dll", CharSet = CharSet.Ansi, SetLastError = false)]
-        private static extern bool OpenSession(TSESSION_NAME sessionName);
-
-        [DllImport("EldaNixAbca.dll", CharSet = CharSet.Ansi, SetLastError = false)]
-        private static unsafe extern bool OpenSessionToHost(TSESSION_NAME sessionName, byte* hostIP, byte* hostPort);
-
-        [DllImport("EldaNixAbca.dll", CharSet = CharSet.Ansi, SetLastError = false)]
-        private static extern bool CloseSession(TSESSION_NAME sessionName);
-
-        [DllImport("EldaNixAbca.dll", CharSet = CharSet.Ansi, SetLastError = false)]
-        private static unsafe extern bool SendAbcaData(TSESSION_NAME name, TABCA_MESSAGES message, byte* data, int length, int timeout);
-#endregion
-
 
         public string SendAbcaGetDllVersion()
         {

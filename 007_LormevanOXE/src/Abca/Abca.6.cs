@@ -28,7 +28,7 @@ namespace Lormevan.OXE.Abca
                 public TWAIT_LIST()
                 {
                     listNumber = T_LIST_NUMBER.E_LIST_NOT_DEFINED;
-                    listAction = T_LIST_ACTION.E_ACTION_NOT_DEFINED;
+                    listAction = T_LIST_ACTION.E_A_LIST_NOT_DEFINED;
                     wParam1 = 0;
                     wParam2 = 0;
                     waitText = String.Empty;
@@ -640,7 +640,7 @@ namespace Lormevan.OXE.Abca
         {
             public TABCA_STARTSESSION_ACK_INFO()
             {
-                session = TSESSION_NAME.E_SES_NOT_DEFINED;
+                session = TSESSION_NAME.SS_NULL;
                 cause = T_C_CAUSE.E_C_NORMAL;
                 // -1 marks a session id and version that have not been filled from a reply, since
                 // the constructor never sets them otherwise.

@@ -957,7 +957,7 @@ namespace Lormevan.OXE.Abca
                             AbcaMessage op = new AbcaMessage(y.Payload);
                             // Session checks are answered here and never reach MessageReceived. A
                             // listener can therefore never observe M_CHECK_SESSION.
-                            if (op.cqt == TABCA_MESSAGES.M_CHECK_SESSION)
+                            if (op.MessageId == TABCA_MESSAGES.M_CHECK_SESSION)
                             {
                                 Trace.WriteLine("ABCA::M_CHECK_SESSION::" + y.Header.app_name);
 

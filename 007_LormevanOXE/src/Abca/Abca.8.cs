@@ -582,7 +582,13 @@ namespace Lormevan.OXE.Abca
             E_CC_EXTENS1 = 39,
             E_CC_EXTENS2 = 40,
             E_CC_OVERFLOW_DND = 41,
-            E_CC_OVERFLOW_ROOMBARRING = 42
+            E_CC_OVERFLOW_ROOMBARRING = 42,
+            E_CC_LOCAL_FIXED = E_CC_LOCAL_FORWD_IMMED,
+            E_CC_LOCAL_BUSY = E_CC_LOCAL_FORWD_BUSY,
+            E_CC_LOCAL_NO_ANSWER = E_CC_LOCAL_FORWD_FREE,
+            E_CC_REMOTE_FIXED = E_CC_EXT_FORWD_IMMED,
+            E_CC_REMOTE_BUSY = E_CC_EXT_FORWD_BUSY,
+            E_CC_REMOTE_NO_ANSWER = E_CC_EXT_FORWD_FREE
         }
         /// <summary>
         /// Priority levels rise with the numeric value from 1 to 3; zero means not defined and is
@@ -731,7 +737,10 @@ namespace Lormevan.OXE.Abca
             /// The highest cause code is held by a placeholder; casting a larger value from
             /// received data gives an unnamed enum value.
             /// </summary>
-            E_C_UNDEF_109 = 109
+            E_C_UNDEF_109 = 109,
+            E_C_CH_BAD_CODE = 110,
+            E_C_CH_INACCESS_MOBILE = 111,
+            E_C_CH_ATTENTE = 112
         }
         /// <summary>
         /// Device features; zero means not defined. Codes 10 to 17 are numbered operator feature

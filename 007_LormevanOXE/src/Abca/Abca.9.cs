@@ -84,7 +84,8 @@ namespace Lormevan.OXE.Abca
             E_DS_ATTENTE,
             E_DS_SS_RING_DND,
             E_DS_SS_CONV_DND,
-            E_DS_SS_BUSY_DND
+            E_DS_SS_BUSY_DND,
+            E_DS_SS_NEWCALL
         }
 
         /// <summary>
@@ -366,7 +367,8 @@ namespace Lormevan.OXE.Abca
             E_A_LIST_RESET,
             E_A_LIST_MOVE,
             E_A_LIST_SELECT,
-            E_A_LIST_COMPTEUR
+            E_A_LIST_COMPTEUR,
+            E_A_LIST_MODIFY
         }
 
         /// <summary>
@@ -716,16 +718,20 @@ namespace Lormevan.OXE.Abca
 
         /// <summary>
         /// This enum is private, so only members of Abca can name these slots. Its default value is
-        /// Slot0.
+        /// _Unspecified. Opened, Started and Closed name the same states as es_initialized,
+        /// es_sessionstarted and es_error.
         /// </summary>
         private enum SessionState
         {
-            Slot0,
-            Slot1,
-            Slot2,
-            Slot3,
-            Slot4,
-            Slot5
+            _Unspecified,
+            es_undef,
+            es_initialized,
+            es_sessionstarted,
+            es_error,
+            es_recuperating,
+            Opened = es_initialized,
+            Started = es_sessionstarted,
+            Closed = es_error
         }
     }
 }

@@ -759,6 +759,66 @@ namespace Lormevan.OXE.Dialogs
 
 		private IContainer componentContainer;
 
+		private Dictionary<int, OxeWindowDefinition> windowDefinitions;
+
+		private Dictionary<string, string> oxeTextTable;
+
+		private Size initialSize;
+
+		private Size minimumSize;
+
+		private Size maximumSize;
+
+		private string windowPath;
+
+		private Bitmap blankBitmap = new Bitmap(16, 16);
+
+		private OxeWindowActionDelegate actionDelegate;
+
+		private OxeWindowTreeViewActionDelegate actionHandler;
+
+		private EldaNix.Operator.Interfaces.IOperatorEngine operatorEngine;
+
+		/// <summary>
+		/// Loads the window definitions of <paramref name="definitionFile" /> (read through the
+		/// engine's file store) with the PBX text table; the windows are built later, on request.
+		/// </summary>
+		public frmOxeWindow(ref Dictionary<string, string> texts, Abca.Abca.E_WIN_EXTENSION extension, string definitionFile, EldaNix.Operator.Interfaces.IOperatorEngine engine)
+		{
+			this.InitializeComponent();
+			this.windowInfos = new Dictionary<int, OxeWindowInfo>();
+			this.controlValues = new Dictionary<int, Dictionary<int, ActionInformation.ControlValue>>();
+			this.modalDialogs = new Dictionary<int, frmOxeWindowModalDialog>();
+			this.oxeTextTable = texts;
+			this.operatorEngine = engine;
+			if (!this.TryLoadWindow(extension, definitionFile))
+			{
+				this.TraceLog("Can't load window definitions from {0}", new object[] { definitionFile });
+				return;
+			}
+			this.MinimumSize = this.minimumSize;
+			this.MaximumSize = this.maximumSize;
+			this.ClientSize = this.initialSize;
+		}
+
+		/// <summary>
+		/// Raised when a window action is to be sent to the PBX.
+		/// </summary>
+		public event OxeWindowActionDelegate OnOxeWindowAction
+		{
+			add { this.actionDelegate += value; }
+			remove { this.actionDelegate -= value; }
+		}
+
+		/// <summary>
+		/// Raised when a tree view node is double-clicked.
+		/// </summary>
+		public event OxeWindowTreeViewActionDelegate OnOxeWindowTreeViewAction
+		{
+			add { this.actionHandler += value; }
+			remove { this.actionHandler -= value; }
+		}
+
 		/// <summary>
 		/// Handle window child control checked changed events of children
 		/// of type <see cref="T:Lormevan.OXE.Controls.OxeWindow.RadioOxe" />.
@@ -971,7 +1031,7 @@ namespace Lormevan.OXE.Dialogs
 					bool flag10 = actionInformation.WindowIsDialog && actionInformation.ButtonCancelAttribute;
 					if (flag10)
 					{
-						this.DeleteAndRemoveOxeWindow2(windowId);
+						this.DeleteWindow(windowId);
 					}
 				}
 			}

@@ -1,4 +1,4 @@
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using Lormevan.OXE.Properties;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;

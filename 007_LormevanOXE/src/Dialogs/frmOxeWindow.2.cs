@@ -16,9 +16,7 @@ namespace Lormevan.OXE.Dialogs
 
     public partial class frmOxeWindow : Form
     {
-        private Dictionary<int, OxeWindowInfo> windowInfos; //Int key is windowId
         private Dictionary<int, frmOxeWindowModalDialog> modalDialogs;
-        private Dictionary<int, Dictionary<int, frmOxeWindow.ActionInformation.ControlValue>> controlValues;
         /// <summary>
         /// Builds the values to send back when pushedCtrl is pressed in window wndId. Each action
         /// names its affected control in ActionValues[1]. SEND_ELT_ALWAYS always adds that control.
@@ -145,7 +143,7 @@ namespace Lormevan.OXE.Dialogs
         /// Removes windowId: closes and disposes its modal dialog if one exists, detaches the
         /// container from this form, disposes it, and forgets the id. An unknown id is ignored.
         /// </summary>
-        private void DeleteAndRemoveOxeWindow2(int windowId)
+        public void DeleteWindow(int windowId)
         {
             TraceLog("DeleteAndRemoveOxeWindow()::{0}", windowId);
             try

@@ -138,7 +138,7 @@ namespace Lormevan.OXE.Dialogs
             private int windowId;
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)] 
-            private OxeWindow.ControlContainer controlContainer;
+            private Controls.OxeWindow.ControlContainer controlContainer;
 
             /// <summary>
             /// A value of -1 in PreviousTabIndex and WindowId means no tab or window has been
@@ -182,7 +182,7 @@ namespace Lormevan.OXE.Dialogs
                 set { this.windowId = value; }
             }
 
-            public OxeWindow.ControlContainer ControlContainer
+            public Controls.OxeWindow.ControlContainer ControlContainer
             {
                 get { return this.controlContainer; }
                 set { this.controlContainer = value; }

@@ -6,15 +6,9 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Lormevan.Culture;
-using Lormevan.OXE.Abca.Abca;
-using Lormevan.OXE.Blades.EmergencyGroup;
+using static Lormevan.OXE.Abca.Abca;
 using Lormevan.OXE.Controls.OxeWindow;
-using Lormevan.OXE.Dialogs.OxeAgent;
-using Lormevan.OXE.Operator.Interfaces;
-using Lormevan.OXE.Programs.OxeAgent;
 using EldaNix.Extensions;
-using EldaNix.Extensions.Enumerations;
 
 namespace Lormevan.OXE.Dialogs
 {
@@ -51,6 +45,141 @@ namespace Lormevan.OXE.Dialogs
             {
                 Trace.WriteLine(exc);
             }
+        }
+
+        /// <summary>
+        /// Method which is invoked to handle the ABCA command changing the attributes of controls.
+        /// Each element is {control id, attribute mask, attribute values}, as ApplyAttributesToControls reads them.
+        /// </summary>
+        /// <param name="e">The Data decoded from the ABCA command.</param>
+        public void UpdateData(E_WIN_WINDOW e)
+        {
+            try
+            {
+                TraceLog("UpdateData()::{0}", e.Function);
+                foreach (E_WIN_WINDOW.WIN_ELT elt in e.Elts)
+                {
+                    if (elt.ShortValues != null && elt.ShortValues.Length >= 3)
+                        ApplyAttributesToControls(e.Function, elt.ShortValues[0], elt.ShortValues[1], elt.ShortValues[2]);
+                }
+            }
+            catch (Exception exc)
+            {
+                Trace.WriteLine(exc);
+            }
+        }
+
+        /// <summary>
+        /// Method which is invoked to handle the ABCA commands emptying the lists named by the elements
+        /// (one per distinct control id) and, when addLists is set, filling them again from the elements.
+        /// </summary>
+        /// <param name="e">The Data decoded from the ABCA command.</param>
+        /// <param name="addLists">Whether the elements are added once the lists are emptied.</param>
+        public void ReplaceLists(E_WIN_WINDOW e, bool addLists = true)
+        {
+            try
+            {
+                TraceLog("ReplaceLists()::{0}, Add:{1}", e.Function, addLists);
+                Control child = null;
+                OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties controlProps = null;
+                if (!ValidateWindowAndControl(e, out child, out controlProps))
+                    return;
+                OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties props;
+                foreach (int controlId in e.Elts.Select(elt => elt.ShortValues[0]).Distinct())
+                    ClearListControl(FindChild(controlId, e.Function, out props));
+                if (addLists)
+                    AddLists(e.Function, child, controlProps, e.Elts);
+            }
+            catch (Exception exc)
+            {
+                Trace.WriteLine(exc);
+            }
+        }
+
+        /// <summary>
+        /// Method which is invoked to handle the ABCA command emptying every list of a window.
+        /// </summary>
+        /// <param name="e">The Data decoded from the ABCA command.</param>
+        public void DeleteAllData(E_WIN_WINDOW e)
+        {
+            TraceLog("DeleteAllData()::{0}", e.Function);
+            if (!this.windowInfos.ContainsKey(e.Function) || this.windowInfos[e.Function].ControlContainer == null)
+                return;
+            foreach (Control control in this.windowInfos[e.Function].ControlContainer.Controls)
+                ClearListControl(control);
+        }
+
+        /// <summary>
+        /// Method which is used to empty a list control (combo box, list box, list view, tree view or tab control).
+        /// Any other control, or null, is left alone.
+        /// </summary>
+        private void ClearListControl(Control control)
+        {
+            if (control is ComboBox)
+                ((ComboBox)control).Items.Clear();
+            else if (control is ListBox)
+                ((ListBox)control).Items.Clear();
+            else if (control is ListView)
+                ((ListView)control).Items.Clear();
+            else if (control is TreeView)
+                ((TreeView)control).Nodes.Clear();
+            else if (control is TabControl)
+                ((TabControl)control).TabPages.Clear();
+        }
+
+        /// <summary>
+        /// Method which is used to resolve the window of a command (its Function) and the control
+        /// named by the first short value of its first element.
+        /// </summary>
+        /// <returns>True when both exist.</returns>
+        private bool ValidateWindowAndControl(E_WIN_WINDOW e, out Control child, out OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties controlProps)
+        {
+            child = null;
+            controlProps = null;
+            if (!this.windowInfos.ContainsKey(e.Function) || e.Elts == null || e.Elts.Count == 0
+                || e.Elts[0].ShortValues == null || e.Elts[0].ShortValues.Length == 0)
+                return false;
+            child = FindChild(e.Elts[0].ShortValues[0], e.Function, out controlProps);
+            return child != null && controlProps != null;
+        }
+
+        /// <summary>
+        /// Method which is used to read a window definition file from the file store: each window starts
+        /// at a BEGIN_WINDOW header line, followed by its control and ACTION lines. The size returned
+        /// covers every window once scaled as ScaleControl does; it is also the minimum, and there is no maximum.
+        /// </summary>
+        /// <returns>The definitions by window id, or null when the file can't be read.</returns>
+        private Dictionary<int, OxeWindowDefinition> LoadWindowDefinitions(string fileName, ref Dictionary<string, string> texts,
+            out Size initial, out Size minimum, out Size maximum, out string path)
+        {
+            initial = minimum = maximum = Size.Empty;
+            path = fileName;
+            string data = this.operatorEngine.ReadFileFromDisk(fileName, true);
+            if (string.IsNullOrEmpty(data))
+                return null;
+
+            List<List<string>> blocks = new List<List<string>>();
+            foreach (string line in data.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (line.StartsWith("BEGIN_WINDOW"))
+                    blocks.Add(new List<string>());
+                if (blocks.Count > 0)
+                    blocks[blocks.Count - 1].Add(line);
+            }
+
+            Dictionary<int, OxeWindowDefinition> definitions = new Dictionary<int, OxeWindowDefinition>();
+            foreach (List<string> block in blocks)
+            {
+                OxeWindowDefinition definition = OxeWindowDefinition.FromFileLines(block, ref texts);
+                if (definition == null)
+                    continue;
+                definitions[definition.WindowId] = definition;
+                initial.Width = Math.Max(initial.Width, (int)((definition.WindowLocation.X + definition.WindowSize.Width) * 1.5f));
+                initial.Height = Math.Max(initial.Height, (int)((definition.WindowLocation.Y + definition.WindowSize.Height) * 1.5f));
+            }
+            minimum = initial;
+            TraceLog("LoadWindowDefinitions()::{0} windows from {1}, size {2}", definitions.Count, fileName, initial);
+            return definitions;
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace Lormevan.OXE.Dialogs
 	using System.Diagnostics;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Lormevan.OXE.Abca.Abca;
+	using static Lormevan.OXE.Abca.Abca;
 	using Lormevan.OXE.Controls;
 	using Lormevan.OXE.Controls.OxeWindow;
 
@@ -813,7 +813,7 @@ namespace Lormevan.OXE.Dialogs
                             if (this.modalDialogs.ContainsKey(controlWindowId))
                                 this.modalDialogs.Remove(controlWindowId);
 
-                            DeleteAndRemoveOxeWindow2(e.Function);
+                            DeleteWindow(e.Function);
                         }
                     }
                     else

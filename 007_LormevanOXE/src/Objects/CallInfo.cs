@@ -1,5 +1,5 @@
 using System.Diagnostics;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using EldaNix.Operator.Interfaces.EventSink.Callhandling;
 
 namespace Lormevan.OXE.Objects

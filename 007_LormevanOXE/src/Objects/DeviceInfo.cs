@@ -1,4 +1,4 @@
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using System;
 using System.Text;
 namespace Lormevan.OXE.Objects

@@ -5,9 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Lormevan.OXE.Abca.Abca;
-using Lormevan.OXE.UserInterface.Windows;
-using OXELib;
+using static Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.OXELib;
 using EldaNix.Extensions;
 using Trace = System.Diagnostics.Trace;
 

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 
 namespace Lormevan.OXE.Controls.CallQueue
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Resources;
-using Lormevan.OXE.Abca.Abca;
+using static Lormevan.OXE.Abca.Abca;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.Rendering;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EldaNix.Integration.ICS.OT.IcsApi;
 
 namespace EldaNix.Integration.ICS.OT.Api.Rest
@@ -31,5 +32,27 @@ namespace EldaNix.Integration.ICS.OT.Api.Rest
         /// Gets or Sets Information
         /// </summary>
         public UserInformation information { get; set; }
+        /// <summary>
+        /// Gets or Sets Purpose: the <see cref="Purpose" /> names the destination serves (e.g. "Tel").
+        /// </summary>
+        public List<string> purpose { get; set; } = new List<string>();
+
+        /// <summary>
+        /// What a destination serves.
+        /// </summary>
+        public enum Purpose
+        {
+            Tel
+        }
+
+        /// <summary>
+        /// The number to show for this destination: the one in its information, else its own; empty when neither is set.
+        /// </summary>
+        public string GetInfoItem()
+        {
+            if (!string.IsNullOrEmpty(information?.phoneNumber))
+                return information.phoneNumber;
+            return number ?? string.Empty;
+        }
     }
 }

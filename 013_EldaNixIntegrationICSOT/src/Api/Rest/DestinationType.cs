@@ -63,6 +63,46 @@ namespace EldaNix.Integration.ICS.OT.Api.Rest
         /// <summary>
         /// The associate destination type.
         /// </summary>
-        ASSOCIATE = 11
+        ASSOCIATE = 11,
+
+        /// <summary>
+        /// A registered device.
+        /// </summary>
+        REGISTERED = 12,
+
+        /// <summary>
+        /// An unregistered device.
+        /// </summary>
+        UNREGISTERED = 13,
+
+        /// <summary>
+        /// The mailbox destination type.
+        /// </summary>
+        MAILBOX = 14,
+
+        /// <summary>
+        /// The fixed telephone destination type.
+        /// </summary>
+        TELEPHONE_FIXED = 15,
+
+        /// <summary>
+        /// The mobile telephone destination type.
+        /// </summary>
+        TELEPHONE_MOBILE = 16,
+
+        /// <summary>
+        /// The personal telephone destination type.
+        /// </summary>
+        TELEPHONE_PERSONAL = 17,
+
+        /// <summary>
+        /// The other telephone destination type.
+        /// </summary>
+        TELEPHONE_OTHER = 18,
+
+        /// <summary>
+        /// The follow-me destination type.
+        /// </summary>
+        FOLLOW_ME = 19
     };
 }

@@ -48,6 +48,26 @@ namespace EldaNix.Integration.ICS.OT.Api.Rest
         /// <summary>
         /// Device is in an active state.
         /// </summary>
-        ACTIVE = 8
+        ACTIVE = 8,
+
+        /// <summary>
+        /// Device is retrieving a held call.
+        /// </summary>
+        UNHOLDING = 9,
+
+        /// <summary>
+        /// The call is being modified.
+        /// </summary>
+        IN_MODIFY = 10,
+
+        /// <summary>
+        /// Device is subscribed only (not in service).
+        /// </summary>
+        SUBSCRIBED = 11,
+
+        /// <summary>
+        /// Device is in a private call.
+        /// </summary>
+        IN_PRIVATE = 12
     };
 }
