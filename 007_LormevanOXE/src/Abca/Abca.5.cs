@@ -511,7 +511,7 @@ namespace Lormevan.OXE.Abca
 
             var msgMode = d[0];
             var key = d[1];
-            messageKeyHandler?.Invoke(this, msgMode, key);
+            messageKeyHandler?.Invoke(this, key, msgMode);
         }
 
         private void OnKeyInfoElement(AbcaMessage.AbcaElement data)

@@ -1,0 +1,56 @@
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Threading;
+using Lormevan.OXE.Abca;
+using Xunit;
+
+namespace EldaNix.Tests
+{
+    /// <summary>
+    /// The PBX link: Abca signs in through the native link library (stubs/abca) to the PBX stand-in
+    /// (stubs/PbxServer) on 127.0.0.1, as OXELib drives it. Needs an X display (xvfb-run).
+    /// </summary>
+    public class LormevanOXELinkTests
+    {
+        [Fact]
+        public void SignsInOnBothSessionsAndReceivesAPushedCall()
+        {
+            int port = PbxServer.Server.FreePort();
+            var server = new PbxServer.Server("1000");
+            server.Start(port);
+            var abca = new Abca(null);
+            var ready = new BlockingCollection<Abca.TSESSION_NAME>();
+            var waiting = new BlockingCollection<Abca.AbcaWaitingCallMessage.TWAIT_LIST>();
+            abca.OnAbcaReady += (sender, session) => ready.Add(session);
+            abca.OnAbcaCallWaiting += (sender, message) => message.WaitList.ForEach(waiting.Add);
+            try
+            {
+                // Start needs the notification window, which the Abca thread creates.
+                bool started = false;
+                for (int i = 0; i < 50 && !started; i++)
+                {
+                    Thread.Sleep(100);
+                    started = abca.Start("1000", "127.0.0.1:" + port);
+                }
+                Assert.True(started);
+
+                // Ready comes once BLF has started, and again on the first waiting-call event.
+                Assert.True(ready.TryTake(out var first, 10000));
+                Assert.Equal(Abca.TSESSION_NAME.SS_SBC_BLF, first);
+                Assert.True(ready.TryTake(out var signedIn, 10000));
+                Assert.Equal(Abca.TSESSION_NAME.SS_SBC_EXTENDED, signedIn);
+
+                server.Command("call 2001 1000");
+                Assert.True(waiting.TryTake(out var entry, 10000));
+                Assert.Equal(Abca.T_LIST_NUMBER.E_LIST_NEXT_CALL, entry.ListNumber);
+                Assert.Equal(Abca.T_LIST_ACTION.E_A_LIST_INSERT, entry.ListAction);
+                Assert.Equal("2001", entry.WaitText);
+            }
+            finally
+            {
+                abca.Stop(true);
+                server.Stop();
+            }
+        }
+    }
+}
