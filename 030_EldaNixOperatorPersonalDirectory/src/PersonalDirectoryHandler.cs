@@ -71,6 +71,15 @@ namespace EldaNix.Operator.PersonalDirectory
 
         #region IPersonalDirectoryHandler
 
+        public void RemoveEntry(IEnumerable<IUnifiedDirectoryResultItem> entry)
+        {
+            // Entries are matched through their Equals, as in AddEntry; the rest is rewritten,
+            // even when nothing is left.
+            var removed = entry.ToList();
+            if (_entries.RemoveAll(x => removed.Contains(x)) > 0)
+                _writer.Write(_entries, true);
+        }
+
         public IEnumerable<IUnifiedDirectoryResultItem> GetAllEntries()
         {
             // Take caps the result even if a loaded or saved list is larger than the limit.

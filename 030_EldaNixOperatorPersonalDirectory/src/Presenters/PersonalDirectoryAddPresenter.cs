@@ -172,7 +172,7 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
                                 },
                             new Searchable
                                 {
-                                    SearchType = WellKnownSearchType.Telephone,
+                                    SearchType = WellKnownSearchType.PhoneNumber,
                                     Result = new SearchableResult
                                         {
                                             Data = _view.PhoneNumberValue
@@ -263,7 +263,7 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
 
                 _view.LastnameValue = lastNameSearchable?.Result?.Data ?? string.Empty;
 
-                var phoneSearchable = item.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.Telephone);
+                var phoneSearchable = item.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.PhoneNumber);
                 _view.PhoneNumberValue = phoneSearchable?.Result?.Data ?? string.Empty;
                 _view.NotesValue = (item.Notes != null) ? item.Notes : string.Empty;
             }

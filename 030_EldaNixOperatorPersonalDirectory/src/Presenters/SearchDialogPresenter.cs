@@ -271,18 +271,17 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
          _view.IsTopMost = false;
          var reopen = false;
 
-         using (var dialog = new Microsoft.WindowsAPICodePack.Dialogs.CommonOpenFileDialog
+         using (var dialog = new FolderBrowserDialog
          {
-            IsFolderPicker = true,
-            DefaultDirectory = PersonalDirectoryFactory.Instance.UserSettings.Path
+            SelectedPath = PersonalDirectoryFactory.Instance.UserSettings.Path
          })
          {
-            if (dialog.ShowDialog() == Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Ok)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                // The dialog is only reopened when a different folder was chosen. Picking the same
                // folder still re-initialises the factory, but the window stays open.
-               reopen = dialog.FileName != PersonalDirectoryFactory.Instance.UserSettings.Path;
-               PersonalDirectoryFactory.Instance.UserSettings.Path = dialog.FileName;
+               reopen = dialog.SelectedPath != PersonalDirectoryFactory.Instance.UserSettings.Path;
+               PersonalDirectoryFactory.Instance.UserSettings.Path = dialog.SelectedPath;
                // Init runs after the path is stored so that it picks up the new folder.
                PersonalDirectoryFactory.Instance.Init();
             }
@@ -364,9 +363,9 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
          _view.DataRows.Add(new object[]
                               {
                                  false,
-                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.DisplayName)?.Result?.Data ?? string.Empty,
-                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.SecondaryDisplayName)?.Result?.Data ?? string.Empty,
-                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.WorkPhoneNumber)?.Result?.Data ?? string.Empty,
+                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.FirstName)?.Result?.Data ?? string.Empty,
+                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.LastName)?.Result?.Data ?? string.Empty,
+                                 entry.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.PhoneNumber)?.Result?.Data ?? string.Empty,
                                  entry.Notes ?? string.Empty
                               });
       }
@@ -395,9 +394,9 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
             _view.DataRows.Add(new object[]
                                  {
                                     false,
-                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.DisplayName)?.Result?.Data ?? string.Empty,
-                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.SecondaryDisplayName)?.Result?.Data ?? string.Empty,
-                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.WorkPhoneNumber)?.Result?.Data ?? string.Empty,
+                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.FirstName)?.Result?.Data ?? string.Empty,
+                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.LastName)?.Result?.Data ?? string.Empty,
+                                    item.Searchables.FirstOrDefault(x =>x.SearchType == WellKnownSearchType.PhoneNumber)?.Result?.Data ?? string.Empty,
                                     item.Notes ?? string.Empty
                                  });
          }

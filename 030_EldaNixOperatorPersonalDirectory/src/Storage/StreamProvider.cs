@@ -17,8 +17,9 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
 		public StreamProvider(string path)
 		{
 			_path = path;
-            // Default DES key, used by the reader when AES decryption gives nothing.
-            Key = "YOUR_DES_KEY";
+            // Default DES key, used by the reader when AES decryption gives nothing; DES needs
+            // exactly 8 characters.
+            Key = "YOUR_KEY";
 		}
 
         public Stream HashStream() 
