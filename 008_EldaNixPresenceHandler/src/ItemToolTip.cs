@@ -49,6 +49,10 @@ namespace EldaNix.PresenceHandler
   public Size MinimumSize                    { get; set; }
   public AppointmentInfo Appointment         { get; set; }
   public ComponentResourceManager Resources  { get; set; }
+  /// <summary>
+  /// Resolution of the screen the tooltip shows on, in dots per inch; set when it pops up.
+  /// </summary>
+  public int Ppi                             { get; set; }
 
   public ItemToolTip() : base()
   {

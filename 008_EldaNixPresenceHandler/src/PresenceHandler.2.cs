@@ -73,10 +73,11 @@ namespace EldaNix.PresenceHandler
                     {
                         InitializePresenceHandler();
 
-                        // Settings are applied only when they have already been loaded. Otherwise
-                        // the stored settings are skipped for this enable.
+                        // The settings received while disabled (or the defaults) are loaded and
+                        // applied, so the stored layout shows on this enable.
                         if (_settings != null)
                         {
+                            _settings = LoadSettings();
                             ApplySettings();
                         }
                     }
@@ -411,13 +412,13 @@ namespace EldaNix.PresenceHandler
             {
                 switch (status)
                 {
-                    case DataStatus.Data_Idle:
+                    case DataStatus.Idle:
                         return Graphics.Graphics.Green_10x10;
 
-                    case DataStatus.Data_Away:
+                    case DataStatus.Away:
                         return Graphics.Graphics.Yellow_10x10;
 
-                    case DataStatus.Data_Busy:
+                    case DataStatus.Busy:
                         return Graphics.Graphics.Red_10x10;
 
                     default:

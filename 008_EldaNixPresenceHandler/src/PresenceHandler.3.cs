@@ -10,7 +10,6 @@ using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Presence.Base.Enums;
 using EldaNix.Presence.Base.Model;
-using EldaNix.PresenceHandler.Interfaces;
 using EldaNix.Windows.Forms.BLF;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.Rendering;

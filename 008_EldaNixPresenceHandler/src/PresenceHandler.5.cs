@@ -14,14 +14,12 @@ using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Windows.Forms.BLF;
 using EldaNix.Presence.Base.Enums;
-using EldaNix.Presence.Base.FileIO;
 using EldaNix.Presence.Base.Model;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using EldaNix.Windows.Forms.Dialogs;
 using EldaNix.PresenceHandler.Dialogs;
 using EldaNix.PresenceHandler.Extensions;
-using EldaNix.Presence.Base.Data;
 using System.Xml.Linq;
 
 namespace EldaNix.PresenceHandler

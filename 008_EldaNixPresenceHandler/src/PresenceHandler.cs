@@ -16,6 +16,7 @@ using EldaNix.Windows.Forms.BLF;
 using EldaNix.Sockets;
 using DevComponents.DotNetBar;
 using EldaNix.Windows.Forms.Rendering;
+using EldaNix.PresenceHandler.Extensions;
 
 namespace EldaNix.PresenceHandler
 {
@@ -109,10 +110,6 @@ namespace EldaNix.PresenceHandler
         private const string SettingsBlfCustomColors = "BLF.CustomColors";
         private const string SettingsBlfTabs = "BLF.Tabs";
         private const string SettingsBlfSingleLineTbs = "BLF.SingleLineTabs";
-
-        public string Description { get; }
-
-        public string Name { get; }
 
         private readonly Dictionary<string, Dictionary<string, Image>> _themeImages;
         #endregion
@@ -570,6 +567,12 @@ namespace EldaNix.PresenceHandler
 
         private void AddBlfItems(List<StatusBLFData> devices)
         {
+            // The tabs the devices name are created first, titled as given.
+            foreach (var device in devices.Where(x => !string.IsNullOrEmpty(x.TabIdentifier) && !_blfControl.ContainsTab(x.TabIdentifier)))
+            {
+                _blfControl.AddNewTab(string.IsNullOrEmpty(device.TabTitle) ? device.TabIdentifier : device.TabTitle, device.TabIdentifier, false);
+            }
+
             foreach (var device in devices)
             {
                 AddBLFItem(device, false, device.Location, device.UseDefaultColor, device.DeviceColor, device.TextColor,

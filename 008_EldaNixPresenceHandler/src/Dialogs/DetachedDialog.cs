@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using EldaNix.Operator.Interfaces.ThirdParty;
-using EldaNix.Operator.Interfaces.ThirdParty.PluginArgs;
-using EldaNix.Operator.Interfaces.ThirdParty.PluginCommands;
 using EldaNix.Presence.Base.Model;
 using EldaNix.Sockets;
 using EldaNix.Windows.Forms;

@@ -11,6 +11,7 @@ using EldaNix.Presence.Base.Model;
 using EldaNix.PresenceHandler.Properties;
 using EldaNix.Windows.Forms.BLF;
 using EldaNix.Windows.Forms.Rendering;
+using BLFItemType = EldaNix.Windows.Forms.BLF.BLFItem<System.Collections.Generic.List<EldaNix.Presence.Base.Model.StatusData>>.BlfItemType;
 
 namespace EldaNix.PresenceHandler.Dialogs
 {
@@ -294,6 +295,101 @@ namespace EldaNix.PresenceHandler.Dialogs
             buttonRemove.Visible = false;
             textBoxIdentifier.WatermarkText = isTrunkGroup ? _generalResources.GetString("BLFDialog.WaterMarkTrunkGroup") : _generalResources.GetString("BLFDialog.WaterMarkTrunkLine");
             ApplyItemImage(isTrunkGroup ? StatusType.DiTrunkGroup : StatusType.DiTrunkLine);
+        }
+
+        /// <summary>
+        /// A user starts with no device; an extension or trunk holds one default device whose
+        /// identifier the text boxes fill in. The description typed so far is kept.
+        /// </summary>
+        private void CreateItem(BLFItemType itemType)
+        {
+            var devices = new List<StatusData>();
+            switch (itemType)
+            {
+                case BLFItemType.Device:
+                    devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.DiDevice}) {IsDefault = true});
+                    break;
+                case BLFItemType.TrunkLine:
+                    devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.DiTrunkLine}) {IsDefault = true});
+                    break;
+                case BLFItemType.TrunkGroup:
+                    devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.DiTrunkGroup}) {IsDefault = true});
+                    break;
+            }
+
+            _item = new BLFItem<List<StatusData>>(devices)
+            {
+                ItemType = itemType,
+                DeviceImage = Helpers.Helpers.GetItemImage(itemType),
+                ImageFont = _imageFont,
+                Description = textBoxDescription.Text
+            };
+        }
+
+        /// <summary>
+        /// Shows the item being edited: its type, description and devices.
+        /// </summary>
+        private void ApplyItem()
+        {
+            var device = _item.Devices.FirstOrDefault();
+            textBoxDescription.Text = _item.Description;
+            switch (_item.ItemType)
+            {
+                case BLFItemType.Device:
+                    radioItemTypeDevice.Checked = true;
+                    SetupDeviceLayout();
+                    textBoxIdentifier.Text = device?.Identifier ?? string.Empty;
+                    break;
+                case BLFItemType.TrunkLine:
+                case BLFItemType.TrunkGroup:
+                    radioItemTypeTrunk.Checked = _item.ItemType == BLFItemType.TrunkLine;
+                    radioItemTypeTrunkGroup.Checked = _item.ItemType == BLFItemType.TrunkGroup;
+                    SetupTrunkLayout(_item.ItemType == BLFItemType.TrunkGroup);
+                    if (TryParseTrunkInfo(device?.Identifier, out var network, out var node, out var id))
+                    {
+                        textBoxNetworkNumber.Text = network.ToString();
+                        textBoxNodeNumber.Text = node.ToString();
+                        textBoxIdentifier.Text = id.ToString();
+                    }
+                    break;
+                default:
+                    radioItemTypeUser.Checked = true;
+                    SetupUserLayout();
+                    PopulateDeviceList(_item.Devices);
+                    break;
+            }
+            SetControlState();
+        }
+
+        /// <summary>
+        /// Add needs an identifier and room for one more device; OK needs a description and
+        /// devices that all have an identifier.
+        /// </summary>
+        private void SetControlState()
+        {
+            var devices = _item?.Devices ?? new List<StatusData>();
+            buttonAdd.Enabled = radioItemTypeUser.Checked && !string.IsNullOrWhiteSpace(textBoxIdentifier.Text) && devices.Count < MaxItems;
+            buttonRemove.Enabled = radioItemTypeUser.Checked && _selectedDevice != null;
+            checkBoxIsDefaultDevice.Visible = radioItemTypeUser.Checked && devices.Count > 1;
+            buttonOk.Enabled = !string.IsNullOrWhiteSpace(_item?.Description) && devices.Any() && devices.All(x => !string.IsNullOrEmpty(x.Identifier));
+        }
+
+        /// <summary>
+        /// For a user the text is the next device to add; an extension takes it as its identifier,
+        /// a trunk, as typed like the node and network numbers, as the id part of "network_node_id".
+        /// </summary>
+        private void OnIdentifierChanged(object sender, EventArgs e)
+        {
+            var device = _item?.Devices.FirstOrDefault();
+            if (device != null && radioItemTypeDevice.Checked)
+            {
+                device.Identifier = textBoxIdentifier.Text.Trim();
+            }
+            else if (device != null && textBoxIdentifier.Focused && (radioItemTypeTrunk.Checked || radioItemTypeTrunkGroup.Checked))
+            {
+                device.Identifier = SerializeTrunkInput();
+            }
+            SetControlState();
         }
 
         /// <summary>
