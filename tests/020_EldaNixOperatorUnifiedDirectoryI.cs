@@ -172,7 +172,7 @@ namespace EldaNix.Tests
                     return;
                 }
                 // Like the portrait lookup: a follow-up search from inside the handler waits for
-                // the handler to finish, at most its Timeout in seconds.
+                // the handler to finish, at most its Timeout in milliseconds.
                 search.Search(lookup);
                 lookupDone.WaitOne(10000);
             };

@@ -20,6 +20,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
 
@@ -55,7 +56,7 @@ namespace EldaNix.Branevo.Operator {
         Info = "Application starting",
       });
 
-      resMgr = new System.ComponentModel.ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.GlobalMessages));
+      cultureResources = new System.ComponentModel.ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.GlobalMessages));
       // Load all relevant system information
       if (!LoadLicenseInformation(ref StartupLog)) {
         StartupLog.Add(string.Format("LoadLicenseInformation() Failed with backup, exiting..."));
@@ -68,14 +69,14 @@ namespace EldaNix.Branevo.Operator {
         return;
       } else {
         StartupLog.Add(string.Format("License information{0}------------------------------------{0}Customer: {1}{0}Validation key: {2}{0}",
-         Environment.NewLine, License.Customer.Name, License.ValidationKey));
+         Environment.NewLine, this.license.Customer.Name, this.license.ValidationKey));
       }
 
       SuspendLayout();
       // Hide all panels during startup
-      blfPanel.Visible = speedDialSelectPanel.Visible = false;
+      rightPanel.Visible = rightSplitter.Visible = false;
 
-      pnlAddressbar.Visible = false;
+      mainToolStrip.Visible = false;
       SetAddressbarPinButtonState(false);
 
       // Move feature sets and appsettings to userscope if that has not already been done in the past
@@ -85,15 +86,15 @@ namespace EldaNix.Branevo.Operator {
       // stays as it was and may remain null.
       if (SettingsHelper.MoveMachineScopeAppSettingsToUserScope(this, out appSettingsInPreviousVersion, out docuemnts)) {
         if (docuemnts != null) {
-          lstFeatureSetItems = new List<EldaNix.Operator.Interfaces.Storage.SettingsDocument>();
+          userSettingsDocuments = new List<EldaNix.Operator.Interfaces.Storage.SettingsDocument>();
           foreach (EldaNix.Operator.Interfaces.Storage.SettingsDocument doc in docuemnts) {
-            lstFeatureSetItems.Add(doc);
+            userSettingsDocuments.Add(doc);
           }
         }
       }
       // Load application settings
       StartupLog.Add("Loading machine settings...");
-      if (!LoadMachineSettings()) {
+      if (!InitMachineSettings()) {
         StartupLog.Add("No machine settings on disk, running with default values");
         // Missing machine settings are replaced by defaults so machineSettings is never null past
         // this point.
@@ -105,8 +106,8 @@ namespace EldaNix.Branevo.Operator {
         logLevel = machineSettings.LogLevel;
         if (this.logLevel == LogLevels.none) {
           // Check if the listeners exists then remove it.
-          if (Trace.Listeners.Contains(logTraceListener)) {
-            Trace.Listeners.Remove(logTraceListener);
+          if (Trace.Listeners.Contains(traceLogWriter)) {
+            Trace.Listeners.Remove(traceLogWriter);
           }
         }
       }
@@ -121,7 +122,7 @@ namespace EldaNix.Branevo.Operator {
         SetCopyLogButtonState();
       }
       // Network change events
-      NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(NetworkChange_NetworkAddressChanged);
+      NetworkChange.NetworkAddressChanged += new NetworkAddressChangedEventHandler(OnGlobalNetworkAddressChanged);
       // A network availability change re-runs the licence check through an overload of
       // LoadLicenseInformation taking the event signature.
       NetworkChange.NetworkAvailabilityChanged += new NetworkAvailabilityChangedEventHandler(LoadLicenseInformation);
@@ -133,11 +134,11 @@ namespace EldaNix.Branevo.Operator {
       this.SuspendLayout();
 
       //---PAM---
-      this.pam = new EldaNix.Windows.Forms.PAM.PAMContainer() {
+      this.pamContainer = new EldaNix.Windows.Forms.PAM.PAMContainer() {
         Dock = DockStyle.Fill,
         DefaultControlName = String.Empty,
       };
-      this.pam.OnPinStateChanged += new EventHandler<EventArgs>(this.Pam_OnPinStateChanged);
+      this.pamContainer.OnPinStateChanged += new EventHandler<EventArgs>(this.Pam_OnPinStateChanged);
 
       //---CallHandlingPanel---
       this.callhandlingPanel = new Panel() {
@@ -159,24 +160,24 @@ namespace EldaNix.Branevo.Operator {
         GripLightColor = ColorProfile.ActiveProfile.SplitterGripColor
       };
       //---Searchbox---
-      this.popupControl = new EldaNix.Branevo.Operator.Controls.SearchTypePopup() {
+      this.searchTypePopup = new EldaNix.Branevo.Operator.Controls.SearchTypePopup() {
         Enabled = false
       };
-      this.popupControl.OnItemSelected += new EventHandler<EventArgs>(this.PopupControl_OnItemSelected);
-      this.popupControl.Activated += PopupControl_Activated;
-      this.searchBox = new EldaNix.Windows.Forms.MultiTextboxStrip<EldaNix.Operator.Interfaces.KeyValueItem>() {
+      this.searchTypePopup.OnItemSelected += new EventHandler<EventArgs>(this.OnSearchTypePopupItemSelectionChanged);
+      this.searchTypePopup.Activated += OnSearchTypePopupOpened;
+      this.searchTextboxStrip = new EldaNix.Windows.Forms.MultiTextboxStrip<EldaNix.Operator.Interfaces.KeyValueItem>() {
         Dock = DockStyle.Top,
         Height = 24,
-        PopupControl = this.popupControl,
+        PopupControl = this.searchTypePopup,
         LeftMarginSpacing = 22,
         RightMarginSpacing = 22,
         RemoveBoxImage = Resources.remove_button
       };
-      this.searchBox.OnTextboxRemoved += new EventHandler<EventArgs>(this.SearchBox_OnTextboxRemoved);
-      this.searchBox.OnSelectedIndexChanged += new EventHandler<EventArgs>(this.SearchBox_OnSelectedIndexChanged);
+      this.searchTextboxStrip.OnTextboxRemoved += new EventHandler<EventArgs>(this.OnSearchFieldsChanged);
+      this.searchTextboxStrip.OnSelectedIndexChanged += new EventHandler<EventArgs>(this.UpdateSearchFieldStates);
       //Listen to navigation click
-      this.searchBox.OnNavigateToSearchResults += OnNavigateToSearchResults;
-      this.searchBox.BackColor = ColorProfile.ActiveProfile.CallAndSearchBarBackColor;
+      this.searchTextboxStrip.OnNavigateToSearchResults += CallAndSearchBarOnNavigateToSearchResults;
+      this.searchTextboxStrip.BackColor = ColorProfile.ActiveProfile.CallAndSearchBarBackColor;
       this.txtSearch_Add = new Button() {
         Name = "CallAndSearchBarAddButton",
         AccessibleName = "CallAndSearchBarAddButton",//Needed for reflection
@@ -189,8 +190,8 @@ namespace EldaNix.Branevo.Operator {
         TabStop = false,
         Visible = false
       };
-      this.txtSearch_Add.Click += TxtSearch_ButtonClicked;
-      this.txtSearch_Stop = new Button() {
+      this.txtSearch_Add.Click += OnSearchBarButtonClick;
+      this.btnPinSearchbarSettings = new Button() {
         Name = "CallAndSearchBarSaveButton",
         AccessibleName = "CallAndSearchBarSaveButton",//Needed for reflection
         AccessibleRole = AccessibleRole.PushButton,
@@ -203,26 +204,26 @@ namespace EldaNix.Branevo.Operator {
         Visible = false,
         Tag = true
       };
-      this.txtSearch_Stop.Click += TxtSearch_ButtonClicked;
+      this.btnPinSearchbarSettings.Click += OnSearchBarButtonClick;
       // Both buttons start hidden; the Stop button carries Tag true, presumably read by the shared
       // click handler.
-      this.searchBox.Controls.AddRange(new Control[] { this.txtSearch_Add, this.txtSearch_Stop });
+      this.searchTextboxStrip.Controls.AddRange(new Control[] { this.txtSearch_Add, this.btnPinSearchbarSettings });
       // The search bar always starts with one empty textbox.
-      this.searchBox.AddTextbox(new EldaNix.Operator.Interfaces.KeyValueItem(string.Empty, EldaNix.Operator.Interfaces.Enums.WellKnownSearchType.English, true), string.Empty, true);
-      this.searchBox.TabStop = true;
-      this.pam.TabStop = false;
+      this.searchTextboxStrip.AddTextbox(new EldaNix.Operator.Interfaces.KeyValueItem(string.Empty, EldaNix.Operator.Interfaces.Enums.WellKnownSearchType.English, true), string.Empty, true);
+      this.searchTextboxStrip.TabStop = true;
+      this.pamContainer.TabStop = false;
       this.callhandlingPanel.TabStop = false;
-      this.leftPanel.TabStop = false;
-      this.pnlAddressbar.TabStop = false;
+      this.navigationTree.TabStop = false;
+      this.mainToolStrip.TabStop = false;
       this.contentContainer.TabStop = false;
-      this.blfPanel.TabStop = false;
-      this.searchBox.TabIndex = 1;
-      this.pam.TabIndex = 2;
+      this.rightPanel.TabStop = false;
+      this.searchTextboxStrip.TabIndex = 1;
+      this.pamContainer.TabIndex = 2;
       // Docked controls are laid out in reverse order of addition, so the top-docked callhandling
       // panel added last sits above the splitter and search box, and the filled PAM takes the
       // rest.
-      this.contentContainer.Controls.Add(this.pam);
-      this.contentContainer.Controls.Add(this.searchBox);
+      this.contentContainer.Controls.Add(this.pamContainer);
+      this.contentContainer.Controls.Add(this.searchTextboxStrip);
       this.contentContainer.Controls.Add(this.callhandlingSplitter);
       this.contentContainer.Controls.Add(this.callhandlingPanel);
 
@@ -230,16 +231,16 @@ namespace EldaNix.Branevo.Operator {
 
 
       this.CallhandlingSet = null;
-      this._features = new List<FeatureSetBase>();
+      this.featureSets = new List<FeatureSetBase>();
 
       // The feature engine is created before any layout is shown; LoadFeatures further down
       // reports back through FeaturesLoaded and ThirdPartyLoaded.
-      this.FeatureEngine = new EldaNix.FeatureEngine.FeatureLodingEngine(this, FeaturesLoaded, ThirdPartyLoaded, true);
+      this.FeatureEngine = new EldaNix.FeatureEngine.FeatureLodingEngine(this, OnFeaturesLoaded, OnPluginsLoaded, true);
       // Hide parts of layout
-      this.callhandlingPanel.Visible = this.callhandlingSplitter.Visible = this.pam.Visible = this.searchBox.Visible = false;
-      this.MainMenuStrip.Visible = this.statusStrip.Visible = this.pnlAddressbar.Visible = false;
-      this.callhandlingSplitter.Visible = this.speedDialSelectPanel.Visible = false;
-      this.contentContainer.Visible = this.blfPanel.Visible = false;
+      this.callhandlingPanel.Visible = this.callhandlingSplitter.Visible = this.pamContainer.Visible = this.searchTextboxStrip.Visible = false;
+      this.MainMenuStrip.Visible = this.statusStrip.Visible = this.mainToolStrip.Visible = false;
+      this.callhandlingSplitter.Visible = this.rightSplitter.Visible = false;
+      this.contentContainer.Visible = this.rightPanel.Visible = false;
 
       // Message Notification Strip
 
@@ -268,7 +269,7 @@ namespace EldaNix.Branevo.Operator {
         ImageAlign = ContentAlignment.MiddleLeft,
         Name = "messageNotificationMessage"
       };
-      this.messageNotificationMessage.Click += this.MessageNotificationMessage_Click;
+      this.messageNotificationMessage.Click += this.OnMessageNotificationClosed;
       messageNotificationStrip.Items.Add(this.messageNotificationMessage);
 
       this.RegisterToolbar(messageNotificationStrip, null);
@@ -287,7 +288,7 @@ namespace EldaNix.Branevo.Operator {
       this.FeatureEngine.LoadFeatures(fp);
       SetDefaultView();
       GoToDefaultView();
-      OnCallNSearchInputTextChanged += MainForm_OnCallNSearchInputTextChanged;
+      OnCallNSearchInputTextChanged += OnMainFormShown;
       // Called once at startup to register the message filter, not as a navigation.
       OnNavigateToSearchResults();
     }
@@ -366,10 +367,10 @@ namespace EldaNix.Branevo.Operator {
       Trace.WriteLine("SetApplicationCulture CurrentUICulture: " + CultureInfo.CurrentUICulture?.ToString());
     }
     private void Pam_OnPinStateChanged(object sender, EventArgs e) {
-      WriteToLog("Default PAM Container has changed to value: {0}", this.pam.DefaultControlName);
+      WriteToLog("Default PAM Container has changed to value: {0}", this.pamContainer.DefaultControlName);
       // Each pin change is saved to the roaming profile right away, not only on close.
-      this.generalSettings.PinnedPamTab = this.pam.DefaultControlName;
-      SaveToRoamingProfile(Settings.UserSettings.CreateSettingsDocument(this.generalSettings));
+      this.userSettings.PinnedPamTab = this.pamContainer.DefaultControlName;
+      SaveToRoamingProfile(Settings.UserSettings.CreateSettingsDocument(this.userSettings));
     }
 
     private License CreateEmbeddedLicense() {
@@ -388,46 +389,46 @@ namespace EldaNix.Branevo.Operator {
       try {
         // A licence that is already present and valid short-circuits here; this is also what ends
         // the recursive calls below once an embedded licence has been assigned and validates.
-        if (License != null && License.State("", "4059EE") == License.LicenseState.Valid) {
+        if (this.license != null && this.license.State("", "4059EE") == License.LicenseState.Valid) {
           return true;
         }
         //' Load license from disk.
         startupLog.Add("LoadLicenseInformation(), checking file system license...");
         string license = SettingsHelper.GetLicense(this, IsRunningAsElevatedUser());
         if (!string.IsNullOrEmpty(license)) {
-          License = LicenseManager.ParseLicense(license);
+          this.license = LicenseManager.ParseLicense(license);
         } else {
           startupLog.Add("LoadLicenseInformation(), no license content on disk...");
         }
         License.LicenseState licenseState;
-        if (License != null) {
-          startupLog.Add("LoadLicenseInformation(), found license on disk for " + License.Customer.Name);
+        if (this.license != null) {
+          startupLog.Add("LoadLicenseInformation(), found license on disk for " + this.license.Customer.Name);
 
-          licenseState = License.State("", "4059EE");
-          if (License.IsDemo && licenseState == License.LicenseState.Valid) {
-            startupLog.Add("LoadLicenseInformation(), running license with expiry set to " + License.ExpirationDate.Date.ToString());
+          licenseState = this.license.State("", "4059EE");
+          if (this.license.IsDemo && licenseState == License.LicenseState.Valid) {
+            startupLog.Add("LoadLicenseInformation(), running license with expiry set to " + this.license.ExpirationDate.Date.ToString());
           }
         } else {
           // No licence on disk falls back to the embedded licence rather than failing, so only an
           // invalid state of that licence reaches the prompt below.
-          License = CreateEmbeddedLicense();
-          licenseState = License.State("", "4059EE");
+          this.license = CreateEmbeddedLicense();
+          licenseState = this.license.State("", "4059EE");
         }
 
         startupLog.Add("LoadLicenseInformation(), license state is " + licenseState.ToString());
 
         if (licenseState != License.LicenseState.Valid) {
           switch (licenseState) {
-            case License.LicenseState.NotFound:
+            case License.LicenseState.None:
               startupLog.Add("!No license found!");
               MsgBox.Show("No license has been found!\nYou will need to add a new valid license to be able to continue using the application.",
                 "License validation error",
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Hand);
               break;
-            case License.LicenseState.Invalid:
+            case License.LicenseState.InValid:
               startupLog.Add("!Invalid license found, reverting to default license...");
-              License = CreateEmbeddedLicense();
+              this.license = CreateEmbeddedLicense();
               // Recursion re-enters with License set to the embedded licence, so the early return
               // at the top decides the outcome; if the embedded licence were itself not valid,
               // this path would loop through the disk check again.
@@ -435,7 +436,7 @@ namespace EldaNix.Branevo.Operator {
 
             case License.LicenseState.Expired:
               startupLog.Add("!License expired, reverting to default license");
-              License = CreateEmbeddedLicense();
+              this.license = CreateEmbeddedLicense();
               return LoadLicenseInformation(ref startupLog);
             case License.LicenseState.Tampered:
               startupLog.Add("!Tampered license found!");
@@ -468,8 +469,8 @@ namespace EldaNix.Branevo.Operator {
           }
           // Only the Invalid state gets a last fallback to the embedded licence; NotFound, Expired
           // reaching here, and Tampered end in failure.
-          if (licenseState == License.LicenseState.Invalid) {
-            License = CreateEmbeddedLicense();
+          if (licenseState == License.LicenseState.InValid) {
+            this.license = CreateEmbeddedLicense();
             return LoadLicenseInformation(ref startupLog);
           } else {
             return false;
@@ -491,23 +492,23 @@ namespace EldaNix.Branevo.Operator {
     }
     // Set the menu items
     private void SetMenuItems() {
-      BuildLanguageMenu();
+      BuildThemesMenu();
       BuildFileMenu();
       StartLoglevel();
     }
 
-    private void BuildLanguageMenu() {
+    private void BuildThemesMenu() {
       this.miSettingsThemes = new ToolStripMenuItem(resources.GetString("miSettingsThemes.Text"));
       this.miSettingsThemeDark = new ToolStripMenuItem(resources.GetString("miSettingsThemeDark.Text"));
       this.miSettingsThemeLight = new ToolStripMenuItem(resources.GetString("miSettingsThemeLight.Text"));
       this.miSettingsThemeRainbow = new ToolStripMenuItem(resources.GetString("miSettingsThemeRainbow.Text"));
       this.miSettingsThemeRainbowDark = new ToolStripMenuItem(resources.GetString("miSettingsThemeRainbowDark.Text"));
       this.miSettingsThemeHighContrast = new ToolStripMenuItem(resources.GetString("miSettingsThemeHighContrast.Text"));
-      this.miSettingsThemeDark.Click += new EventHandler(this.MiSettingsThemeDark_Click);
-      this.miSettingsThemeLight.Click += new EventHandler(this.MiSettingsThemeLight_Click);
-      this.miSettingsThemeRainbow.Click += new EventHandler(this.MiSettingsThemeRainbow_Click);
-      this.miSettingsThemeRainbowDark.Click += new EventHandler(this.MiSettingsThemeRainbowDark_Click);
-      this.miSettingsThemeHighContrast.Click += new EventHandler(this.MiSettingsThemeHighContrast_Click);
+      this.miSettingsThemeDark.Click += new EventHandler(this._darkUIThemeMenuItem_Click);
+      this.miSettingsThemeLight.Click += new EventHandler(this._lightUIThemeMenuItem_Click);
+      this.miSettingsThemeRainbow.Click += new EventHandler(this._rainbowUIThemeMenuItem_Click);
+      this.miSettingsThemeRainbowDark.Click += new EventHandler(this._rainbowDarkUIThemeMenuItem_Click);
+      this.miSettingsThemeHighContrast.Click += new EventHandler(this._highContrastUIThemeMenuItem_Click);
       this.miSettingsThemes.DropDownItems.Add(this.miSettingsThemeDark);
       this.miSettingsThemes.DropDownItems.Add(this.miSettingsThemeLight);
       this.miSettingsThemes.DropDownItems.Add(this.miSettingsThemeRainbow);
@@ -518,28 +519,30 @@ namespace EldaNix.Branevo.Operator {
     }
     private void BuildFileMenu() {
       this.miImportSettings = new ToolStripMenuItem(resources.GetString("miImportSettings.Text"));
-      this.miImportSettings.Click += new EventHandler(this.MiImportSettings_Click);
+      this.miImportSettings.Click += new EventHandler(this._autoBookmarkClearButton_Click);
       if (!_readOnly) {
         this.settingsToolStripMenuItem.DropDownItems.Add(new ToolStripSeparator());
         this.settingsToolStripMenuItem.DropDownItems.Add(this.miImportSettings);
       }
     }
     private void StartLoglevel() {
-      string[] names = Enum.GetNames(typeof(LogLevels));
+      // One entry per level: the enum's other names for a level share its value, the first declared is shown.
+      string[] names = typeof(LogLevels).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+        .GroupBy(f => f.GetValue(null)).Select(g => g.First().Name).ToArray();
       // An empty enum leaves the log level menu out entirely.
       if (names.Length == 0) {
         return;
       }
       Array.Sort(names, new Comparison<string>(LogLevelString));
       this.mnuLogLevelSettings = new ToolStripMenuItem(resources.GetString("logLevelSettings.Text"));
-      this.mnuLogLevelSettings.DropDownItemClicked += new ToolStripItemClickedEventHandler(this.MnuLogLevelSettings_ItemClick);
+      this.mnuLogLevelSettings.DropDownItemClicked += new ToolStripItemClickedEventHandler(this.OnLogLevelMenuItemClicked);
       bool flag = this.IsRunningAsElevatedUser();
       foreach (string str in names) {
         LogLevels enabled = (LogLevels)Enum.Parse(typeof(LogLevels), str);
         string itemName;
         try {
           // A missing resource string falls back to the raw enum name.
-          itemName = this.resMgr.GetString("LogLevels." + str);
+          itemName = this.cultureResources.GetString("LogLevels." + str) ?? str;
         } catch {
           itemName = str;
         }
@@ -564,10 +567,10 @@ namespace EldaNix.Branevo.Operator {
       if (!isClosing) {
         return;
       }
-      if (this.ApplicationClosingHandler != null) {
+      if (this._onApplicationClosing != null) {
         // Plugins get their own args so their cancel is copied into e only when set.
         FormClosingEventArgs args = new FormClosingEventArgs(e.CloseReason, false);
-        this.ApplicationClosingHandler.Invoke(this, args);
+        this._onApplicationClosing.Invoke(this, args);
         if (args.Cancel) {
           if (args.Cancel) {
             this.WriteToLog(LogLevels.information, "Application shutdown has been aborted by a feature or plugin");
@@ -582,8 +585,8 @@ namespace EldaNix.Branevo.Operator {
 
       // Machine settings hold the log level and are saved only by an elevated user.
       if (this.IsRunningAsElevatedUser()) {
-        if ((this.machineSettingsSync != null) && !this.ignoreMachineSettings) {
-          lock (this.machineSettingsSync) {
+        if ((syncRoot != null) && !this.ignoreMachineSettings) {
+          lock (syncRoot) {
             try {
               if (this.machineSettings == null)
                 this.machineSettings = new MachineSettingsEx();
@@ -596,25 +599,25 @@ namespace EldaNix.Branevo.Operator {
           }
         }
       }
-      if ((this.generalSettings != null) && !this.ignoreSettings) {
-        lock (this.generalSettings) {
+      if ((this.userSettings != null) && !this.ignoreSettings) {
+        lock (this.userSettings) {
           this.WriteToLog("Preparing usersettings for save operations...");
-          this.generalSettings.BlfSplitterSize = this.blfPanel.Size;
-          this.generalSettings.BlfSplitterExpanded = this.speedDialSelectPanel.Expanded;
-          this.generalSettings.LeftSplitterSize = this.leftPanel.Size;
-          this.generalSettings.LeftSplitterExpanded = this.leftSplitter.Expanded;
-          this.generalSettings.WindowState = this.WindowState;
-          this.generalSettings.WindowPosition = this.Location;
+          this.userSettings.BlfSplitterSize = this.rightPanel.Size;
+          this.userSettings.BlfSplitterExpanded = this.rightSplitter.Expanded;
+          this.userSettings.LeftSplitterSize = this.navigationTree.Size;
+          this.userSettings.LeftSplitterExpanded = this.leftSplitter.Expanded;
+          this.userSettings.WindowState = this.WindowState;
+          this.userSettings.WindowPosition = this.Location;
           // Size is stored only in the normal state so a maximised or minimised size does not
           // overwrite the restorable size.
           if (this.WindowState == FormWindowState.Normal)
-            this.generalSettings.WindowSize = this.Size;
+            this.userSettings.WindowSize = this.Size;
 
-          if (this.pam != null) {
-            this.generalSettings.MainSplitterSize = this.pam.Size;
-            this.generalSettings.CallHandlingPanelSize = this.callhandlingPanel.Size;
-            this.generalSettings.MainSplitterLocation = this.callhandlingSplitter.Location;
-            this.generalSettings.MainSplitterExpanded = this.callhandlingSplitter.Expanded;
+          if (this.pamContainer != null) {
+            this.userSettings.MainSplitterSize = this.pamContainer.Size;
+            this.userSettings.CallHandlingPanelSize = this.callhandlingPanel.Size;
+            this.userSettings.MainSplitterLocation = this.callhandlingSplitter.Location;
+            this.userSettings.MainSplitterExpanded = this.callhandlingSplitter.Expanded;
           }
         }
       } else {
@@ -624,16 +627,16 @@ namespace EldaNix.Branevo.Operator {
 
       if (!this.ignoreSettings) {
 
-        if (this.lstFeatureSetItems == null) { this.lstFeatureSetItems = new List<EldaNix.Operator.Interfaces.Storage.SettingsDocument>(); }
-        lock (this.lstFeatureSetItems) {
+        if (this.userSettingsDocuments == null) { this.userSettingsDocuments = new List<EldaNix.Operator.Interfaces.Storage.SettingsDocument>(); }
+        lock (this.userSettingsDocuments) {
 
           this.WriteToLog("Grabbing user settings from eco-system...");
           // The list is rebuilt from scratch so documents from a previous save or the startup
           // migration are not saved twice.
-          this.lstFeatureSetItems.Clear();
+          this.userSettingsDocuments.Clear();
 
-          EldaNix.Operator.Interfaces.Storage.SettingsDocument operatorDoc = Settings.UserSettings.CreateSettingsDocument(this.generalSettings ?? new Settings.UserSettings());
-          lstFeatureSetItems.Add(operatorDoc);
+          EldaNix.Operator.Interfaces.Storage.SettingsDocument operatorDoc = Settings.UserSettings.CreateSettingsDocument(this.userSettings ?? new Settings.UserSettings());
+          userSettingsDocuments.Add(operatorDoc);
 
           this.SaveFeatureSetSettings();
 
@@ -641,7 +644,7 @@ namespace EldaNix.Branevo.Operator {
             if (this.CallhandlingSet.BaseHandler != null) {
               EldaNix.Operator.Interfaces.Storage.SettingsDocument doc = this.CallhandlingSet.BaseHandler.OnRequestUserSettings(true);
               // A document without a name is dropped rather than saved.
-              if (!string.IsNullOrEmpty(doc?.Name)) lstFeatureSetItems.Add(doc);
+              if (!string.IsNullOrEmpty(doc?.Name)) userSettingsDocuments.Add(doc);
 
               // The callhandling handler is unloaded after its settings are taken, so the order of
               // these two calls matters.
@@ -650,7 +653,7 @@ namespace EldaNix.Branevo.Operator {
             this.CallhandlingSet = null;
           }
           this.WriteToLog("Saving user settings from eco-system...");
-          this.SaveToRoamingProfile(EldaNix.Branevo.Operator.Settings.SettingsHelper.FeatureSetsSettingsToXML(lstFeatureSetItems.ToArray()));
+          this.SaveSettings(EldaNix.Branevo.Operator.Settings.SettingsHelper.FeatureSetsSettingsToXML(userSettingsDocuments.ToArray()));
         }
 
       }

@@ -36,6 +36,9 @@ namespace EldaNix.Branevo.Operator
         }
         public IEldaNixBase BaseHandler = null;
         public IOperatorFeature OperatorFeatureSet = null;
+        // A set is only kept once its handler has initialized, so it starts enabled and active.
+        public bool Enabled = true;
+        public bool IsActive = true;
     }
 
     public class CallhandlingSet : FeatureSetBase
@@ -103,6 +106,29 @@ namespace EldaNix.Branevo.Operator
         /// Internal, so only this assembly can mark a plugin as waiting for its license.
         /// </summary>
         internal bool waitingForLicense = false;
+        public bool IsLoaded = false;
+        public bool HasFormRunning = false;
+        public bool IsSettingsOnViewDisabled = true;
+
+        public bool Active => IsLoaded && !Disabled && !UnInstalled;
+        public bool Running => IsLoaded;
+        public bool IsPAM => Plugin is ITellusPAM || Plugin?.Feature == LoadedFeatures.PAM;
+        public bool IsStatusControl => Plugin?.Feature == LoadedFeatures.StatusControl;
+        public bool IsSidebarPlugin => Plugin?.Feature == LoadedFeatures.SidebarControl;
+        public bool IsSecondarySearch => Plugin?.Feature == LoadedFeatures.SecondaryDirectory;
+        public bool IsChatPlugin => Plugin?.Feature == LoadedFeatures.ChatBox;
+        public bool IsSearchAdapter => Plugin?.Feature == LoadedFeatures.SearchAdapter;
+        public PluginMetadata Metadata => new PluginMetadata(Plugin);
+    }
+
+    /// <summary>What is known of a plugin's assembly: its entry point is the plugin type's full name.</summary>
+    public class PluginMetadata
+    {
+        public PluginMetadata(IEldaNixPluginBase plugin)
+        {
+            EntryPoint = plugin?.GetType().FullName;
+        }
+        public string EntryPoint { get; }
     }
     #endregion
 }

@@ -118,15 +118,15 @@ namespace EldaNix.Branevo.Operator
             // Runs at startup after plugin discovery. Every early or normal exit raises the ay
             // event once, so anything waiting on that event is released even when no plugin is
             // present.
-            if (ce == null || ce.Count <= 0)
+            if (plugins == null || plugins.Count <= 0)
             {
                 WriteToLog(LogLevels.Debug, "MainForm::StartPluginsEngine() : No plugins found/loaded, can't start engine.");
-                ay?.Invoke(this, EventArgs.Empty);
+                _onPluginsLoadComplete?.Invoke(this, EventArgs.Empty);
                 return;
             }
 
             var failedPlugins = new List<PluginBase>();
-            foreach (var pluginEx in ce)
+            foreach (var pluginEx in plugins)
             {
                 try
                 {
@@ -216,21 +216,21 @@ namespace EldaNix.Branevo.Operator
                         }
                         // The plugin is taken out of av as well as ce so a failed handler does not
                         // keep its tab mapping.
-                        av.Remove(plugin.BaseHandler);
+                        _plugInPages.Remove(plugin.BaseHandler);
                     }
-                    ce.Remove(plugin);
+                    plugins.Remove(plugin);
                 }
             }
 
             // migrate if needed
-            if (fe)
+            if (isMigrating)
             {
                 WriteToLog("Migration: Dispatching settings for migration...");
-                var settingsForMigrationList = new[] { fd }.ToList();
-                var result = OnProcessLoadUserSettings(settingsForMigrationList, ca);
+                var settingsForMigrationList = new[] { machineSettingsDocument }.ToList();
+                var result = OnProcessLoadUserSettings(settingsForMigrationList, userSettingsDocuments);
                 if (result != null)
                 {
-                    ca = result;
+                    userSettingsDocuments = result;
                 }
                 else
                 {
@@ -238,14 +238,14 @@ namespace EldaNix.Branevo.Operator
                 }
                 // The false argument is the same one used for the normal save; InitMachineSettings
                 // passes true for its save before migrating.
-                SettingsHelper.SaveMachineSettings(cb, false);
+                SettingsHelper.SaveMachineSettings(machineSettingsDocuments, false);
                 WriteToLog("Migration: Done!");
 
-                fe = false;
+                isMigrating = false;
                 InitializeUi(UiState.Initialized);
             }
 
-            ay?.Invoke(this, EventArgs.Empty);
+            _onPluginsLoadComplete?.Invoke(this, EventArgs.Empty);
         }
 
         private bool LoadPlugin(PluginBase plugin)
@@ -276,7 +276,7 @@ namespace EldaNix.Branevo.Operator
             // The check compares against every other entry with a handler, loaded or not. Two
             // plugins that share a SettingsDocumentName would overwrite each other's settings
             // document, so the one being loaded is refused.
-            if (plugin.BaseHandler != null && ce.Where(x => x != plugin && x.BaseHandler != null).Any(x => x.BaseHandler.SettingsDocumentName == plugin.BaseHandler.SettingsDocumentName))
+            if (plugin.BaseHandler != null && plugins.Where(x => x != plugin && x.BaseHandler != null).Any(x => x.BaseHandler.SettingsDocumentName == plugin.BaseHandler.SettingsDocumentName))
             {
                 WriteToLog(LogLevels.Info, "The plugin with doc identifier {0} was already loaded, skipping...", plugin.BaseHandler.SettingsDocumentName);
                 return false;
@@ -319,21 +319,21 @@ namespace EldaNix.Branevo.Operator
         {
             // Only the first presence handler in ce and the first active feature set are used; any
             // further presence handlers receive nothing.
-            var presenceProvider = ce.FirstOrDefault(p => p.Plugin is IPresenceHandler);
-            var featureProvider = bx.FirstOrDefault(x => x.IsActive);
+            var presenceProvider = plugins.FirstOrDefault(p => p.Plugin is IPresenceHandler);
+            var featureProvider = featureSets.FirstOrDefault(x => x.IsActive);
 
             if ((presenceProvider?.Plugin is IPresenceHandler presenceHandler) && (featureProvider?.OperatorFeatureSet is IPresenceProvider presenceProviderPlugin))
             {
-                presenceHandler.BLFEnabled = cc.BlfEnabled;
+                presenceHandler.BLFEnabled = userSettings.BlfEnabled;
                 presenceHandler.SupportedDeviceTypes = presenceProviderPlugin.SupportedDeviceTypes;
                 presenceHandler.DeviceInformation = presenceProviderPlugin.DeviceInformation;
                 presenceHandler.PresenceServerLicensed = IsBlfLicensed();
                 presenceHandler.WidthChanged += OnWidthChanged;
 
                 // Devices are exported only when BLF is on and the cached array bf is non-empty.
-                if (cc.BlfEnabled && bf != null && bf.Length > 0)
+                if (userSettings.BlfEnabled && blfStates != null && blfStates.Length > 0)
                 {
-                    presenceHandler.OnPCXExportDevices(bf);
+                    presenceHandler.OnPCXExportDevices(blfStates);
                 }
             }
         }
@@ -355,12 +355,12 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            if (this.fc != null)
+            if (this.pluginStateDocument != null)
             {
                 // The value is the string written by UpdatePluginsStates,
                 // "<UnInstalled>,<Disabled>", for example "False,True" for a plugin that is
                 // installed but disabled.
-                var value = this.fc[plugin.Plugin.UniqueUUID].Value;
+                var value = this.pluginStateDocument[plugin.Plugin.UniqueUUID].Value;
                 if (String.IsNullOrEmpty(value))
                 {
                     return;
@@ -416,12 +416,12 @@ namespace EldaNix.Branevo.Operator
             {
                 return;
             }
-            if (this.fc == null)
+            if (this.pluginStateDocument == null)
             {
-                this.fc = new SettingsDocument("ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec", new SettingsElement[0], true);
+                this.pluginStateDocument = new SettingsDocument("ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec", new SettingsElement[0], true);
             }
 
-            this.fc[plugin.Plugin.UniqueUUID].Value = $"{plugin.UnInstalled},{plugin.Disabled}";
+            this.pluginStateDocument[plugin.Plugin.UniqueUUID].Value = $"{plugin.UnInstalled},{plugin.Disabled}";
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private void StopPluginsEngine()
         {
-            if (ce == null || ce.Count <= 0)
+            if (plugins == null || plugins.Count <= 0)
             {
                 WriteToLog(LogLevels.Debug, "MainForm::StopPluginsEngine() : No plugins loaded.");
                 return;
@@ -438,9 +438,9 @@ namespace EldaNix.Branevo.Operator
             // The state document is rebuilt from scratch at every shutdown. Entries for plugins no
             // longer in ce are dropped, and each one still listed is rewritten from its current
             // flags.
-            this.fc = new SettingsDocument("ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec", null, true);
+            this.pluginStateDocument = new SettingsDocument("ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec", null, true);
 
-            foreach (var pluginEx in ce)
+            foreach (var pluginEx in plugins)
             {
                 // State is recorded before unloading and before the settings request, so a plugin
                 // whose settings request throws still keeps its Disabled/UnInstalled state.
@@ -455,7 +455,7 @@ namespace EldaNix.Branevo.Operator
                         // A document with no name is not kept, so an empty result from a plugin
                         // adds nothing to ca.
                         if (!String.IsNullOrEmpty(settings?.Name))
-                            ca.Add(settings);
+                            userSettingsDocuments.Add(settings);
                     }
                 }
                 catch (Exception ex)
@@ -467,7 +467,7 @@ namespace EldaNix.Branevo.Operator
             }
 
             // The plugin state document goes into ca after all plugin documents.
-            this.ca.Add(this.fc);
+            this.userSettingsDocuments.Add(this.pluginStateDocument);
         }
 
         /// <summary>
@@ -475,7 +475,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private void UnloadPlugin(PluginBase plugin)
         {
-            if (av == null)
+            if (_plugInPages == null)
                 return;
 
             if (plugin?.Plugin == null)
@@ -492,17 +492,17 @@ namespace EldaNix.Branevo.Operator
                         Control oldTabPage = null;
                         // The lookup is guarded because the handler may have no tab, or may
                         // already have been removed from av after a failed start.
-                        if (av.ContainsKey(plugin.BaseHandler))
+                        if (_plugInPages.ContainsKey(plugin.BaseHandler))
                         {
-                            oldTabPage = av[plugin.BaseHandler];
+                            oldTabPage = _plugInPages[plugin.BaseHandler];
                         }
 
                         if (oldTabPage != null)
                         {
-                            db.Controls.Remove(oldTabPage);
+                            pamContainer.Controls.Remove(oldTabPage);
                         }
 
-                        av.Remove(plugin.BaseHandler);
+                        _plugInPages.Remove(plugin.BaseHandler);
                     }
                     catch
                     {
@@ -512,7 +512,7 @@ namespace EldaNix.Branevo.Operator
                     // and is logged. In that case ar.Remove and IsLoaded = false are skipped.
                     plugin.BaseHandler.Unload();
                 }
-                ar.Remove(plugin.Plugin);
+                _callArrivedHandlers.Remove(plugin.Plugin);
                 plugin.IsLoaded = false;
             }
             catch (Exception ex)
@@ -532,7 +532,7 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            var plugins = ce.Where(p => p.Plugin is IPresenceProvider).ToList();
+            var plugins = this.plugins.Where(p => p.Plugin is IPresenceProvider).ToList();
 
             foreach (var plugin in plugins)
             {
@@ -599,13 +599,13 @@ namespace EldaNix.Branevo.Operator
                 return false;
             }
 
-            cb = docs.ToList();
-            fd = cb.FirstOrDefault(n => n.Name == "4059EE_Settings");
+            machineSettingsDocuments = docs.ToList();
+            machineSettingsDocument = machineSettingsDocuments.FirstOrDefault(n => n.Name == "4059EE_Settings");
 
             // A document named "4059EE_Settings" marks the old format. Upgrading it rewrites the
             // machine settings, so a non-elevated process shows the message and ends the process
             // with exit code -1.
-            if (fd != null)
+            if (machineSettingsDocument != null)
             {
                 if (!IsRunningAsElevatedUser())
                 {
@@ -618,47 +618,47 @@ namespace EldaNix.Branevo.Operator
                 }
                 // fe tells InitializeStartPlugins to send the old document to the plugins for
                 // user-settings migration once they are loaded.
-                fe = true;
+                isMigrating = true;
 
                 // The current documents are saved with true before the old document is replaced in
                 // cb.
-                SettingsHelper.SaveMachineSettings(cb, true);
+                SettingsHelper.SaveMachineSettings(machineSettingsDocuments, true);
 
                 // migrate machine wide settings
-                var machineSettings = MachineSettings.FromSettingsDocument(fd);
-                cd = SettingsHelper.MigrateMachineSettings(machineSettings);
+                var machineSettings = MachineSettings.FromSettingsDocument(machineSettingsDocument);
+                this.machineSettings = SettingsHelper.MigrateMachineSettings(machineSettings);
 
                 // migrate the machine configuration settings from before 2.4 to 2.4
-                cc = SettingsHelper.MigrateOldMachineToUserSettings(machineSettings);
+                userSettings = SettingsHelper.MigrateOldMachineToUserSettings(machineSettings);
                 // The old document is swapped for its migrated form, so cb holds the new format
                 // from this point on.
-                cb.Remove(fd);
-                cb.Add(MachineSettingsEx.CreateSettingsDocument(cd));
+                machineSettingsDocuments.Remove(machineSettingsDocument);
+                machineSettingsDocuments.Add(MachineSettingsEx.CreateSettingsDocument(this.machineSettings));
 
                 if (!String.IsNullOrEmpty(machineSettings.PAMServer))
                 {
-                    cb.Add(MachineSettingsEx.CreatePamSettingsDocument(machineSettings));
+                    machineSettingsDocuments.Add(MachineSettingsEx.CreatePamSettingsDocument(machineSettings));
                 }
             }
             else
             {
-                var machineSettings = cb.FirstOrDefault(n => n.Name == "MachineSettings");
-                cd = machineSettings != null ? MachineSettingsEx.FromSettingsDocument(machineSettings) : new MachineSettingsEx();
+                var machineSettings = machineSettingsDocuments.FirstOrDefault(n => n.Name == "MachineSettings");
+                this.machineSettings = machineSettings != null ? MachineSettingsEx.FromSettingsDocument(machineSettings) : new MachineSettingsEx();
 
                 // When no MachineSettings document exists, defaults are added, but they are
                 // written to disk only when running elevated. Otherwise they exist only in memory
                 // for this session.
-                if (cb.All(x => x.Name != "MachineSettings"))
+                if (machineSettingsDocuments.All(x => x.Name != "MachineSettings"))
                 {
-                    cb.Add(MachineSettingsEx.CreateSettingsDocument(cd));
+                    machineSettingsDocuments.Add(MachineSettingsEx.CreateSettingsDocument(this.machineSettings));
                     if (IsRunningAsElevatedUser())
                     {
-                        SettingsHelper.SaveMachineSettings(cb, false);
+                        SettingsHelper.SaveMachineSettings(machineSettingsDocuments, false);
                     }
                 }
             }
 
-            return cd != null;
+            return machineSettings != null;
         }
     }
 }

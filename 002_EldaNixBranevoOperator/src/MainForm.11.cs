@@ -40,30 +40,30 @@ namespace EldaNix.Branevo.Operator
         {
             // Clearing first lets the keyed Add calls below run on every theme switch without
             // duplicate-key errors.
-            ey.Images.Clear();
+            queueBar.Images.Clear();
 
             // Each key is both the image-list key and the image name passed with the theme suffix,
             // so the queue bar looks images up by these same strings.
-            ey.Images.Add("QueueBar.Next", zi("QueueBar.Next", theme));
-            ey.Images.Add("QueueBar.Camped", zi("QueueBar.Camped", theme));
-            ey.Images.Add("QueueBar.Parked", zi("QueueBar.Parked", theme));
-            ey.Images.Add("QueueBar.Vip", zi("QueueBar.Vip", theme));
-            ey.Images.Add("QueueBar.Emergency", zi("QueueBar.Emergency", theme));
-            dg.Image = zi("SearchBar.Add", theme);
+            queueBar.Images.Add("QueueBar.Next", GetThemeImage("QueueBar.Next", theme));
+            queueBar.Images.Add("QueueBar.Camped", GetThemeImage("QueueBar.Camped", theme));
+            queueBar.Images.Add("QueueBar.Parked", GetThemeImage("QueueBar.Parked", theme));
+            queueBar.Images.Add("QueueBar.Vip", GetThemeImage("QueueBar.Vip", theme));
+            queueBar.Images.Add("QueueBar.Emergency", GetThemeImage("QueueBar.Emergency", theme));
+            txtSearch_Add.Image = GetThemeImage("SearchBar.Add", theme);
 
             // Tag must already hold a boxed bool set elsewhere; a null or non-bool Tag throws on
             // this unboxing cast.
-            bool pinned = (bool)dh.Tag;
-            dh.Image = pinned
-                ? zi("SearchBar.Pinned", theme)
-                : zi("SearchBar.Unpinned", theme);
+            bool pinned = (bool)btnPinSearchbarSettings.Tag;
+            btnPinSearchbarSettings.Image = pinned
+                ? GetThemeImage("SearchBar.Pinned", theme)
+                : GetThemeImage("SearchBar.Unpinned", theme);
 
             // As the main UI for the Search bar is handled in the PAM container, we need to update the PAMContainer's  
             // TabState images for pinned and unpinned here as well
-            this.db.TabStatePinned = zi("SearchBar.Pinned", theme);
+            this.pamContainer.TabStatePinned = GetThemeImage("SearchBar.Pinned", theme);
             // These must match the button images above, or the container shows the old theme's pin
             // icons after a switch.
-            this.db.TabStateUnPinned = zi("SearchBar.Unpinned", theme);
+            this.pamContainer.TabStateUnPinned = GetThemeImage("SearchBar.Unpinned", theme);
         }
 
         #endregion
@@ -74,7 +74,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         static MainForm()
         {
-            bh = new object();
+            syncRoot = new object();
             // Feature packs live under the machine-wide application data folder, shared by every
             // user on the machine.
             var basePath = Path.Combine(
@@ -93,9 +93,9 @@ namespace EldaNix.Branevo.Operator
         {
             // The page is reset before the refresh so the repaint shows the default page, not the
             // one from before logon.
-            db.GoToDefaultPage();
+            pamContainer.GoToDefaultPage();
 
-            db.Refresh();
+            pamContainer.Refresh();
         }
 
         private void _dotNetBarManager_ValidateSettingsHandler(object sender, EventArgs e)
@@ -103,34 +103,34 @@ namespace EldaNix.Branevo.Operator
 
         private void _autoBookmarkClearButton_Click(object sender, EventArgs e)
         {
-            dk.ShowImportDialog(Control.MousePosition);
+            importer.ShowImportDialog(Control.MousePosition);
         }
 
         private void _darkUIThemeMenuItem_Click(object sender, EventArgs e)
         {
             // Each theme item passes a suffix that forms part of the image names, so it must match
             // the image resource names exactly.
-            zj("Dark");
+            ApplyTheme("Dark");
         }
 
         private void _lightUIThemeMenuItem_Click(object sender, EventArgs e)
         {
-            zj("Light");
+            ApplyTheme("Light");
         }
 
         private void _rainbowUIThemeMenuItem_Click(object sender, EventArgs e)
         {
-            zj("Rainbow");
+            ApplyTheme("Rainbow");
         }
 
         private void _rainbowDarkUIThemeMenuItem_Click(object sender, EventArgs e)
         {
-            zj("RainbowDark");
+            ApplyTheme("RainbowDark");
         }
 
         private void _highContrastUIThemeMenuItem_Click(object sender, EventArgs e)
         {
-            zj("HighContrast");
+            ApplyTheme("HighContrast");
         }
 
         private void _unifiedDirectory_SearchableDirectoryAdded(ISearchableDirectory searchableDirectory)
@@ -142,7 +142,7 @@ namespace EldaNix.Branevo.Operator
         private void _settingsDialog_SplitPositionChanged(object sender, Int32EventArgs e)
         {
             // Keeps the live splitter in step with the value chosen in the settings dialog.
-            ep.SplitPosition = e.Value;
+            rightSplitter.SplitPosition = e.Value;
         }
 
         /// <summary>

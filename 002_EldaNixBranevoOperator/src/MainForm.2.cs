@@ -23,37 +23,37 @@ namespace EldaNix.Branevo.Operator
         {
             // Calls that arrive after the form or the strip has been disposed, or while it is
             // being disposed, are dropped.
-            if (IsDisposed || Disposing || _notificationStrip == null || _notificationStrip.IsDisposed || _notificationStrip.Disposing)
+            if (IsDisposed || Disposing || messageNotificationStrip == null || messageNotificationStrip.IsDisposed || messageNotificationStrip.Disposing)
                 return;
 
             var invokeMe = new MessageNotificationCallback { Sender = sender, Message = message };
 
             // The strip is only touched on its own UI thread; Invoke blocks the caller until the
             // update has run.
-            if (_notificationStrip.InvokeRequired)
-                _notificationStrip.Invoke(new Action<MessageNotificationCallback>(MsgNotification_OnInvoke), invokeMe);
+            if (messageNotificationStrip.InvokeRequired)
+                messageNotificationStrip.Invoke(new Action<MessageNotificationCallback>(MsgNotification_OnInvoke), invokeMe);
             else
                 MsgNotification_OnInvoke(invokeMe);
         }
 
         private void MsgNotification_OnInvoke(MessageNotificationCallback callback)
         {
-            if (_notificationStrip == null)
+            if (messageNotificationStrip == null)
                 return;
 
-            _notificationLabel.Text = callback.Message;
+            messageNotificationMessage.Text = callback.Message;
             // The callback is kept on the label so HideMessageNotification can see which sender
             // owns the current message.
-            _notificationLabel.Tag = callback;
+            messageNotificationMessage.Tag = callback;
             try
             {
-                _notificationStrip.Visible = true;
-                if (!Controls.Contains(_notificationStrip))
+                messageNotificationStrip.Visible = true;
+                if (!Controls.Contains(messageNotificationStrip))
                 {
-                    Controls.Add(_notificationStrip);
+                    Controls.Add(messageNotificationStrip);
                     // Puts the strip at the same child index as bottombar, which sets its place in
                     // the docking order relative to that bar.
-                    Controls.SetChildIndex(_notificationStrip, Controls.IndexOf(bottombar));
+                    Controls.SetChildIndex(messageNotificationStrip, Controls.IndexOf(statusStrip));
                 }
             }
             catch (Exception ex)
@@ -64,17 +64,17 @@ namespace EldaNix.Branevo.Operator
 
         public void HideMessageNotification(IEldaNixBase sender)
         {
-            if (_notificationStrip == null)
+            if (messageNotificationStrip == null)
                 return;
 
-            if (_notificationStrip.InvokeRequired)
+            if (messageNotificationStrip.InvokeRequired)
             {
                 // Marshals onto the UI thread and runs this method again there.
-                _notificationStrip.Invoke(new Action<IEldaNixBase>(HideMessageNotification), sender);
+                messageNotificationStrip.Invoke(new Action<IEldaNixBase>(HideMessageNotification), sender);
                 return;
             }
 
-            if (!(_notificationLabel.Tag is MessageNotificationCallback mc))
+            if (!(messageNotificationMessage.Tag is MessageNotificationCallback mc))
                 return;
 
             // Only the component that showed the current message can hide it, so a later message
@@ -82,7 +82,7 @@ namespace EldaNix.Branevo.Operator
             if (mc.Sender != sender)
                 return;
 
-            _notificationStrip.Visible = false;
+            messageNotificationStrip.Visible = false;
         }
 
         #endregion
@@ -97,10 +97,10 @@ namespace EldaNix.Branevo.Operator
 
             // A receiver that is already registered keeps its first callback; a new callback is
             // ignored, but the call still reports success.
-            if (_pamResultListHandlers.ContainsKey(reciver))
+            if (_pamSearchResultList.ContainsKey(reciver))
                 return true;
 
-            _pamResultListHandlers.Add(reciver, callback);
+            _pamSearchResultList.Add(reciver, callback);
 
             return true;
         }
@@ -110,10 +110,10 @@ namespace EldaNix.Branevo.Operator
             if (!HasFeature(LoadedFeatures.PAM))
                 return false;
 
-            if (_pamResultDetailsHandlers.ContainsKey(reciver))
+            if (_pamSearchResultDetails.ContainsKey(reciver))
                 return true;
 
-            _pamResultDetailsHandlers.Add(reciver, callback);
+            _pamSearchResultDetails.Add(reciver, callback);
 
             return true;
         }
@@ -146,26 +146,26 @@ namespace EldaNix.Branevo.Operator
         {
             // The lock makes concurrent readers wait, so only one thread can be loading machine
             // settings at a time.
-            lock (SettingsLock)
+            lock (syncRoot)
             {
                 // The loop runs at most once: it either breaks after a successful load or after
                 // logging the warning, so the result can still be null.
-                while (_machineSettings == null)
+                while (machineSettings == null)
                 {
-                    if (LoadMachineSettings())
+                    if (InitMachineSettings())
                         break;
 
                     WriteToLog(LogLevels.Warning, "MainForm::ReadMachineSettings() : Machine settings was null and load from file returned false.");
                     break;
                 }
 
-                return _machineSettings;
+                return machineSettings;
             }
         }
 
         public IUserSettings ReadUserSettings()
         {
-            return _userSettings;
+            return userSettings;
         }
 
         public bool SaveUserSettings(IUserSettings settings)
@@ -287,22 +287,22 @@ namespace EldaNix.Branevo.Operator
         private bool SaveUserSettings(IUserSettings settings, bool serialize)
         {
             // The cast throws if a caller passes an IUserSettings that is not a UserSettings.
-            _userSettings = (UserSettings)settings;
+            userSettings = (UserSettings)settings;
 
-            var doc = UserSettings.CreateSettingsDocument(_userSettings);
-            UpdateSettingsDocument(doc);
+            var doc = UserSettings.CreateSettingsDocument(userSettings);
+            AddFeatureIndexSettings(doc);
 
             // With serialize false, only the in-memory settings and documents are updated, and the
             // result is always true.
-            return serialize ? Operator.Settings.SettingsHelper.SaveUserSettings(_settingsDocuments) : true;
+            return serialize ? Operator.Settings.SettingsHelper.SaveUserSettings(userSettingsDocuments) : true;
         }
 
         private void SaveMachineSettings(MachineSettingsEx settings)
         {
             try
             {
-                _machineSettings = settings;
-                ApplyMachineSettings();
+                machineSettings = settings;
+                SaveMachineSettings();
             }
             catch
             {
@@ -321,33 +321,33 @@ namespace EldaNix.Branevo.Operator
                     return CallhandlingSet?.OperatorFeatureSet != null && CallhandlingSet.OperatorFeatureSet.Feature == feature;
                 case LoadedFeatures.PAM:
                     {
-                        return _loadedPlugins.Any(p => p.IsPAM);
+                        return plugins.Any(p => p.IsPAM);
                     }
                 case LoadedFeatures.ToolbarButton:
                     {
                         // Any loaded plugin at all counts as the toolbar button feature. This is
                         // the only plugin case that checks _loadedPlugins for null.
-                        return _loadedPlugins != null && _loadedPlugins.Count > 0;
+                        return plugins != null && plugins.Count > 0;
                     }
                 case LoadedFeatures.StatusControl:
                     {
-                        return _loadedPlugins.Any(p => p.IsStatusControl);
+                        return plugins.Any(p => p.IsStatusControl);
                     }
                 case LoadedFeatures.SidebarControl:
                     {
-                        return _loadedPlugins.Any(p => p.IsSidebarPlugin);
+                        return plugins.Any(p => p.IsSidebarPlugin);
                     }
                 case LoadedFeatures.SecondaryDirectory:
                     {
-                        return _loadedPlugins.Any(p => p.IsSecondarySearch);
+                        return plugins.Any(p => p.IsSecondarySearch);
                     }
                 case LoadedFeatures.ChatBox:
                     {
-                        return _loadedPlugins.Any(p => p.IsChatPlugin);
+                        return plugins.Any(p => p.IsChatPlugin);
                     }
                 case LoadedFeatures.SearchAdapter:
                     {
-                        return _loadedPlugins.Any(p => p.IsSearchAdapter);
+                        return plugins.Any(p => p.IsSearchAdapter);
                     }
             }
 
@@ -399,12 +399,12 @@ namespace EldaNix.Branevo.Operator
 
             if (feature == LoadedFeatures.ToolbarButton)
             {
-                if (_loadedPlugins != null)
+                if (plugins != null)
                 {
-                    if (_loadedPlugins.Count > 0)
+                    if (plugins.Count > 0)
                     {
                         // For toolbar buttons only an active plugin with this exact name counts.
-                        return _loadedPlugins.Any(p => p.Plugin.Name == featureName && p.Active);
+                        return plugins.Any(p => p.Plugin.Name == featureName && p.Active);
                     }
                 }
 
@@ -419,9 +419,9 @@ namespace EldaNix.Branevo.Operator
             if (string.IsNullOrEmpty(pluginUUID))
                 return false;
 
-            if (_loadedPlugins != null)
+            if (plugins != null)
             {
-                foreach (var plugin in _loadedPlugins)
+                foreach (var plugin in plugins)
                 {
                     // Disabled or uninstalled plugins do not count. The UUID is compared ignoring
                     // case, so "ABC" matches "abc".
@@ -441,9 +441,9 @@ namespace EldaNix.Branevo.Operator
             if (string.IsNullOrEmpty(pluginUUID))
                 return null;
 
-            if (_loadedPlugins != null)
+            if (plugins != null)
             {
-                foreach (var plugin in _loadedPlugins)
+                foreach (var plugin in plugins)
                 {
                     if (plugin?.Plugin == null)
                         continue;
@@ -460,10 +460,10 @@ namespace EldaNix.Branevo.Operator
 
         public bool HasSpecificPluginByNameAndVersion(string pluginName, string version)
         {
-            if (_loadedPlugins == null || _loadedPlugins.Count <= 0)
+            if (plugins == null || plugins.Count <= 0)
                 return false;
 
-            foreach (var plugin in _loadedPlugins)
+            foreach (var plugin in plugins)
             {
                 if (plugin?.Plugin == null)
                     continue;
@@ -489,7 +489,7 @@ namespace EldaNix.Branevo.Operator
             else
                 _titleId.Add(component, text);
 
-            SetTitle();
+            UpdateWindowTitle();
 
             return true;
         }
@@ -499,7 +499,7 @@ namespace EldaNix.Branevo.Operator
             if (_titleId.ContainsKey(component))
                 _titleId.Remove(component);
 
-            SetTitle();
+            UpdateWindowTitle();
 
             return true;
         }
@@ -519,18 +519,18 @@ namespace EldaNix.Branevo.Operator
                 case LoadedFeatures.CallhandlerPluginFeature:
                     // The feature panel and its splitter are only shown once a control is added;
                     // RemoveFeatureControl hides them again when the panel becomes empty.
-                    pnlBack.Visible = expSplitterFeature.Visible = true;
+                    callhandlingPanel.Visible = callhandlingSplitter.Visible = true;
                     newControl.Name = owner.SettingsDocumentName;
-                    pnlBack.Controls.Add(newControl);
+                    callhandlingPanel.Controls.Add(newControl);
                     break;
                 case LoadedFeatures.PAM:
                     newControl.Name = owner.SettingsDocumentName;
-                    return pPAM.AddControl(newControl);
+                    return pamContainer.AddControl(newControl);
                 case LoadedFeatures.ChatBox:
                     {
-                        pnlRightChatBox.Visible = expSplitterChatBox.Visible = true;
-                        expSplitterChatBox.Expanded = true;
-                        pnlRightChatBox.Controls.Add(newControl);
+                        rightPanel.Visible = rightSplitter.Visible = true;
+                        rightSplitter.Expanded = true;
+                        rightPanel.Controls.Add(newControl);
                         break;
                     }
                 case LoadedFeatures.ToolbarButton:
@@ -542,8 +542,8 @@ namespace EldaNix.Branevo.Operator
                         // _basicPages.Add throws if the same owner registers a ToolbarButton
                         // control a second time. Removal clears that entry, so the owner can
                         // register again.
-                        _basicPages.Add(owner, page);
-                        return pPAM.AddControl(newControl);
+                        _basicControls.Add(owner, page);
+                        return pamContainer.AddControl(newControl);
                     }
                 case LoadedFeatures.MeetMeOptions:
                 case LoadedFeatures.SearchAdapter:
@@ -561,10 +561,10 @@ namespace EldaNix.Branevo.Operator
                         if (newControl is IColorProfile)
                             ((IColorProfile)newControl).ColorProfileChanged(ColorProfile.ActiveProfile);
 
-                        if (!pPAM.AddControl(newControl))
+                        if (!pamContainer.AddControl(newControl))
                             return false;
 
-                        pPAM.Refresh();
+                        pamContainer.Refresh();
                         break;
                     }
             }
@@ -583,18 +583,18 @@ namespace EldaNix.Branevo.Operator
             switch (featureType)
             {
                 case LoadedFeatures.CallhandlerPluginFeature:
-                    pnlBack.Controls.Remove(controlToRemove);
+                    callhandlingPanel.Controls.Remove(controlToRemove);
                     // The feature panel and its splitter stay visible only while at least one
                     // control remains in the panel.
-                    pnlBack.Visible = expSplitterFeature.Visible = pnlBack.Controls.Count > 0;
+                    callhandlingPanel.Visible = callhandlingSplitter.Visible = callhandlingPanel.Controls.Count > 0;
                     return true;
                 case LoadedFeatures.PAM:
-                    pPAM.Controls.Remove(controlToRemove);
+                    pamContainer.Controls.Remove(controlToRemove);
                     return true;
                 case LoadedFeatures.ChatBox:
                     {
-                        pnlRightChatBox.Controls.Remove(controlToRemove);
-                        pnlRightChatBox.Visible = expSplitterChatBox.Visible = pnlRightChatBox.Controls.Count > 0;
+                        rightPanel.Controls.Remove(controlToRemove);
+                        rightPanel.Visible = rightSplitter.Visible = rightPanel.Controls.Count > 0;
                         return true;
                     }
                 case LoadedFeatures.ToolbarButton:
@@ -603,12 +603,12 @@ namespace EldaNix.Branevo.Operator
                         // registration put the control under a page named after the owner's
                         // settings document name. Only the first match is removed, together with
                         // the owner's entry in _basicPages.
-                        foreach (Control c in pPAM.Controls)
+                        foreach (Control c in pamContainer.Controls)
                         {
                             if (c.Name == owner.SettingsDocumentName)
                             {
-                                pPAM.Controls.Remove(c);
-                                _basicPages.Remove(owner);
+                                pamContainer.Controls.Remove(c);
+                                _basicControls.Remove(owner);
                                 return true;
                             }
                         }
@@ -629,10 +629,10 @@ namespace EldaNix.Branevo.Operator
 
                         // If the panel rejects the removal, the method falls through and returns
                         // false, and no refresh is done.
-                        if (!pPAM.RemoveControl(controlToRemove))
+                        if (!pamContainer.RemoveControl(controlToRemove))
                             break;
 
-                        pPAM.Refresh();
+                        pamContainer.Refresh();
 
                         return true;
                     }

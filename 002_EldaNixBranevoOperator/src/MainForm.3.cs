@@ -3,25 +3,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using EldaNix.Diagnostics.Debugging;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
-using EldaNix.Operator.Interfaces.Events;
 using EldaNix.Operator.Interfaces.Keyboard;
 using EldaNix.Operator.ImportExport;
 using EldaNix.SharedStructures;
 using EldaNix.SystemLicense;
-using EldaNix.SystemLog;
-using EldaNix.Branevo.Localization;
-using EldaNix.Branevo.Operator.Contacts;
 using EldaNix.Branevo.Operator.Controls;
-using EldaNix.Branevo.Operator.Localization;
 using EldaNix.Windows.Forms;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.PAM;
-using EldaNix.Branevo.Operator.Events;
 using EldaNix.Branevo.Operator.Settings;
-using Extensions.Localization;
 
 namespace EldaNix.Branevo.Operator
 {
@@ -43,7 +35,7 @@ namespace EldaNix.Branevo.Operator
                 return (bool)Invoke(new Func<IPage, bool>(ActivateFeatureControl), pageToActivate);
 
             // Lets jump to the destination.
-            _pamContainer.GoToPage(pageToActivate);
+            pamContainer.GoToPage(pageToActivate);
             return true;
         }
 
@@ -52,9 +44,9 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         public bool GoToDefaultView()
         {
-            if (_pamContainer is { })
+            if (pamContainer is { })
             {
-                if (_pamContainer.InvokeRequired == true)
+                if (pamContainer.InvokeRequired == true)
                 {
                     // The result is true once the call has been marshaled to the UI thread, not
                     // the result of the nested call.
@@ -62,9 +54,9 @@ namespace EldaNix.Branevo.Operator
                     return true;
                 }
 
-                _pamContainer.GoToDefaultPage();
+                pamContainer.GoToDefaultPage();
                 // A refresh after switching pages repaints the container with the default page.
-                _pamContainer.Refresh();
+                pamContainer.Refresh();
                 return true;
             }
             return false;
@@ -109,7 +101,7 @@ namespace EldaNix.Branevo.Operator
                 return false;
 
             // Lets see if we are already registered with this id or key
-            foreach (var key in _hotKeys)
+            foreach (var key in hotKeys)
             {
                 if (key is null)
                     continue;
@@ -126,7 +118,7 @@ namespace EldaNix.Branevo.Operator
                 // The hotkey is kept only when Windows accepts the registration. A combination
                 // already taken by another application is not stored.
                 if (Win32.RegisterHotKey(Handle, hotkey.Identifier, (int)hotkey.ModifierKeys, (int)hotkey.Key))
-                    _hotKeys.Add(hotkey);
+                    hotKeys.Add(hotkey);
             }
             catch (Exception x)
             {
@@ -150,16 +142,16 @@ namespace EldaNix.Branevo.Operator
                     // Lets see if we are already registered with this id or key
                     try
                     {
-                        for (var pos = 0; pos < _hotKeys.Count; pos++)
+                        for (var pos = 0; pos < hotKeys.Count; pos++)
                         {
-                            if (_hotKeys[pos] is { })
+                            if (hotKeys[pos] is { })
                             {
                                 // A hotkey matches only when both its identifier and its key are
                                 // equal. It is removed from the list before the Windows call, so a
                                 // failing call still leaves it unlisted.
-                                if ((_hotKeys[pos].Identifier == hotkey.Identifier) && (_hotKeys[pos].Key == hotkey.Key))
+                                if ((hotKeys[pos].Identifier == hotkey.Identifier) && (hotKeys[pos].Key == hotkey.Key))
                                 {
-                                    _hotKeys.RemoveAt(pos);
+                                    hotKeys.RemoveAt(pos);
                                     try
                                     {
                                         Win32.RegisterHotKey(Handle, hotkey.Identifier, 0, 0);
@@ -197,7 +189,7 @@ namespace EldaNix.Branevo.Operator
             if (InvokeRequired == true)
                 return (bool)Invoke(new Func<bool, bool>(ActivateSearchControls), setFocusToSearchTypeDrop);
 
-            if (_multiTextboxStrip == null)
+            if (searchTextboxStrip == null)
                 return false;
 
             // Focus is moved only when this form is already the active one, so other applications
@@ -205,16 +197,16 @@ namespace EldaNix.Branevo.Operator
             if (Form.ActiveForm != this)
                 return false;  // Without this it might steal focus from PQ and/or MS Outlook 14.
 
-            if (_multiTextboxStrip.Textboxes.Count < 1)
+            if (searchTextboxStrip.Textboxes.Count < 1)
                 return false;
 
             // Focus goes to the first box that has no search type value. If every box has one, the
             // first box gets focus.
-            var focusToControl = _multiTextboxStrip.Textboxes.FirstOrDefault(x => x.Value == null);
+            var focusToControl = searchTextboxStrip.Textboxes.FirstOrDefault(x => x.Value == null);
             if (focusToControl is { })
                 focusToControl.Focus();
             else
-                _multiTextboxStrip.Textboxes[0].Focus();
+                searchTextboxStrip.Textboxes[0].Focus();
 
             return true;
         }
@@ -231,12 +223,12 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            if (_multiTextboxStrip == null || _multiTextboxStrip.Textboxes.Count < 1)
+            if (searchTextboxStrip == null || searchTextboxStrip.Textboxes.Count < 1)
                 return;
 
             // Lets get our default search controls defined in our settings.
-            var keyValueItems = new List<KeyValuePair<string, KeyValueItem>>(_userSettings.DefaultSearchTypes.Count + 1);
-            keyValueItems.AddRange(_userSettings.DefaultSearchTypes.Select(x => new KeyValuePair<string, KeyValueItem>(x.Text, x)));
+            var keyValueItems = new List<KeyValuePair<string, KeyValueItem>>(userSettings.DefaultSearchTypes.Count + 1);
+            keyValueItems.AddRange(userSettings.DefaultSearchTypes.Select(x => new KeyValuePair<string, KeyValueItem>(x.Text, x)));
             // When every default entry has a value, the Phone search type is appended to the
             // user's default list and the method runs again with the extended list. This makes the
             // defaults change the user settings, not just the textboxes.
@@ -244,7 +236,7 @@ namespace EldaNix.Branevo.Operator
             {
                 if (_availableSearchTypes.FirstOrDefault(x => x.SearchType == WellKnownSearchType.Phone) is KeyValueItem searchTypePhone)
                 {
-                    _userSettings.DefaultSearchTypes.Add(searchTypePhone);
+                    userSettings.DefaultSearchTypes.Add(searchTypePhone);
                     ClearSearchInputToDefault(setFocus);
                     return;
                 }
@@ -263,20 +255,20 @@ namespace EldaNix.Branevo.Operator
                     (pair.Value.Text) = item.Text;
             }
 
-            _multiTextboxStrip.ReplaceTextboxes(keyValueItems);
+            searchTextboxStrip.ReplaceTextboxes(keyValueItems);
 
             // Lets pass in our autocomplete sources. - (Names, Numbers, Businesses/Alternate, MrsName)
-            RegisterAutoCompleteData(_autoCompleteSources.ToArray());
+            RegisterAutoCompleteData(_autoCompleteSearchSources.ToArray());
 
             // Lets reload our search type drop down.
             ReloadSearchTypesToUI();
 
             // Lets change our image to indicate pinned.
-            _addSearchInputBtn.Image = GetIconImage("SearchBar.Pinned", string.Empty);
+            btnPinSearchbarSettings.Image = GetThemeImage("SearchBar.Pinned", string.Empty);
             // Tag true marks the search bar as pinned, to match the pinned icon.
-            _addSearchInputBtn.Tag = true;
-            if (setFocus && _multiTextboxStrip.Textboxes.Count > 0)
-                _multiTextboxStrip.Textboxes[0].Focus();
+            btnPinSearchbarSettings.Tag = true;
+            if (setFocus && searchTextboxStrip.Textboxes.Count > 0)
+                searchTextboxStrip.Textboxes[0].Focus();
         }
 
         /// <summary>
@@ -399,10 +391,10 @@ namespace EldaNix.Branevo.Operator
                 return false;
 
             // A negative or out-of-range position appends the item at the end instead of throwing.
-            if (position < 0 || position >= _mainMenuStrip.Items.Count)
-                _mainMenuStrip.Items.Add(menuItem);
+            if (position < 0 || position >= menuStrip.Items.Count)
+                menuStrip.Items.Add(menuItem);
             else
-                _mainMenuStrip.Items.Insert(position, menuItem);
+                menuStrip.Items.Insert(position, menuItem);
 
             return true;
         }
@@ -435,7 +427,7 @@ namespace EldaNix.Branevo.Operator
             if (menuItem is null)
                 return false;
 
-            _mainMenuStrip.Items.Remove(menuItem);
+            menuStrip.Items.Remove(menuItem);
             return true;
         }
 
@@ -448,13 +440,13 @@ namespace EldaNix.Branevo.Operator
         /// <returns>True when registrated, otherwise false</returns>
         public bool RegisterQuickSettingsMenu(ToolStripMenuItem menu)
         {
-            _setViewMenuItem.DropDownItems.Add(menu);
+            settingsToolStripMenuItem.DropDownItems.Add(menu);
             return true;
         }
 
         public bool RemoveQuickSettingsMenu(ToolStripMenuItem menu)
         {
-            _setViewMenuItem.DropDownItems.Remove(menu);
+            settingsToolStripMenuItem.DropDownItems.Remove(menu);
             return true;
         }
 
@@ -463,10 +455,10 @@ namespace EldaNix.Branevo.Operator
             if (toolstripItem == null)
                 return false;
 
-            _mainToolbar.Items.Add(toolstripItem);
+            mainToolStrip.Items.Add(toolstripItem);
             // The main toolbar is visible only while it holds items, both after adding and after
             // removing.
-            this._mainToolbar.Visible = _mainToolbar.Items.Count > 0;
+            this.mainToolStrip.Visible = mainToolStrip.Items.Count > 0;
             return true;
         }
 
@@ -476,14 +468,14 @@ namespace EldaNix.Branevo.Operator
                 return false;
 
             // Ok.
-            _mainToolbar.Items.Remove(toolstripItem);
-            this._mainToolbar.Visible = _mainToolbar.Items.Count > 0;
+            mainToolStrip.Items.Remove(toolstripItem);
+            this.mainToolStrip.Visible = mainToolStrip.Items.Count > 0;
             return true;
         }
 
         public bool RegisterStatusbarItem(ToolStripItem toolstripItem, int preferedIndex)
         {
-            if (_mainStatusBar == null)
+            if (statusStrip == null)
                 return false;
 
             if (toolstripItem == null)
@@ -497,31 +489,31 @@ namespace EldaNix.Branevo.Operator
             else
             {
                 // Are we in the zone ?  
-                if (preferedIndex >= _mainStatusBar.Items.Count)
+                if (preferedIndex >= statusStrip.Items.Count)
                 {
-                    _mainStatusBar.Items.Add(toolstripItem);
+                    statusStrip.Items.Add(toolstripItem);
                     return true;
                 }
             }
 
             // Lets insert our item at the given index.
-            if (_mainStatusBar.Items.Count > 0)
-                _mainStatusBar.Items.Insert(preferedIndex, toolstripItem);
+            if (statusStrip.Items.Count > 0)
+                statusStrip.Items.Insert(preferedIndex, toolstripItem);
             else
-                _mainStatusBar.Items.Add(toolstripItem);
+                statusStrip.Items.Add(toolstripItem);
 
             return true;
         }
 
         public bool RemoveStatusbarItem(ToolStripItem toolstripItem)
         {
-            if (_mainStatusBar == null)
+            if (statusStrip == null)
                 return false;
 
             if (toolstripItem == null)
                 return false;
 
-            _mainStatusBar.Items.Remove(toolstripItem);
+            statusStrip.Items.Remove(toolstripItem);
             return true;
         }
 
@@ -542,7 +534,7 @@ namespace EldaNix.Branevo.Operator
                 toolbar.Renderer = colorTable != null ? new ToolStripProfessionalRenderer(colorTable) : new EldaNix.Windows.Forms.Rendering.CustomToolStripRenderer(EldaNix.Windows.Forms.Rendering.ColorProfile.ActiveProfile);
                 // New toolbars start hidden unless pinning is disabled.
                 if (!_disablePinned) toolbar.Visible = false;
-                _registeredToolBars.Add(toolbar);
+                toolStrips.Add(toolbar);
                 Controls.Add(toolbar);
                 int index = 0; // Default at index 0.
 
@@ -552,11 +544,11 @@ namespace EldaNix.Branevo.Operator
                     // Docking order follows the child index in Controls. Giving the toolbar the
                     // same index as the set-view tree, or as the status bar for bottom and right
                     // docks, fixes where it sits relative to that control.
-                    index = Controls.IndexOf(_setViewTree);
+                    index = Controls.IndexOf(navigationTree);
                 }
                 else if (toolbar.Dock == DockStyle.Bottom || toolbar.Dock == DockStyle.Right)
                 {
-                    index = Controls.IndexOf(_mainStatusBar);
+                    index = Controls.IndexOf(statusStrip);
                 }
 
                 Controls.SetChildIndex(toolbar, index);
@@ -595,7 +587,7 @@ namespace EldaNix.Branevo.Operator
                 foreach (var item in items)
                 {
                     // Lets see if we have contact card overrides to use.
-                    if (_machineSettings.ContactCardItems?.FirstOrDefault(x => x.SearchType == item.SearchType) is IContactCardItem customItem)
+                    if (machineSettings.ContactCardItems?.FirstOrDefault(x => x.SearchType == item.SearchType) is IContactCardItem customItem)
                     {
                         if (!string.IsNullOrEmpty(customItem.DisplayAs))
                             item.Text = customItem.DisplayAs;
@@ -606,9 +598,9 @@ namespace EldaNix.Branevo.Operator
 
                 // The search panel, the add-input button and the dropdown are shown only while at
                 // least one search type is available.
-                this.pnSearch.Visible =
-                    this._addSearchInputBtn.Visible =
-                        this._searchTypeDropDown.Enabled = _availableSearchTypes.Any();
+                this.txtSearch_Add.Visible =
+                    this.btnPinSearchbarSettings.Visible =
+                        this.searchTypePopup.Enabled = _availableSearchTypes.Any();
 
                 // Lets re-generate our UI if possible.
                 ReloadSearchTypesToUI();
@@ -624,10 +616,10 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private void ReloadSearchTypesToUI()
         {
-            if (_searchTypeDropDown == null)
+            if (searchTypePopup == null)
                 return;
 
-            var searchLvic = _searchTypeDropDown.Items;
+            var searchLvic = searchTypePopup.Items;
 
             /* WARNING:: 
             * Most UI updates must be done on the UI thread.
@@ -660,18 +652,18 @@ namespace EldaNix.Branevo.Operator
                             Tag = searchType
                         };
 
-                        _searchTypeDropDown.Items.Add(item);
+                        searchTypePopup.Items.Add(item);
                         break;
                 }
             }
 
-            if (_multiTextboxStrip is null || _multiTextboxStrip.Textboxes.Count < 1)
+            if (searchTextboxStrip is null || searchTextboxStrip.Textboxes.Count < 1)
                 return;
 
-            WriteToLog("ReloadSearchTypesToUI():: Got {0} boxes...", _multiTextboxStrip.Textboxes.Count);
+            WriteToLog("ReloadSearchTypesToUI():: Got {0} boxes...", searchTextboxStrip.Textboxes.Count);
 
             // Reloading the text property
-            foreach (var textbox in _multiTextboxStrip.Textboxes.ToArray())
+            foreach (var textbox in searchTextboxStrip.Textboxes.ToArray())
             {
                 if (textbox.Value is null)
                     continue;

@@ -27,13 +27,13 @@ namespace EldaNix.Branevo.Operator
             {
                 if (items == null || items.Length == 0)
                 {
-                    df.Enabled = false;
+                    searchTypePopup.Enabled = false;
                     return false;
                 }
-                if (df == null)
+                if (searchTypePopup == null)
                     return false;
 
-                ListView.ListViewItemCollection availableItems = df.Items;
+                ListView.ListViewItemCollection availableItems = searchTypePopup.Items;
                 // With an empty list nothing can be removed, but the call still counts as
                 // successful.
                 if (availableItems == null || !(availableItems.Count > 0))
@@ -49,8 +49,8 @@ namespace EldaNix.Branevo.Operator
                         // requested type, because of the break.
                         if (item.SearchType == kvi?.SearchType)
                         {
-                            di.Remove(kvi);
-                            df.Items.Remove(lviteritem);
+                            _availableSearchTypes.Remove(kvi);
+                            searchTypePopup.Items.Remove(lviteritem);
                             break;
                         }
                     }
@@ -60,9 +60,9 @@ namespace EldaNix.Branevo.Operator
                 var selecteditem = items.FirstOrDefault(p => p.Initial == true);
                 if (selecteditem != null)
                 {
-                    var foundTag = di.FirstOrDefault(p => p.IsMainSearchElement == true);
+                    var foundTag = _availableSearchTypes.FirstOrDefault(p => p.Initial == true);
                     if (foundTag != null)
-                        di.Remove(foundTag);
+                        _availableSearchTypes.Remove(foundTag);
                 }
                 return true;
             }
@@ -77,9 +77,9 @@ namespace EldaNix.Branevo.Operator
                 // Runs on every exit path, including the early returns and the catch, so the
                 // search list and its two companion controls are always enabled or hidden to match
                 // whether any search types remain in di.
-                bool hasSearchTypes = di.Any();
+                bool hasSearchTypes = _availableSearchTypes.Any();
 
-                df.Enabled = dg.Visible = dh.Visible = hasSearchTypes;
+                searchTypePopup.Enabled = txtSearch_Add.Visible = btnPinSearchbarSettings.Visible = hasSearchTypes;
             }
         }
         public bool RegisterActionNode(IEldaNixBase sender, TreeNode newNode)
@@ -90,30 +90,30 @@ namespace EldaNix.Branevo.Operator
             WriteToLog(LogLevels.HighVerbose,
                 "MainForm.FeatureSetEngine::RegisterActionNode() : Start");
             //
-            for (int i = 0; i < el.Nodes.Count; i++)
+            for (int i = 0; i < navigationTree.Nodes.Count; i++)
             {
                 // Only top-level nodes tagged with a FeatureSetBase can act as targets. A node is
                 // matched to the sender by comparing SettingsDocumentName.
-                if (el.Nodes[i].Tag == null)
+                if (navigationTree.Nodes[i].Tag == null)
                     continue;
-                if (!(el.Nodes[i].Tag is FeatureSetBase))
+                if (!(navigationTree.Nodes[i].Tag is FeatureSetBase))
                     continue;
                 //
-                FeatureSetBase cBase = (FeatureSetBase)el.Nodes[i].Tag;
+                FeatureSetBase cBase = (FeatureSetBase)navigationTree.Nodes[i].Tag;
                 if (cBase.BaseHandler.SettingsDocumentName != sender.SettingsDocumentName)
                     continue;
                 //
-                el.Nodes[i].Nodes.Add(newNode);
+                navigationTree.Nodes[i].Nodes.Add(newNode);
 
                 WriteToLog(LogLevels.HighVerbose,
                     "MainForm.FeatureSetEngine::RegisterActionNode() : Adding to target " + sender.SettingsDocumentName);
                 return true;
             }
             //
-            enableActionBar(true);
+            SetTreeViewVisible(true);
             // With no matching feature node, the node is still added at the top level, but the
             // method returns false to show it was not placed under its owner.
-            el.Nodes.Add(newNode);
+            navigationTree.Nodes.Add(newNode);
             //
             WriteToLog(LogLevels.HighVerbose,
                 "MainForm.FeatureSetEngine::RegisterActionNode() : End - NO Target Node Found");
@@ -125,25 +125,25 @@ namespace EldaNix.Branevo.Operator
             if (self == null || treeNode == null)
                 return false;
 
-            for (int i = 0; i < el.Nodes.Count; i++)
+            for (int i = 0; i < navigationTree.Nodes.Count; i++)
             {
-                if (el.Nodes[i].Tag == null)
+                if (navigationTree.Nodes[i].Tag == null)
                     continue;
 
-                FeatureSetBase cBase = (FeatureSetBase)el.Nodes[i].Tag;
+                FeatureSetBase cBase = (FeatureSetBase)navigationTree.Nodes[i].Tag;
                 if (cBase.BaseHandler.SettingsDocumentName != self.SettingsDocumentName)
                     continue;
 
                 // Only the first top-level node whose SettingsDocumentName matches is searched.
                 // The action bar is re-enabled only while top-level nodes remain.
-                el.Nodes[i].Nodes.Remove(treeNode);
+                navigationTree.Nodes[i].Nodes.Remove(treeNode);
                 //
-                enableActionBar(el.Nodes.Count > 0);
+                SetTreeViewVisible(navigationTree.Nodes.Count > 0);
 
                 return true;
             }
             //
-            enableActionBar(el.Nodes.Count > 0);
+            SetTreeViewVisible(navigationTree.Nodes.Count > 0);
             return false;
         }
         #endregion
@@ -153,7 +153,7 @@ namespace EldaNix.Branevo.Operator
 
         private bool SaveSettings(string file)
         {
-            if (ci && HasFeature(LoadedFeatures.IsReadOnly) == false)
+            if (ignoreSettings && HasFeature(LoadedFeatures.IsReadOnly) == false)
             {
                 WriteToLog(LogLevels.HighVerbose, "MainForm::SaveSettings() : Ignoring save request since the settings manager requested this");
                 return true;
@@ -164,7 +164,7 @@ namespace EldaNix.Branevo.Operator
                 // In this mode the settings file is also pushed to the PAM plugin's roaming
                 // profile. A failure there is only logged or swallowed and does not stop the local
                 // save below.
-                PluginBase presencePAM = ce.FirstOrDefault(p => p.Plugin is ITellusPAM);
+                PluginBase presencePAM = plugins.FirstOrDefault(p => p.Plugin is ITellusPAM);
                 try
                 {
                     if (presencePAM?.Plugin is ITellusPAM pam)
@@ -219,16 +219,16 @@ namespace EldaNix.Branevo.Operator
             settingsDlg.ButtonOk.Text = langSettingsDlg.GetString("ButtonOk.Text");
             settingsDlg.ButtonCancel.Text = langSettingsDlg.GetString("ButtonCancel.Text");
             settingsDlg.ReadOnlyMessage = langSettingsDlg.GetString("ReadOnlyMessage.Text");
-            settingsDlg.ValidateSettingsHandler += settingsDlg_ValidateSettings;
+            settingsDlg.ValidateSettingsHandler += _dotNetBarManager_ValidateSettingsHandler;
 
             var machineSettingsControl = new EldaNix.Branevo.Operator.Settings.Controls.MachineSettingsControl(langMachineSettings, langContactCard)
             {
-                MachineSettings = cd
+                MachineSettings = machineSettings
             };
 
             var userSettingsControl = new EldaNix.Branevo.Operator.Settings.Controls.UserSettingsControl(langUserSettings)
             {
-                UserSettings = cc
+                UserSettings = userSettings
             };
 
             SettingsControlInfo[] sci = new SettingsControlInfo[]
@@ -251,16 +251,16 @@ namespace EldaNix.Branevo.Operator
 
             // The built-in system and user pages are added first. Feature sets follow, then
             // plugins, and this order sets their order in the dialog.
-            AddControls(sci, settingsDlg);
+            AddSettingsControls(sci, settingsDlg);
 
-            foreach (var baseHandler in bx)
+            foreach (var baseHandler in featureSets)
             {
                 if (baseHandler.BaseHandler == null)
                     continue;
 
-                AddControls(baseHandler.BaseHandler, settingsDlg);
+                AddSettingsControls(baseHandler.BaseHandler, settingsDlg);
             }
-            foreach (var baseHandler in ce)
+            foreach (var baseHandler in plugins)
             {
                 if (baseHandler == null)
                     continue;
@@ -275,7 +275,7 @@ namespace EldaNix.Branevo.Operator
                 if (baseHandler.BaseHandler == null)
                     continue;
 
-                AddControls(baseHandler.BaseHandler, settingsDlg);
+                AddSettingsControls(baseHandler.BaseHandler, settingsDlg);
             }
 
             // Nothing is applied, audited or saved unless the dialog returns OK and reports at
@@ -321,25 +321,25 @@ namespace EldaNix.Branevo.Operator
                     {
                         // The edited settings replace cd and are handed to the contact card
                         // factory, so both read the same instance from here on.
-                        cd = (EldaNix.Branevo.Operator.Settings.MachineSettingsEx)con.MachineSettings;
+                        machineSettings = (EldaNix.Branevo.Operator.Settings.MachineSettingsEx)con.MachineSettings;
                         //
-                        ContactCardFactory.Instance.MachineSettings = cd;
+                        ContactCardFactory.Instance.MachineSettings = machineSettings;
 
-                        var documentForMachineSettings = EldaNix.Branevo.Operator.Settings.MachineSettingsEx.CreateSettingsDocument(cd);
-                        UpdateMachineSettingsDocument(documentForMachineSettings);
+                        var documentForMachineSettings = EldaNix.Branevo.Operator.Settings.MachineSettingsEx.CreateSettingsDocument(machineSettings);
+                        AddMachineSettings(documentForMachineSettings);
                         isMachineSettingsChanged = true;
 
-                        if (di.Any() == true)
+                        if (_availableSearchTypes.Any() == true)
                         {
                             var langSearchTypes = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.ContactCard.ContactCard));
 
                             //update local visible list
-                            foreach (KeyValueItem item in di)
+                            foreach (KeyValueItem item in _availableSearchTypes)
                             {
                                 // Search type captions follow the new contact card items. When an
                                 // item has no DisplayAs, the caption falls back to the localized
                                 // "WellKnownSearchType." resource for that type.
-                                var foundContactItem = cd.ContactCardItems?
+                                var foundContactItem = machineSettings.ContactCardItems?
                                         .FirstOrDefault(p => p.SearchType == item.SearchType);
                                 if (string.IsNullOrEmpty(foundContactItem?.DisplayAs) == false)
                                 {
@@ -351,11 +351,11 @@ namespace EldaNix.Branevo.Operator
                                 }
                             }
                             //
-                            SetActionBarElements();
+                            ReloadSearchTypesToUI();
                         }
                         //
                         if (SettingsHelper.CanWriteCallToAssociation() == true)
-                            SettingsHelper.WriteApplicationURIAssociations(cd.EnableCallTo, cd.EnablePamTo);
+                            SettingsHelper.WriteApplicationURIAssociations(machineSettings.EnableCallTo, machineSettings.EnablePamTo);
 
                         // Skips the plugin and feature-set lookup below, which would not match
                         // this built-in page.
@@ -380,27 +380,27 @@ namespace EldaNix.Branevo.Operator
 
                         // The size must be compared before ApplyUserSettings replaces the values
                         // in cc. After that call the two sides would always be equal.
-                        bool requiresReinitialization = ucControl.UserSettings.FontSize != cc.FontSize;
+                        bool requiresReinitialization = ucControl.UserSettings.FontSize != userSettings.FontSize;
 
-                        ApplyUserSettings(ucControl.UserSettings, false);
+                        SaveUserSettings(ucControl.UserSettings, false);
                         isUserSettingsChanged = true;
 
                         // These read cc after ApplyUserSettings, so they use the newly applied
                         // values.
-                        SettingsHelper.WriteAutoStartupApplicationEnabled(cc.AutoStart);
-                        SetPresenceSubscription(cc.BlfEnabled);
+                        SettingsHelper.WriteAutoStartupApplicationEnabled(userSettings.AutoStart);
+                        SetPresenceSubscription(userSettings.BlfEnabled);
                         if (requiresReinitialization == true)
                         {
                             // The font is rebuilt from the active profile's family at the new
                             // size, and then passed on to all handlers.
-                            SetApplicationFont(new System.Drawing.Font(ColorProfile.ActiveProfile.DefaultFont.FontFamily, cc.FontSize));
+                            SetApplicationFont(new System.Drawing.Font(ColorProfile.ActiveProfile.DefaultFont.FontFamily, userSettings.FontSize));
                         }
                         continue;
                     }
                 }
-                // A changed page belongs to a plugin when its SessionGuid equals the SessionId of
+                // A changed page belongs to a plugin when its Uid equals the UniqueUUID of
                 // an installed, enabled plugin. Otherwise it is looked up among the feature sets.
-                plugin = ce?.Where(p => p.UnInstalled == false && p.Disabled == false)?.Where(p => p.Plugin != null && p.Plugin.SessionId == cInfo.SessionGuid)?.FirstOrDefault();
+                plugin = plugins?.Where(p => p.UnInstalled == false && p.Disabled == false)?.Where(p => p.Plugin != null && p.Plugin.UniqueUUID == cInfo.Uid)?.FirstOrDefault();
                 if (plugin != null)
                 {
                     WriteToLog("SettingsDlg::Plugin '{0}' {1} settings changed...",
@@ -430,7 +430,7 @@ namespace EldaNix.Branevo.Operator
                             // changed for that scope.
                             if (document != null)
                             {
-                                UpdateMachineSettingsDocument(document);
+                                AddMachineSettings(document);
                                 isMachineSettingsChanged = true;
                             }
                         }
@@ -439,7 +439,7 @@ namespace EldaNix.Branevo.Operator
                             document = plugin.BaseHandler.OnRequestUserSettings(false);
                             if (document != null)
                             {
-                                UpdateUserSettingsDocument(document);
+                                AddFeatureIndexSettings(document);
                                 isUserSettingsChanged = true;
                             }
                         }
@@ -447,7 +447,7 @@ namespace EldaNix.Branevo.Operator
                 }
                 else
                 {
-                    featureSet = bx?.Where(p => p.BaseHandler != null)?.Where(p => p.BaseHandler.SessionId == cInfo.SessionGuid)?.FirstOrDefault();
+                    featureSet = featureSets?.Where(p => p.BaseHandler != null)?.Where(p => p.OperatorFeatureSet?.UniqueUUID == cInfo.Uid)?.FirstOrDefault();
                     if (featureSet != null)
                     {
                         WriteToLog("SettingsDlg::Feature '{0}' {1} settings changed...",
@@ -473,13 +473,13 @@ namespace EldaNix.Branevo.Operator
                             if (cInfo.Scope == SettingsScope.SystemWide)
                             {
                                 document = featureSet.BaseHandler.OnRequestMachineSettings(false);
-                                UpdateMachineSettingsDocument(document);
+                                AddMachineSettings(document);
                                 isMachineSettingsChanged = true;
                             }
                             if (cInfo.Scope == SettingsScope.User)
                             {
                                 document = featureSet.BaseHandler.OnRequestUserSettings(false);
-                                UpdateUserSettingsDocument(document);
+                                AddFeatureIndexSettings(document);
                                 isUserSettingsChanged = true;
                             }
                             continue;
@@ -496,13 +496,13 @@ namespace EldaNix.Branevo.Operator
                 {
                     WriteToLog("SettingsDlg::Saving machine settings...");
                     // The follow-up notification runs only when the save reports success.
-                    if (SettingsHelper.SaveMachineSettings(cb, true) == true)
+                    if (SettingsHelper.SaveMachineSettings(machineSettingsDocuments, true) == true)
                         wm_Settings_SaveMachineSettings();
                 }
                 if (isUserSettingsChanged == true)
                 {
                     WriteToLog("SettingsDlg::Saving user settings...");
-                    if (SettingsHelper.SaveUserSettings(ca) == true)
+                    if (SettingsHelper.SaveUserSettings(userSettingsDocuments) == true)
                         wm_Settings_SaveUserSettings();
                 }
             }
@@ -515,13 +515,13 @@ namespace EldaNix.Branevo.Operator
             // update contact card font
             EldaNix.Operator.ContactCard.ContactCardFactory.Instance.ApplyApplicationFont(appFont);
             //
-            foreach (FeatureSetBase baseHandler in bx)
+            foreach (FeatureSetBase baseHandler in featureSets)
             {
                 // Handlers without a BaseHandler are skipped. Contact cards get the font before
                 // any feature set or plugin.
                 baseHandler.BaseHandler?.OnApplicationFontChanged(ApplicationFont);
             }
-            foreach (PluginBase baseHandler in ce)
+            foreach (PluginBase baseHandler in plugins)
             {
                 baseHandler.BaseHandler?.OnApplicationFontChanged(ApplicationFont);
             }
@@ -551,14 +551,14 @@ namespace EldaNix.Branevo.Operator
             // first installed, enabled plugin that implements IMutableSearchableDirectory.
             if (HasFeature(LoadedFeatures.IsReadOnly) == true)
             {
-                var d = bx.FirstOrDefault(p => p.Enabled == true && p.BaseHandler is IMutableSearchableDirectory);
+                var d = featureSets.FirstOrDefault(p => p.Enabled == true && p.BaseHandler is IMutableSearchableDirectory);
                 //
                 if (d != null)
                     return (IMutableSearchableDirectory)d.BaseHandler;
 
                 return null;
             }
-            var task = ce.FirstOrDefault(p => p.Disabled == false && p.UnInstalled == false && p.Plugin is IMutableSearchableDirectory);
+            var task = plugins.FirstOrDefault(p => p.Disabled == false && p.UnInstalled == false && p.Plugin is IMutableSearchableDirectory);
             if (task != null)
             {
                 return (IMutableSearchableDirectory)task.Plugin;
@@ -574,14 +574,14 @@ namespace EldaNix.Branevo.Operator
         {
             if (HasFeature(LoadedFeatures.IsReadOnly) == true)
             {
-                var d = bx.FirstOrDefault(p => p.Enabled == true && p.BaseHandler is IMutableSearchableDirectory);
+                var d = featureSets.FirstOrDefault(p => p.Enabled == true && p.BaseHandler is IMutableSearchableDirectory);
                 //
                 if (d != null)
                     return d.BaseHandler;
 
                 return null;
             }
-            var task = ce.FirstOrDefault(p => p.Disabled == false && p.UnInstalled == false && p.Plugin is IMutableSearchableDirectory);
+            var task = plugins.FirstOrDefault(p => p.Disabled == false && p.UnInstalled == false && p.Plugin is IMutableSearchableDirectory);
             if (task != null)
             {
                 return task.BaseHandler;
@@ -603,26 +603,26 @@ namespace EldaNix.Branevo.Operator
         {
             if (items != null)
             {
-                cd.ContactCardItems = items;
+                machineSettings.ContactCardItems = items;
 
                 if (saveToFile == true)
                 {
                     // The false argument is a different mode from the true used after the settings
                     // dialog.
-                    SettingsHelper.SaveMachineSettings(cb, false);
+                    SettingsHelper.SaveMachineSettings(machineSettingsDocuments, false);
                 }
             }
         }
         private void SetPresenceSubscription(bool enablePresence)
         {
-            if (ce == null)
+            if (plugins == null)
                 return;
 
             PluginBase task = null;
 
             // Only the first presence plugin is taken. When it is disabled or uninstalled the
             // setting is dropped, even if another presence plugin exists.
-            task = ce.FirstOrDefault(p => p.Plugin is IPresenceHandler);
+            task = plugins.FirstOrDefault(p => p.Plugin is IPresenceHandler);
 
             if (task == null)
                 return;

@@ -11,12 +11,8 @@ namespace EldaNix.Branevo.Operator
     using EldaNix.Operator.Interfaces.ThirdParty;
     using EldaNix.Operator.UnifiedDirectoryExtension;
     using EldaNix.Presence.Base.Model;
-    using EldaNix.SharedMethods.Phone;
-    using EldaNix.SharedMethods.Reflection;
-    using EldaNix.SharedMethods.Windows;
     using EldaNix.SystemInfo;
     using EldaNix.Branevo.Operator.Dialogs;
-    using EldaNix.Branevo.Operator.Permissions;
     using EldaNix.Branevo.Operator.Settings;
     using EldaNix.Windows.Forms;
     using System;
@@ -26,7 +22,6 @@ namespace EldaNix.Branevo.Operator
     using System.Linq;
     using System.Reflection;
     using System.Windows.Forms;
-    using Branevo.Operator.Core;
     using ContactCardDetails = EldaNix.Operator.ContactCard.ContactCardDetails;
     using Enums = EldaNix.Operator.Interfaces.Enums;
     using Interfaces = EldaNix.Operator.Interfaces;
@@ -61,7 +56,7 @@ namespace EldaNix.Branevo.Operator
                 return;
 
             foreach (var controlInfo in settingsControlInfo)
-                controlInfo.Control.IsMultiInstance = cs;
+                controlInfo.Control.IsMultiInstance = AllowMultipleInstances;
 
             target.AddSettingsControls(settingsControlInfo);
         }
@@ -76,14 +71,14 @@ namespace EldaNix.Branevo.Operator
         /// <returns>Phone number in input box</returns>
         public string GetCurrentEnteredPhoneNumber()
         {
-            if (de.Textboxes.Count < 1)
+            if (searchTextboxStrip.Textboxes.Count < 1)
                 return string.Empty;
 
             // A textbox with a null Value has no search type and cannot be the phone box; when no
             // box is typed as phone, the first textbox's text is returned as the entered number.
-            var activePhoneBox = de.Textboxes.FirstOrDefault(f => f.Value != null && f.Value.SearchType == Enums.WellKnownSearchType.phone);
+            var activePhoneBox = searchTextboxStrip.Textboxes.FirstOrDefault(f => f.Value != null && f.Value.SearchType == Enums.WellKnownSearchType.phone);
 
-            return activePhoneBox?.Text ?? de.Textboxes[0].Text;
+            return activePhoneBox?.Text ?? searchTextboxStrip.Textboxes[0].Text;
         }
 
         /// <summary>
@@ -101,7 +96,7 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            if (de.Textboxes.Count < 1)
+            if (searchTextboxStrip.Textboxes.Count < 1)
                 return;
 
             // A null or empty value clears every textbox instead of writing an empty string into
@@ -110,13 +105,13 @@ namespace EldaNix.Branevo.Operator
             {
                 // Prefers the textbox whose search type is phone; FindIndex returns -1 when none
                 // matches, so the text then goes to the first textbox instead.
-                var index = de.Textboxes.FindIndex(e => e.Value != null && e.Value.SearchType == Enums.WellKnownSearchType.phone);
+                var index = searchTextboxStrip.Textboxes.FindIndex(e => e.Value != null && e.Value.SearchType == Enums.WellKnownSearchType.phone);
                 index = index < 0 ? 0 : index;
-                de.SetText(index, phoneNumberOrCriteria);
+                searchTextboxStrip.SetText(index, phoneNumberOrCriteria);
             }
             else
             {
-                de.ClearTextboxesInput();
+                searchTextboxStrip.ClearTextboxesInput();
             }
         }
 
@@ -127,10 +122,10 @@ namespace EldaNix.Branevo.Operator
         /// <returns>true if the item was found and activated successfully.</returns>
         public bool SelectSearchType(KeyValueItem item)
         {
-            if (de == null)
+            if (searchTextboxStrip == null)
                 return false;
 
-            if (de.Textboxes.Count < 1)
+            if (searchTextboxStrip.Textboxes.Count < 1)
                 return false;
 
             // The none search type cannot be selected, so it is rejected before any textbox is
@@ -141,7 +136,7 @@ namespace EldaNix.Branevo.Operator
             var index = 0;
             // The index only advances for textboxes that have a Value, so after a textbox with a
             // null Value is skipped, index no longer matches the textbox's position in the list.
-            foreach (var tb in de.Textboxes)
+            foreach (var tb in searchTextboxStrip.Textboxes)
             {
                 if (tb.Value == null)
                 {
@@ -150,20 +145,20 @@ namespace EldaNix.Branevo.Operator
 
                 if (tb.Value.SearchType == item.SearchType)
                 {
-                    de.UpdateTextboxData(index, item, item.Text);
-                    de.Textboxes[index].Focus();
+                    searchTextboxStrip.UpdateTextboxData(index, item, item.Text);
+                    searchTextboxStrip.Textboxes[index].Focus();
                     return true;
                 }
                 index++;
             }
 
             //When here no tb has filter...
-            de.ActiveTextboxIndex = 0;
-            de.UpdateTextboxData(de.ActiveTextboxIndex, item, item.Text);
-            de.Textboxes[de.ActiveTextboxIndex].Focus();
+            searchTextboxStrip.ActiveTextboxIndex = 0;
+            searchTextboxStrip.UpdateTextboxData(searchTextboxStrip.ActiveTextboxIndex, item, item.Text);
+            searchTextboxStrip.Textboxes[searchTextboxStrip.ActiveTextboxIndex].Focus();
 
-            dh.Image = "SearchBar.Unpinned".GetEmbeddedResource();
-            dh.Tag = false;
+            btnPinSearchbarSettings.Image = "SearchBar.Unpinned".GetEmbeddedResource();
+            btnPinSearchbarSettings.Tag = false;
             return true;
         }
 
@@ -181,14 +176,14 @@ namespace EldaNix.Branevo.Operator
             searchType = item;
             searchCriteria = sText;
 
-            if (de == null || de.Textboxes.Count < 1)
+            if (searchTextboxStrip == null || searchTextboxStrip.Textboxes.Count < 1)
                 return;
 
-            if (de.ActiveTextbox == null)
+            if (searchTextboxStrip.ActiveTextbox == null)
                 return;
 
-            searchCriteria = de.ActiveTextbox.Text;
-            searchType = de.ActiveTextbox.Value;
+            searchCriteria = searchTextboxStrip.ActiveTextbox.Text;
+            searchType = searchTextboxStrip.ActiveTextbox.Value;
         }
 
         /// <summary>
@@ -200,10 +195,10 @@ namespace EldaNix.Branevo.Operator
         {
             var lst = new List<SearchValue>();
 
-            if (de == null || de.Textboxes.Count == 0)
+            if (searchTextboxStrip == null || searchTextboxStrip.Textboxes.Count == 0)
                 return lst;
 
-            foreach (var tb in de.Textboxes)
+            foreach (var tb in searchTextboxStrip.Textboxes)
             {
                 if (tb.Value == null)
                 {
@@ -247,7 +242,7 @@ namespace EldaNix.Branevo.Operator
         {
             // The flag is raised before logging and shutdown, so any code that checks it during
             // teardown sees that an exit was requested.
-            this.bz = true;
+            this.isShuttingDown = true;
             WriteToLog(Interfaces.Enums.LogLevels.Error, (responsibleComponent?.SettingsDocumentName ?? " Unknown component") + " has requested that the application must exit");
             WriteToLog(Interfaces.Enums.LogLevels.Error, "Reason: " + reason);
 
@@ -273,13 +268,13 @@ namespace EldaNix.Branevo.Operator
         {
             get
             {
-                return de.ContainsFocus;
+                return searchTextboxStrip.ContainsFocus;
             }
             set
             {
                 if (value)
                 {
-                    de.SetFocus();
+                    searchTextboxStrip.SetFocus();
                 }
             }
         }
@@ -297,7 +292,7 @@ namespace EldaNix.Branevo.Operator
         /// <summary>
         /// Determines if this module can run multiple instances at the same time
         /// </summary>
-        public bool IsMultiInstance => cs;
+        public bool IsMultiInstance => AllowMultipleInstances;
 
         #region [ Misc ]
 
@@ -306,8 +301,8 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         public bool EditMode
         {
-            get => bj;
-            set => bj = value;
+            get => editMode;
+            set => editMode = value;
         }
 
         /// <summary>
@@ -319,12 +314,12 @@ namespace EldaNix.Branevo.Operator
             {
                 // The panel counts as shown only when both controls are visible; the setter always
                 // sets both together so they stay in step.
-                return eo.Visible && ep.Visible;
+                return rightPanel.Visible && rightSplitter.Visible;
             }
 
             set
             {
-                eo.Visible = ep.Visible = value;
+                rightPanel.Visible = rightSplitter.Visible = value;
             }
         }
 
@@ -340,12 +335,12 @@ namespace EldaNix.Branevo.Operator
         {
             get
             {
-                if (de == null || de.ActiveTextbox == null)
+                if (searchTextboxStrip == null || searchTextboxStrip.ActiveTextbox == null)
                     return Point.Empty;
 
                 // The textbox location is relative to its parent, so the converted point is only a
                 // screen point when the textbox sits directly on the form.
-                return PointToScreen(de.ActiveTextbox.Location);
+                return PointToScreen(searchTextboxStrip.ActiveTextbox.Location);
             }
         }
 
@@ -356,14 +351,14 @@ namespace EldaNix.Branevo.Operator
         {
             get
             {
-                if (de == null || de.ActiveTextbox == null)
+                if (searchTextboxStrip == null || searchTextboxStrip.ActiveTextbox == null)
                     return Size.Empty;
 
-                return de.ActiveTextbox.Size;
+                return searchTextboxStrip.ActiveTextbox.Size;
             }
             set
             {
-                de.Size = value;
+                searchTextboxStrip.Size = value;
             }
         }
 
@@ -372,23 +367,23 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         public Font CallAndSearchInputFont
         {
-            get => de.Font;
+            get => searchTextboxStrip.Font;
             set
             {
-                de.TextboxFont = value;
+                searchTextboxStrip.TextboxFont = value;
                 // The two side buttons are kept square to the input height, which can change with
                 // the new font, using a fixed width of 24.
-                if (dg != null)
-                    dg.Size = new Size { Height = de.Height, Width = 24 };
-                if (dh != null)
-                    dh.Size = new Size { Height = de.Height, Width = 24 };
+                if (txtSearch_Add != null)
+                    txtSearch_Add.Size = new Size { Height = searchTextboxStrip.Height, Width = 24 };
+                if (btnPinSearchbarSettings != null)
+                    btnPinSearchbarSettings.Size = new Size { Height = searchTextboxStrip.Height, Width = 24 };
             }
         }
 
         public Font ApplicationFont
         {
-            get => bk;
-            set => bk = value;
+            get => applicationFont;
+            set => applicationFont = value;
         }
 
         #endregion
@@ -454,11 +449,11 @@ namespace EldaNix.Branevo.Operator
         /// <returns>If the call is successfully placed, returns true. Otherwise, returns false if call-handling is disabled or if one of the provider components (driver / switch, etc) were unable to handle the call.</returns>
         public bool MakeCall()
         {
-            if (de.Textboxes.Count < 1)
+            if (searchTextboxStrip.Textboxes.Count < 1)
                 return false;
             // Always dials the first textbox's text, even when another textbox is the phone-typed
             // one.
-            return MakeCall(de.Textboxes[0].Text);
+            return MakeCall(searchTextboxStrip.Textboxes[0].Text);
         }
 
         /// <summary>
@@ -573,9 +568,9 @@ namespace EldaNix.Branevo.Operator
         {
             // Each plugin runs in its own try block, so one failing plugin is logged and the
             // remaining plugins are still notified.
-            if (ce == null || ce.Count <= 0)
+            if (plugins == null || plugins.Count <= 0)
                 return;
-            foreach (var item in ce)
+            foreach (var item in plugins)
             {
                 if (item.Disabled || item.UnInstalled)
                     continue;
@@ -608,7 +603,7 @@ namespace EldaNix.Branevo.Operator
 
             // Unlike NotifyCallEvent, ce is not checked for null here; the feature check is the
             // only guard before enumeration.
-            foreach (var item in ce)
+            foreach (var item in plugins)
             {
                 if (item.Disabled || item.UnInstalled)
                     continue;
@@ -640,7 +635,7 @@ namespace EldaNix.Branevo.Operator
             if (!HasFeature(Interfaces.Enums.LoadedFeatures.PluginPresenceLookup))
                 return;
 
-            foreach (var item in ce)
+            foreach (var item in plugins)
             {
                 if (item.Disabled || item.UnInstalled)
                     continue;
@@ -694,7 +689,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         public void InvokeUDSearch()
         {
-            InvokeSearchWindow(false);
+            InvokeAutoSearch(false);
         }
 
         /// <summary>
@@ -720,7 +715,7 @@ namespace EldaNix.Branevo.Operator
             // machine settings collection is written.
             AddMachineSettings(settingsToSave);
 
-            return SettingsHelper.SaveMachineSettings(cb, false);
+            return SettingsHelper.SaveMachineSettings(machineSettingsDocuments, false);
         }
 
         /// <summary>
@@ -729,24 +724,24 @@ namespace EldaNix.Branevo.Operator
         /// <param name="document"></param>
         private void AddMachineSettings(SettingsDocument document)
         {
-            var doc = cb;
+            var doc = machineSettingsDocuments;
             // The collection itself is the lock, so every writer must lock the same instance for
             // the replace-then-add to stay atomic.
             lock (doc)
             {
                 //Remove If exist
-                foreach (var existing in cb)
+                foreach (var existing in machineSettingsDocuments)
                 {
                     if (existing.Name == document.Name)
                     {
-                        cb.Remove(existing);
+                        machineSettingsDocuments.Remove(existing);
                         // The loop breaks right after Remove because changing the collection would
                         // make further enumeration throw; only the first same-named document is
                         // replaced.
                         break;
                     }
                 }
-                cb.Add(document);
+                machineSettingsDocuments.Add(document);
             }
         }
 
@@ -757,19 +752,19 @@ namespace EldaNix.Branevo.Operator
         private void AddFeatureIndexSettings(SettingsDocument document)
         {
             // The list is created on first use, so the lock target is never null.
-            var doc = ca ?? (ca = new List<SettingsDocument>());
+            var doc = userSettingsDocuments ?? (userSettingsDocuments = new List<SettingsDocument>());
             lock (doc)
             {
                 //Remove If exist
-                foreach (var existing in ca)
+                foreach (var existing in userSettingsDocuments)
                 {
                     if (existing.Name == document.Name)
                     {
-                        ca.Remove(existing);
+                        userSettingsDocuments.Remove(existing);
                         break;
                     }
                 }
-                ca.Add(document);
+                userSettingsDocuments.Add(document);
             }
         }
 
@@ -825,19 +820,19 @@ namespace EldaNix.Branevo.Operator
         public bool SaveToRoamingProfile(SettingsDocument settingsToSave)
         {
             //Remove If exist
-            foreach (var existing in ca)
+            foreach (var existing in userSettingsDocuments)
             {
                 if (existing.Name == settingsToSave.Name)
                 {
-                    ca.Remove(existing);
+                    userSettingsDocuments.Remove(existing);
                     break;
                 }
             }
-            ca.Add(settingsToSave);
+            userSettingsDocuments.Add(settingsToSave);
 
             // The full list of stored documents is serialised and written each time, not just the
             // changed document.
-            return StoreRoamingProfile(SettingsHelper.FeatureSetsSettingsToXML(ca.ToArray()));
+            return SaveSettings(SettingsHelper.FeatureSetsSettingsToXML(userSettingsDocuments.ToArray()));
         }
         public void Search(string searchFor, bool exactNumberMatch)
         {
@@ -847,13 +842,13 @@ namespace EldaNix.Branevo.Operator
         {
             var type = Interfaces.Enums.WellKnownSearchType.auto;
 
-            if (de != null)
+            if (searchTextboxStrip != null)
             {
-                var activeTb = de.ActiveTextbox;
+                var activeTb = searchTextboxStrip.ActiveTextbox;
                 var activeTbValue = activeTb?.Value;
 
                 if (activeTbValue != null)
-                    type = de.ActiveTextbox.Value.SearchType;
+                    type = searchTextboxStrip.ActiveTextbox.Value.SearchType;
             }
 
             Search(type, searchFor, exactNumberMatch, callback);

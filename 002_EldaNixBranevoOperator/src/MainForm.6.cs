@@ -14,32 +14,22 @@ namespace EldaNix.Branevo.Operator
     using System.Timers;
     using System.Windows.Forms;
     using EldaNix.Extensions;
-    using EldaNix.Operator.Attributes;
-    using EldaNix.Operator.Controls;
-    using EldaNix.Operator.Dialogs;
     using EldaNix.Operator.ImportExport;
     using EldaNix.Operator.Interfaces;
     using EldaNix.Operator.Interfaces.Enums;
     using EldaNix.Operator.Interfaces.EventSink;
     using EldaNix.Operator.Interfaces.EventSink.Callhandling;
     using EldaNix.Operator.Interfaces.EventSink.PAM;
-    using EldaNix.Operator.Interfaces.EventSink.Search;
     using EldaNix.Operator.Interfaces.Features;
-    using EldaNix.Operator.Interfaces.Features.Settings;
     using EldaNix.Operator.Interfaces.Keyboard;
     using EldaNix.Operator.Interfaces.Storage;
     using EldaNix.Operator.Interfaces.ThirdParty;
-    using EldaNix.Operator.PAM;
-    using EldaNix.Operator.PAM.UI;
-    using EldaNix.Operator.Search;
     using EldaNix.Operator.UnifiedDirectory;
     using EldaNix.Operator.UnifiedDirectoryExtension;
     using EldaNix.Presence.Base.Enums;
     using EldaNix.Presence.Base.Model;
     using EldaNix.SharedStructures.DataObjects;
-    using EldaNix.Branevo.Operator.Culture;
     using EldaNix.Branevo.Operator.Settings;
-    using EldaNix.Windows.Forms.Extensions;
     using EldaNix.Windows.Forms.PAM;
     using EldaNix.Windows.Forms.Rendering;
     using Timer = System.Timers.Timer;
@@ -66,10 +56,6 @@ namespace EldaNix.Branevo.Operator
         private readonly string _appLogPath = string.Empty;
         private readonly List<KeyValueItem> _assemblyPublicKeys = new List<KeyValueItem>();
         private IContainer components = null;
-        private ToolStripMenuItem toolStripMenuItem1 = null;
-        private ToolStripMenuItem toolStripMenuItem2 = null;
-        private ToolStripMenuItem toolStripMenuItem3 = null;
-        private ToolStripMenuItem toolStripMenuItem4 = null;
 
         #endregion
 
@@ -90,24 +76,25 @@ namespace EldaNix.Branevo.Operator
 
             InitializeComponent();
 
-            _logLevel = logLevel;
+            this.logLevel = logLevel;
             // Every level other than Normal counts as verbose, including TraceCaller.
             _verboseDebugging = (logLevel != LogLevels.Normal);
             _callTo = callTo;
             _pamTo = pamTo;
-            _instanceAllowMultiple = multiInstance;
-            _settingsCulture = CultureInfo.CurrentUICulture;
+            AllowMultipleInstances = multiInstance;
+            currentCulture = CultureInfo.CurrentUICulture;
 
             // One-shot timer: AutoReset is false, so OnApplicationClosed runs once, about 1000 ms
             // after Start, on a thread-pool thread rather than the UI thread.
             _callLogoutTimer = new Timer(1000) { AutoReset = false };
             _callLogoutTimer.Elapsed += OnApplicationClosed;
+            _searchTimer.Elapsed += OnSearchTimerElapsed;
 
-            _dynamicSearchActionsInfo = new List<Tuple<string, WellKnownSearchType>>();
-            _panePaintedColors = new Dictionary<string, ColorProfile>();
-            _cachedThemeImagesPerPane = new Dictionary<string, Dictionary<string, Image>>();
+            _queryInfoQueue = new List<Tuple<string, WellKnownSearchType>>();
+            colorProfiles = new Dictionary<string, ColorProfile>();
+            themeImages = new Dictionary<string, Dictionary<string, System.Drawing.Image>>();
 
-            _appLogPath = GetApplicationLogPath();
+            _appLogPath = GetLogPath();
             _appDataPath = GetApplicationDataPath();
 
             // User-scope files are copied only when the data folder does not exist yet. An
@@ -119,12 +106,12 @@ namespace EldaNix.Branevo.Operator
                 try
                 {
                     Directory.CreateDirectory(_appDataPath);
-                    Utilities.CopyUserScopeFiles(GetStartupPath(), _appDataPath);
+                    Utilities.CopyUserScopeFiles(Application.StartupPath, _appDataPath);
                 }
                 catch { }
             }
 
-            _tlw = new Diagnostics.TraceLogWriter($"FilePath={_appLogPath}")
+            traceLogWriter = new Diagnostics.TraceLogWriter($"FilePath={_appLogPath}")
             {
                 ShowThread = true,
                 ShowTime = true
@@ -132,31 +119,31 @@ namespace EldaNix.Branevo.Operator
 
             // Only TraceCaller adds the calling method to each trace line. Other levels log thread
             // and time only.
-            if (_logLevel == LogLevels.TraceCaller)
-                _tlw.ShowCaller = true;
+            if (this.logLevel == LogLevels.TraceCaller)
+                traceLogWriter.ShowCaller = true;
 
             // Once this listener is registered, every Trace.WriteLine in the process also goes to
             // the application log file, not only this form's writes.
-            Trace.Listeners.Add(_tlw);
+            Trace.Listeners.Add(traceLogWriter);
             
-            _resourceMainMenu = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.MainForm.MainMenu));
-            _crouresAuditDialog = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.Dialogs.AuditDlg));
+            resources = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.MainForm.MainMenu));
+            extraResources = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.Dialogs.AuditDlg));
             
 
             // A null list becomes an empty one, so later code can enumerate the settings without a
             // null check.
-            _allUserSettings = allUserSettings ?? new List<SettingsDocument>(10);
+            userSettingsDocuments = allUserSettings ?? new List<SettingsDocument>(10);
             _userOnlySettings = new List<SettingsDocument>(10);
-            _operatorSettings = new UserSettings();
-            _machineSettings = new MachineSettingsEx();
-            _hotKeys = new List<HotKey>(5);
+            userSettings = new UserSettings();
+            machineSettings = new MachineSettingsEx();
+            hotKeys = new List<HotKey>(5);
 
-            _featuresCollection = new List<FeatureSetBase>(4);
-            _plugins = new List<PluginBase>(5);
+            featureSets = new List<FeatureSetBase>(4);
+            plugins = new List<PluginBase>(5);
 
-            _allToolStrips = new List<ToolStrip>();
+            toolStrips = new List<ToolStrip>();
 
-            _privateFontCollection = new PrivateFontCollection();
+            privateFonts = new PrivateFontCollection();
 
             //Init
             WelcomeMessageEx.Visible = WelcomeMessage.Visible = false;
@@ -168,11 +155,11 @@ namespace EldaNix.Branevo.Operator
             _plugionDepLoader.Renderer = new CustomToolStripRenderer(ColorProfile.ActiveProfile);
 
             if (_verboseDebugging)
-                Trace.WriteLine("Starting application with log level " + _logLevel);
+                Trace.WriteLine("Starting application with log level " + this.logLevel);
 
             // Fonts and the audit writer are loaded last, after the trace listener exists, so
             // their failures can be logged.
-            this.LoadActiveTheme();
+            this.ApplyColorProfile();
             this.LoadPrivateFonts();
             this.LoadAuditLogWriter();
         }
@@ -194,7 +181,7 @@ namespace EldaNix.Branevo.Operator
                 if (files.Length == 0) return;
 
                 foreach (var file in files)
-                    _privateFontCollection.AddFontFile(file);
+                    privateFonts.AddFontFile(file);
             }
             catch (Exception ex)
             {
@@ -206,7 +193,7 @@ namespace EldaNix.Branevo.Operator
         {
             // Matches the family name exactly, case included. Only fonts loaded by
             // LoadPrivateFonts are found, never installed system fonts.
-            var fontInfo = _privateFontCollection.Families.FirstOrDefault(f => f.Name == fontName);
+            var fontInfo = privateFonts.Families.FirstOrDefault(f => f.Name == fontName);
 
             // Callers get null, not a fallback font, when the family is not loaded.
             if (fontInfo == null) return null;
@@ -225,13 +212,13 @@ namespace EldaNix.Branevo.Operator
             var ext = "log";
             // The audit files go to an "Audit" subfolder of the log path. The exception file stays
             // in the log path itself as AuditEx.log.
-            var filePath = Path.Combine(GetApplicationLogPath(), "Audit");
-            var exceptionLogFilePath = Path.Combine(GetApplicationLogPath(), "AuditEx.log");
+            var filePath = Path.Combine(GetLogPath(), "Audit");
+            var exceptionLogFilePath = Path.Combine(GetLogPath(), "AuditEx.log");
 
             // The parameter string is comma-separated key=value pairs. HistoryFiles={1}
             // interpolates to "HistoryFiles=1". A comma inside a path would break the parsing.
             var loggerParams = $"FileName={file},FileExtension={ext},FilePath={filePath},ExceptionFileName={exceptionLogFilePath},HistoryFiles={1}";
-            _auditLog = new Diagnostics.TraceLogWriter(loggerParams);
+            _auditWriter = new Diagnostics.TraceLogWriter(loggerParams);
         }
 
         /// <summary>
@@ -294,7 +281,7 @@ namespace EldaNix.Branevo.Operator
         {
             // Only the first loaded directory plugin is used. It returns an empty string, not
             // null, when none is loaded.
-            var directoryPlugin = _plugins?.FirstOrDefault(p => p.Plugin is IEldaNixDirectoryPlugin);
+            var directoryPlugin = plugins?.FirstOrDefault(p => p.Plugin is IEldaNixDirectoryPlugin);
 
             if (directoryPlugin == null) return string.Empty;
 
@@ -315,14 +302,14 @@ namespace EldaNix.Branevo.Operator
 
         public event KeyPressEventHandler OnCallNSearchInputKeyPress
         {
-            add { _callNSearchInput.OnTextboxKeyPress += value; }
-            remove { _callNSearchInput.OnTextboxKeyPress -= value; }
+            add { searchTextboxStrip.OnTextboxKeyPress += value; }
+            remove { searchTextboxStrip.OnTextboxKeyPress -= value; }
         }
 
         public event EventHandler OnCallNSearchInputTextChanged
         {
-            add { _callNSearchInput.OnTextboxTextChanged += value; }
-            remove { _callNSearchInput.OnTextboxTextChanged -= value; }
+            add { searchTextboxStrip.OnTextboxTextChanged += value; }
+            remove { searchTextboxStrip.OnTextboxTextChanged -= value; }
         }
 
         public event EventHandler OnApplicationRecivesFocus
@@ -393,7 +380,7 @@ namespace EldaNix.Branevo.Operator
 
             // Every enabled, installed presence handler with satisfied dependencies is notified.
             // One that throws does not stop the others.
-            foreach (var plugin in _plugins)
+            foreach (var plugin in plugins)
             {
                 if (!(plugin.Plugin is IPresenceHandler)) continue;
                 if (plugin.Disabled || plugin.UnInstalled) continue;
@@ -418,7 +405,7 @@ namespace EldaNix.Branevo.Operator
 
             if (!HasFeature(LoadedFeatures.Presence)) return;
 
-            foreach (var plugin in _plugins)
+            foreach (var plugin in plugins)
             {
                 if (!(plugin.Plugin is IPresenceHandler)) continue;
                 if (plugin.Disabled || plugin.UnInstalled) continue;
@@ -441,9 +428,9 @@ namespace EldaNix.Branevo.Operator
 
             WriteToLog("Operator::ExportBLFDevice()::{0} items...", new object[] { devices.Length });
 
-            _blfDevices = devices;
+            blfStates = devices;
             // BLF counts as enabled only while at least one device has been exported.
-            _operatorSettings.BlfEnabled = devices.Length != 0;
+            userSettings.BlfEnabled = devices.Length != 0;
         }
 
         public void StartBLFMonitor(StatusData[] deviceInfo)
@@ -454,7 +441,7 @@ namespace EldaNix.Branevo.Operator
             {
                 // Only the first feature set that implements IPresenceProvider receives the
                 // request. Feature sets after it are never asked.
-                foreach (var featureSet in _featuresCollection)
+                foreach (var featureSet in featureSets)
                 {
                     var presenceProvider = featureSet.OperatorFeatureSet as IPresenceProvider;
                     if (presenceProvider == null) continue;
@@ -472,7 +459,7 @@ namespace EldaNix.Branevo.Operator
 
             try
             {
-                foreach (var featureSet in _featuresCollection)
+                foreach (var featureSet in featureSets)
                 {
                     var presenceProvider = featureSet.OperatorFeatureSet as IPresenceProvider;
                     if (presenceProvider == null) continue;
@@ -490,7 +477,7 @@ namespace EldaNix.Branevo.Operator
 
             try
             {
-                foreach (var featureSet in _featuresCollection)
+                foreach (var featureSet in featureSets)
                 {
                     var presenceProvider = featureSet.OperatorFeatureSet as IPresenceProvider;
                     if (presenceProvider == null) continue;
@@ -512,10 +499,10 @@ namespace EldaNix.Branevo.Operator
             {
                 // Created on first access and reused after that. The proposal handler is resolved
                 // only at that moment, so a plugin loaded later is not picked up.
-                if (_unifiedDirectoryAccess == null)
-                    _unifiedDirectoryAccess = new ProposeNewContactHandler(GetPlugin<IPersonalDirectoryProposalHandler>());
+                if (unifiedDirectoryAccess == null)
+                    unifiedDirectoryAccess = new ProposeNewContactHandler(GetPlugin<IPersonalDirectoryProposalHandler>());
 
-                return _unifiedDirectoryAccess;
+                return unifiedDirectoryAccess;
             }
         }
 
@@ -525,7 +512,7 @@ namespace EldaNix.Branevo.Operator
             {
                 // A null plugin list means plugins are not loaded yet, and the answer is "no
                 // contact center".
-                if (_plugins == null) return null;
+                if (plugins == null) return null;
 
                 try
                 {
@@ -544,7 +531,7 @@ namespace EldaNix.Branevo.Operator
             get
             {
                 // Empty rather than null when no contact center plugin is present or it throws.
-                if (_plugins == null) return string.Empty;
+                if (plugins == null) return string.Empty;
 
                 try
                 {
@@ -560,7 +547,7 @@ namespace EldaNix.Branevo.Operator
 
         public bool InvokeCallAction(ICallAction action)
         {
-            if (_plugins == null) return false;
+            if (plugins == null) return false;
 
             try
             {
@@ -636,7 +623,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private T GetPlugin<T>() where T : class
         {
-            var plugin = _plugins.FirstOrDefault(p => p.Plugin is T);
+            var plugin = plugins.FirstOrDefault(p => p.Plugin is T);
 
             return plugin?.Plugin as T;
         }
@@ -650,7 +637,7 @@ namespace EldaNix.Branevo.Operator
 
             // Each audit entry is serialized to JSON and encrypted on its own, then written as one
             // line. The log can therefore be read entry by entry.
-            _auditLog.WriteLine(AuditInfo.Encrypt(audit.ToJson()));
+            _auditWriter.WriteLine(AuditInfo.Encrypt(audit.ToJson()));
         }
     }
 }

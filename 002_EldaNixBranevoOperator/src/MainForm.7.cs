@@ -13,40 +13,24 @@ using System.Web.Services.Protocols;
 using System.Windows.Forms;
 
 using EldaNix.Common;
-using EldaNix.Common.Helpers;
-using EldaNix.Operator.ContactCard.Storage;
-using EldaNix.Operator.ContactCard.Storage.ContactCardStorage;
 using EldaNix.Operator.ImportExport.Export;
 using EldaNix.Operator.ImportExport.Import;
 using EldaNix.Operator.Interfaces;
-using EldaNix.Operator.Interfaces.CDR;
-using EldaNix.Operator.Interfaces.Diagnostics;
-using EldaNix.Operator.Interfaces.DomainModel;
 using EldaNix.Operator.Interfaces.Enums;
-using EldaNix.Operator.Interfaces.ExtendedCallDisplay;
 using EldaNix.Operator.Interfaces.Features;
-using EldaNix.Operator.Interfaces.Notifications;
 using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.UnifiedDirectoryExtension;
-using EldaNix.SharedStructures.Configuration;
-using EldaNix.SharedStructures.DataBaseStructure;
-using EldaNix.SharedStructures.DB;
-using EldaNix.SharedStructures.Enums.Logger;
 using EldaNix.SystemInfo;
 using EldaNix.SystemLicense;
 using EldaNix.Branevo.Operator.Controls;
-using EldaNix.Branevo.Operator.Helpers.CleanupService;
 using EldaNix.Branevo.Operator.Positioning;
 using EldaNix.Branevo.Operator.Settings;
-using EldaNix.Branevo.Operator.Update;
 using EldaNix.Windows.Forms;
-using EldaNix.Windows.Forms.Cultures;
 using EldaNix.Windows.Forms.Dialogs;
 using EldaNix.Windows.Forms.PAM;
 using EldaNix.Windows.Forms.Rendering;
-using EldaNix.Windows.Forms.WebBrowser;
 
 namespace EldaNix.Branevo.Operator
 {
@@ -61,8 +45,8 @@ namespace EldaNix.Branevo.Operator
             {
                 WriteToLog("Stopping import/exporters...");
 
-                this.dj?.Dispose();
-                this.dk?.Dispose();
+                this.exporter?.Dispose();
+                this.importer?.Dispose();
             }
             catch
             {
@@ -76,7 +60,7 @@ namespace EldaNix.Branevo.Operator
         protected override void OnResizeEnd(EventArgs e)
         {
             base.OnResizeEnd(e);
-            this.db?.Refresh();
+            this.pamContainer?.Refresh();
         }
 
         /// <summary>
@@ -88,11 +72,11 @@ namespace EldaNix.Branevo.Operator
             base.OnSizeChanged(e);
 
             //Send the size changed event to the parent container
-            if (this.db != null && this.WindowState != FormWindowState.Minimized)
+            if (this.pamContainer != null && this.WindowState != FormWindowState.Minimized)
             {
                 this.WriteToLog(LogLevels.DebugNonCrit,
                     "MainWindow::OnSizeChanged() : Sending custom resize event to Pam Container");
-                this.db.Refresh();
+                this.pamContainer.Refresh();
             }
         }
 
@@ -107,11 +91,11 @@ namespace EldaNix.Branevo.Operator
             // the form suspended.
             this.SuspendLayout();
 
-            this.ApplyCulture(culture);
+            this.ApplicationCulture_ApplicationCultureChanged(culture);
 
-            if (this.cc != null)
+            if (this.userSettings != null)
             {
-                this.cc.ApplicationCulture = culture;
+                this.userSettings.ApplicationCulture = culture;
             }
 
             try
@@ -132,7 +116,7 @@ namespace EldaNix.Branevo.Operator
                     }
                 }
 
-                foreach (var pl in this.ce)
+                foreach (var pl in this.plugins)
                 {
                     // Plugins without a base handler, or without a running form, are not told
                     // about the culture change.
@@ -162,7 +146,7 @@ namespace EldaNix.Branevo.Operator
                 }
 
                 // Runs last so the main UI is translated after every handler has switched culture.
-                this.TranslateUi(keepCultureLayout);
+                this.ApplyLocalizedResources(keepCultureLayout);
             }
             catch (Exception e)
             {
@@ -181,7 +165,7 @@ namespace EldaNix.Branevo.Operator
         private Assembly OnSatelliteAssemblyRequired(object sender, ResolveEventArgs args)
         {
             //Find matching assembly
-            return this.cf.FirstOrDefault(a => a.GetName().Name == args.Name);
+            return this._externalAssemblies.FirstOrDefault(a => a.GetName().Name == args.Name);
         }
 
         /// <summary>
@@ -223,7 +207,7 @@ namespace EldaNix.Branevo.Operator
                 {
                     // Stop loading as soon as the interrupt flag is set; the method returns before
                     // ResumeLayout, so layout stays suspended in that case.
-                    if (this.bz) return;
+                    if (this.isShuttingDown) return;
 
                     this.WriteToLog(LogLevels.Verbose, "Working with feature type '" + feature.Feature + "': " +
                                                        feature.Name + ", Version: " + feature.Version);
@@ -312,18 +296,17 @@ namespace EldaNix.Branevo.Operator
 
             // A plugin counts as licensed only when id, name and version all match a licensed
             // entry, so a new plugin version needs a matching license entry.
-            return this.dw.Plugins.Any(plug =>
-                plug.Id == plugin.UniqueUUID && plug.Name == plugin.Name && plug.Version == plugin.Version
+            return this.license.Plugins.Any(plug =>
+                plug.Identifier == plugin.UniqueUUID && plug.Name == plugin.Name && plug.Value == plugin.Version
             );
         }
 
-        private bool IsFeatureLicensed(IEldaNixBase feature)
+        private bool IsFeatureLicensed(FeatureSetBase feature)
         {
-            // Same three-part match as for plugins, but the id comes from the feature's operator
-            // feature set rather than from the feature itself.
-            return this.dw.Features.Any(feat =>
-                feat.Id == feature.OperatorFeatureSet.UniqueUUID && feat.Name == feature.Name &&
-                feat.Version == feature.Version
+            // Same three-part match as for plugins, taken from the set's operator feature.
+            return this.license.Features.Any(feat =>
+                feat.Identifier == feature.OperatorFeatureSet.UniqueUUID && feat.Name == feature.OperatorFeatureSet.Name &&
+                feat.Value == feature.OperatorFeatureSet.Version
             );
         }
 
@@ -334,10 +317,10 @@ namespace EldaNix.Branevo.Operator
         {
             // The menu is built only when at least one feature set has been added; otherwise the
             // language item is never inserted.
-            if (this.bx != null && this.bx.Count > 0)
+            if (this.featureSets != null && this.featureSets.Count > 0)
             {
                 var languages = new List<string>(50);
-                foreach (var set in this.bx)
+                foreach (var set in this.featureSets)
                 {
                     if (set.BaseHandler == null || set.BaseHandler.SupportedCultures == null)
                         continue;
@@ -353,7 +336,7 @@ namespace EldaNix.Branevo.Operator
                     }
                 }
 
-                this.ex.DropDownItemClicked += this.OnLanguageSelect;
+                this._mnuLanguages.DropDownItemClicked += this.OnContextMenuLanguagesClicked;
 
                 //Build a list of cultures for sorting...
                 var cultureList = new List<CultureInfo>(languages.Count);
@@ -384,7 +367,7 @@ namespace EldaNix.Branevo.Operator
                             Tag = culture
                         };
 
-                        this.ex.DropDownItems.Add(language);
+                        this._mnuLanguages.DropDownItems.Add(language);
                     }
                     catch
                     {
@@ -392,7 +375,7 @@ namespace EldaNix.Branevo.Operator
                 }
 
                 // Inserted at index 1, so the parent menu must already contain at least one item.
-                this.eg.DropDownItems.Insert(1, this.ex);
+                this.settingsToolStripMenuItem.DropDownItems.Insert(1, this._mnuLanguages);
             }
         }
 
@@ -438,8 +421,8 @@ namespace EldaNix.Branevo.Operator
             if (plugins == null || plugins.Count < 0)
                 return;
 
-            if (this.ce == null)
-                this.ce = new List<PluginBase>(plugins.Count);
+            if (this.plugins == null)
+                this.plugins = new List<PluginBase>(plugins.Count);
 
             try
             {
@@ -471,25 +454,25 @@ namespace EldaNix.Branevo.Operator
                     // so later code that walks the list must allow for that.
                     if (pItem is IEldaNixPlugin)
                     {
-                        this.ce.Add(new PluginBase((IEldaNixBase)pItem, pItem));
+                        this.plugins.Add(new PluginBase((IEldaNixBase)pItem, pItem));
 
                         if (pItem is IEldaNixKeyboardPlugin)
                         {
                             this.WriteToLog(LogLevels.Fatal,
                                 "OnPluginsLoaded(): Assigning notification port {0} to keyboard plugin",
-                                this.cz);
-                            ((IEldaNixKeyboardPlugin)pItem).CallBackUdpPort = this.cz;
+                                this.keyboardCallbackPort);
+                            ((IEldaNixKeyboardPlugin)pItem).CallBackUdpPort = this.keyboardCallbackPort;
                         }
                     }
                     else
                     {
                         if (pItem is IEldaNixBase)
                         {
-                            this.ce.Add(new PluginBase((IEldaNixBase)pItem, pItem));
+                            this.plugins.Add(new PluginBase((IEldaNixBase)pItem, pItem));
                         }
                         else
                         {
-                            this.ce.Add(new PluginBase(null, pItem));
+                            this.plugins.Add(new PluginBase(null, pItem));
                         }
                     }
                 }
@@ -500,19 +483,19 @@ namespace EldaNix.Branevo.Operator
             }
 
             // Checks for one particular plugin by its fixed UUID; the result is kept in a flag.
-            this.cy = this.HasSpecificPluginByUUID("4F188217-7F74-41DD-ABE9-3FA5AC6105D9");
+            this.streamDeckPluginLoaded = this.HasSpecificPluginByUUID("4F188217-7F74-41DD-ABE9-3FA5AC6105D9");
 
             // Settings are applied before the unified directory is built, because the order of
             // later steps depends on state loaded here.
-            this.ApplyUserSettings(string.Empty, this.ca);
+            this.ApplyUserSettings(string.Empty, this.userSettingsDocuments);
 
             this.LoadUnifiedDirectory();
-            this.UpdateSearchCriteriaForms();
+            this.ReloadSearchTypesToUI();
             this.InternalState(OperatorInternalState.HandlersLoaded);
 
             // The startup font is applied only when the flag is not set; the HandlersLoaded font
             // is always applied after the plugin forms exist.
-            if (!this.fe)
+            if (!this.isMigrating)
                 this.ApplyFont(OperatorInternalState.Startup);
             this.ApplyPAMSettings();
             this.InitializePluginForms();
@@ -521,7 +504,7 @@ namespace EldaNix.Branevo.Operator
             this.ApplyUserSettingsGui();
 
             // Marks plugin loading as finished; this is set even when loading some plugins failed.
-            this.cj = true;
+            this.pluginsLoaded = true;
         }
 
         /// <summary>
@@ -535,7 +518,7 @@ namespace EldaNix.Branevo.Operator
                 return;
 
             var plugin =
-                this.ce.FirstOrDefault(o => o.Plugin is IPam);
+                this.plugins.FirstOrDefault(o => o.Plugin is IPam);
 
             if (plugin?.Plugin is IPam pamPlugin)
             {
@@ -561,7 +544,7 @@ namespace EldaNix.Branevo.Operator
             // directory never lists itself as a source.
             var listOfSearchableDirectories = this.GetSearchableDirectories();
 
-            listOfSearchableDirectories.ForEach(this.AttachSearchableDirectory);
+            listOfSearchableDirectories.ForEach(this._unifiedDirectory_SearchableDirectoryAdded);
 
             //Initialize unified directory
             UnifiedDirectoryFactory.Instance.Init(listOfSearchableDirectories, this).RegisterEvents();
@@ -572,7 +555,7 @@ namespace EldaNix.Branevo.Operator
 
             // Added to the plugin list so later lookups and settings treat it like any other
             // plugin.
-            this.ce.Add(plugin);
+            this.plugins.Add(plugin);
             //Apply settings to the main class
             this.ApplyPluginSettings(plugin);
         }
@@ -590,7 +573,7 @@ namespace EldaNix.Branevo.Operator
             // The list is cleared and refilled in place rather than replaced, so holders of the
             // same list object see the new entries.
             UnifiedDirectoryFactory.Instance.Directories.Clear();
-            uds.ForEach(this.SyncSearchableDirectory);
+            uds.ForEach(this._unifiedDirectory_SearchableDirectoryEnabled);
             UnifiedDirectoryFactory.Instance.Directories.AddRange(uds);
         }
 
@@ -600,7 +583,7 @@ namespace EldaNix.Branevo.Operator
         /// <returns></returns>
         private List<ISearchableDirectory> GetSearchableDirectories()
         {
-            var listOfSearchableDirectories = this.ce
+            var listOfSearchableDirectories = this.plugins
                 .Where(o => o.Plugin is ISearchableDirectory)
                 .Select(o => (ISearchableDirectory)o.Plugin)
                 .ToList();
@@ -609,9 +592,9 @@ namespace EldaNix.Branevo.Operator
             if (this.CallhandlingSet.CallHandler is ISearchableDirectory)
                 listOfSearchableDirectories.Add(this.CallhandlingSet.CallHandler as ISearchableDirectory);
 
-            // OrderBy is stable, so directories with the same DisplayOrder keep their plugin-list
+            // OrderBy is stable, so directories with the same Priority keep their plugin-list
             // order, with the call handler last.
-            return listOfSearchableDirectories.OrderBy(o => o.DisplayOrder).ToList();
+            return listOfSearchableDirectories.OrderBy(o => o.Priority).ToList();
         }
 
 
@@ -629,22 +612,22 @@ namespace EldaNix.Branevo.Operator
             }
 
             //Interupt
-            if (this.bz)
+            if (this.isShuttingDown)
                 return;
 
             this.AddFeature(this.CallhandlingSet);
 
             // A number given at start is dialed as soon as call handling is ready; a failed call
             // is logged but its result is still shown in the search field.
-            if (this.cn.Trim().Length > 0)
+            if (this._callTo.Trim().Length > 0)
             {
-                var dialed = this.CallhandlingSet.CallHandler.ExternalMakeCall(this.cn, true, out var success, false);
+                var dialed = this.CallhandlingSet.CallHandler.ExternalMakeCall(this._callTo, true, out var success, false);
                 this.SetCurrentPhoneNumberOrSearchCriteria(dialed);
                 this.BringToFront(true);
                 if (!success)
                 {
                     this.WriteToLog(LogLevels.Verbose,
-                        "Unable to complete the ExternalMakeCall() request with number " + this.cn);
+                        "Unable to complete the ExternalMakeCall() request with number " + this._callTo);
                 }
             }
         }
@@ -654,89 +637,89 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private void ApplyUserSettingsGui()
         {
-            this.WriteToLog("ApplyUserSettings()::Main size is {0}", this.em.Size);
+            this.WriteToLog("ApplyUserSettings()::Main size is {0}", this.contentContainer.Size);
 
-            if (this.cc == null)
+            if (this.userSettings == null)
             {
-                this.cc = new UserSettings();
+                this.userSettings = new UserSettings();
             }
 
-            this.ApplyFont(new Font(ColorProfile.ActiveProfile.DefaultFont.FontFamily, this.cc.FontSize));
+            this.SetApplicationFont(new Font(ColorProfile.ActiveProfile.DefaultFont.FontFamily, this.userSettings.FontSize));
 
             this.SetCulture();
 
             //Attempting to apply the users theme
-            if (!string.IsNullOrEmpty(this.cc.Theme))
+            if (!string.IsNullOrEmpty(this.userSettings.Theme))
             {
-                this.ApplyTheme(this.cc.Theme);
+                this.ApplyTheme(this.userSettings.Theme);
             }
 
             //Position manager...
             var positionManager =
-                new FormMultiScreenManager(this, this.cc.WindowPosition, this.cc.WindowState);
+                new FormMultiScreenManager(this, this.userSettings.WindowPosition, this.userSettings.WindowState);
             positionManager.Process();
 
             // Saved sizes of 50 pixels or less count as unset and fall back to 800x600.
-            if (this.cc.WindowSize.Width > 50 && this.cc.WindowSize.Height > 50)
+            if (this.userSettings.WindowSize.Width > 50 && this.userSettings.WindowSize.Height > 50)
             {
-                this.Size = this.cc.WindowSize;
+                this.Size = this.userSettings.WindowSize;
             }
             else
             {
                 this.Size = new Size(800, 600);
             }
 
-            this.eo.Size = this.cc.BlfSplitterSize;
-            this.ep.Expanded = this.cc.BlfSplitterExpanded;
-            this.el.Size = this.cc.LeftSplitterSize;
-            this.en.Expanded = this.cc.LeftSplitterExpanded;
+            this.rightPanel.Size = this.userSettings.BlfSplitterSize;
+            this.rightSplitter.Expanded = this.userSettings.BlfSplitterExpanded;
+            this.navigationTree.Size = this.userSettings.LeftSplitterSize;
+            this.leftSplitter.Expanded = this.userSettings.LeftSplitterExpanded;
 
             //Apply callhandling panel size and view status
-            this.dc.Size = this.cc.CallHandlingPanelSize;
+            this.callhandlingPanel.Size = this.userSettings.CallHandlingPanelSize;
 
-            this.dd.Expanded = this.cc.MainSplitterExpanded;
-            this.dd.Location = this.cc.MainSplitterLocation;
+            this.callhandlingSplitter.Expanded = this.userSettings.MainSplitterExpanded;
+            this.callhandlingSplitter.Location = this.userSettings.MainSplitterLocation;
 
 
             //Locate a valid location if any
-            if (this.dd.Location.Y < 50)
-                this.dd.Location = new Point(this.dd.Location.X, 50);
+            if (this.callhandlingSplitter.Location.Y < 50)
+                this.callhandlingSplitter.Location = new Point(this.callhandlingSplitter.Location.X, 50);
 
-            if (this.dd.Location.Y >= this.em.Height - 50)
-                this.dd.Location =
-                    new Point(this.dd.Location.X, this.em.Height - 50);
+            if (this.callhandlingSplitter.Location.Y >= this.contentContainer.Height - 50)
+                this.callhandlingSplitter.Location =
+                    new Point(this.callhandlingSplitter.Location.X, this.contentContainer.Height - 50);
 
             //Validate call panel height
-            if (this.dc.Height < 50)
-                this.dc.Height = 50;
+            if (this.callhandlingPanel.Height < 50)
+                this.callhandlingPanel.Height = 50;
 
             //Apply pam tab sizes
-            if (this.db != null)
+            if (this.pamContainer != null)
             {
-                this.db.DefaultControlName = this.cc.PinnedPamTab;
-                this.db.Size = this.cc.MainSplitterSize;
+                this.pamContainer.DefaultControlName = this.userSettings.PinnedPamTab;
+                this.pamContainer.Size = this.userSettings.MainSplitterSize;
 
                 // The PAM container is given a height of at least 100 pixels.
-                if (this.db.Height < 100)
-                    this.db.Height = 100;
+                if (this.pamContainer.Height < 100)
+                    this.pamContainer.Height = 100;
             }
 
             //Show
-            if (this.db != null) this.db.Visible = true;
-            this.de.Visible = true;
-            this.ey.Visible = true;
-            this.ed.Visible = true;
-            this.ec.Visible = true;
-            this.ep.Visible = true;
-            this.em.Visible = true;
+            if (this.pamContainer != null) this.pamContainer.Visible = true;
+            this.searchTextboxStrip.Visible = true;
+            this.queueBar.Visible = true;
+            this.menuStrip.Visible = true;
+            this.statusStrip.Visible = true;
+            this.rightSplitter.Visible = true;
+            this.contentContainer.Visible = true;
             // The BLF panel and its splitter are shown only when the panel holds controls, which
             // overrides the earlier Visible = true.
-            this.eo.Visible = this.ep.Visible =
-                this.eo.Controls.Count > 0;
+            this.rightPanel.Visible = this.rightSplitter.Visible =
+                this.rightPanel.Controls.Count > 0;
 
-            foreach (var ts in this.ap)
+            foreach (var ts in this.toolStrips)
             {
-                if (ts == this.dl)
+                if (ts == this._plugionDepLoader)
                     continue;
 
                 ts.Visible = true;
@@ -765,7 +748,7 @@ namespace EldaNix.Branevo.Operator
             if (feature.OperatorFeatureSet.SatelliteAssemblies != null &&
                 feature.OperatorFeatureSet.SatelliteAssemblies.Length > 0)
             {
-                this.cf.AddRange(feature.OperatorFeatureSet.SatelliteAssemblies);
+                this._externalAssemblies.AddRange(feature.OperatorFeatureSet.SatelliteAssemblies);
             }
 
             bool res;
@@ -788,7 +771,7 @@ namespace EldaNix.Branevo.Operator
                 return false;
             }
 
-            this.bx.Add(feature);
+            this.featureSets.Add(feature);
 
             return true;
         }
@@ -811,7 +794,7 @@ namespace EldaNix.Branevo.Operator
             if (!InputValidator.IsValidPhoneNumber(text))
                 return;
 
-            this.cp = text;
+            this.pastedText = text;
 
             this.WriteToLog(LogLevels.DebugNonCrit, "OnPrePasteEvent() : {0}", text);
 

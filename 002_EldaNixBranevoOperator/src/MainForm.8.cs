@@ -43,9 +43,9 @@ namespace EldaNix.Branevo.Operator
         {
             // dx owns the image list and other designer components, so these are released together
             // with the form.
-            if (disposing && (dx != null))
+            if (disposing && (components != null))
             {
-                dx.Dispose();
+                components.Dispose();
             }
 
             if (disposing)
@@ -73,9 +73,9 @@ namespace EldaNix.Branevo.Operator
             {
                 // Explorer is only started when the log folder exists; any failure to start it is
                 // ignored, so the menu item never shows an error.
-                if(Directory.Exists(cq))
+                if(Directory.Exists(_appLogPath))
                 {
-                    Process openLogFolderProcess = new Process { StartInfo = new ProcessStartInfo("explorer.exe", cq) };
+                    Process openLogFolderProcess = new Process { StartInfo = new ProcessStartInfo("explorer.exe", _appLogPath) };
 
                     openLogFolderProcess.Start();
                 }
@@ -89,308 +89,308 @@ namespace EldaNix.Branevo.Operator
 
         private void InitializeComponent()
         {
-            dx = new System.ComponentModel.Container();
+            components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
-            this.ec = new EldaNix.Windows.Forms.StatusStripEx();
-            this.er = new System.Windows.Forms.ToolStripStatusLabel();
-            this.ed = new EldaNix.Windows.Forms.MenuStripEx();
-            this.ee = new System.Windows.Forms.ToolStripMenuItem();
-            this.ef = new System.Windows.Forms.ToolStripMenuItem();
-            this.eg = new System.Windows.Forms.ToolStripMenuItem();
-            this.ew = new System.Windows.Forms.ToolStripMenuItem();
-            this.ex = new System.Windows.Forms.ToolStripMenuItem();
-            this.eu = new System.Windows.Forms.ToolStripSeparator();
-            this.es = new System.Windows.Forms.ToolStripMenuItem();
-            this.ej = new System.Windows.Forms.ToolStripSeparator();
-            this.eh = new System.Windows.Forms.ToolStripMenuItem();
-            this.et = new System.Windows.Forms.ToolStripMenuItem();
-            this.ev = new System.Windows.Forms.ToolStripMenuItem();
-            this.ez = new System.Windows.Forms.ToolStripMenuItem();
-            this.ek = new System.Windows.Forms.ToolStripMenuItem();
-            this.ei = new EldaNix.Windows.Forms.ToolStripEx();
-            this.el = new System.Windows.Forms.TreeView();
-            this.eq = new System.Windows.Forms.ImageList(this.dx);
-            this.em = new System.Windows.Forms.Panel();
-            this.en = new DevComponents.DotNetBar.ExpandableSplitter();
-            this.eo = new System.Windows.Forms.Panel();
-            this.ep = new DevComponents.DotNetBar.ExpandableSplitter();
-            this.ey = new EldaNix.Branevo.Operator.Controls.QueueBar();
-            this.ec.SuspendLayout();
-            this.ed.SuspendLayout();
+            this.statusStrip = new EldaNix.Windows.Forms.StatusStripEx();
+            this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.menuStrip = new EldaNix.Windows.Forms.MenuStripEx();
+            this._fileMenu = new System.Windows.Forms.ToolStripMenuItem();
+            this._fileExitItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.settingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.showSettingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this._mnuLanguages = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.extensionsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this._mnuLicenseInfo = new System.Windows.Forms.ToolStripMenuItem();
+            this.openLogfileLocationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.viewAuditToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this._mnuHelpAbout = new System.Windows.Forms.ToolStripMenuItem();
+            this.mainToolStrip = new EldaNix.Windows.Forms.ToolStripEx();
+            this.navigationTree = new System.Windows.Forms.TreeView();
+            this.imageList = new System.Windows.Forms.ImageList(this.components);
+            this.contentContainer = new System.Windows.Forms.Panel();
+            this.leftSplitter = new DevComponents.DotNetBar.ExpandableSplitter();
+            this.rightPanel = new System.Windows.Forms.Panel();
+            this.rightSplitter = new DevComponents.DotNetBar.ExpandableSplitter();
+            this.queueBar = new EldaNix.Branevo.Operator.Controls.QueueBar();
+            this.statusStrip.SuspendLayout();
+            this.menuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // ec
             // 
-            this.ec.AccessibleName = "StatusBar";
-            this.ec.AccessibleRole = System.Windows.Forms.AccessibleRole.StatusBar;
-            this.ec.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
-            this.ec.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(240)))), ((int)(((byte)(240)))));
-            this.ec.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.er});
-            this.ec.Location = new System.Drawing.Point(0, 520);
-            this.ec.Name = "ssStatusbar";
-            this.ec.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
-            this.ec.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.ec.ShowItemToolTips = true;
-            this.ec.Size = new System.Drawing.Size(852, 22);
-            this.ec.TabIndex = 0;
+            this.statusStrip.AccessibleName = "StatusBar";
+            this.statusStrip.AccessibleRole = System.Windows.Forms.AccessibleRole.StatusBar;
+            this.statusStrip.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
+            this.statusStrip.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(240)))), ((int)(((byte)(240)))));
+            this.statusStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.statusLabel});
+            this.statusStrip.Location = new System.Drawing.Point(0, 520);
+            this.statusStrip.Name = "ssStatusbar";
+            this.statusStrip.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
+            this.statusStrip.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.statusStrip.ShowItemToolTips = true;
+            this.statusStrip.Size = new System.Drawing.Size(852, 22);
+            this.statusStrip.TabIndex = 0;
             // 
             // er
             // 
-            this.er.Name = "tsGlobalAppMessages";
-            this.er.Size = new System.Drawing.Size(837, 17);
-            this.er.Spring = true;
-            this.er.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.statusLabel.Name = "tsGlobalAppMessages";
+            this.statusLabel.Size = new System.Drawing.Size(837, 17);
+            this.statusLabel.Spring = true;
+            this.statusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // ed
             // 
-            this.ed.AccessibleName = "MainMenu";
-            this.ed.AccessibleRole = System.Windows.Forms.AccessibleRole.MenuBar;
-            this.ed.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ee,
-            this.eg,
-            this.eh});
-            this.ed.Location = new System.Drawing.Point(0, 0);
-            this.ed.Name = "msMainMenu";
-            this.ed.Size = new System.Drawing.Size(852, 24);
-            this.ed.TabIndex = 1;
+            this.menuStrip.AccessibleName = "MainMenu";
+            this.menuStrip.AccessibleRole = System.Windows.Forms.AccessibleRole.MenuBar;
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this._fileMenu,
+            this.settingsToolStripMenuItem,
+            this.helpToolStripMenuItem});
+            this.menuStrip.Location = new System.Drawing.Point(0, 0);
+            this.menuStrip.Name = "msMainMenu";
+            this.menuStrip.Size = new System.Drawing.Size(852, 24);
+            this.menuStrip.TabIndex = 1;
             // 
             // ee
             // 
-            this.ee.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ef});
-            this.ee.Name = "miFile";
-            this.ee.Size = new System.Drawing.Size(37, 20);
-            this.ee.Text = "&File";
+            this._fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this._fileExitItem});
+            this._fileMenu.Name = "miFile";
+            this._fileMenu.Size = new System.Drawing.Size(37, 20);
+            this._fileMenu.Text = "&File";
             // 
             // ef
             // 
-            this.ef.Name = "miFileExitApp";
-            this.ef.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.F4)));
-            this.ef.Size = new System.Drawing.Size(135, 22);
-            this.ef.Text = "&Exit";
-            this.ef.Click += new System.EventHandler(this.gh);
+            this._fileExitItem.Name = "miFileExitApp";
+            this._fileExitItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.F4)));
+            this._fileExitItem.Size = new System.Drawing.Size(135, 22);
+            this._fileExitItem.Text = "&Exit";
+            this._fileExitItem.Click += new System.EventHandler(this.OnMenuItemClicked);
             // 
             // eg
             // 
-            this.eg.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ew,
-            this.ex,
-            this.eu,
-            this.es,
-            this.ej});
-            this.eg.Name = "miSettings";
-            this.eg.Size = new System.Drawing.Size(61, 20);
-            this.eg.Text = "&Settings";
+            this.settingsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.showSettingsToolStripMenuItem,
+            this._mnuLanguages,
+            this.toolStripSeparator2,
+            this.extensionsToolStripMenuItem,
+            this.toolStripSeparator1});
+            this.settingsToolStripMenuItem.Name = "miSettings";
+            this.settingsToolStripMenuItem.Size = new System.Drawing.Size(61, 20);
+            this.settingsToolStripMenuItem.Text = "&Settings";
             // 
             // ew
             // 
-            this.ew.Name = "miShowSettings";
-            this.ew.Size = new System.Drawing.Size(147, 22);
-            this.ew.Text = "Show settings";
-            this.ew.Click += new System.EventHandler(this.gh);
+            this.showSettingsToolStripMenuItem.Name = "miShowSettings";
+            this.showSettingsToolStripMenuItem.Size = new System.Drawing.Size(147, 22);
+            this.showSettingsToolStripMenuItem.Text = "Show settings";
+            this.showSettingsToolStripMenuItem.Click += new System.EventHandler(this.OnMenuItemClicked);
             // 
             // ex
             // 
-            this.ex.Name = "miLanguage";
-            this.ex.Size = new System.Drawing.Size(147, 22);
-            this.ex.Text = "Languages";
+            this._mnuLanguages.Name = "miLanguage";
+            this._mnuLanguages.Size = new System.Drawing.Size(147, 22);
+            this._mnuLanguages.Text = "Languages";
             // 
             // eu
             // 
-            this.eu.Name = "miSettingsExtensionSeparator";
-            this.eu.Size = new System.Drawing.Size(144, 6);
+            this.toolStripSeparator2.Name = "miSettingsExtensionSeparator";
+            this.toolStripSeparator2.Size = new System.Drawing.Size(144, 6);
             // 
             // es
             // 
-            this.es.Name = "miExtensions";
-            this.es.Size = new System.Drawing.Size(147, 22);
-            this.es.Text = "Extensions";
-            this.es.Click += new System.EventHandler(this.gg);
+            this.extensionsToolStripMenuItem.Name = "miExtensions";
+            this.extensionsToolStripMenuItem.Size = new System.Drawing.Size(147, 22);
+            this.extensionsToolStripMenuItem.Text = "Extensions";
+            this.extensionsToolStripMenuItem.Click += new System.EventHandler(this.OnNameNumberConfigureClicked);
             // 
             // ej
             // 
-            this.ej.Name = "miSettingsSeparator01";
-            this.ej.Size = new System.Drawing.Size(144, 6);
-            this.ej.Visible = false;
+            this.toolStripSeparator1.Name = "miSettingsSeparator01";
+            this.toolStripSeparator1.Size = new System.Drawing.Size(144, 6);
+            this.toolStripSeparator1.Visible = false;
             // 
             // eh
             // 
-            this.eh.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.et,
-            this.ev,
-            this.ez,
-            this.ek});
-            this.eh.Name = "miHelp";
-            this.eh.Size = new System.Drawing.Size(44, 20);
-            this.eh.Text = "&Help";
+            this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this._mnuLicenseInfo,
+            this.openLogfileLocationToolStripMenuItem,
+            this.viewAuditToolStripMenuItem,
+            this._mnuHelpAbout});
+            this.helpToolStripMenuItem.Name = "miHelp";
+            this.helpToolStripMenuItem.Size = new System.Drawing.Size(44, 20);
+            this.helpToolStripMenuItem.Text = "&Help";
             // 
             // et
             // 
-            this.et.Name = "miHelpViewLicense";
-            this.et.Size = new System.Drawing.Size(185, 22);
-            this.et.Text = "View License";
-            this.et.Click += new System.EventHandler(this.gh);
+            this._mnuLicenseInfo.Name = "miHelpViewLicense";
+            this._mnuLicenseInfo.Size = new System.Drawing.Size(185, 22);
+            this._mnuLicenseInfo.Text = "View License";
+            this._mnuLicenseInfo.Click += new System.EventHandler(this.OnMenuItemClicked);
             // 
             // ev
             // 
-            this.ev.Name = "miHelpOpenLogfileLocation";
-            this.ev.Size = new System.Drawing.Size(185, 22);
-            this.ev.Text = "Open logfile location";
-            this.ev.Click += new System.EventHandler(this.OnOpenLogfileLocationClick);
+            this.openLogfileLocationToolStripMenuItem.Name = "miHelpOpenLogfileLocation";
+            this.openLogfileLocationToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
+            this.openLogfileLocationToolStripMenuItem.Text = "Open logfile location";
+            this.openLogfileLocationToolStripMenuItem.Click += new System.EventHandler(this.OnOpenLogfileLocationClick);
             // 
             // ez
             // 
-            this.ez.Name = "miHelpViewAudit";
-            this.ez.Size = new System.Drawing.Size(185, 22);
-            this.ez.Text = "View audit";
-            this.ez.Click += new System.EventHandler(this.gh);
+            this.viewAuditToolStripMenuItem.Name = "miHelpViewAudit";
+            this.viewAuditToolStripMenuItem.Size = new System.Drawing.Size(185, 22);
+            this.viewAuditToolStripMenuItem.Text = "View audit";
+            this.viewAuditToolStripMenuItem.Click += new System.EventHandler(this.OnMenuItemClicked);
             // 
             // ek
             // 
-            this.ek.Name = "miHelpAboutApp";
-            this.ek.Size = new System.Drawing.Size(185, 22);
-            this.ek.Text = "About 4059EE";
-            this.ek.Click += new System.EventHandler(this.gh);
+            this._mnuHelpAbout.Name = "miHelpAboutApp";
+            this._mnuHelpAbout.Size = new System.Drawing.Size(185, 22);
+            this._mnuHelpAbout.Text = "About 4059EE";
+            this._mnuHelpAbout.Click += new System.EventHandler(this.OnMenuItemClicked);
             // 
             // ei
             // 
-            this.ei.AllowItemReorder = true;
-            this.ei.AutoSize = false;
-            this.ei.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
-            this.ei.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(240)))), ((int)(((byte)(240)))));
-            this.ei.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.ei.ImageScalingSize = new System.Drawing.Size(22, 22);
-            this.ei.Location = new System.Drawing.Point(0, 68);
-            this.ei.Name = "tsMainToolstrip";
-            this.ei.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
-            this.ei.Size = new System.Drawing.Size(852, 28);
-            this.ei.Stretch = true;
-            this.ei.TabIndex = 2;
+            this.mainToolStrip.AllowItemReorder = true;
+            this.mainToolStrip.AutoSize = false;
+            this.mainToolStrip.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
+            this.mainToolStrip.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(240)))), ((int)(((byte)(240)))), ((int)(((byte)(240)))));
+            this.mainToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.mainToolStrip.ImageScalingSize = new System.Drawing.Size(22, 22);
+            this.mainToolStrip.Location = new System.Drawing.Point(0, 68);
+            this.mainToolStrip.Name = "tsMainToolstrip";
+            this.mainToolStrip.Padding = new System.Windows.Forms.Padding(5, 0, 5, 0);
+            this.mainToolStrip.Size = new System.Drawing.Size(852, 28);
+            this.mainToolStrip.Stretch = true;
+            this.mainToolStrip.TabIndex = 2;
             // 
             // el
             // 
-            this.el.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(220)))));
-            this.el.Dock = System.Windows.Forms.DockStyle.Left;
-            this.el.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(40)))), ((int)(((byte)(40)))));
-            this.el.FullRowSelect = true;
-            this.el.HideSelection = false;
-            this.el.Indent = 18;
-            this.el.ItemHeight = 20;
-            this.el.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(40)))), ((int)(((byte)(40)))));
-            this.el.Location = new System.Drawing.Point(0, 96);
-            this.el.Name = "tvFeatureSets";
-            this.el.PathSeparator = "/";
-            this.el.ShowNodeToolTips = true;
-            this.el.ShowPlusMinus = false;
-            this.el.Size = new System.Drawing.Size(222, 424);
-            this.el.TabIndex = 3;
-            this.el.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.ft);
+            this.navigationTree.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(220)))));
+            this.navigationTree.Dock = System.Windows.Forms.DockStyle.Left;
+            this.navigationTree.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(40)))), ((int)(((byte)(40)))));
+            this.navigationTree.FullRowSelect = true;
+            this.navigationTree.HideSelection = false;
+            this.navigationTree.Indent = 18;
+            this.navigationTree.ItemHeight = 20;
+            this.navigationTree.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(40)))), ((int)(((byte)(40)))), ((int)(((byte)(40)))));
+            this.navigationTree.Location = new System.Drawing.Point(0, 96);
+            this.navigationTree.Name = "tvFeatureSets";
+            this.navigationTree.PathSeparator = "/";
+            this.navigationTree.ShowNodeToolTips = true;
+            this.navigationTree.ShowPlusMinus = false;
+            this.navigationTree.Size = new System.Drawing.Size(222, 424);
+            this.navigationTree.TabIndex = 3;
+            this.navigationTree.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.OnFeatureSetNodeSelected);
             // 
             // eq
             // 
-            this.eq.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("actionNodeImages.ImageStream")));
-            this.eq.TransparentColor = System.Drawing.Color.Transparent;
-            this.eq.Images.SetKeyName(0, "Folder-16x16.png");
+            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("actionNodeImages.ImageStream")));
+            this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList.Images.SetKeyName(0, "Folder-16x16.png");
             // 
             // em
             // 
-            this.em.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.em.Location = new System.Drawing.Point(226, 96);
-            this.em.Name = "pMain";
-            this.em.Size = new System.Drawing.Size(422, 424);
-            this.em.TabIndex = 4;
+            this.contentContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.contentContainer.Location = new System.Drawing.Point(226, 96);
+            this.contentContainer.Name = "pMain";
+            this.contentContainer.Size = new System.Drawing.Size(422, 424);
+            this.contentContainer.TabIndex = 4;
             // 
             // en
             // 
-            this.en.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
-            this.en.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
-            this.en.BackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.BackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.ExpandableControl = this.el;
-            this.en.ExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.en.ExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.ExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.en.ExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.en.GripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.en.GripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.en.GripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
-            this.en.GripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
-            this.en.HotBackColor = System.Drawing.Color.Black;
-            this.en.HotBackColor2 = System.Drawing.Color.Black;
-            this.en.HotBackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.HotBackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.HotExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.en.HotExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.HotExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.en.HotExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.en.HotGripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.en.HotGripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.en.HotGripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
-            this.en.HotGripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
-            this.en.Location = new System.Drawing.Point(222, 96);
-            this.en.Name = "esLeftSplitter";
-            this.en.Size = new System.Drawing.Size(4, 424);
-            this.en.Style = DevComponents.DotNetBar.eSplitterStyle.Mozilla;
-            this.en.TabIndex = 5;
-            this.en.TabStop = false;
+            this.leftSplitter.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
+            this.leftSplitter.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
+            this.leftSplitter.BackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.BackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.ExpandableControl = this.navigationTree;
+            this.leftSplitter.ExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.leftSplitter.ExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.ExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.leftSplitter.ExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.leftSplitter.GripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.leftSplitter.GripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.leftSplitter.GripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
+            this.leftSplitter.GripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
+            this.leftSplitter.HotBackColor = System.Drawing.Color.Black;
+            this.leftSplitter.HotBackColor2 = System.Drawing.Color.Black;
+            this.leftSplitter.HotBackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.HotBackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.HotExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.leftSplitter.HotExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.HotExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.leftSplitter.HotExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.leftSplitter.HotGripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.leftSplitter.HotGripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.leftSplitter.HotGripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
+            this.leftSplitter.HotGripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
+            this.leftSplitter.Location = new System.Drawing.Point(222, 96);
+            this.leftSplitter.Name = "esLeftSplitter";
+            this.leftSplitter.Size = new System.Drawing.Size(4, 424);
+            this.leftSplitter.Style = DevComponents.DotNetBar.eSplitterStyle.Mozilla;
+            this.leftSplitter.TabIndex = 5;
+            this.leftSplitter.TabStop = false;
             // 
             // eo
             // 
-            this.eo.Dock = System.Windows.Forms.DockStyle.Right;
-            this.eo.Location = new System.Drawing.Point(652, 96);
-            this.eo.Name = "pRight";
-            this.eo.Size = new System.Drawing.Size(200, 424);
-            this.eo.TabIndex = 6;
+            this.rightPanel.Dock = System.Windows.Forms.DockStyle.Right;
+            this.rightPanel.Location = new System.Drawing.Point(652, 96);
+            this.rightPanel.Name = "pRight";
+            this.rightPanel.Size = new System.Drawing.Size(200, 424);
+            this.rightPanel.TabIndex = 6;
             // 
             // ep
             // 
-            this.ep.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
-            this.ep.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
-            this.ep.BackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.BackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.Dock = System.Windows.Forms.DockStyle.Right;
-            this.ep.ExpandableControl = this.eo;
-            this.ep.ExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.ep.ExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.ExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.ep.ExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.ep.GripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.ep.GripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.ep.GripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
-            this.ep.GripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
-            this.ep.HotBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.ep.HotBackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.ep.HotBackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.HotBackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.HotExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.ep.HotExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.HotExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
-            this.ep.HotExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
-            this.ep.HotGripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
-            this.ep.HotGripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
-            this.ep.HotGripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
-            this.ep.HotGripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
-            this.ep.Location = new System.Drawing.Point(648, 96);
-            this.ep.Name = "esRight";
-            this.ep.Size = new System.Drawing.Size(4, 424);
-            this.ep.Style = DevComponents.DotNetBar.eSplitterStyle.Mozilla;
-            this.ep.TabIndex = 7;
-            this.ep.TabStop = false;
+            this.rightSplitter.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
+            this.rightSplitter.BackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(60)))), ((int)(((byte)(60)))), ((int)(((byte)(60)))));
+            this.rightSplitter.BackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.BackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.Dock = System.Windows.Forms.DockStyle.Right;
+            this.rightSplitter.ExpandableControl = this.rightPanel;
+            this.rightSplitter.ExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.rightSplitter.ExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.ExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.rightSplitter.ExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.rightSplitter.GripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.rightSplitter.GripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.rightSplitter.GripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
+            this.rightSplitter.GripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
+            this.rightSplitter.HotBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.rightSplitter.HotBackColor2 = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.rightSplitter.HotBackColor2SchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.HotBackColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.HotExpandFillColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.rightSplitter.HotExpandFillColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.HotExpandLineColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.rightSplitter.HotExpandLineColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.ItemText;
+            this.rightSplitter.HotGripDarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(150)))), ((int)(((byte)(150)))));
+            this.rightSplitter.HotGripDarkColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.PanelBackground;
+            this.rightSplitter.HotGripLightColor = System.Drawing.Color.FromArgb(((int)(((byte)(227)))), ((int)(((byte)(239)))), ((int)(((byte)(255)))));
+            this.rightSplitter.HotGripLightColorSchemePart = DevComponents.DotNetBar.eColorSchemePart.BarBackground;
+            this.rightSplitter.Location = new System.Drawing.Point(648, 96);
+            this.rightSplitter.Name = "esRight";
+            this.rightSplitter.Size = new System.Drawing.Size(4, 424);
+            this.rightSplitter.Style = DevComponents.DotNetBar.eSplitterStyle.Mozilla;
+            this.rightSplitter.TabIndex = 7;
+            this.rightSplitter.TabStop = false;
             // 
             // ey
             // 
-            this.ey.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
-            this.ey.Dock = System.Windows.Forms.DockStyle.Top;
-            this.ey.Font = new System.Drawing.Font("Segoe UI", 9F);
-            this.ey.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(220)))));
-            this.ey.Location = new System.Drawing.Point(0, 24);
-            this.ey.Margin = new System.Windows.Forms.Padding(0);
-            this.ey.MinimumSize = new System.Drawing.Size(0, 44);
-            this.ey.Name = "queueBar";
-            this.ey.Size = new System.Drawing.Size(852, 44);
-            this.ey.TabIndex = 3;
-            this.ey.Visible = false;
+            this.queueBar.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(70)))), ((int)(((byte)(70)))), ((int)(((byte)(70)))));
+            this.queueBar.Dock = System.Windows.Forms.DockStyle.Top;
+            this.queueBar.Font = new System.Drawing.Font("Segoe UI", 9F);
+            this.queueBar.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(220)))));
+            this.queueBar.Location = new System.Drawing.Point(0, 24);
+            this.queueBar.Margin = new System.Windows.Forms.Padding(0);
+            this.queueBar.MinimumSize = new System.Drawing.Size(0, 44);
+            this.queueBar.Name = "queueBar";
+            this.queueBar.Size = new System.Drawing.Size(852, 44);
+            this.queueBar.TabIndex = 3;
+            this.queueBar.Visible = false;
             // 
             // MainForm
             // 
@@ -398,91 +398,91 @@ namespace EldaNix.Branevo.Operator
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(852, 542);
-            this.Controls.Add(this.em);
-            this.Controls.Add(this.ep);
-            this.Controls.Add(this.eo);
-            this.Controls.Add(this.en);
-            this.Controls.Add(this.el);
-            this.Controls.Add(this.ec);
-            this.Controls.Add(this.ei);
-            this.Controls.Add(this.ey);
-            this.Controls.Add(this.ed);
+            this.Controls.Add(this.contentContainer);
+            this.Controls.Add(this.rightSplitter);
+            this.Controls.Add(this.rightPanel);
+            this.Controls.Add(this.leftSplitter);
+            this.Controls.Add(this.navigationTree);
+            this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.mainToolStrip);
+            this.Controls.Add(this.queueBar);
+            this.Controls.Add(this.menuStrip);
             this.Font = new System.Drawing.Font("Segoe UI", 9F);
             this.KeyPreview = true;
-            this.MainMenuStrip = this.ed;
+            this.MainMenuStrip = this.menuStrip;
             this.MinimumSize = new System.Drawing.Size(640, 480);
             this.Name = "MainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "4059EE";
-            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.ft);
+            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.OnDragDropItem);
             this.DragEnter += new System.Windows.Forms.DragEventHandler(this.OnMainFormDragEnter);
-            this.ec.ResumeLayout(false);
-            this.ec.PerformLayout();
-            this.ed.ResumeLayout(false);
-            this.ed.PerformLayout();
+            this.statusStrip.ResumeLayout(false);
+            this.statusStrip.PerformLayout();
+            this.menuStrip.ResumeLayout(false);
+            this.menuStrip.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         private void ApplyLocalizedResources(bool forceRefresh)
         {
-            bu.ApplyResources(ee, "miFile");
-            bu.ApplyResources(ef, "miFileExitApp");
-            bu.ApplyResources(eh, "miHelp");
-            bu.ApplyResources(ev, "miHelpOpenLogfileLocation");
-            bu.ApplyResources(ez, "miHelpViewAudit");
-            bu.ApplyResources(ek, "miHelpAboutApp");
-            bu.ApplyResources(et, "miHelpViewLicense");
-            bu.ApplyResources(eg, "miSettings");
-            bu.ApplyResources(ew, "miShowSettings");
-            bu.ApplyResources(dp, "miSettingsImportSettings");
-            bu.ApplyResources(dq, "miSettingsThemes");
-            bu.ApplyResources(dr, "miSettingsThemeDark");
-            bu.ApplyResources(ds, "miSettingsThemeLight");
-            bu.ApplyResources(dt, "miSettingsThemeRainbow");
-            bu.ApplyResources(du, "miSettingsThemeRainbowDark");
-            bu.ApplyResources(dv, "miSettingsThemeHighContrast");
-            bu.ApplyResources(es, "miSettingsExtensions");
-            bu.ApplyResources(ex, "miSettingsMoreLanguages");
+            resources.ApplyResources(_fileMenu, "miFile");
+            resources.ApplyResources(_fileExitItem, "miFileExitApp");
+            resources.ApplyResources(helpToolStripMenuItem, "miHelp");
+            resources.ApplyResources(openLogfileLocationToolStripMenuItem, "miHelpOpenLogfileLocation");
+            resources.ApplyResources(viewAuditToolStripMenuItem, "miHelpViewAudit");
+            resources.ApplyResources(_mnuHelpAbout, "miHelpAboutApp");
+            resources.ApplyResources(_mnuLicenseInfo, "miHelpViewLicense");
+            resources.ApplyResources(settingsToolStripMenuItem, "miSettings");
+            resources.ApplyResources(showSettingsToolStripMenuItem, "miShowSettings");
+            resources.ApplyResources(miImportSettings, "miSettingsImportSettings");
+            resources.ApplyResources(miSettingsThemes, "miSettingsThemes");
+            resources.ApplyResources(miSettingsThemeDark, "miSettingsThemeDark");
+            resources.ApplyResources(miSettingsThemeLight, "miSettingsThemeLight");
+            resources.ApplyResources(miSettingsThemeRainbow, "miSettingsThemeRainbow");
+            resources.ApplyResources(miSettingsThemeRainbowDark, "miSettingsThemeRainbowDark");
+            resources.ApplyResources(miSettingsThemeHighContrast, "miSettingsThemeHighContrast");
+            resources.ApplyResources(extensionsToolStripMenuItem, "miSettingsExtensions");
+            resources.ApplyResources(_mnuLanguages, "miSettingsMoreLanguages");
 
             // The log-level menu is disposed and set to null on every refresh, so a later rebuild
             // can create it again with the current translated texts.
-            db.DefaultTabSelectorToolTip = bu.GetString("pamContainer.DefaultTabSelector.ToolTip");
-            if(dn != null)
+            pamContainer.DefaultTabSelectorToolTip = resources.GetString("pamContainer.DefaultTabSelector.ToolTip");
+            if(mnuLogLevelSettings != null)
             {
-                int index = eg.DropDownItems.IndexOf(dn);
+                int index = settingsToolStripMenuItem.DropDownItems.IndexOf(mnuLogLevelSettings);
 
                 if(index > 0)
                 {
                     // The entry just above the log-level menu is removed with it; the check for
                     // index > 0 keeps this from removing anything when the menu is first in the
                     // list or not found.
-                    eg.DropDownItems.RemoveAt(index - 1);
+                    settingsToolStripMenuItem.DropDownItems.RemoveAt(index - 1);
                 }
 
-                eg.DropDownItems.Remove(dn);
-                dn.Dispose();
-                dn = null;
+                settingsToolStripMenuItem.DropDownItems.Remove(mnuLogLevelSettings);
+                mnuLogLevelSettings.Dispose();
+                mnuLogLevelSettings = null;
             }
 
-            gf();
-            db.RefreshTitle();
-            db.Refresh();
+            StartLoglevel();
+            pamContainer.RefreshTitle();
+            pamContainer.Refresh();
         }
 
         private void OnSearchBarButtonClick(object sender, EventArgs _)
         {
             // Both buttons act on the search bar, so nothing happens until it exists.
-            if(de == null)
+            if(searchTextboxStrip == null)
             {
                 return;
             }
 
-            if(sender == dg)
+            if(sender == txtSearch_Add)
             {
                 AddNewSearchField();
             }
-            else if(sender == dh)
+            else if(sender == btnPinSearchbarSettings)
             {
                 SaveCurrentSearchFieldSetup();
             }
@@ -490,10 +490,10 @@ namespace EldaNix.Branevo.Operator
 
         private void OnSearchFieldsChanged(object sender, EventArgs e)
         {
-            if(dh != null)
+            if(btnPinSearchbarSettings != null)
             {
-                dh.Image = zi("SearchBar.Unpinned", "");
-                dh.Tag = false;
+                btnPinSearchbarSettings.Image = GetThemeImage("SearchBar.Unpinned", "");
+                btnPinSearchbarSettings.Tag = false;
             }
         }
 
@@ -501,32 +501,32 @@ namespace EldaNix.Branevo.Operator
         {
             WriteToLog("OnSearchTypePopupItemSelectionChanged()");
 
-            if(df == null)
+            if(searchTypePopup == null)
             {
                 return;
             }
 
             // The popup is closed before any early return, so it never stays open after an item is
             // chosen.
-            df.Hide();
+            searchTypePopup.Hide();
 
-            if(de == null || de.ActiveTextbox == null)
+            if(searchTextboxStrip == null || searchTextboxStrip.ActiveTextbox == null)
             {
                 return;
             }
 
-            if(df.SelectedItem == null)
+            if(searchTypePopup.SelectedItem == null)
             {
                 return;
             }
 
-            KeyValueItem selectedItem = (KeyValueItem)df.SelectedItem.Tag;
+            KeyValueItem selectedItem = (KeyValueItem)searchTypePopup.SelectedItem.Tag;
 
             // Changing a field's type unpins the current layout, the same as any other edit of the
             // search fields.
-            de.UpdateTextboxData(de.ActiveTextboxIndex, selectedItem, selectedItem.Text);
-            dh.Image = zi("SearchBar.Unpinned", "");
-            dh.Tag = false;
+            searchTextboxStrip.UpdateTextboxData(searchTextboxStrip.ActiveTextboxIndex, selectedItem, selectedItem.Text);
+            btnPinSearchbarSettings.Image = GetThemeImage("SearchBar.Unpinned", "");
+            btnPinSearchbarSettings.Tag = false;
 
             UpdateSearchFieldStates(_, __);
         }
@@ -550,7 +550,7 @@ namespace EldaNix.Branevo.Operator
             // Only one level stays checked: every entry is cleared before the clicked one is
             // marked. Every entry in this dropdown must be a ToolStripMenuItem, or the loop throws
             // an InvalidCastException.
-            foreach(ToolStripMenuItem menuItemToUncheck in dn.DropDownItems)
+            foreach(ToolStripMenuItem menuItemToUncheck in mnuLogLevelSettings.DropDownItems)
             {
                 menuItemToUncheck.Checked = false;
             }
@@ -561,20 +561,20 @@ namespace EldaNix.Branevo.Operator
 
             WriteToLog(Enums.LogLevels.Debug, "OnLogLevelMenuItemClicked() : Level changing to {0}", requestedLogLevel);
 
-            cl = requestedLogLevel;
+            logLevel = requestedLogLevel;
 
             // The listener is attached only while logging is enabled, and is never added twice, so
             // switching back and forth between levels does not produce duplicate trace output.
-            if((int)cl == (int)Enums.LogLevels.Disabled)
+            if((int)logLevel == (int)Enums.LogLevels.Disabled)
             {
-                if(Trace.Listeners.Contains(cm))
+                if(Trace.Listeners.Contains(traceLogWriter))
                 {
-                    Trace.Listeners.Remove(cm);
+                    Trace.Listeners.Remove(traceLogWriter);
                 }
             }
-            else if(!Trace.Listeners.Contains(cm))
+            else if(!Trace.Listeners.Contains(traceLogWriter))
             {
-                Trace.Listeners.Add(cm);
+                Trace.Listeners.Add(traceLogWriter);
             }
 
             // The chosen level always applies for this session; it is only saved when running
@@ -583,9 +583,9 @@ namespace EldaNix.Branevo.Operator
             {
                 if(IsRunningAsElevatedUser())
                 {
-                    cd.LogLevel = cl;
+                    machineSettings.LogLevel = logLevel;
 
-                    ft(cd);
+                    SaveMachineSettings(machineSettings);
                 }
             }
             catch
@@ -596,37 +596,37 @@ namespace EldaNix.Branevo.Operator
 
         private void UpdateSearchFieldStates(object sender, EventArgs e)
         {
-            if(de == null)
+            if(searchTextboxStrip == null)
             {
                 return;
             }
 
-            if(df == null || df.Items.Count < 1)
+            if(searchTypePopup == null || searchTypePopup.Items.Count < 1)
             {
                 return;
             }
 
             // If the search type list is not empty, enable/disable the search fields accordingly...
-            for(int index = 1; index < de.Textboxes.Count; index++)
+            for(int index = 1; index < searchTextboxStrip.Textboxes.Count; index++)
             {
-                de.Textboxes[index].Enabled = true;
+                searchTextboxStrip.Textboxes[index].Enabled = true;
             }
 
             // When a field other than the first is active, the rule below is skipped and the
             // fields stay enabled.
-            if(de.ActiveTextboxIndex > 0)
+            if(searchTextboxStrip.ActiveTextboxIndex > 0)
             {
                 return;
             }
 
             // Fields after the first can only be used while the first field holds a global search
             // type; otherwise they are disabled.
-            if(!(de.ActiveTextbox.Value.GlobalItem))
+            if(!(searchTextboxStrip.ActiveTextbox.Value.GlobalItem))
             {
                 // Disable the remaining inactive textboxes, becuase this is not a global search field..
-                for(int index = 1; index < de.Textboxes.Count; index++)
+                for(int index = 1; index < searchTextboxStrip.Textboxes.Count; index++)
                 {
-                    de.Textboxes[index].Enabled = false;
+                    searchTextboxStrip.Textboxes[index].Enabled = false;
                 }
 
                 return;
@@ -635,30 +635,30 @@ namespace EldaNix.Branevo.Operator
 
         private void OnSearchTypePopupOpened(object sender, EventArgs e)
         {
-            if(de == null)
+            if(searchTextboxStrip == null)
             {
                 return;
             }
 
-            if(df == null || df.Items.Count < 1)
+            if(searchTypePopup == null || searchTypePopup.Items.Count < 1)
             {
                 return;
             }
 
-            this.ft();
+            this.ReloadSearchTypesToUI();
 
             // Filtering is only done while the popup is visible after the call above.
-            if(!(df.Visible))
+            if(!(searchTypePopup.Visible))
             {
                 return;
             }
 
             // A field other than the first can only take global search types, so the other types
             // are removed from the popup while it is shown for that field.
-            if(de.ActiveTextboxIndex > 0)
+            if(searchTextboxStrip.ActiveTextboxIndex > 0)
             {
                 // User's in a search field; Remove all non-global search types
-                foreach(ListViewItem item in df.Items)
+                foreach(ListViewItem item in searchTypePopup.Items)
                 {
                     if(!(item.Tag is KeyValueItem))
                     {

@@ -24,6 +24,8 @@ namespace EldaNix.Branevo.Operator
     using EldaNix.Operator.UnifiedDirectoryExtension;
     using EldaNix.Operator.UnifiedDirectory;
     using Properties;
+    using Controls;
+    using Resources = Properties.Resources;
     using Settings;
     using SystemLicense;
     using Windows.Forms;
@@ -55,9 +57,9 @@ namespace EldaNix.Branevo.Operator
 
             // This early return only saves the loop, because a foreach over an empty collection
             // does nothing.
-            if (_plugins.Count <= 0) return;
+            if (plugins.Count <= 0) return;
 
-            foreach (var plugin in _plugins)
+            foreach (var plugin in plugins)
             {
                 plugin.BaseHandler?.OnNetworkConnectivityChanged(
                    this,
@@ -123,7 +125,7 @@ namespace EldaNix.Branevo.Operator
                 menuItem.Tag is not CultureInfo) return;
 
             var cultureInfo = (CultureInfo)menuItem.Tag;
-            OnLanguageChanged(ref cultureInfo, true);
+            SetCurrentCulture(ref cultureInfo, true);
         }
 
         private void UpdateCheckedLanguageMenuItem()
@@ -137,7 +139,7 @@ namespace EldaNix.Branevo.Operator
                 var cultureInfo = (CultureInfo)mnuCulture.Tag;
                 // Cultures are matched by English name, so exactly the item for the current
                 // application culture stays checked.
-                mnuCulture.Checked = cultureInfo.EnglishName.Equals(_userSettings.ApplicationCulture.EnglishName);
+                mnuCulture.Checked = cultureInfo.EnglishName.Equals(userSettings.ApplicationCulture.EnglishName);
             }
         }
 
@@ -154,14 +156,14 @@ namespace EldaNix.Branevo.Operator
         {
             // Notifications are hidden only when the current window's tag carries a message with a
             // non-null notification. Otherwise the close is ignored.
-            if (!(_currentMessageNotification is {
-                Tag: MessageInfoStructure
+            if (!(messageNotificationMessage is {
+                Tag: MessageNotificationCallback
                 {
-                    Notification: not null
+                    Sender: not null
                 } messageInfo
             })) return;
 
-            HideMessageNotification(messageInfo.Notification);
+            HideMessageNotification(messageInfo.Sender);
         }
 
         #endregion On Message Notification Closed
@@ -170,12 +172,12 @@ namespace EldaNix.Branevo.Operator
 
         private void OnNameNumberConfigureClicked(object? sender, EventArgs e)
         {
-            using var pluginDialog = new PluginDialog(_plugins);
+            using var pluginDialog = new ExtensionsDlg(ref plugins);
             {
                 pluginDialog.StartPosition = FormStartPosition.Manual;
                 pluginDialog.Location = PointToScreen(new Point(50, 50));
                 if (pluginDialog.ShowDialog() != DialogResult.OK) return;
-                foreach (var plugin in _plugins)
+                foreach (var plugin in plugins)
                 {
                     if (plugin.Disabled)
                     {
@@ -185,25 +187,25 @@ namespace EldaNix.Branevo.Operator
                         if (plugin.Running == false) continue;
 
                         //Close the provider and ask it to free up resources
-                        CloseNameNumberProvider(plugin);
+                        UnloadPlugin(plugin);
                     }
                     else if (!plugin.Disabled)
                     {
                         if (plugin.Running) continue;
 
                         //Reload the provider
-                        StartNameNumberProvider(plugin);
+                        LoadPlugin(plugin);
 
                         //Try and send the settings sets to the provider
                         if (plugin.BaseHandler == null) continue;
 
-                        // Settings documents are matched to a plug-in by product name, and the
+                        // Settings documents are matched to a plug-in by its document name, and the
                         // first match wins. Machine settings are sent before user settings.
                         var namenumberSettingsDocument =
-                            Documents.FirstOrDefault(x => x.Product == plugin.Plugin.Name);
+                            machineSettingsDocuments.FirstOrDefault(x => x.Name == plugin.BaseHandler.SettingsDocumentName);
 
                         var namenumberUserSettingsDocument =
-                            UserDocuments.FirstOrDefault(x => x.Product == plugin.Plugin.Name);
+                            userSettingsDocuments.FirstOrDefault(x => x.Name == plugin.BaseHandler.SettingsDocumentName);
                         if (namenumberSettingsDocument != null)
                         {
                             // Errors from a plug-in's settings handlers are ignored, so one
@@ -254,7 +256,7 @@ namespace EldaNix.Branevo.Operator
         {
             if (!(sender is ToolStripMenuItem menuItem)) return;
 
-            if (menuItem == _mnuExit)
+            if (menuItem == _fileExitItem)
             {
                 Close();
             }
@@ -300,8 +302,8 @@ namespace EldaNix.Branevo.Operator
 
                 using var aboutDlg =
                     new AboutAppDlg(
-                        ref _features,
-                        ref _plugins,
+                        ref featureSets,
+                        ref plugins,
                         ref fileVersions);
 
                 aboutDlg.OnShowLicenseInformationClicked +=
@@ -316,6 +318,15 @@ namespace EldaNix.Branevo.Operator
             else if (menuItem == _mnuLoadDefaultLayout)
             {
                 LoadDefaultLayoutAsync();
+            }
+            else if (menuItem == showSettingsToolStripMenuItem)
+            {
+                ShowSettingsDialog();
+            }
+            else if (menuItem == viewAuditToolStripMenuItem)
+            {
+                using var auditDlg = new AuditViewer(GetAllAuditLogMessages());
+                _ = auditDlg.ShowDialog(this);
             }
         }
 
@@ -493,7 +504,7 @@ namespace EldaNix.Branevo.Operator
 
         private void OnLicenseClicked(object? sender, EventArgs e)
         {
-            using (var dlg = new LicenseInformationDlg(_license))
+            using (var dlg = new LicenseInformationDlg(license))
             {
                 var result = dlg.ShowDialog(this);
                 // Only an Abort result from the licence dialog leads to reconfiguration. A restart
@@ -560,7 +571,7 @@ namespace EldaNix.Branevo.Operator
                     var pluginPage = _plugInPages[pluginBase.BaseHandler];
                     pluginPage.Title = pluginBase.Plugin.Name;
                     pluginPage.Tag = pluginBase;
-                    _minimaxPageMgr.GoToPage(pluginPage);
+                    pamContainer.GoToPage(pluginPage);
                     pluginPage.Activated();
                 }
             }
@@ -647,7 +658,7 @@ namespace EldaNix.Branevo.Operator
             //Signal the search component
             UnifiedDirectoryFactory.Instance.SearchManager.Search(new UnifiedDirectorySearchQuery(
                 UnifiedSearchType.Synchronous, query)
-            { Timeout = _userSettings.SearchTimeout * 1000 } // Convert second to millisecond
+            { Timeout = userSettings.SearchTimeout * 1000 } // Convert second to millisecond
             );
         }
 
@@ -759,7 +770,7 @@ namespace EldaNix.Branevo.Operator
                 {
                     // Prepare the queue
                     _queryInfoQueue.Clear();
-                    foreach (var searchBoxWithProviders in _multiTextboxStrip.Textboxes)
+                    foreach (var searchBoxWithProviders in searchTextboxStrip.Textboxes)
                     {
                         var text = searchBoxWithProviders.Text.Trim();
                         var wellKnownSearchType = MapValueToWellKnownSearchType(searchBoxWithProviders);

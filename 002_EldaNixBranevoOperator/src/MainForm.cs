@@ -14,24 +14,17 @@ using EldaNix.Operator.ContactCard;
 using EldaNix.Operator.ContactCard.Interfaces;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
-using EldaNix.Operator.Interfaces.Events;
 using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.Objects;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.UnifiedDirectoryExtension;
 using EldaNix.Presence.Base.Model;
-using EldaNix.Presence.Base.Enum;
-using EldaNix.Presence.Base.Interfaces;
-using EldaNix.Operator.ControlPanel;
 using EldaNix.SharedStructures;
 using EldaNix.SystemInfo;
 using EldaNix.Branevo.Operator.Controls;
 using EldaNix.Branevo.Operator.Settings;
 using EldaNix.Extensions;
-using EldaNix.Branevo.Operator.Dtos;
-using EldaNix.Branevo.OperatorLib;
-using Logger = EldaNix.Diagnostics.Logger;
 
 namespace EldaNix.Branevo.Operator
 {
@@ -73,10 +66,10 @@ namespace EldaNix.Branevo.Operator
                 Presence = statusData
             };
 
-            if (!CultureInfo.CurrentUICulture.EnglishName.Equals(_savedCulture.EnglishName))
+            if (!CultureInfo.CurrentUICulture.EnglishName.Equals(currentCulture.EnglishName))
             {
-                CultureInfo.CurrentCulture = _savedCulture;
-                CultureInfo.CurrentUICulture = _savedCulture;
+                CultureInfo.CurrentCulture = currentCulture;
+                CultureInfo.CurrentUICulture = currentCulture;
             }
 
             UnifiedDirectoryFactory.Instance.ContactCard.ApplyUserPresence(cardDetail);
@@ -296,24 +289,24 @@ namespace EldaNix.Branevo.Operator
 
         private void AddRangeAutoCompleteData(List<SearchAutoCompleteSource> range)
         {
-            mActiveAutocompleteSources.Clear();
-            mActiveAutocompleteSources.AddRange(range);
+            _autoCompleteSearchSources.Clear();
+            _autoCompleteSearchSources.AddRange(range);
 
-            if (this.mtbSearchfield.Textboxes.Count <= 0) return;
+            if (this.searchTextboxStrip.Textboxes.Count <= 0) return;
 
             //Set combobox AutoComplete Mode & Source for the first one.. and fill it with the different values..
-            ((TextBox)this.mtbSearchfield.Textboxes[0]).AutoCompleteMode = AutoCompleteMode.Suggest;
-            ((TextBox)this.mtbSearchfield.Textboxes[0]).AutoCompleteSource = AutoCompleteSource.CustomSource;
+            ((TextBox)this.searchTextboxStrip.Textboxes[0]).AutoCompleteMode = AutoCompleteMode.Suggest;
+            ((TextBox)this.searchTextboxStrip.Textboxes[0]).AutoCompleteSource = AutoCompleteSource.CustomSource;
             AutoCompleteSourceEx autoCompleteSources = new AutoCompleteSourceEx();
             autoCompleteSources.AddRange(range.ToArray());
-            ((TextBox)this.mtbSearchfield.Textboxes[0]).AutoCompleteCustomSource = autoCompleteSources;
+            ((TextBox)this.searchTextboxStrip.Textboxes[0]).AutoCompleteCustomSource = autoCompleteSources;
         }
 
         public void UnRegisterAutoCompleteData(SearchAutoCompleteSource[] autocompleteSource)
         {
             if (autocompleteSource == null || autocompleteSource.Length == 0) return;
 
-            if (this.popupAutoCompleteHelper.InvokeRequired)
+            if (this.searchTypePopup.InvokeRequired)
             {
                 this.Invoke(new Action<SearchAutoCompleteSource[]>(UnRegisterAutoCompleteData), new object[] { autocompleteSource });
                 return;
@@ -324,12 +317,12 @@ namespace EldaNix.Branevo.Operator
 
         private void RemoveRangeAutoCompleteData(List<SearchAutoCompleteSource> range)
         {
-            if (this.mtbSearchfield.Textboxes.Count <= 0) return;
+            if (this.searchTextboxStrip.Textboxes.Count <= 0) return;
 
             List<string> markedForDeletion = new List<string>();
             foreach (SearchAutoCompleteSource source in range)
             {
-                foreach (SearchAutoCompleteSource values in mActiveAutocompleteSources)
+                foreach (SearchAutoCompleteSource values in _autoCompleteSearchSources)
                 {
                     if (values.Owner == source.Owner && values.CustomData == source.CustomData &&
                         values.Text == source.Text)
@@ -339,10 +332,10 @@ namespace EldaNix.Branevo.Operator
                     }
                 }
 
-                if (mActiveAutocompleteSources.Contains(source)) mActiveAutocompleteSources.Remove(source);
+                if (_autoCompleteSearchSources.Contains(source)) _autoCompleteSearchSources.Remove(source);
             }
 
-            foreach (string s1 in markedForDeletion) ((TextBox)this.mtbSearchfield.Textboxes[0]).AutoCompleteCustomSource.Remove(s1);
+            foreach (string s1 in markedForDeletion) ((TextBox)this.searchTextboxStrip.Textboxes[0]).AutoCompleteCustomSource.Remove(s1);
         }
         #endregion
 
@@ -368,37 +361,37 @@ namespace EldaNix.Branevo.Operator
 
             WriteToLog(LogLevels.LOGLEVEL_DEBUG_VERBOSE, "AddNewSearchField()::shopPopup:{0}, grabFocus:{1}, locked:{2}", showPopup, grabFocus, locked);
 
-            KeyValueItem searchType = mSearchTypes.OrderBy(x => x.Text).FirstOrDefault(x => x.SearchType != WellKnownSearchType.SearchBarSplitSymbol);
+            KeyValueItem searchType = _availableSearchTypes.OrderBy(x => x.Text).FirstOrDefault(x => x.SearchType != WellKnownSearchType.SearchBarSplitSymbol);
             if (searchType != null)
             {
-                this.mtbSearchfield.AddTextbox(searchType, searchType.Text, locked);
+                this.searchTextboxStrip.AddTextbox(searchType, searchType.Text, locked);
             }
             else
             {
-                this.mtbSearchfield.AddTextbox(null, "", locked);
+                this.searchTextboxStrip.AddTextbox(null, "", locked);
             }
 
             //Ok, lets focus on the latest one
             if (grabFocus)
             {
-                this.mtbSearchfield.ActiveTextboxIndex = mtbSearchfield.Textboxes.Count - 1;
+                this.searchTextboxStrip.ActiveTextboxIndex = searchTextboxStrip.Textboxes.Count - 1;
             }
 
-            if ((this.popupAutoCompleteHelper != null) && (showPopup))
+            if ((this.searchTypePopup != null) && (showPopup))
             {
-                if (btnChangeSkin.Visible)
+                if (txtSearch_Add.Visible)
                 {
-                    popupAutoCompleteHelper.Show(btnChangeSkin);
+                    searchTypePopup.Show(txtSearch_Add);
                 }
                 else
                 {
-                    this.popupAutoCompleteHelper.Show(this.mtbSearchfield.ActiveTextbox);
+                    this.searchTypePopup.Show(this.searchTextboxStrip.ActiveTextbox);
                 }
             }
 
             if ((this.btnPinSearchbarSettings != null) && this.btnPinSearchbarSettings.Visible)
             {
-                btnPinSearchbarSettings.Image = ImageLibrary("SearchBar.Unpinned", "");
+                btnPinSearchbarSettings.Image = GetThemeImage("SearchBar.Unpinned", "");
                 btnPinSearchbarSettings.Tag = false;
             }
         }
@@ -411,14 +404,14 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            if (this.mtbSearchfield == null || this.mtbSearchfield.Textboxes.Count < 1) return;
+            if (this.searchTextboxStrip == null || this.searchTextboxStrip.Textboxes.Count < 1) return;
 
-            this.mtbSearchfield.RemoveTextbox(this.mtbSearchfield.ActiveTextbox);
+            this.searchTextboxStrip.RemoveTextbox(this.searchTextboxStrip.ActiveTextbox);
         }
 
         public void RemoveLastSearchField()
         {
-            this.mtbSearchfield.RemoveLastTextbox();
+            this.searchTextboxStrip.RemoveLastTextbox();
         }
 
         public void SaveCurrentSearchFieldSetup() => SaveCurrentSearchFieldSetup(true);
@@ -431,17 +424,17 @@ namespace EldaNix.Branevo.Operator
                 return;
             }
 
-            EldaNix.Windows.Forms.MultiTextboxStrip<KeyValueItem> searchField = mtbSearchfield;
-            if (searchField == null || mtbSearchfield.Textboxes.Count < 1) return;
+            EldaNix.Windows.Forms.MultiTextboxStrip<KeyValueItem> searchField = searchTextboxStrip;
+            if (searchField == null || searchTextboxStrip.Textboxes.Count < 1) return;
 
             //Remove the active values and fill it with the current available values
             userSettings.DefaultSearchTypes.Clear();
 
-            for (int i = 0; i < mtbSearchfield.Textboxes.Count; i++)
+            for (int i = 0; i < searchTextboxStrip.Textboxes.Count; i++)
             {
                 if (i == 0)
                 {
-                    KeyValueItem searchType = mSearchTypes.FirstOrDefault(x => x.SearchType == WellKnownSearchType.PhoneNumberSearch);
+                    KeyValueItem searchType = _availableSearchTypes.FirstOrDefault(x => x.SearchType == WellKnownSearchType.PhoneNumberSearch);
                     if (searchType != null)
                     {
                         this.WriteToLog(LogLevels.LOGLEVEL_DEBUG_VERBOSE, "SaveCurrentSearchFieldSetup({0})::Adding -Fixed- {1} [{2}] to default values...", saveSettings, searchType.SearchType, searchType.Text);
@@ -450,7 +443,7 @@ namespace EldaNix.Branevo.Operator
                 }
                 else
                 {
-                    EldaNix.Windows.Forms.SearchBox<KeyValueItem> searchbox = mtbSearchfield.Textboxes[i];
+                    EldaNix.Windows.Forms.SearchBox<KeyValueItem> searchbox = searchTextboxStrip.Textboxes[i];
                     if (searchbox.Value.SearchType != WellKnownSearchType.SearchBarSplitSymbol)
                     {
                         this.WriteToLog(LogLevels.LOGLEVEL_DEBUG_VERBOSE, "SaveCurrentSearchFieldSetup({0})::Adding {1} [{2}] to default values...", saveSettings, searchbox.Value.SearchType, searchbox.Value.Text);
@@ -465,7 +458,7 @@ namespace EldaNix.Branevo.Operator
                 SaveToRoamingProfile(UserSettings.CreateSettingsDocument(userSettings));
             }
 
-            btnPinSearchbarSettings.Image = ImageLibrary("SearchBar.Pinned", "");
+            btnPinSearchbarSettings.Image = GetThemeImage("SearchBar.Pinned", "");
             btnPinSearchbarSettings.Tag = true;
 
         }

@@ -36,13 +36,13 @@ namespace EldaNix.Branevo.Operator
 
         private readonly List<ToolStrip> toolStrips;
 
-        private event EventHandler FirstInternalEvent;
+        private event EventHandler _onApplicationRecivesFocus;
 
-        private event EventHandler SecondInternalEvent;
+        private event EventHandler _onApplicationLostFocus;
 
-        private event EventHandler ThirdInternalEvent;
+        private event EventHandler _onPluginsLoadComplete;
 
-        private event EventHandler<FormClosingEventArgs> InternalFormClosing;
+        private event EventHandler<FormClosingEventArgs> _onApplicationClosing;
 
         public event EventHandler OnMachineSettingsChanged;
 
@@ -52,7 +52,7 @@ namespace EldaNix.Branevo.Operator
 
         private StatusBLFData[] blfStates;
 
-        private TraceLogWriter auxiliaryLogWriter;
+        private TraceLogWriter _auditWriter;
 
         private static readonly object syncRoot;
 
@@ -111,9 +111,9 @@ namespace EldaNix.Branevo.Operator
         private readonly bool startedElevated;
         private readonly bool startedMinimized;
 
-        private readonly System.Timers.Timer backgroundTimer;
+        private readonly System.Timers.Timer _callLogoutTimer;
 
-        private readonly List<Tuple<string, WellKnownSearchType>> searchTypes;
+        private readonly List<Tuple<string, WellKnownSearchType>> _queryInfoQueue;
 
         private PrivateFontCollection privateFonts;
 
@@ -129,68 +129,68 @@ namespace EldaNix.Branevo.Operator
 
         private PAMContainer pamContainer;
 
-        private Panel searchPanel;
+        private Panel callhandlingPanel;
 
-        private DevComponents.DotNetBar.ExpandableSplitter searchSplitter;
+        private DevComponents.DotNetBar.ExpandableSplitter callhandlingSplitter;
 
         private MultiTextboxStrip<KeyValueItem> searchTextboxStrip;
 
         private SearchTypePopup searchTypePopup;
 
-        private Button searchButton;
+        private Button txtSearch_Add;
 
-        private Button clearButton;
+        private Button btnPinSearchbarSettings;
 
         private Exporter exporter;
         private Importer importer;
 
-        private ToolStripEx searchToolStrip;
+        private ToolStripEx _plugionDepLoader = new ToolStripEx();
 
         private ToolStripLabel searchLabel;
 
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem mnuLogLevelSettings;
 
-        private ToolStripMenuItem toolStripMenuItem2;
+        private ToolStripMenuItem miImportSettings;
 
-        private ToolStripMenuItem toolStripMenuItem3;
+        private ToolStripMenuItem miSettingsThemes;
 
-        private ToolStripMenuItem toolStripMenuItem4;
+        private ToolStripMenuItem miSettingsThemeDark;
 
-        private ToolStripMenuItem toolStripMenuItem5;
+        private ToolStripMenuItem miSettingsThemeLight;
 
-        private ToolStripMenuItem toolStripMenuItem6;
+        private ToolStripMenuItem miSettingsThemeRainbow;
 
-        private ToolStripMenuItem toolStripMenuItem7;
+        private ToolStripMenuItem miSettingsThemeRainbowDark;
 
-        private ToolStripMenuItem toolStripMenuItem8;
+        private ToolStripMenuItem miSettingsThemeHighContrast;
 
         private License license;
 
         private StatusStripEx statusStrip;
         private MenuStripEx menuStrip;
-        private ToolStripMenuItem toolStripMenuItem9;
-        private ToolStripMenuItem toolStripMenuItem10;
-        private ToolStripMenuItem toolStripMenuItem11;
-        private ToolStripMenuItem toolStripMenuItem12;
+        private ToolStripMenuItem _fileMenu;
+        private ToolStripMenuItem _fileExitItem;
+        private ToolStripMenuItem settingsToolStripMenuItem;
+        private ToolStripMenuItem helpToolStripMenuItem;
         private ToolStripEx mainToolStrip;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripMenuItem toolStripMenuItem13;
+        private ToolStripMenuItem _mnuHelpAbout;
         private TreeView navigationTree;
-        private Panel leftPanel;
+        private Panel contentContainer;
         private DevComponents.DotNetBar.ExpandableSplitter leftSplitter;
         private Panel rightPanel;
         private DevComponents.DotNetBar.ExpandableSplitter rightSplitter;
         private ImageList imageList;
         private ToolStripStatusLabel statusLabel;
-        private ToolStripMenuItem toolStripMenuItem14;
-        private ToolStripMenuItem toolStripMenuItem15;
+        private ToolStripMenuItem extensionsToolStripMenuItem;
+        private ToolStripMenuItem _mnuLicenseInfo;
         private ToolStripSeparator toolStripSeparator2;
-        private ToolStripMenuItem toolStripMenuItem16;
-        private ToolStripMenuItem toolStripMenuItem17;
-        private ToolStripMenuItem toolStripMenuItem18;
+        private ToolStripMenuItem openLogfileLocationToolStripMenuItem;
+        private ToolStripMenuItem showSettingsToolStripMenuItem;
+        private ToolStripMenuItem _mnuLanguages;
         private QueueBar queueBar;
 
-        private ToolStripMenuItem toolStripMenuItem19;
+        private ToolStripMenuItem viewAuditToolStripMenuItem;
         private AuditViewer auditViewer;
         private const string ConfigurationGuid = "ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec";
         private SettingsDocument machineSettingsDocument;
@@ -201,6 +201,47 @@ namespace EldaNix.Branevo.Operator
         private bool secondFlag;
 
         private bool thirdFlag;
+
+        private readonly string _appDataPath;
+        private string _oxeDevice;
+        private int _focusHandle;
+        private bool _verboseDebugging;
+        private bool _readOnly;
+        private bool _stressTest;
+        private bool _disablePinned;
+        private bool editMode;
+        private Font applicationFont;
+        private bool keyHandled;
+        private bool streamDeckPluginLoaded;
+        private int keyboardCallbackPort;
+        private bool abortAtStartup;
+        // Cleared only when the start is aborted, so closing then saves nothing.
+        private bool isClosing = true;
+        private bool ignoreSettings;
+        private bool ignoreMachineSettings;
+        private bool pluginsLoaded;
+        private bool isMigrating;
+        private string pastedText;
+        private SettingsDocument pluginStateDocument;
+        private List<SettingsDocument> _userOnlySettings;
+        private readonly List<KeyValueItem> _availableSearchTypes = new List<KeyValueItem>();
+        private readonly Dictionary<IEldaNixBase, BasicPamPage> _plugInPages = new Dictionary<IEldaNixBase, BasicPamPage>();
+        private readonly Dictionary<IEldaNixBase, string> _titleId = new Dictionary<IEldaNixBase, string>();
+        private readonly System.Timers.Timer _searchTimer = new System.Timers.Timer(DefaultInterval) { AutoReset = false };
+        private ToolStripEx messageNotificationStrip;
+        private ToolStripLabel messageNotificationMessage;
+        private ToolStripLabel WelcomeMessage = new ToolStripLabel();
+        private ToolStripLabel WelcomeMessageEx = new ToolStripLabel();
+        private ToolStripMenuItem _mnuCheckNetwork;
+        private ToolStripMenuItem _mnuLoadDefaultLayout;
+
+        public event EventHandler PluginsChanged;
+
+        public CultureInfo CurrentApplicationCulture
+        {
+            get { return currentCulture; }
+            set { currentCulture = value; }
+        }
 
         private readonly Dictionary<string, ColorProfile> colorProfiles;
         private readonly Dictionary<string, Dictionary<string, Image>> themeImages;
@@ -217,7 +258,7 @@ namespace EldaNix.Branevo.Operator
 
         public Font GetImageFont(string family, float emSize)
         {
-            return ft(family, emSize);
+            return GetThemeFont(family, emSize);
         }
 
         public void SetKeyboardKeyState(int key, int state)
@@ -233,7 +274,7 @@ namespace EldaNix.Branevo.Operator
             }
         }
 
-        private event EventHandler<KeyboardPreviewKeyEventArgs> InternalPreviewKey;
+        private event EventHandler<KeyboardPreviewKeyEventArgs> _onPreviewCallNSearchInput;
         #region logging
         public void WriteToLog(string message)
         {
@@ -308,7 +349,7 @@ namespace EldaNix.Branevo.Operator
         {
             // The license is only accepted when its state for this product code is Ok. A null
             // license is rejected here too, so State is never called on null.
-            bool s = license != null && license.State("", ProductCode) == License.LicenseState.Ok;
+            bool s = license != null && license.State("", ProductCode) == License.LicenseState.Valid;
             if (!s)
             {
                 // State is evaluated a second time only to put its value in the log message.
@@ -329,7 +370,7 @@ namespace EldaNix.Branevo.Operator
         public bool IsLicenseValid()
         {
             if (license == null) return false;
-            return license.State("", ProductCode) == License.LicenseState.Ok;
+            return license.State("", ProductCode) == License.LicenseState.Valid;
         }
 
         public string CustomerName()

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using static EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Operator.Interfaces.Enums;
 
 namespace EldaNix.Branevo.Operator
 {
@@ -18,11 +18,6 @@ namespace EldaNix.Branevo.Operator
     global::EldaNix.Operator.Interfaces.IOperatorEngine,
     IDisposable
   {
-    private string GetApplicationDataPath()
-    {
-      return Path.Combine(global::System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Lormevan-Lucent", "4059EE");
-    }
-
     private string GetTraceFolder()
     {
       return this.GetLogPath();
@@ -77,21 +72,21 @@ namespace EldaNix.Branevo.Operator
                 int wParam = copyDataStruct.dwData.ToInt32();
                 // A positive dwData is a key press, but only while cy is set. Otherwise the
                 // payload is read as a port registration.
-                if (wParam > 0 && cy)
+                if (wParam > 0 && streamDeckPluginLoaded)
                 {
                   //DO FIRST time initialization of LP
-                  if (cz == 0)
+                  if (keyboardCallbackPort == 0)
                   {
                     // The port is taken only once, while cz is still 0. The same handling in the
                     // else branch replaces the port on every registration.
                     if (int.TryParse(str, out var messageCode) && messageCode > 0)
                     {
                       WriteToLog(LogLevels.Info, "WndProc::StreamDeck plugin registered notification port {0}", messageCode);
-                      cz = messageCode;
+                      keyboardCallbackPort = messageCode;
 
                       // The keyboard plugin is looked up by its entry point, so the callback port
                       // reaches it only if that plugin is loaded.
-                      var plugin = ce.FirstOrDefault(o => o.Metadata.EntryPoint == "JintaClient.Plugins.Keyboard.Interface");
+                      var plugin = plugins.FirstOrDefault(o => o.Metadata.EntryPoint == "JintaClient.Plugins.Keyboard.Interface");
                       if (plugin != null)
                       {
                         var spicKeeb = (EldaNix.Operator.Interfaces.ThirdParty.IEldaNixKeyboardPlugin)plugin.Plugin;
@@ -163,9 +158,9 @@ namespace EldaNix.Branevo.Operator
                   if (int.TryParse(str, out var portNumber) && portNumber > 0)
                   {
                     WriteToLog(LogLevels.Info, "WndProc::StreamDeck plugin registered notification port {0}", portNumber);
-                    cz = portNumber;
+                    keyboardCallbackPort = portNumber;
 
-                    var plugin = ce.FirstOrDefault(o => o.Metadata.EntryPoint == "JintaClient.Plugins.Keyboard.Interface");
+                    var plugin = plugins.FirstOrDefault(o => o.Metadata.EntryPoint == "JintaClient.Plugins.Keyboard.Interface");
                     if (plugin != null)
                     {
                       var spicKeeb = (EldaNix.Operator.Interfaces.ThirdParty.IEldaNixKeyboardPlugin)plugin.Plugin;
@@ -226,17 +221,17 @@ namespace EldaNix.Branevo.Operator
 
         // Every matching entry runs, not just the first. Result is set to 1 only when a callback
         // exists.
-        for (var i = 0; i < cg.Count; ++i)
+        for (var i = 0; i < hotKeys.Count; ++i)
         {
-          if (cg[i] == null)
+          if (hotKeys[i] == null)
             continue;
 
-          if (cg[i].Key == key && cg[i].ModifierKeys == modifierKeys)
+          if (hotKeys[i].Key == key && hotKeys[i].ModifierKeys == modifierKeys)
           {
-            if (cg[i].Callback != null)
+            if (hotKeys[i].Callback != null)
             {
               m.Result = (IntPtr)1;
-              cg[i].Callback(this, new global::EldaNix.Operator.Interfaces.EventArgs.HotkeyTriggeredEventArg(cg[i].Identifier));
+              hotKeys[i].Callback(this, new global::EldaNix.Operator.Interfaces.EventArgs.HotkeyTriggeredEventArg(hotKeys[i].Identifier));
             }
           }
         }
@@ -258,7 +253,7 @@ namespace EldaNix.Branevo.Operator
       var str = string.Format("{0} [{1}] ", (object)"Lormevan-Lucent 4059 Extended Edition", (object)global::System.Environment.UserName);
       // The title is the fixed name and the user name, followed by every non-empty value in aq,
       // each followed by a space.
-      foreach (var keyValuePair in aq)
+      foreach (var keyValuePair in _titleId)
       {
         if (string.IsNullOrEmpty(keyValuePair.Value))
           continue;
@@ -291,23 +286,23 @@ namespace EldaNix.Branevo.Operator
       // BringToFront calls decides the docking order.
       if (!flag1)
       {
-        this.dd.ExpandableControl = this.db;
-        this.dd.Dock = DockStyle.Bottom;
-        this.db.Dock = DockStyle.Bottom;
-        this.dc.Dock = DockStyle.Fill;
-        this.de.Dock = DockStyle.Bottom;
-        this.em.Controls.SetChildIndex(this.dd, 1);
-        this.dd.BringToFront();
-        this.dc.BringToFront();
-        this.em.Controls.SetChildIndex(this.de, 0);
-        this.de.BringToFront();
-        this.de.Textboxes[0].SupportsNavigateToSearchResults = true;
-        this.de.AlwaysExpandTextboxes = true;
-        this.dc.Size = new Size(Width, 125);
+        this.callhandlingSplitter.ExpandableControl = this.pamContainer;
+        this.callhandlingSplitter.Dock = DockStyle.Bottom;
+        this.pamContainer.Dock = DockStyle.Bottom;
+        this.callhandlingPanel.Dock = DockStyle.Fill;
+        this.searchTextboxStrip.Dock = DockStyle.Bottom;
+        this.contentContainer.Controls.SetChildIndex(this.callhandlingSplitter, 1);
+        this.callhandlingSplitter.BringToFront();
+        this.callhandlingPanel.BringToFront();
+        this.contentContainer.Controls.SetChildIndex(this.searchTextboxStrip, 0);
+        this.searchTextboxStrip.BringToFront();
+        this.searchTextboxStrip.Textboxes[0].SupportsNavigateToSearchResults = true;
+        this.searchTextboxStrip.AlwaysExpandTextboxes = true;
+        this.callhandlingPanel.Size = new Size(Width, 125);
       }
       // GoToDefaultPage runs only when db has pages.
-      if (this.db.PageCount > 0)
-        this.db.GoToDefaultPage();
+      if (this.pamContainer.PageCount > 0)
+        this.pamContainer.GoToDefaultPage();
       // Resumes layout here, so this method expects layout to have been suspended earlier.
       this.ResumeLayout(true);
     }
@@ -316,12 +311,12 @@ namespace EldaNix.Branevo.Operator
     {
       // Returning right after Remove keeps the foreach from going on over the changed collection.
       // Only the first setting with a matching name is affected.
-      foreach (var cachedSetting in ca)
+      foreach (var cachedSetting in userSettingsDocuments)
       {
         if (document.Name == cachedSetting.Name)
         {
           if (remove)
-            ca.Remove(cachedSetting);
+            userSettingsDocuments.Remove(cachedSetting);
           return true;
         }
       }
@@ -344,7 +339,7 @@ namespace EldaNix.Branevo.Operator
             {
               var e = m.WParam;
               var character = (char)e.ToInt32();
-              if (!cw)
+              if (!keyHandled)
               {
                 ProcessCharacter(character);
               }
@@ -352,7 +347,7 @@ namespace EldaNix.Branevo.Operator
           }
           else
           {
-            cw = false;
+            keyHandled = false;
           }
         }
         else
@@ -362,7 +357,7 @@ namespace EldaNix.Branevo.Operator
           // Bit 24 of the key-down lParam is the extended-key flag, passed on as isNumeric to
           // shortcuts that set Check24tBit.
           bool isNumeric = ((num & (1 << 24)) != 0);
-          cw = ProcessKeyDown(keyData, isNumeric);
+          keyHandled = ProcessKeyDown(keyData, isNumeric);
         }
       }
       catch
@@ -371,7 +366,7 @@ namespace EldaNix.Branevo.Operator
       }
 
       // A handled shortcut consumes the key, so base processing is skipped.
-      return cw ? true : base.ProcessCmdKey(ref m, keyData);
+      return keyHandled ? true : base.ProcessCmdKey(ref m, keyData);
     }
 
     protected override void OnKeyPress(KeyPressEventArgs e)
@@ -500,7 +495,7 @@ namespace EldaNix.Branevo.Operator
 
       this.WriteToLog("ProcessKeyDownEvent::Keys:{0} IsNumeric:{1}", keyData, isNumeric);
 
-      foreach (var featureSetBase in bx)
+      foreach (var featureSetBase in featureSets)
       {
         // Feature sets with no handler or no actions are skipped. Plugins are only null-checked
         // here, because ProcessKeyboardActions tolerates a null list.
@@ -511,7 +506,7 @@ namespace EldaNix.Branevo.Operator
         ProcessKeyboardActions(featureSetBase.BaseHandler, featureSetBase.BaseHandler.KeyboardActions, isNumeric, ref e);
       }
 
-      foreach (var plugin in ce)
+      foreach (var plugin in plugins)
       {
         if (plugin.BaseHandler == null)
           continue;
@@ -556,15 +551,15 @@ namespace EldaNix.Branevo.Operator
       base.OnActivated(e);
       // When da is set, the form closes on its first activation instead of raising aw. ch is
       // cleared before Close.
-      if (da)
+      if (abortAtStartup)
       {
         this.WriteToLog(global::EldaNix.Operator.Interfaces.Enums.LogLevels.Info, "Terminating...");
-        ch = false;
+        isClosing = false;
         Close();
       }
       else
       {
-        EventHandler eventHandler = aw;
+        EventHandler eventHandler = _onApplicationRecivesFocus;
         eventHandler?.Invoke(this, e);
       }
     }
@@ -572,7 +567,7 @@ namespace EldaNix.Branevo.Operator
     protected override void OnDeactivate(EventArgs e)
     {
       base.OnDeactivate(e);
-      EventHandler eventHandler = ax;
+      EventHandler eventHandler = _onApplicationLostFocus;
       eventHandler?.Invoke(this, e);
     }
 
@@ -581,15 +576,15 @@ namespace EldaNix.Branevo.Operator
       // The splitter colors are refreshed from the active profile only when it is shown.
       if (visible)
       {
-        en.BackColor = ColorProfile.ActiveProfile.SplitterBackColor;
-        en.BackColor2 = ColorProfile.ActiveProfile.SplitterBackColor;
-        en.GripDarkColor = ColorProfile.ActiveProfile.SplitterGripColor;
-        en.GripLightColor = ColorProfile.ActiveProfile.SplitterGripColor;
-        en.HotBackColor = ColorProfile.ActiveProfile.SplitterHotBackColor;
-        en.HotBackColor2 = ColorProfile.ActiveProfile.SplitterHotBackColor;
+        leftSplitter.BackColor = ColorProfile.ActiveProfile.SplitterBackColor;
+        leftSplitter.BackColor2 = ColorProfile.ActiveProfile.SplitterBackColor;
+        leftSplitter.GripDarkColor = ColorProfile.ActiveProfile.SplitterGripColor;
+        leftSplitter.GripLightColor = ColorProfile.ActiveProfile.SplitterGripColor;
+        leftSplitter.HotBackColor = ColorProfile.ActiveProfile.SplitterHotBackColor;
+        leftSplitter.HotBackColor2 = ColorProfile.ActiveProfile.SplitterHotBackColor;
       }
-      en.Visible = visible;
-      el.Visible = visible;
+      leftSplitter.Visible = visible;
+      navigationTree.Visible = visible;
     }
   }
 }

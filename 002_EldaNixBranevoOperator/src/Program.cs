@@ -385,7 +385,7 @@ namespace EldaNix.Branevo.Operator
 		{
 			// Decoding comes before quotes are stripped, so encoded quote characters are removed
 			// too.
-			pamUrl = Web.HttpUtility.UrlDecode(pamUrl);
+			pamUrl = System.Web.HttpUtility.UrlDecode(pamUrl);
 
 			while (pamUrl.StartsWith("\""))
 			{

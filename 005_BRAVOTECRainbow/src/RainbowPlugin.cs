@@ -32,7 +32,7 @@ using Enums = EldaNix.Rainbow.Enums;
 
 namespace BRAVOTEC.Rainbow
 {
-    public class RainbowPlugin : IRainbowPlugin, IPresenceProvider
+    public class RainbowPlugin : IRainbowPlugin, IPresenceProvider, ISearchableDirectory
     {
         private IOperatorEngine _operatorEngine;
         private RunningMode _runningMode;

@@ -191,12 +191,12 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
                 return;
             }
 
-            // Timeout is in seconds, so a Timeout of 500 waits 500 000 ms here. The event starts
+            // Timeout is in milliseconds, as the query defines it. The event starts
             // signalled, so the first search passes at once; each worker resets it and the
             // completion handler sets it again.
-            if (!_syncronizedResetEvent.WaitOne(_searchTimeout * 1000))
+            if (!_syncronizedResetEvent.WaitOne(_searchTimeout))
             {
-                Trace.WriteLine($" UD: Timed out ({_searchTimeout}s)...");
+                Trace.WriteLine($" UD: Timed out ({_searchTimeout}ms)...");
                 _syncronizedResetEvent.Reset();
                 e.Result = result;
                 return;

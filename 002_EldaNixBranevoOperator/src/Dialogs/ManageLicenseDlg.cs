@@ -53,7 +53,7 @@ namespace EldaNix.Branevo.Operator.Dialogs
       {
          base.OnLoad(e);
          Icon = Resources.A4059EE;
-         m_ReflectionImage.Image = Resources.lormevan_talrovio_icon_32x32;
+         m_ReflectionImage.Image = Resources.lormevan_lucent_icon_32x32;
          // The installation ID is shown so the user can quote it when requesting a licence. It
          // replaces the designer placeholder text.
          m_TextBoxInstallationId.Text = LicenseManager.GenerateUniqueCustomerKey(false, "4059EE");

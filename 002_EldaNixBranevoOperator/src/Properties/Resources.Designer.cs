@@ -508,5 +508,32 @@ namespace EldaNix.Branevo.Operator.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the text of LoadDefaultPlacements.
+        /// </summary>
+        internal static string LoadDefaultPlacements {
+            get {
+                return ResourceManager.GetString("LoadDefaultPlacements", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the text of OperatorMessageElevatedUser.
+        /// </summary>
+        internal static string OperatorMessageElevatedUser {
+            get {
+                return ResourceManager.GetString("OperatorMessageElevatedUser", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the text of OperatorMessageElevatedUser1.
+        /// </summary>
+        internal static string OperatorMessageElevatedUser1 {
+            get {
+                return ResourceManager.GetString("OperatorMessageElevatedUser1", resourceCulture);
+            }
+        }
     }
 }

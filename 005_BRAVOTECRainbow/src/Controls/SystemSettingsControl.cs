@@ -8,7 +8,6 @@ using EldaNix.Common;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Controls;
 using EldaNix.Operator.Interfaces.Enums;
-using EldaNix.Presence.Base.Resources;
 using EldaNix.Windows.Forms.Rendering;
 using Settings = BRAVOTEC.Rainbow.Translations.Settings;
 

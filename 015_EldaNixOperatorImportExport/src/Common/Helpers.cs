@@ -248,7 +248,7 @@ namespace EldaNix.Operator.ImportExport.Common
                     case Package.UserSettingsGeneralId:
                         name = "UserSettings.General";
                         description = "UserSettings.General.Description";
-                        break;
+                        return true;
                     case Package.OxeLibId:
                         name = "UserSettings.CallHandling";
                         description = "UserSettings.CallHandling.Description";

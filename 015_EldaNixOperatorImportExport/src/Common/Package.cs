@@ -19,7 +19,7 @@ namespace EldaNix.Operator.ImportExport.Common
         public const string UserSettingsGeneralId = "841F85C2-7BBA-4313-A583-9F9E56EDAA37";
         public const string PresenceHandlerId = "F2008D74-C5D8-426F-A7CB-3FB1A8948BC2";
         public const string LdapId = "92CF557E-1187-4051-ADDA-F8997B1FD1CA";
-        public const string OxeLibId = "b8eb6804-3d 03-405e-8fa7-bc4895b699c2";
+        public const string OxeLibId = "b8eb6804-3d03-405e-8fa7-bc4895b699c2";
         public const string RainbowId = "BEF88610-B710-4A76-B63C-D398E48DE77D";
         public const string UnifiedDirId = "1292F509-3EBA-42C1-BC9D-2977C7BE6E40";
         public const string PamId = "eff2edcc-16d8-4735-ade1-944d909a2382";

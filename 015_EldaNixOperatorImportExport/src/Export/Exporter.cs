@@ -1,8 +1,8 @@
 using EldaNix.Operator.ImportExport.Common;
 using EldaNix.Operator.ImportExport.Common.Enums;
 using EldaNix.Operator.ImportExport.Common.Interfaces;
-using EldaNix.Operator.ImportExport.Extensions;
 using EldaNix.Operator.Interfaces;
+using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Sockets;
 using System;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ using System.Net.Sockets;
 
 namespace EldaNix.Operator.ImportExport.Export
 {
-    using Tellus.Operator.Settings;
+    using Branevo.Operator.Settings;
 
     public class Exporter : IDisposable
     {
@@ -46,6 +46,7 @@ namespace EldaNix.Operator.ImportExport.Export
             {
                 _isDisposed = true;
                 _discoverServer?.Stop();
+                _requestServer?.Stop();
             }
         }
 

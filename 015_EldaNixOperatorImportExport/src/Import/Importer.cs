@@ -17,7 +17,7 @@ namespace EldaNix.Operator.ImportExport.Import
     using System.Net.Sockets;
     using System.Timers;
     using System.Windows.Forms;
-    using Tellus.Operator.Settings;
+    using Branevo.Operator.Settings;
     using Timer = System.Timers.Timer;
 
     public class Importer : IDisposable

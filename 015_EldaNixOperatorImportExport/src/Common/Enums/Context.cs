@@ -9,6 +9,11 @@ namespace EldaNix.Operator.ImportExport.Common.Enums
 
         User,
 
-        System
+        System,
+
+        /// <summary>
+        /// No package is ever sent with it; the import dialog skips a state update that names it.
+        /// </summary>
+        Unknown
     }
 }
