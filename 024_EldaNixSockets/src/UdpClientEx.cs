@@ -153,7 +153,7 @@ namespace EldaNix.Sockets
                 {
                     // Port 0 lets the system pick a free local port, so replies come back to that
                     // port.
-                    _udpClient.Client.Bind(new IPEndPoint(IPAddress.Any, 0)); //start listening for incoming data on all adapters
+                    _udpClient.Client.Bind(new IPEndPoint(_endPoint.AddressFamily == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any, 0)); //start listening for incoming data on all adapters
 
                     // Background so a blocked Receive does not keep the process alive at exit.
                     Thread thread = new Thread(ReadThread)
