@@ -1,0 +1,40 @@
+#!/usr/bin/env bash
+# Builds everything, places the feature set (007) and the plugins where the program's engine (012) looks for them
+# (<CommonApplicationData>/EvvaTix/4059EE, which is /usr/share under Mono), then starts the operator console.
+# Arguments are passed to the program (e.g. /loglevel:High). Run as root (it writes under /usr/share).
+set -euo pipefail
+cd "$(dirname "$0")"
+for p in 002_EldaNixBranevoOperator/EldaNix.Branevo.Operator.csproj 007_LormevanOXE/Lormevan.OXE.csproj \
+         005_BRAVOTECRainbow/BRAVOTEC.Rainbow.csproj 006_EldaNixCallNotifier/EldaNix.CallNotifier.csproj \
+         008_EldaNixPresenceHandler/EldaNix.PresenceHandler.csproj 017_EldaNixOperatorStatistics/EldaNix.Operator.Statistics.csproj \
+         030_EldaNixOperatorPersonalDirectory/EldaNix.Operator.PersonalDirectory.csproj \
+         029_EldaNixOperatorUnifiedDirectoryL/EldaNix.Operator.UnifiedDirectory.LDAP.csproj; do
+    dotnet build "$p" -nologo -v q -clp:ErrorsOnly
+done
+export MONO_IOMAP=all
+program=002_EldaNixBranevoOperator/bin/Debug/net48
+base=/usr/share/EvvaTix/4059EE
+rm -rf "$base/Features" "$base/Plugins"
+# place PART KIND FOLDER: the part's assembly renamed to .KIND, with what its output adds to the program's folder.
+place() {
+    local out=$1/bin/Debug/net48 name=$2 kind=$3 dest=$4
+    mkdir -p "$dest"
+    cp "$out/$name.dll" "$dest/$name.$kind"
+    [ -f "$out/$name.dll.config" ] && cp "$out/$name.dll.config" "$dest/$name.$kind.config"
+    for f in "$out"/*.dll "$out"/*.so; do
+        [ -e "$f" ] || continue
+        b=$(basename "$f")
+        [ "$b" = "$name.dll" ] || [ -e "$program/$b" ] || cp "$f" "$dest/"
+    done
+}
+place 007_LormevanOXE Lormevan.OXE feature "$base/Features/OXE"
+place 005_BRAVOTECRainbow BRAVOTEC.Rainbow plugin "$base/Plugins/Rainbow"
+place 006_EldaNixCallNotifier EldaNix.CallNotifier plugin "$base/Plugins/CallNotifier"
+place 008_EldaNixPresenceHandler EldaNix.PresenceHandler plugin "$base/Plugins/PresenceHandler"
+place 017_EldaNixOperatorStatistics EldaNix.Operator.Statistics plugin "$base/Plugins/Statistics"
+place 030_EldaNixOperatorPersonalDirectory EldaNix.Operator.PersonalDirectory plugin "$base/Plugins/PersonalDirectory"
+if [ -f 029_EldaNixOperatorUnifiedDirectoryL/bin/Debug/net48/EldaNix.Operator.UnifiedDirectory.LDAP.dll ]; then
+    place 029_EldaNixOperatorUnifiedDirectoryL EldaNix.Operator.UnifiedDirectory.LDAP plugin "$base/Plugins/LDAP"
+fi
+cd "$program"
+exec mono EldaNix.Branevo.Operator.exe "$@"
