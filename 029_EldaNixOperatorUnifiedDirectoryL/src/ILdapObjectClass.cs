@@ -115,5 +115,9 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 		/// A class that serves only as a superior of other classes.
 		/// </summary>
 		Abstract,
+		/// <summary>
+		/// Not (yet) known: the definition names no kind, so it is inherited from the superior class.
+		/// </summary>
+		Unknown = None,
 	}
 }

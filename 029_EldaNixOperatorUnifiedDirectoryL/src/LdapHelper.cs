@@ -724,7 +724,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP {
                 isUserSearch,
                 isDetailedUserSearch);
             var wrappedList = new List<SearchResultEntryWrapper>();
-            ILdapSearchable s = _ldapSettings.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.NameNumber);
+            ILdapSearchable s = _ldapSettings.Searchables.FirstOrDefault(x => x.SearchType == WellKnownSearchType.UserImage);
             string attribName = s != null ? s.LdapAttributeName : string.Empty;
             // With ReturnPartialResultsAndNotifyCallback, the callback also fires for each batch
             // before completion. Those batches go only to OnLdapSearchPartialResults, and the

@@ -39,7 +39,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
         private const string taskbarPluginGuid = @"eff2edcc-16d8-4735-ade1-944d909a2382";
         private const string legacySettingsDocumentName = "B9D83F37-B6BE-44E2-A0FA-10241EA7CA29";
         private readonly ComponentResourceManager crmSettings = new ComponentResourceManager(typeof(EldaNix.Operator.UnifiedDirectory.LDAP.Translations.Settings.LdapSettings));
-		private readonly ComponentResourceManager crmContactCard = new ComponentResourceManager(typeof(EldaNix.BranevoOperator.Culture.ContactCard.ContactCard));
+		private readonly ComponentResourceManager crmContactCard = new ComponentResourceManager(typeof(EldaNix.TellusOperator.Culture.ContactCard.ContactCard));
 
         private readonly ManualResetEvent mreSearch = new ManualResetEvent(false);
         private Form ownerForm;
@@ -819,7 +819,9 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                         ldapHelper.ResetLdapConnection();
                         // This re-enters Search on the thread that raised the exception. The
                         // finally block below sets mreSearch only after that nested Search
-                        // returns.
+                        // returns. isSearching is cleared first: the failed search still counts as
+                        // pending, and Search would ignore the retry.
+                        isSearching = false;
                         Search(lastSearchQuery);
                     }
                     else if (searchRetryCount > 1)
@@ -850,6 +852,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                                         ++searchRetryCount;
 
                                         WriteToLog("Retrying last search on new active server...");
+                                        isSearching = false;
                                         Search(lastSearchQuery);
                                     }
                                     else
@@ -1454,7 +1457,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
             debugBuilder.AppendFormat("Active Server: {0}{1}", userSettings.ActiveHost, Environment.NewLine);
             debugBuilder.AppendFormat("EncType: {0}{1}", machineSettings.EncryptionType, Environment.NewLine);
             debugBuilder.AppendFormat("AuthType: {0}{1}", machineSettings.AuthenticationType, Environment.NewLine);
-            if (machineSettings.AuthenticationType != ServerAuthenticationType.Anonymous)
+            if (machineSettings.AuthenticationType != AuthType.Anonymous)
             {
                 debugBuilder.AppendFormat("User: {0}{1}", machineSettings.Credentials.UserName, Environment.NewLine);
                 debugBuilder.AppendFormat("Pwd: {0}{1}", string.IsNullOrEmpty(machineSettings.Credentials.Password) ? "n/a" : "****", Environment.NewLine);

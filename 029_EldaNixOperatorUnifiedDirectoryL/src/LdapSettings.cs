@@ -95,7 +95,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
         /// <summary>
         /// Constant to encrypt / decrypt credentials with
         /// </summary>
-        private const string SECRETKEY = "<DES_SECRET_KEY>";
+        private const string SECRETKEY = "<DESKEY>";
 
         /// <summary>
         /// Current settings version

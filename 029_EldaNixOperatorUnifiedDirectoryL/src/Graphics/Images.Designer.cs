@@ -156,5 +156,25 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Graphics {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap settingsGlobalSearch {
+            get {
+                object obj = ResourceManager.GetObject("settingsGlobalSearch", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap taskbarGlobalSearch {
+            get {
+                object obj = ResourceManager.GetObject("taskbarGlobalSearch", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

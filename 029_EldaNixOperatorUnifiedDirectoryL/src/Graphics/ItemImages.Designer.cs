@@ -46,387 +46,387 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Graphics {
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Address {
+		internal static global::System.Drawing.Bitmap contactCard {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Address", resourceCulture);
+				object obj = ResourceManager.GetObject("contactCard", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Assistant {
+		internal static global::System.Drawing.Bitmap mobile {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Assistant", resourceCulture);
+				object obj = ResourceManager.GetObject("mobile", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Assistant_phone {
+		internal static global::System.Drawing.Bitmap mail {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Assistant_phone", resourceCulture);
+				object obj = ResourceManager.GetObject("mail", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Bed {
+		internal static global::System.Drawing.Bitmap home {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Bed", resourceCulture);
+				object obj = ResourceManager.GetObject("home", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Business_card {
+		internal static global::System.Drawing.Bitmap work {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Business_card", resourceCulture);
+				object obj = ResourceManager.GetObject("work", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Calendar {
+		internal static global::System.Drawing.Bitmap contactCardOrgPerson {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Calendar", resourceCulture);
+				object obj = ResourceManager.GetObject("contactCardOrgPerson", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_DDI_Number {
+		internal static global::System.Drawing.Bitmap phone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_DDI_Number", resourceCulture);
+				object obj = ResourceManager.GetObject("phone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Decide {
+		internal static global::System.Drawing.Bitmap mobile16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Decide", resourceCulture);
+				object obj = ResourceManager.GetObject("mobile16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_DECT {
+		internal static global::System.Drawing.Bitmap mail16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_DECT", resourceCulture);
+				object obj = ResourceManager.GetObject("mail16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Domain {
+		internal static global::System.Drawing.Bitmap home2 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Domain", resourceCulture);
+				object obj = ResourceManager.GetObject("home2", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Email {
+		internal static global::System.Drawing.Bitmap airTelephone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Email", resourceCulture);
+				object obj = ResourceManager.GetObject("airTelephone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_End_date {
+		internal static global::System.Drawing.Bitmap alias16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_End_date", resourceCulture);
+				object obj = ResourceManager.GetObject("alias16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Entity {
+		internal static global::System.Drawing.Bitmap app16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Entity", resourceCulture);
+				object obj = ResourceManager.GetObject("app16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Envelope {
+		internal static global::System.Drawing.Bitmap assistant16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Envelope", resourceCulture);
+				object obj = ResourceManager.GetObject("assistant16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Fax {
+		internal static global::System.Drawing.Bitmap cameraPhoto16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Fax", resourceCulture);
+				object obj = ResourceManager.GetObject("cameraPhoto16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Functional_unit {
+		internal static global::System.Drawing.Bitmap carTelephone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Functional_unit", resourceCulture);
+				object obj = ResourceManager.GetObject("carTelephone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Globe {
+		internal static global::System.Drawing.Bitmap chatId16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Globe", resourceCulture);
+				object obj = ResourceManager.GetObject("chatId16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Grade {
+		internal static global::System.Drawing.Bitmap city16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Grade", resourceCulture);
+				object obj = ResourceManager.GetObject("city16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Group {
+		internal static global::System.Drawing.Bitmap cn16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Group", resourceCulture);
+				object obj = ResourceManager.GetObject("cn16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Heart {
+		internal static global::System.Drawing.Bitmap company16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Heart", resourceCulture);
+				object obj = ResourceManager.GetObject("company16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Hospital {
+		internal static global::System.Drawing.Bitmap country16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Hospital", resourceCulture);
+				object obj = ResourceManager.GetObject("country16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_In_date {
+		internal static global::System.Drawing.Bitmap department16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_In_date", resourceCulture);
+				object obj = ResourceManager.GetObject("department16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_In_time {
+		internal static global::System.Drawing.Bitmap description16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_In_time", resourceCulture);
+				object obj = ResourceManager.GetObject("description16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Internal_Phone {
+		internal static global::System.Drawing.Bitmap distinguishedName16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Internal_Phone", resourceCulture);
+				object obj = ResourceManager.GetObject("distinguishedName16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Key {
+		internal static global::System.Drawing.Bitmap faxNumber16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Key", resourceCulture);
+				object obj = ResourceManager.GetObject("faxNumber16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Location {
+		internal static global::System.Drawing.Bitmap firstName16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Location", resourceCulture);
+				object obj = ResourceManager.GetObject("firstName16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Location_in_building {
+		internal static global::System.Drawing.Bitmap givenName16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Location_in_building", resourceCulture);
+				object obj = ResourceManager.GetObject("givenName16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Optional_1 {
+		internal static global::System.Drawing.Bitmap homeFax16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Optional_1", resourceCulture);
+				object obj = ResourceManager.GetObject("homeFax16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Optional_2 {
+		internal static global::System.Drawing.Bitmap isdnReceptionist16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Optional_2", resourceCulture);
+				object obj = ResourceManager.GetObject("isdnReceptionist16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Optional_3 {
+		internal static global::System.Drawing.Bitmap jobTitle16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Optional_3", resourceCulture);
+				object obj = ResourceManager.GetObject("jobTitle16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Optional_4 {
+		internal static global::System.Drawing.Bitmap labeledURI16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Optional_4", resourceCulture);
+				object obj = ResourceManager.GetObject("labeledURI16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Optional_5 {
+		internal static global::System.Drawing.Bitmap lastName16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Optional_5", resourceCulture);
+				object obj = ResourceManager.GetObject("lastName16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Organisation {
+		internal static global::System.Drawing.Bitmap manager16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Organisation", resourceCulture);
+				object obj = ResourceManager.GetObject("manager16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Organisation_unit {
+		internal static global::System.Drawing.Bitmap modemTelephone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Organisation_unit", resourceCulture);
+				object obj = ResourceManager.GetObject("modemTelephone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Out_date {
+		internal static global::System.Drawing.Bitmap name16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Out_date", resourceCulture);
+				object obj = ResourceManager.GetObject("name16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Out_time {
+		internal static global::System.Drawing.Bitmap org16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Out_time", resourceCulture);
+				object obj = ResourceManager.GetObject("org16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Pager {
+		internal static global::System.Drawing.Bitmap orgUnit16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Pager", resourceCulture);
+				object obj = ResourceManager.GetObject("orgUnit16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Personal_ID {
+		internal static global::System.Drawing.Bitmap otherHomePhone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Personal_ID", resourceCulture);
+				object obj = ResourceManager.GetObject("otherHomePhone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Photograph {
+		internal static global::System.Drawing.Bitmap otherMobile16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Photograph", resourceCulture);
+				object obj = ResourceManager.GetObject("otherMobile16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Present {
+		internal static global::System.Drawing.Bitmap otherTelephone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Present", resourceCulture);
+				object obj = ResourceManager.GetObject("otherTelephone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Private_phone {
+		internal static global::System.Drawing.Bitmap pager16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Private_phone", resourceCulture);
+				object obj = ResourceManager.GetObject("pager16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Public_phone {
+		internal static global::System.Drawing.Bitmap photo16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Public_phone", resourceCulture);
+				object obj = ResourceManager.GetObject("photo16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Save {
+		internal static global::System.Drawing.Bitmap postalAddress16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Save", resourceCulture);
+				object obj = ResourceManager.GetObject("postalAddress16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Short_number {
+		internal static global::System.Drawing.Bitmap postalCode16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Short_number", resourceCulture);
+				object obj = ResourceManager.GetObject("postalCode16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Smartphone {
+		internal static global::System.Drawing.Bitmap primaryInternationaliSDNPhone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Smartphone", resourceCulture);
+				object obj = ResourceManager.GetObject("primaryInternationaliSDNPhone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Specialist_25 {
+		internal static global::System.Drawing.Bitmap secondaryHome16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Specialist_25", resourceCulture);
+				object obj = ResourceManager.GetObject("secondaryHome16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Specialist_35 {
+		internal static global::System.Drawing.Bitmap secondaryMobile16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Specialist_35", resourceCulture);
+				object obj = ResourceManager.GetObject("secondaryMobile16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Stairs {
+		internal static global::System.Drawing.Bitmap secondaryTelephone16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Stairs", resourceCulture);
+				object obj = ResourceManager.GetObject("secondaryTelephone16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_Title {
+		internal static global::System.Drawing.Bitmap secretary16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_Title", resourceCulture);
+				object obj = ResourceManager.GetObject("secretary16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Generic_icons_TV {
+		internal static global::System.Drawing.Bitmap state16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Generic_icons_TV", resourceCulture);
+				object obj = ResourceManager.GetObject("state16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Optional_1_18 {
+		internal static global::System.Drawing.Bitmap street16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Optional_1_18", resourceCulture);
+				object obj = ResourceManager.GetObject("street16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Optional_2_18 {
+		internal static global::System.Drawing.Bitmap telephoneAssistant16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Optional_2_18", resourceCulture);
+				object obj = ResourceManager.GetObject("telephoneAssistant16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Optional_3_18 {
+		internal static global::System.Drawing.Bitmap telephoneNumber16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Optional_3_18", resourceCulture);
+				object obj = ResourceManager.GetObject("telephoneNumber16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Optional_4_18 {
+		internal static global::System.Drawing.Bitmap teletexTerminalIdentifier16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Optional_4_18", resourceCulture);
+				object obj = ResourceManager.GetObject("teletexTerminalIdentifier16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
 		
-		internal static global::System.Drawing.Bitmap Optional_5_18 {
+		internal static global::System.Drawing.Bitmap title16x16 {
 			get {
-				object obj = ResourceManager.GetObject("Optional_5_18", resourceCulture);
+				object obj = ResourceManager.GetObject("title16x16", resourceCulture);
 				return ((global::System.Drawing.Bitmap)(obj));
 			}
 		}
