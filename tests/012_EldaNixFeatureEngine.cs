@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -127,6 +128,41 @@ namespace EldaNix.Tests
             Assert.True(done.Wait(20000));
 
             Assert.Equal(new[] { "P10", "P20" }, plugins.Select(p => p.Name));
+        }
+
+        // Runs each invoked delegate on the thread that takes it from the queue, as a window does.
+        private class QueuedInvoke : ISynchronizeInvoke
+        {
+            public readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
+            public bool InvokeRequired => true;
+            public object Invoke(Delegate method, object[] args)
+            {
+                object result = null;
+                var done = new ManualResetEventSlim();
+                Queue.Add(() => { result = method.DynamicInvoke(args); done.Set(); });
+                done.Wait();
+                return result;
+            }
+            public IAsyncResult BeginInvoke(Delegate method, object[] args) => throw new NotSupportedException();
+            public object EndInvoke(IAsyncResult result) => throw new NotSupportedException();
+        }
+
+        [Fact]
+        public void CallsBackThroughTheGivenSynchronizeInvoke()
+        {
+            var invoke = new QueuedInvoke();
+            int callbackThread = 0;
+            List<IEldaNixPluginBase> plugins = null;
+            var engine = new FeatureLodingEngine(invoke, (s, list) => { }, (s, list) => { plugins = list; callbackThread = Thread.CurrentThread.ManagedThreadId; });
+            // A folder without plugins.
+            engine.LoadPlugins(Path.GetDirectoryName(NewFolder("Plugins")));
+
+            Assert.True(invoke.Queue.TryTake(out var callback, 20000));
+            // Until the host has taken the result, the loader counts as running.
+            Assert.Throws<InvalidOperationException>(() => engine.LoadPlugins(Path.GetTempPath()));
+            callback();
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, callbackThread);
+            Assert.Empty(plugins);
         }
     }
 }

@@ -1,7 +1,12 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Operator.Interfaces.Keyboard;
+using EldaNix.Operator.Interfaces.Objects;
+using EldaNix.Operator.Interfaces.Storage;
 using Xunit;
 
 namespace EldaNix.Tests
@@ -29,6 +34,94 @@ namespace EldaNix.Tests
             Assert.Equal(new[] { 3, 2, 1 }, new[] { read[1].DetailsPosition.Column, read[1].DetailsPosition.Row, read[1].DetailsPosition.View });
             Assert.True(read.All(i => i.IsDisplayedInDetails && i.InformationType == ContactCardInformationType.Details));
             Assert.True(read[2].ForeColor.IsEmpty);
+        }
+
+        [Fact]
+        public void SettingsDocumentAddsMissingElementsAndDropsMigratedOnes()
+        {
+            // As the console makes its plugin state document, then writes and migrates keys.
+            var doc = new SettingsDocument("state", new SettingsElement[0], true);
+            doc["ProxyPassword"].Value = "x";
+            doc["ProxyPassword"].Version = SettingsElement.VersionEncryptionAes;
+            doc["AreaCode"].Value = "040";
+
+            Assert.Equal("x", doc["ProxyPassword"].Value);
+            Assert.Equal(SettingsElement.VersionEncryptionAes, doc["ProxyPassword"].Version);
+            // Reading a key never written gives an empty value and adds the key.
+            Assert.Equal("", doc["Missing"].Value);
+            Assert.Equal(new[] { "ProxyPassword", "AreaCode", "Missing" }, doc.Elements.Select(e => e.Name));
+
+            doc.Remove("AreaCode");
+            Assert.False(doc.Contains("AreaCode"));
+            Assert.True(doc.Contains("ProxyPassword"));
+            Assert.False(new SettingsDocument().Contains("ProxyPassword"));
+        }
+
+        [Fact]
+        public void NumberLookupCarriesItsNumberInTheResult()
+        {
+            NumberLookup reply = null;
+            NumberLookupCallback callback = r => reply = r;
+            var lookup = new NumberLookup("2001", callback, 7);
+            Assert.Equal("2001", lookup.Result.Number);
+            Assert.Equal("", lookup.Result.Name);
+
+            // A provider answers with its own result under the caller's callback and call id; the
+            // reply's number replaces the one in that result.
+            var info = new NumberLookupInfo("2001", "Notes", null) { Append = true };
+            lookup.NameLookupCallback(new NumberLookup("", lookup.NameLookupCallback, lookup.CallId, info));
+            Assert.Equal(7, reply.CallId);
+            Assert.Same(info, reply.Result);
+            Assert.Equal("", reply.PhoneNumber);
+            Assert.Equal("Notes", reply.Result.Name);
+            reply.PhoneNumber = "2002";
+            Assert.Equal("2002", info.Number);
+        }
+
+        [Fact]
+        public void StatisticsLinesNameTheirKindAndFields()
+        {
+            // The statistics plugin writes each statistic's text as it is.
+            var maintenance = new OXEMaintenanceStatistics("op1") { MaintenanceType = OXEMaintenanceStatistics.OXEMaintenanceType.SignedOn, AdditionalInfo = "dev" };
+            Assert.EndsWith("OperatorId:op1, StatType:OXEMaintenance, MainType:SignedOn, AddInfo:dev", maintenance.ToString());
+
+            var queue = new OXECallQueueStatistics("op1") { QueueType = OXECallQueueStatistics.CallQueueType.Camped, Action = OXECallQueueStatistics.CallQueueAction.Inserted, PartyA = "2001" };
+            Assert.EndsWith("OpId:op1, Type:OXECallQueue, Queue:Camped, Action:Inserted, Entity:, PartyA:2001, PartyB:", queue.ToString());
+
+            var call = new OXECallStatistics("op1") { CalledDevice = "1000", CallId = "12" };
+            Assert.Equal(Statistics.StatType.OXECalls, call.StatisticType);
+            Assert.Contains("CalledDevice:1000" + Environment.NewLine, call.ToString());
+            Assert.Contains("InboundCallId:12" + Environment.NewLine, call.ToString());
+            Assert.Contains("BarringCategory:-1" + Environment.NewLine, call.ToString());
+        }
+
+        [Fact]
+        public void HotKeyModifiersAreTheWin32Flags()
+        {
+            // The console passes (int)ModifierKeys to RegisterHotKey: MOD_ALT 1, MOD_CONTROL 2, MOD_SHIFT 4, MOD_WIN 8.
+            Assert.Equal(0, (int)new HotKey(4617, Keys.Pause, (s, e) => { }).ModifierKeys);
+            Assert.Equal(6, (int)(HotModifierKeys.Control | HotModifierKeys.Shift));
+            Assert.Equal(new[] { 1, 2, 4, 8 }, new[] { HotModifierKeys.Alt, HotModifierKeys.Control, HotModifierKeys.Shift, HotModifierKeys.Win }.Select(k => (int)k));
+        }
+
+        [Fact]
+        public void AutocompleteSourceShowsItsText()
+        {
+            Assert.Equal("Miller", new SearchAutoCompleteSource(null, "Miller", 3).ToString());
+        }
+
+        [Fact]
+        public void AuditLinesAreEncryptedAndReadBack()
+        {
+            var audit = new AuditInfo { Type = AuditType.Update, Context = "Settings", Info = "Saved", User = "op", OxeDevice = "2001", TimeStamp = new DateTime(2024, 5, 6, 7, 8, 9) };
+            Assert.Equal("2024-05-06 07:08:09 | op:2001 | Update | Settings | Saved | ", audit.ToString());
+
+            // Each audit entry is written as one encrypted line and read back line by line.
+            string line = AuditInfo.Encrypt("{\"Info\":\"Saved ä\"}");
+            Assert.DoesNotContain("Saved", line);
+            Assert.Equal("{\"Info\":\"Saved ä\"}", AuditInfo.Decrypt(line));
+            // A damaged line reads as empty, and the reader skips it.
+            Assert.Equal("", AuditInfo.Decrypt("not an audit line"));
         }
     }
 }

@@ -16,10 +16,10 @@ namespace EldaNix.Operator.Interfaces.Enums
         ApplicationConfigurationChange,
         INFO,
 
-        // The other names the parts use for the kinds above, each the same value.
-        Add = Create,
-        Edit = Update,
-        Change = Update,
-        DELETE = Delete,
+        // The other names the parts use, each its own value: the audit list shows the kind by name.
+        Add,
+        Edit,
+        Change,
+        DELETE,
     }
 }
