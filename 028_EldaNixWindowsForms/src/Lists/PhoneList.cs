@@ -396,9 +396,12 @@ namespace EldaNix.Windows.Forms.Lists
 
             if (item?.ListItem == null) return;
 
-            item.ListItem.Text = item.Number;
-            if (item.ListItem.SubItems.Count > 1)
-                item.ListItem.SubItems[1].Text = item.Name;
+            // Column 0 is the drawn state; the number and name sit in their own columns.
+            if (item.ListItem.SubItems.Count > ColumnIndexName)
+            {
+                item.ListItem.SubItems[ColumnIndexNumber].Text = item.Number;
+                item.ListItem.SubItems[ColumnIndexName].Text = item.Name;
+            }
         }
         private void OnGroupItemsChanged(object sender, EventArgs e)
         {

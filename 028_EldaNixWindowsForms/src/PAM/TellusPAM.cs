@@ -73,7 +73,6 @@ namespace EldaNix.Windows.Forms.PAM
             tcTabs.Size = new Size(this.Width, 250);
             tcTabs.Animate = false;
             // Grid stuff
-            tcTabs.SelectedTabChanged += OnTabChanged;
             // The designer adds the placeholder columns Column1 to Column6. Clearing them leaves
             // only columns made by NewResultColumn, whose Tag holds a ResultColumn that
             // GetColumnsState, Columns and the indexer read.
