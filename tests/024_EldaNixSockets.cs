@@ -64,6 +64,7 @@ namespace EldaNix.Tests
             var events = new List<string>();
             var received = new List<byte>();
             var done = new ManualResetEventSlim();
+            var serverDone = new ManualResetEventSlim();
             server.OnConnected += (s, e) => { lock (events) events.Add("connected " + e.ServerSocketError); };
             server.OnDataReceived += (s, e) =>
             {
@@ -71,7 +72,7 @@ namespace EldaNix.Tests
                 server.Send(e.Index, Encoding.ASCII.GetBytes("answer"));
                 server.Disconnect(e.Index);
             };
-            server.OnDisconnected += (s, e) => { lock (events) events.Add("disconnected " + e.IpEndPoint.Address); };
+            server.OnDisconnected += (s, e) => { lock (events) events.Add("disconnected " + e.IpEndPoint.Address); serverDone.Set(); };
 
             var client = new IpClient { AutoReconnect = false };
             client.EndPoint = new IpClient.RemoteEndPoint(new[] { IPAddress.Loopback }, port);
@@ -83,7 +84,7 @@ namespace EldaNix.Tests
             try
             {
                 client.Connect();
-                Assert.True(done.Wait(Wait));
+                Assert.True(done.Wait(Wait) && serverDone.Wait(Wait));
                 Assert.Equal("answer", Encoding.ASCII.GetString(received.ToArray()));
                 Assert.Equal(new[] { "connected Success", "data request", "disconnected 127.0.0.1" }, events);
                 Assert.Equal(0, server.ClientCount);
