@@ -96,9 +96,10 @@ namespace EldaNix.Branevo.Operator {
       StartupLog.Add("Loading machine settings...");
       if (!InitMachineSettings()) {
         StartupLog.Add("No machine settings on disk, running with default values");
-        // Missing machine settings are replaced by defaults so machineSettings is never null past
-        // this point.
+        // Missing machine settings are replaced by defaults so machineSettings (and the list of
+        // machine documents it is saved into) is never null past this point.
         machineSettings = new MachineSettingsEx();
+        machineSettingsDocuments = new List<EldaNix.Operator.Interfaces.Storage.SettingsDocument>();
       }
 
       // Logging

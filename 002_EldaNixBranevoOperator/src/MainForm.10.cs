@@ -324,10 +324,10 @@ namespace EldaNix.Branevo.Operator
 
             if ((presenceProvider?.Plugin is IPresenceHandler presenceHandler) && (featureProvider?.OperatorFeatureSet is IPresenceProvider presenceProviderPlugin))
             {
+                presenceHandler.PresenceServerLicensed = IsBlfLicensed();
                 presenceHandler.BLFEnabled = userSettings.BlfEnabled;
                 presenceHandler.SupportedDeviceTypes = presenceProviderPlugin.SupportedDeviceTypes;
                 presenceHandler.DeviceInformation = presenceProviderPlugin.DeviceInformation;
-                presenceHandler.PresenceServerLicensed = IsBlfLicensed();
                 presenceHandler.WidthChanged += OnWidthChanged;
 
                 // Devices are exported only when BLF is on and the cached array bf is non-empty.
@@ -642,13 +642,13 @@ namespace EldaNix.Branevo.Operator
             }
             else
             {
-                var machineSettings = machineSettingsDocuments.FirstOrDefault(n => n.Name == "MachineSettings");
+                var machineSettings = machineSettingsDocuments.FirstOrDefault(n => n.Name == MachineSettingsEx.MachineSettingsDocumentName);
                 this.machineSettings = machineSettings != null ? MachineSettingsEx.FromSettingsDocument(machineSettings) : new MachineSettingsEx();
 
                 // When no MachineSettings document exists, defaults are added, but they are
                 // written to disk only when running elevated. Otherwise they exist only in memory
                 // for this session.
-                if (machineSettingsDocuments.All(x => x.Name != "MachineSettings"))
+                if (machineSettingsDocuments.All(x => x.Name != MachineSettingsEx.MachineSettingsDocumentName))
                 {
                     machineSettingsDocuments.Add(MachineSettingsEx.CreateSettingsDocument(this.machineSettings));
                     if (IsRunningAsElevatedUser())

@@ -45,6 +45,9 @@ namespace EldaNix.Branevo.Operator
                     break;
                 case OperatorInternalState.HandlersLoaded:
                     InitializeStartPlugins();
+                    // The started plugins get their saved machine and user settings.
+                    foreach (var plugin in plugins.Where(p => p.IsLoaded).ToList())
+                        ApplyPluginSettings(plugin);
                     InjectPresenceProviderToAllPresenceHandlers();
                     break;
             }
@@ -92,8 +95,8 @@ namespace EldaNix.Branevo.Operator
         #region Settings
 
         /// <summary>
-        /// Feature sets get their user settings documents by name; the operator's own document
-        /// becomes the user settings.
+        /// Feature sets get their machine and user settings documents by name; the operator's own document
+        /// becomes the user settings, the plugin state document the plugins' state.
         /// </summary>
         private void ApplyUserSettings()
         {
@@ -101,9 +104,12 @@ namespace EldaNix.Branevo.Operator
             var own = userSettingsDocuments.FirstOrDefault(d => d.Name == ownName);
             if (own != null)
                 userSettings = UserSettings.FromSettingsDocument(own);
+            // The plugins' Disabled/UnInstalled state that StopPluginsEngine saved.
+            pluginStateDocument = userSettingsDocuments.FirstOrDefault(d => d.Name == "ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec") ?? pluginStateDocument;
 
             foreach (var featureSet in featureSets.Where(f => f.BaseHandler != null))
             {
+                ApplyMachineSettings(featureSet.BaseHandler);
                 var doc = userSettingsDocuments.FirstOrDefault(d => d.Name == featureSet.BaseHandler.SettingsDocumentName);
                 if (doc != null)
                     featureSet.BaseHandler.OnReceiveUserSettings(doc);
@@ -111,8 +117,9 @@ namespace EldaNix.Branevo.Operator
         }
 
         /// <summary>
-        /// Hands user settings documents to every plugin by its document name; a non-empty json
-        /// (from the PAM) replaces the given documents.
+        /// Hands user settings documents to every started plugin by its document name (plugins not
+        /// started yet get theirs when they start); a non-empty json (from the PAM) replaces the
+        /// given documents.
         /// </summary>
         private void ApplyUserSettings(string json, List<SettingsDocument> documents)
         {
@@ -121,7 +128,7 @@ namespace EldaNix.Branevo.Operator
             if (documents == null)
                 return;
 
-            foreach (var plugin in plugins.Where(p => p.BaseHandler != null))
+            foreach (var plugin in plugins.Where(p => p.IsLoaded && p.BaseHandler != null))
             {
                 var doc = documents.FirstOrDefault(d => d.Name == plugin.BaseHandler.SettingsDocumentName);
                 if (doc == null)
@@ -137,18 +144,40 @@ namespace EldaNix.Branevo.Operator
             }
         }
 
+        /// <summary>
+        /// Hands a started handler its saved machine settings document, found by its document name.
+        /// </summary>
+        private void ApplyMachineSettings(IEldaNixBase handler)
+        {
+            var doc = machineSettingsDocuments?.FirstOrDefault(d => d.Name == handler.SettingsDocumentName);
+            if (doc == null)
+                return;
+            try
+            {
+                handler.OnReceiveMachineSettings(doc);
+            }
+            catch (Exception ex)
+            {
+                WriteToLog(LogLevels.Error, "ApplyMachineSettings() : {0}", ex);
+            }
+        }
+
         private void ApplyPluginSettings(PluginBase plugin)
         {
             if (plugin?.BaseHandler == null)
                 return;
 
-            var name = plugin.BaseHandler.SettingsDocumentName;
-            var machineDoc = machineSettingsDocuments?.FirstOrDefault(d => d.Name == name);
-            var userDoc = userSettingsDocuments?.FirstOrDefault(d => d.Name == name);
-            if (machineDoc != null)
-                plugin.BaseHandler.OnReceiveMachineSettings(machineDoc);
-            if (userDoc != null)
-                plugin.BaseHandler.OnReceiveUserSettings(userDoc);
+            ApplyMachineSettings(plugin.BaseHandler);
+            var userDoc = userSettingsDocuments?.FirstOrDefault(d => d.Name == plugin.BaseHandler.SettingsDocumentName);
+            try
+            {
+                if (userDoc != null)
+                    plugin.BaseHandler.OnReceiveUserSettings(userDoc);
+            }
+            catch (Exception ex)
+            {
+                WriteToLog(LogLevels.Error, "ApplyPluginSettings() : {0}", ex);
+            }
         }
 
         /// <summary>
@@ -357,7 +386,9 @@ namespace EldaNix.Branevo.Operator
             currentThemeName = theme;
             if (userSettings != null)
                 userSettings.Theme = theme;
-            ApplyColorProfile();
+            var profile = theme == "Light" ? ColorProfile.Light : theme == "Rainbow" ? ColorProfile.Rainbow
+                : theme == "RainbowDark" ? ColorProfile.RainbowDark : theme == "HighContrast" ? ColorProfile.HighContrast : ColorProfile.Dark;
+            ColorProfile.ApplyProfile(this, ref profile);
             SetUIThemeSelections(theme);
             foreach (ToolStripMenuItem item in miSettingsThemes?.DropDownItems.OfType<ToolStripMenuItem>() ?? Enumerable.Empty<ToolStripMenuItem>())
                 item.Checked = item == ThemeMenuItem(theme);

@@ -7,6 +7,7 @@ using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.EventSink.Callhandling;
 using EldaNix.Operator.Interfaces.EventSink.PAM;
+using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.Branevo.Operator.Settings;
 using EldaNix.Windows.Forms.Interfaces;
 using EldaNix.Windows.Forms.PAM;
@@ -349,6 +350,17 @@ namespace EldaNix.Branevo.Operator
                     {
                         return plugins.Any(p => p.IsSearchAdapter);
                     }
+                case LoadedFeatures.SecondParty:
+                    // The calls made through the engine (answer, make, transfer...) need the call handler.
+                    return CallhandlingSet?.CallHandler != null;
+                case LoadedFeatures.PluginNumberNameLookup:
+                    return plugins.Any(p => p.Active && p.Plugin is INameNumberLookupProvider);
+                case LoadedFeatures.PluginPresenceLookup:
+                    return plugins.Any(p => p.Active && p.Plugin is IPresenceLookupProvider);
+                case LoadedFeatures.ThirdPartyExtensionsInstalled:
+                    return plugins.Any(p => p.Active);
+                default:
+                    return plugins.Any(p => p.Active && p.Plugin?.Feature == feature);
             }
 
             return false;
@@ -517,6 +529,7 @@ namespace EldaNix.Branevo.Operator
             switch (featureType)
             {
                 case LoadedFeatures.CallhandlerPluginFeature:
+                case LoadedFeatures.CallWindow:
                     // The feature panel and its splitter are only shown once a control is added;
                     // RemoveFeatureControl hides them again when the panel becomes empty.
                     callhandlingPanel.Visible = callhandlingSplitter.Visible = true;
@@ -527,6 +540,7 @@ namespace EldaNix.Branevo.Operator
                     newControl.Name = owner.SettingsDocumentName;
                     return pamContainer.AddControl(newControl);
                 case LoadedFeatures.ChatBox:
+                case LoadedFeatures.Tertiary:
                     {
                         rightPanel.Visible = rightSplitter.Visible = true;
                         rightSplitter.Expanded = true;
@@ -547,6 +561,9 @@ namespace EldaNix.Branevo.Operator
                     }
                 case LoadedFeatures.MeetMeOptions:
                 case LoadedFeatures.SearchAdapter:
+                case LoadedFeatures.CallQueue:
+                case LoadedFeatures.CallMonitoring:
+                case LoadedFeatures.UnifiedDirectoryView:
                     {
                         // MeetMeOptions and SearchAdapter controls must implement IPage and carry
                         // a non-empty name, or registration throws instead of returning false.
@@ -583,6 +600,7 @@ namespace EldaNix.Branevo.Operator
             switch (featureType)
             {
                 case LoadedFeatures.CallhandlerPluginFeature:
+                case LoadedFeatures.CallWindow:
                     callhandlingPanel.Controls.Remove(controlToRemove);
                     // The feature panel and its splitter stay visible only while at least one
                     // control remains in the panel.
@@ -592,6 +610,7 @@ namespace EldaNix.Branevo.Operator
                     pamContainer.Controls.Remove(controlToRemove);
                     return true;
                 case LoadedFeatures.ChatBox:
+                case LoadedFeatures.Tertiary:
                     {
                         rightPanel.Controls.Remove(controlToRemove);
                         rightPanel.Visible = rightSplitter.Visible = rightPanel.Controls.Count > 0;
@@ -617,6 +636,9 @@ namespace EldaNix.Branevo.Operator
                     }
                 case LoadedFeatures.MeetMeOptions:
                 case LoadedFeatures.SearchAdapter:
+                case LoadedFeatures.CallQueue:
+                case LoadedFeatures.CallMonitoring:
+                case LoadedFeatures.UnifiedDirectoryView:
                     {
                         if (!(controlToRemove is IPage))
                             throw new InvalidOperationException("The control must inherit EldaNix.Windows.Forms.PAM.IPamPage interface to be able to do this action");

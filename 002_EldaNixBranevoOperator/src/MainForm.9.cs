@@ -373,7 +373,8 @@ namespace EldaNix.Branevo.Operator
 
             try
             {
-                var files = Directory.GetFiles(_auditWriter.FilePath, @"Audit*.log");
+                // The writer's settings are lower-cased (TraceListenerBase), so its files are "audit*.log".
+                var files = Directory.GetFiles(_auditWriter.FilePath, @"audit*.log");
                 // If the directory has no matching files, the result is an empty list, not null.
                 // Callers can rely on always getting a list.
                 if (!files.Any()) return listOfAuditLogMessages;

@@ -357,6 +357,14 @@ namespace EldaNix.Branevo.Operator
           // Bit 24 of the key-down lParam is the extended-key flag, passed on as isNumeric to
           // shortcuts that set Check24tBit.
           bool isNumeric = ((num & (1 << 24)) != 0);
+          // A paste into a search box formats the number in the clipboard first, then pastes it
+          // once the clipboard holds it.
+          if ((keyData == (Keys.Control | Keys.V) || keyData == (Keys.Shift | Keys.Insert)) && this.ActiveControl is global::EldaNix.Windows.Forms.SearchBox<global::EldaNix.Operator.Interfaces.KeyValueItem> box)
+          {
+            OnPrePasteEvent(box, EventArgs.Empty);
+            BeginInvoke(new Action(box.Paste));
+            return keyHandled = true;
+          }
           keyHandled = ProcessKeyDown(keyData, isNumeric);
         }
       }

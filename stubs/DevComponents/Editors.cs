@@ -21,6 +21,7 @@ namespace DevComponents.Editors
 
         public IntegerInput()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             Controls.Add(_box);
             Size = new Size(80, _box.PreferredHeight);
         }

@@ -175,6 +175,21 @@ int ShowWindowAsync(unsigned int hWnd, int nCmdShow)
 	return 1;
 }
 
+/* user32 ShowWindow: as ShowWindowAsync. */
+int ShowWindow(unsigned int hWnd, int nCmdShow)
+{
+	return ShowWindowAsync(hWnd, nCmdShow);
+}
+
+/* user32 SendMessage, for the two messages the program sends: BCM_SETSHIELD (the elevation shield on a
+   button) has nothing to draw, X has no elevation; WM_COPYDATA points into the sender's memory, which X
+   cannot hand to another process, so it is not delivered. Both answer 0. */
+long SendMessage(unsigned int hWnd, unsigned int msg, void *wParam, void *lParam)
+{
+	(void)hWnd; (void)msg; (void)wParam; (void)lParam;
+	return 0;
+}
+
 /* The window manager's active window, else the window holding the input focus. */
 unsigned int GetForegroundWindow(void)
 {

@@ -14,7 +14,10 @@ namespace EldaNix.Branevo.Operator.Controls
             StartPosition = FormStartPosition.CenterParent;
             var box = new ListBox { Dock = DockStyle.Fill, HorizontalScrollbar = true };
             box.Items.AddRange(messages.ToArray());
+            var close = new Button { Text = "Close", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
             Controls.Add(box);
+            Controls.Add(close);
+            CancelButton = close;
         }
     }
 }

@@ -16,11 +16,11 @@ namespace EldaNix.Branevo.Operator.Dialogs
 
     /// <summary>
     /// The settings dialog: a tree of pages under a system and a user node, the chosen page on the
-    /// right, OK and Cancel below. System pages are read-only without admin rights.
+    /// right, OK and Cancel below. System pages are read-only when the caller says so (without admin rights).
     /// </summary>
     public class ApplicationSettingsDlg : Form, IApplicationSettingsDialog
     {
-        private readonly bool hasAdminPriv;
+        private readonly bool systemReadOnly;
         private readonly List<SettingsControlInfo> pages = new List<SettingsControlInfo>();
         private readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 200, HideSelection = false };
         private readonly Panel pagePanel = new Panel { Dock = DockStyle.Fill };
@@ -30,9 +30,9 @@ namespace EldaNix.Branevo.Operator.Dialogs
 
         public event EventHandler ValidateSettingsHandler;
 
-        public ApplicationSettingsDlg(bool hasAdminPriv, bool isStart)
+        public ApplicationSettingsDlg(bool systemReadOnly, bool isStart)
         {
-            this.hasAdminPriv = hasAdminPriv;
+            this.systemReadOnly = systemReadOnly;
             Size = new Size(820, 560);
             ShowInTaskbar = isStart;
             ButtonOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Bottom };
@@ -74,7 +74,7 @@ namespace EldaNix.Branevo.Operator.Dialogs
                 var node = new TreeNode(info.Title) { Tag = info };
                 parent.Nodes.Add(node);
                 info.Control.Dock = DockStyle.Fill;
-                if (info.Scope != SettingsScope.User && !hasAdminPriv)
+                if (info.Scope != SettingsScope.User && systemReadOnly)
                     info.Control.Enabled = false;
                 if (info.PreSelectNode || tree.SelectedNode == null)
                     tree.SelectedNode = node;

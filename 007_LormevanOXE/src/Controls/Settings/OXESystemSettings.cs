@@ -363,8 +363,8 @@ namespace Lormevan.OXE.Controls.Settings
 			_adminUserTextBox.Text = _settings.OpenTouchSettings.AdminUsername;
 			_openTouchHttpsCheckBox.Checked = _settings.OpenTouchSettings.LocatorUseHttps;
 			_openTouchNotifHttpsCheckBox.Checked = _settings.OpenTouchSettings.UseHttpsForNotification;
-			// Assigned without clamping; the control accepts only 1..65534.
-			_numericOtNotificationPort.Value = _settings.OpenTouchSettings.NotificationPort;
+			// Clamped like the number length below: the control accepts only 1..65534 and an unset port is 0.
+			_numericOtNotificationPort.Value = Math.Max( _numericOtNotificationPort.Minimum, Math.Min( _numericOtNotificationPort.Maximum, _settings.OpenTouchSettings.NotificationPort ) );
 
 			_areaCodeTextBox.Text = _settings.AreaCode;
 			_countryCodeTextBox.Text = _settings.CountryCode;

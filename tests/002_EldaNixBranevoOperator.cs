@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using EldaNix.Branevo.Operator;
+using EldaNix.Branevo.Operator.Settings;
+using EldaNix.Extensions;
+using EldaNix.Operator.Interfaces;
+using EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Operator.Interfaces.Features;
+using EldaNix.Operator.Interfaces.Storage;
+using EldaNix.Operator.Interfaces.ThirdParty;
+using EldaNix.SystemLicense;
+using Xunit;
+
+namespace EldaNix.Tests
+{
+    public class BranevoOperatorTests
+    {
+        /// <summary>
+        /// Stands in for a feature set, plugin or handler: records the members called on it and
+        /// answers from the given function (null: the type's default).
+        /// </summary>
+        private class Fake : RealProxy, IRemotingTypeInfo
+        {
+            private readonly Type[] types;
+            private readonly Func<string, object[], object> answer;
+            public readonly List<string> Calls = new List<string>();
+
+            public Fake(Func<string, object[], object> answer, params Type[] types) : base(types[0])
+            {
+                this.types = types;
+                this.answer = answer;
+            }
+
+            public T As<T>() => (T)GetTransparentProxy();
+            public string TypeName { get; set; }
+            public bool CanCastTo(Type fromType, object o) => types.Any(fromType.IsAssignableFrom);
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                Calls.Add(call.MethodName);
+                var type = ((MethodInfo)call.MethodBase).ReturnType;
+                var result = answer?.Invoke(call.MethodName, call.Args)
+                    ?? (type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null);
+                var args = call.Args.Select((a, i) => a ?? (call.MethodBase.GetParameters()[i].ParameterType.IsByRef ? (object)false : null)).ToArray();
+                return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+        }
+
+        // The window's state without the window: the fields a started program holds, set one by one.
+        private static MainForm Form(params (string field, object value)[] fields)
+        {
+            var form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            // No window was made, so there is nothing for the finalizer to release.
+            GC.SuppressFinalize(form);
+            foreach (var (field, value) in fields)
+                typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(form, value);
+            return form;
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            var type = target as Type ?? target.GetType();
+            return type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic)
+                .Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target is Type ? null : target, args);
+        }
+
+        private static PluginBase Plugin(LoadedFeatures feature, string uuid = "uuid", bool loaded = true)
+        {
+            var plugin = new Fake((m, a) => m == "get_Feature" ? (object)feature : m == "get_UniqueUUID" ? uuid : null, typeof(IEldaNixPluginBase));
+            return new PluginBase(null, plugin.As<IEldaNixPluginBase>()) { IsLoaded = loaded };
+        }
+
+        [Fact]
+        public void ProgramTakesTheFirstCallToTelAndPamToArguments()
+        {
+            var args = new object[] { new[] { "/mi", "tel:1234;phone-context=+44", "callto:5678", "PAMTO://j%2Edoe", "pamto:other" }, null, null };
+            Call(typeof(Program), "getArguments", args);
+            Assert.Equal("+441234", args[1]);
+            Assert.Equal("j.doe", args[2]);
+
+            // A domain as phone-context is not put in front; callto:// slashes are dropped.
+            args = new object[] { new[] { "tel:1234;phone-context=example.com" }, null, null };
+            Call(typeof(Program), "getArguments", args);
+            Assert.Equal("1234", args[1]);
+            args = new object[] { new[] { "callto://2001" }, null, null };
+            Call(typeof(Program), "getArguments", args);
+            Assert.Equal("2001", args[1]);
+            Assert.Equal("", args[2]);
+        }
+
+        [Fact]
+        public void ProgramReadsLogLevelAndInstanceArguments()
+        {
+            Assert.Equal(LogLevels.High, Call(typeof(Program), "getLogLevelFrom", (object)new[] { "/LogLevel:high" }));
+            Assert.Equal(LogLevels.Error, Call(typeof(Program), "getLogLevelFrom", (object)new[] { "/loglevel:loud" }));
+
+            var info = new object[] { new[] { "/mui" }, null, null };
+            Call(typeof(Program), "getProgramInfo", info);
+            Assert.Equal(new object[] { true, true }, info.Skip(1));
+            info = new object[] { new[] { "/mi" }, null, null };
+            Call(typeof(Program), "getProgramInfo", info);
+            Assert.Equal(new object[] { true, false }, info.Skip(1));
+            info = new object[] { new string[0], null, null };
+            Call(typeof(Program), "getProgramInfo", info);
+            Assert.Equal(new object[] { false, false }, info.Skip(1));
+        }
+
+        [Fact]
+        public void FeaturesAndPluginsAreFoundOnlyWhileTheirPluginIsLoadedAndEnabled()
+        {
+            var statistics = Plugin(LoadedFeatures.CallStatistics, "FE684ACA-FC88-4DEF-A3C7-AD32C1C074CC", loaded: false);
+            var form = Form(("plugins", new List<PluginBase> { statistics }));
+            Assert.False(form.HasFeature(LoadedFeatures.CallStatistics));
+            Assert.False(form.HasFeature(LoadedFeatures.ThirdPartyExtensionsInstalled));
+
+            statistics.IsLoaded = true;
+            Assert.True(form.HasFeature(LoadedFeatures.CallStatistics));
+            Assert.True(form.HasFeature(LoadedFeatures.ThirdPartyExtensionsInstalled));
+            Assert.False(form.HasFeature(LoadedFeatures.IloMessageManager));
+            Assert.True(form.HasSpecificPluginByUUID("fe684aca-fc88-4def-a3c7-ad32c1c074cc"));
+
+            statistics.Disabled = true;
+            Assert.False(form.HasFeature(LoadedFeatures.CallStatistics));
+            Assert.False(form.HasFeature(LoadedFeatures.ThirdPartyExtensionsInstalled));
+            Assert.False(form.HasSpecificPluginByUUID("FE684ACA-FC88-4DEF-A3C7-AD32C1C074CC"));
+        }
+
+        [Fact]
+        public void PresenceHandlerIsLicensedBeforeItsBlfIsEnabled()
+        {
+            var handler = new Fake(null, typeof(IPresenceHandler), typeof(IEldaNixPluginBase));
+            var feature = new Fake(null, typeof(IOperatorFeature), typeof(IPresenceProvider));
+            var form = Form(("plugins", new List<PluginBase> { new PluginBase(null, handler.As<IEldaNixPluginBase>()) }),
+                ("featureSets", new List<FeatureSetBase> { new CallhandlingSet(null, null, feature.As<IOperatorFeature>()) }),
+                ("userSettings", new UserSettings { BlfEnabled = true }),
+                ("license", new License { IsBRAVOTEC = true }));
+
+            Call(form, "InjectPresenceProviderToAllPresenceHandlers");
+
+            Assert.Equal(new[] { "set_PresenceServerLicensed", "set_BLFEnabled" }, handler.Calls.Where(c => c.Contains("Licensed") || c.Contains("BLF")));
+        }
+
+        [Fact]
+        public void SavedSettingsAreHandedBackAtTheNextStart()
+        {
+            // A feature set, a plugin and a plugin disabled before the close, each with saved documents.
+            Fake Handler(string name) => new Fake((m, a) => m == "get_SettingsDocumentName" ? name : m == "Initialize" ? (object)true : null, typeof(IEldaNixBase));
+            var feature = Handler("feature");
+            var plugin = Handler("9E1B5675-8BDC-4A53-B82C-14CAB1E909E7");
+            var disabled = Handler("4D03EFF2-5C76-475B-9E45-DC610B09CF9E");
+            var state = new SettingsDocument("ab8788d4-2620-4eea-aaf8-5e9e1cb5d3ec", null, true);
+            state["4D03EFF2-5C76-475B-9E45-DC610B09CF9E"].Value = "False,True";
+            var plugins = new[] { plugin, disabled }.Select(h => new PluginBase(h.As<IEldaNixBase>(),
+                Plugin(LoadedFeatures.Plugin, h.As<IEldaNixBase>().SettingsDocumentName, false).Plugin)).ToList();
+            var documents = new[] { "feature", "9E1B5675-8BDC-4A53-B82C-14CAB1E909E7", "4D03EFF2-5C76-475B-9E45-DC610B09CF9E" }
+                .Select(n => new SettingsDocument(n, null, false)).ToList();
+            var form = Form(("featureSets", new List<FeatureSetBase> { new CallhandlingSet(null, feature.As<IEldaNixBase>(), null) }),
+                ("plugins", plugins), ("machineSettingsDocuments", documents),
+                ("userSettingsDocuments", documents.Concat(new[] { UserSettings.CreateSettingsDocument(new UserSettings { BlfEnabled = true }), state }).ToList()));
+
+            // As OnFeaturesLoaded and OnPluginsLoaded do.
+            Call(form, "ApplyUserSettings");
+            Call(form, "ApplyUserSettings", "", form.ReadAllUserSettings());
+            Call(form, "InternalState", OperatorInternalState.HandlersLoaded);
+
+            Assert.True(((UserSettings)form.ReadUserSettings()).BlfEnabled);
+            var received = new[] { "OnReceiveMachineSettings", "OnReceiveUserSettings" };
+            Assert.Equal(received, feature.Calls.Where(c => c.StartsWith("OnReceive")));
+            Assert.Equal(new[] { "Initialize" }.Concat(received), plugin.Calls.Where(c => c == "Initialize" || c.StartsWith("OnReceive")));
+            Assert.True(plugins[1].Disabled);
+            Assert.Empty(disabled.Calls.Where(c => c == "Initialize" || c.StartsWith("OnReceive")));
+        }
+
+        [Fact]
+        public void PastedNumberIsFormattedByTheCallHandler()
+        {
+            var handler = new Fake((m, a) => m == "FormatPhoneNumber" ? "0301234567" : null, typeof(ICallhandler));
+            var feature = new Fake((m, a) => m == "get_Feature" ? (object)LoadedFeatures.CallHandling : null, typeof(IOperatorFeature));
+            var form = Form(("CallhandlingSet", new CallhandlingSet(handler.As<ICallhandler>(), null, feature.As<IOperatorFeature>())));
+
+            Clipboard.SetText("+49 (30) 1234-567");
+            Call(form, "OnPrePasteEvent", null, EventArgs.Empty);
+            Assert.Equal("0301234567", Clipboard.GetText());
+
+            Clipboard.SetText("not a number");
+            Call(form, "OnPrePasteEvent", null, EventArgs.Empty);
+            Assert.Equal("not a number", Clipboard.GetText());
+        }
+
+        [Fact]
+        public void DroppedNumberIsDialled()
+        {
+            var dialled = new List<string>();
+            var handler = new Fake((m, a) => { if (m == "ExternalMakeCall") dialled.Add((string)a[0]); return null; }, typeof(ICallhandler));
+            var form = Form(("CallhandlingSet", new CallhandlingSet(handler.As<ICallhandler>(), null, null)));
+
+            foreach (var text in new[] { " +4930123 ", "2001", "Ann", new string('1', 26) })
+                Call(form, "OnDragDropItem", null, new DragEventArgs(new DataObject(DataFormats.Text, text), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+
+            Assert.Equal(new[] { "+4930123", "2001" }, dialled);
+        }
+
+        [Fact]
+        public void AuditEntriesAreReadBackForTheViewer()
+        {
+            // The audit writer as the window sets it up; its settings, the path too, come out lower-cased.
+            var folder = Path.Combine(Path.GetTempPath(), "t002audit" + Guid.NewGuid().ToString("n"));
+            var writer = new Diagnostics.TraceLogWriter($"FileName=Audit,FileExtension=log,FilePath={folder},HistoryFiles=1");
+            var entry = new AuditInfo { Context = "4059EE", Info = "Application starting", OxeDevice = "1000" };
+            File.WriteAllText(Path.Combine(folder, "audit.log"), "Log file for 4059EE\r\n" + AuditInfo.Encrypt(entry.ToJson()) + "\r\n");
+            try
+            {
+                var messages = (List<string>)Call(Form(("_auditWriter", writer)), "GetAllAuditLogMessages");
+                Assert.Equal(new[] { entry.ToString() }, messages);
+            }
+            finally
+            {
+                writer.Close();
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
