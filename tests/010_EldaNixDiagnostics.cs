@@ -50,7 +50,8 @@ namespace EldaNix.Tests
             Assert.True(SpinWait.SpinUntil(() => File.Exists(first) && ReadShared(writer.FileName + "." + writer.FileExtension).Contains(line), 10000));
             Assert.True(new FileInfo(first).Length <= 102400);
             writer.Close();
-            Directory.Delete(writer.FilePath, true);
+            // The writer's thread may still be finishing a file; the temp folder is left then.
+            try { Directory.Delete(writer.FilePath, true); } catch (IOException) { }
         }
 
         [Fact]
