@@ -101,7 +101,7 @@ namespace EldaNix.Tests
 
         public void Dispose()
         {
-            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f is AddDialog || f is SearchDialog).ToList()) form.Close();
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => (f is AddDialog || f is SearchDialog) && f.Visible).ToList()) form.Close();
             _owner.Dispose();
             try { Directory.Delete(_dir, true); } catch (IOException) { }
         }

@@ -28,7 +28,7 @@ namespace EldaNix.Integration.ICS.OT.Api
 
         readonly Timer _requestQueueTimer;
 
-        WebServiceHost _serviceHost;
+        ServiceHost _serviceHost;
 
         #endregion Fields
 
@@ -99,7 +99,9 @@ namespace EldaNix.Integration.ICS.OT.Api
                 EndpointAddress address = CreateAddress(url);
                 NotificationServer server = new NotificationServer(binding, address);
                 server.OnUserStateModifiedRequest += OnUserStateModified;
-                _serviceHost = new WebServiceHost(server);
+                // A plain ServiceHost: Mono's WebServiceHost puts its REST behaviour on every endpoint and then
+                // refuses this SOAP binding (.NET's puts it only on web-encoded endpoints, so both serve alike).
+                _serviceHost = new ServiceHost(server);
                 _serviceHost.AddServiceEndpoint(typeof(INotificationServer), binding, new Uri(url));
                 // Opening gives up after 5 seconds; a failure lands in the catch and leaves
                 // IsStarted false.

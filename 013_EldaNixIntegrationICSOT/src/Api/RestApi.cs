@@ -804,6 +804,10 @@ namespace EldaNix.Integration.ICS.OT.Api
 
         private void StartSessionTimer(int interval = 0)
         {
+            // A keep-alive answered after Dispose would otherwise make a new timer and keep the
+            // old session alive.
+            if (_isDisposed) return;
+
             // Without session details there is no time-to-live to derive an interval from, so no
             // keep-alive is scheduled until a session has been opened.
             if (_apiSessionDetails == null ||
