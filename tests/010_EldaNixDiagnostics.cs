@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using EldaNix.Diagnostics;
 using Xunit;
 
@@ -86,6 +87,12 @@ namespace EldaNix.Tests
         // (TelnetTraceListener) connect, gets its trace lines live and runs commands.
         [Fact]
         public void TelnetDebugServerServesMonitorAndDebugClient()
+        {
+            // Bounded: a client that never gets its answer fails the test instead of holding the run.
+            Assert.True(Task.Run(ServeMonitorAndDebugClient).Wait(60000));
+        }
+
+        private static void ServeMonitorAndDebugClient()
         {
             var server = new TelnetDebugServer();
             using (var monitor = new TcpClient())
