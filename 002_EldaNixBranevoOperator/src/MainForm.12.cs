@@ -425,11 +425,13 @@ namespace EldaNix.Branevo.Operator
         }
 
         /// <summary>
-        /// Phone number entries are searched as numbers; other fields keep their type.
+        /// Phone number entries are searched as numbers, the search-all box as a unified directory search;
+        /// other fields keep their type.
         /// </summary>
         private WellKnownSearchType MapInfoTypeToFieldType(WellKnownSearchType type)
         {
-            return type == WellKnownSearchType.PhoneNumber ? WellKnownSearchType.Search_Number : type;
+            return type == WellKnownSearchType.PhoneNumber ? WellKnownSearchType.Search_Number
+                : type == WellKnownSearchType.SearchAll ? WellKnownSearchType.UnifiedDirectorySearch : type;
         }
 
         #endregion

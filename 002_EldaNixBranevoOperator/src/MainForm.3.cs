@@ -229,10 +229,10 @@ namespace EldaNix.Branevo.Operator
             // Lets get our default search controls defined in our settings.
             var keyValueItems = new List<KeyValuePair<string, KeyValueItem>>(userSettings.DefaultSearchTypes.Count + 1);
             keyValueItems.AddRange(userSettings.DefaultSearchTypes.Select(x => new KeyValuePair<string, KeyValueItem>(x.Text, x)));
-            // When every default entry has a value, the Phone search type is appended to the
+            // When the user has no default entries, the Phone search type is appended to the
             // user's default list and the method runs again with the extended list. This makes the
             // defaults change the user settings, not just the textboxes.
-            if (!keyValueItems.Any(x => x.Value == null))
+            if (!keyValueItems.Any())
             {
                 if (_availableSearchTypes.FirstOrDefault(x => x.SearchType == WellKnownSearchType.Phone) is KeyValueItem searchTypePhone)
                 {

@@ -25,7 +25,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
         /// </summary>
         private static readonly WellKnownSearchType[] AnyFieldSearchTypes =
         {
-            WellKnownSearchType.None, WellKnownSearchType.SearchAll, WellKnownSearchType.UnifiedDirectorySearch, WellKnownSearchType.Any
+            WellKnownSearchType.None, WellKnownSearchType.SearchAll, WellKnownSearchType.UnifiedDirectorySearch, WellKnownSearchType.Any, WellKnownSearchType.Search_Number
         };
 
         /// <summary>
