@@ -111,8 +111,8 @@ namespace EldaNix.Branevo.Operator
             {
                 ApplyMachineSettings(featureSet.BaseHandler);
                 var doc = userSettingsDocuments.FirstOrDefault(d => d.Name == featureSet.BaseHandler.SettingsDocumentName);
-                if (doc != null)
-                    featureSet.BaseHandler.OnReceiveUserSettings(doc);
+                // Also without a document: on a first start the feature set applies its defaults.
+                featureSet.BaseHandler.OnReceiveUserSettings(doc);
             }
         }
 

@@ -97,7 +97,9 @@ internal class CallQueueControl : System.Windows.Forms.Control, ICallQueueBase, 
 			// While inactive, no selection fill is drawn. A selected row therefore looks the same
 			// as the others.
 			Color color = (callQueueItem.IsVipOrEmergency ? profile.CallQueueListDisabledItemForeColorVip : profile.CallQueueListDisabledItemForeColor);
-			e.Item.ForeColor = color;
+			// Setting the colour asks for another paint (under Mono), so it is set only when it changes.
+			if (e.Item.ForeColor != color)
+				e.Item.ForeColor = color;
 		}
 		else
 		{
@@ -109,7 +111,8 @@ internal class CallQueueControl : System.Windows.Forms.Control, ICallQueueBase, 
 			}
 			// The VIP or emergency colour takes priority over the selected colour.
 			Color color = ((!callQueueItem.IsVipOrEmergency) ? (selected ? profile.CallQueueListSelectedForeColor : profile.CallQueueListForeColor) : profile.CallQueueListForeColorVip);
-			e.Item.ForeColor = color;
+			if (e.Item.ForeColor != color)
+				e.Item.ForeColor = color;
 		}
 		if (listView.View != System.Windows.Forms.View.Details)
 		{

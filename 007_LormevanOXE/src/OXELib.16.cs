@@ -320,7 +320,7 @@ namespace Lormevan.OXE
 					AbcaComRegistry.SaveSettings(machineSettings.AbcaSettings, out string _);
 				}
 				// Unlike the settings-change path, any count above one opens the picker modally,
-				// so the choice is made before the method returns.
+				// so the choice is made, and the chosen device started, before the method returns.
 				switch (serverListCount)
 				{
 					case 1:
@@ -331,7 +331,11 @@ namespace Lormevan.OXE
 						}
 						break;
 					default:
-						SelectDevice(true);
+						SettingsDeviceInfo chosen = SelectDevice(true);
+						if (!string.IsNullOrEmpty(chosen?.Device))
+						{
+							abcaClient.Restart(chosen.Device, chosen.Hosts);
+						}
 						break;
 				}
 			}
@@ -340,7 +344,7 @@ namespace Lormevan.OXE
 		/// <summary>
 		/// With timeoutEnabled the picker is modal and the returned device is the one chosen, or
 		/// null on cancel. Otherwise the dialog is shown modeless, so the method returns a new
-		/// empty SettingsDeviceInfo at once and the Ok handler only saves the default device later.
+		/// empty SettingsDeviceInfo at once and the Ok handler saves and starts the device later.
 		/// </summary>
 		private SettingsDeviceInfo SelectDevice(bool timeoutEnabled = false)
 		{
@@ -371,11 +375,15 @@ namespace Lormevan.OXE
 					StartPosition = FormStartPosition.CenterScreen
 				};
 				// This lambda runs after SelectDevice has returned, so setting d here never
-				// reaches the caller; the choice survives only through SaveDefaultDevice.
+				// reaches the caller; the chosen device is saved and started here.
 				this.deviceDialog.Ok += (s, et) =>
 				{
 					d = this.deviceDialog.SelectedDevice;
-					if (d != null) SaveDefaultDevice(d.Device);
+					if (d != null)
+					{
+						SaveDefaultDevice(d.Device);
+						abcaClient.Restart(d.Device, d.Hosts);
+					}
 				};
 				this.deviceDialog.SetDevices(machineSettings.AbcaSettings.Devices, ReadDefaultDevice());
 				this.deviceDialog.Show(mainForm);

@@ -22,10 +22,10 @@ namespace Lormevan.OXE
         private readonly List<DeviceAddress> LineDevices = new List<DeviceAddress>();
 
         /// <summary>
-        /// This maps exchange device states onto presence states. Several busy variants fold into
-        /// Busy. The internal busy states map to OnHook and the external ones to OffHook. A partly
-        /// free trunk group maps to Available, while a partly free line or hunt group maps to Busy.
-        /// Any state not listed becomes Unknown.
+        /// This maps exchange device states onto presence states, in the states the presence panel
+        /// acts on: free is Idle, do-not-disturb is DND, and every busy variant (internal, external,
+        /// reserved) folds into Busy. A partly free trunk group maps to Available, while a partly
+        /// free line or hunt group maps to Busy. Any state not listed becomes Unknown.
         /// </summary>
         private TelStatus MapTelStatus(T_DS_STATUS source)
         {
@@ -36,29 +36,29 @@ namespace Lormevan.OXE
                 case T_DS_STATUS.E_DS_SS_BUSY_DND:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_EXT:
-                    return TelStatus.OffHook;
+                    return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_INT:
-                    return TelStatus.OnHook;
+                    return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_NO_CONV:
-                    return TelStatus.Reserved;
+                    return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_OPERATOR:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_TOT_EXT:
-                    return TelStatus.OffHook;
+                    return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_BUSY_TOT_INT:
-                    return TelStatus.OnHook;
+                    return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_CONN_OPER:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_CONV_DND:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SS_DND:
-                    return TelStatus.DoNotDisturb;
+                    return TelStatus.DND;
                 case T_DS_STATUS.E_DS_SS_EXT_RING:
                     return TelStatus.Ringing;
                 case T_DS_STATUS.E_DS_SS_HW_OOS:
                     return TelStatus.OutOfService;
                 case T_DS_STATUS.E_DS_SS_IDLE:
-                    return TelStatus.Free;
+                    return TelStatus.Idle;
                 case T_DS_STATUS.E_DS_SS_RING_DND:
                     return TelStatus.Ringing;
                 case T_DS_STATUS.E_DS_SS_SW_OOS:
@@ -70,19 +70,19 @@ namespace Lormevan.OXE
                 case T_DS_STATUS.E_DS_SS_UNPLUGGED:
                     return TelStatus.OutOfService;
                 case T_DS_STATUS.E_DS_ML_FREE:
-                    return TelStatus.Free;
+                    return TelStatus.Idle;
                 case T_DS_STATUS.E_DS_ML_PART_FREE:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_ML_TOT_BUSY:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SG_FREE:
-                    return TelStatus.Free;
+                    return TelStatus.Idle;
                 case T_DS_STATUS.E_DS_SG_PART_FREE:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_SG_TOT_BUSY:
                     return TelStatus.Busy;
                 case T_DS_STATUS.E_DS_TG_FREE:
-                    return TelStatus.Free;
+                    return TelStatus.Idle;
                 case T_DS_STATUS.E_DS_TG_PART_FREE:
                     return TelStatus.Available;
                 case T_DS_STATUS.E_DS_TG_TOT_BUSY:
@@ -94,7 +94,7 @@ namespace Lormevan.OXE
                 case T_DS_STATUS.E_DS_TL_TRUNK_CALL:
                     return TelStatus.Ringing;
                 case T_DS_STATUS.E_DS_TL_TRUNK_FREE:
-                    return TelStatus.Free;
+                    return TelStatus.Idle;
                 case T_DS_STATUS.E_DS_TL_TRUNK_HOLD:
                     return TelStatus.Busy;
                 default:
@@ -291,6 +291,9 @@ namespace Lormevan.OXE
             switch (device.Status.DeviceType)
             {
                 case StatusType.Terminal:
+                case StatusType.PCX:
+                case StatusType.PVX:
+                case StatusType.SpearFish:
                     return BlfIdentifiers.Contains(device.Identifier);
                 case StatusType.Group:
                 case StatusType.Line:
@@ -363,7 +366,7 @@ namespace Lormevan.OXE
         /// </summary>
         private void RegisterMonitor(StatusData device)
         {
-            if (device.Status.DeviceType == StatusType.Terminal)
+            if (device.Status.DeviceType == StatusType.Terminal || IsPanelTerminal(device))
             {
                 if (!BlfIdentifiers.Contains(device.Identifier))
                 {
@@ -391,6 +394,15 @@ namespace Lormevan.OXE
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The presence panel asks for the exchange's terminals as PCX, PVX or SpearFish devices;
+        /// they are monitored by their number, like terminals.
+        /// </summary>
+        private static bool IsPanelTerminal(StatusData device)
+        {
+            return device.Status.DeviceType == StatusType.PCX || device.Status.DeviceType == StatusType.PVX || device.Status.DeviceType == StatusType.SpearFish;
         }
 
         /// <summary>

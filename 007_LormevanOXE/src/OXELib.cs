@@ -53,6 +53,9 @@ namespace Lormevan.OXE
         private ComponentResourceManager schemaResources;
         private ComponentResourceManager statusResources;
         private Form mainForm;
+
+        /// <summary>The program's main window, where the link's messages are handled.</summary>
+        internal Form MainForm => mainForm;
         private Abca.Abca abcaClient;
         private PhoneKeyboard callMonitor;
         private bool finishedLoading;
@@ -418,7 +421,7 @@ namespace Lormevan.OXE
 
         /// <summary>
         /// Starts busy-lamp monitoring for one presence entry and returns whether the start request
-        /// was sent. Line entries are sent by their identifier, while queue and phone-number
+        /// was sent. Line and panel terminal entries are sent by their identifier, while queue and phone-number
         /// entries are sent as a one-device address list, marked as group for a queue and as line
         /// otherwise. All other types return false.
         /// </summary>
@@ -439,7 +442,7 @@ namespace Lormevan.OXE
             {
                 result = false;
             }
-            else if (statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Line)
+            else if (statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Line || IsPanelTerminal(statusData))
             {
                 if (string.IsNullOrEmpty(statusData.Identifier))
                     result = false;
@@ -483,7 +486,7 @@ namespace Lormevan.OXE
         private bool StopBlfForStatus(EldaNix.Presence.Base.Model.StatusData statusData)
         {
             bool result;
-            if (statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Line)
+            if (statusData.Status.DeviceType == EldaNix.Presence.Base.Enums.StatusType.Line || IsPanelTerminal(statusData))
             {
                 if (string.IsNullOrEmpty(statusData.Identifier))
                     result = false;

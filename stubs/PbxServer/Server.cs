@@ -48,6 +48,7 @@ namespace PbxServer
         {
             public int Id;
             public string From, To, Tag = string.Empty;
+            public bool Outgoing;
         }
 
         private readonly object _lock = new object();
@@ -64,6 +65,7 @@ namespace PbxServer
         private TcpListener _listener;
         private Call _active, _other;
         private bool _signedOn;
+        private string _lastMessage;
         private int _nextCallId = 1;
 
         /// <param name="devices">The operator devices the exchange knows; none: any device is accepted.</param>
@@ -302,7 +304,11 @@ namespace PbxServer
                     Send(link, Blf, TABCA_MESSAGES.M_STOP_DEV_MONITOR_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0));
                     break;
                 case TABCA_MESSAGES.M_MSG_NOTIFY_EVT:
-                    Console.WriteLine("{0}: mini message \"{1}\"", link.Device, GetText(m, TABCA_ELEMENTS.E_MINI_MESSAGE));
+                    // An empty one: the console closed its message window.
+                    var text = GetText(m, TABCA_ELEMENTS.E_MINI_MESSAGE);
+                    if (text.Length > 0)
+                        _lastMessage = text;
+                    Console.WriteLine("{0}: mini message \"{1}\"", link.Device, text);
                     break;
                 default:
                     // Acknowledgements, directory open/close alarms, exchange-window events: nothing to answer.
@@ -474,7 +480,7 @@ namespace PbxServer
         {
             if (string.IsNullOrEmpty(number))
                 return;
-            var call = new Call { Id = _nextCallId++, From = _links.FirstOrDefault()?.Device ?? string.Empty, To = number };
+            var call = new Call { Id = _nextCallId++, From = _links.FirstOrDefault()?.Device ?? string.Empty, To = number, Outgoing = true };
             if (_active != null)
             {
                 _other = _active;
@@ -573,11 +579,14 @@ namespace PbxServer
 
         private void CallEvent(TABCA_MESSAGES id, Call call, T_DS_STATUS status, string answeringDevice = null)
         {
+            // The called party is the operator's correspondent; a call queued for another number was redirected from it.
             var elements = new List<AbcaMessage.AbcaElement>
             {
                 Int(TABCA_ELEMENTS.E_CALL_ID, call.Id, 2), Text(TABCA_ELEMENTS.E_CALLING_DEV, call.From),
-                Text(TABCA_ELEMENTS.E_CALLED_DEV, call.To), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)status),
+                Text(TABCA_ELEMENTS.E_CALLED_DEV, call.Outgoing ? call.To : call.From), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)status),
             };
+            if (!call.Outgoing && !_links.Any(l => l.Device == call.To))
+                elements.Add(Text(TABCA_ELEMENTS.E_FIRST_REDIR, call.To));
             if (answeringDevice != null)
                 elements.Add(Text(TABCA_ELEMENTS.E_ANSW_DEV, answeringDevice));
             Push(Ext, id, elements.ToArray());
@@ -678,7 +687,10 @@ namespace PbxServer
                         Push(Blf, TABCA_MESSAGES.M_DEVICE_MONITOR_EVT, Text(TABCA_ELEMENTS.E_DEV_ID, args[0]), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)states[args[1]]));
                         return args[0] + " " + args[1];
                     case "msg":
+                        // A text mail opens the console's message window; the mini message fills in the text.
                         Push(Ext, TABCA_MESSAGES.M_MSG_NOTIFY_EVT, Int(TABCA_ELEMENTS.E_MSG_TYPE, (int)MAX_T_MS_MSG_TYP.E_MS_TEXT_MAIL),
+                            Text(TABCA_ELEMENTS.E_DATE_TIME, DateTime.Now.ToString("s")));
+                        Push(Ext, TABCA_MESSAGES.M_MSG_NOTIFY_EVT, Int(TABCA_ELEMENTS.E_MSG_TYPE, (int)MAX_T_MS_MSG_TYP.E_MS_MINI_MSG),
                             Text(TABCA_ELEMENTS.E_TEXT, w.Length > 1 ? w[1] : string.Empty), Text(TABCA_ELEMENTS.E_DATE_TIME, DateTime.Now.ToString("s")));
                         return "message sent";
                     case "alarm":
@@ -688,6 +700,8 @@ namespace PbxServer
                     case "list":
                         var sb = new StringBuilder();
                         sb.AppendFormat("consoles: {0}; signed on: {1}", string.Join(", ", _links.Select(l => l.Device)), _signedOn);
+                        if (_lastMessage != null)
+                            sb.AppendFormat("\nlast mini message \"{0}\"", _lastMessage);
                         foreach (var list in _lists)
                             foreach (var c in list.Value)
                                 sb.AppendFormat("\n{0}: call {1} {2} -> {3}", list.Key, c.Id, c.From, c.To);

@@ -10,7 +10,7 @@
    (LParam -> header, WParam -> a 10000-byte payload buffer), the way Mono's X11 driver posts: a ClientMessage
    of type _SWF_PostMessageAtom, data {hwnd, msg, wParam, lParam}. Those travel as 32 bits, so the buffers are
    mapped below 2 GiB. A lost link is posted as a header-only frame with sess_status L3RXLINKDOWN per open
-   session. */
+   session. Frames for a session closed by the console (or of a link it dropped) are not posted. */
 #define _GNU_SOURCE
 #include <X11/Xlib.h>
 #include <netdb.h>
@@ -105,7 +105,8 @@ static void *reader(void *arg)
 	while (read_all(fd, &length, 4) && length >= 20 && length <= 20 + 65536
 		&& read_all(fd, header, 20) && read_all(fd, payload, length - 20)) {
 		pthread_mutex_lock(&lock);
-		post(header[0], header[1], header[4], payload, length - 20);
+		if (link_fd == fd && header[1] >= 0 && header[1] < SESSIONS && open_sessions[header[1]])
+			post(header[0], header[1], header[4], payload, length - 20);
 		pthread_mutex_unlock(&lock);
 	}
 	free(payload);

@@ -125,6 +125,8 @@ namespace Lormevan.OXE.Abca
 			};
 
 			anAbcaThread.Start();
+			// The caller may start the link at once, which needs the thread's window.
+			windowCreated.WaitOne(5000);
 		}
 
 		#region Utils

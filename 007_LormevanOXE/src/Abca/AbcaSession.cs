@@ -7,15 +7,37 @@ namespace Lormevan.OXE.Abca
 {
     public partial class Abca
     {
+        /// <summary>Set once the hidden window exists: Start and Restart need it.</summary>
+        private readonly System.Threading.ManualResetEvent windowCreated = new System.Threading.ManualResetEvent(false);
+
         /// <summary>
         /// Body of the Abca thread: creates the hidden window the native layer posts to and runs
-        /// its message loop.
+        /// its message loop. The received messages are handled on the thread of the feature's main
+        /// window: its controls are not thread-safe under Mono (on Windows the handlers' calls into
+        /// them are marshalled by the system).
         /// </summary>
         private void LaunchAbca()
         {
             InitNotificationWindow();
             // Creating the handle binds the window to this thread.
             logger("LaunchAbca()::Notification window 0x{0:X}", messageBuffer.Handle.ToInt64());
+            windowCreated.Set();
+            var owner = oxeLibrary?.MainForm;
+            if (owner != null)
+            {
+                messageBuffer.MessageReceived -= HandleMessage;
+                messageBuffer.MessageReceived += frame => owner.BeginInvoke(new Action(() =>
+                {
+                    try
+                    {
+                        HandleMessage(frame);
+                    }
+                    catch (Exception ex)
+                    {
+                        logger("HandleMessage()::{0}", ex);
+                    }
+                }));
+            }
             Application.Run();
         }
 

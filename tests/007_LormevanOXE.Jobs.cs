@@ -1,0 +1,425 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading;
+using System.Windows.Forms;
+using EldaNix.Operator.Interfaces;
+using EldaNix.Operator.Interfaces.Storage;
+using Lormevan.OXE;
+using Lormevan.OXE.Abca;
+using Lormevan.OXE.Controls.CallQueue;
+using Lormevan.OXE.Controls.Settings;
+using Lormevan.OXE.Dialogs;
+using EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Presence.Base.Enums;
+using EldaNix.Presence.Base.Model;
+using EldaNix.Windows.Forms.CallWindow;
+using EldaNix.Windows.Forms.Lists;
+using EldaNix.Windows.Forms.Rendering;
+using System.Net.Sockets;
+using System.Text;
+using Xunit;
+
+namespace EldaNix.Tests
+{
+    /// <summary>
+    /// The operator's jobs, through OXELib as the program joins it (Initialize, then the machine and user settings),
+    /// signed in through the link stand-in (stubs/abca) to the PBX stand-in (stubs/PbxServer). Needs an X display.
+    /// </summary>
+    public class LormevanOXEJobsTests : IDisposable
+    {
+        /// <summary>The program's engine: records each call; answers with defaults.</summary>
+        private class Engine : RealProxy
+        {
+            public readonly List<Tuple<string, object[]>> Calls = new List<Tuple<string, object[]>>();
+            public readonly Dictionary<string, Delegate> Events = new Dictionary<string, Delegate>();
+            public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
+            public Engine() : base(typeof(IOperatorEngine)) { }
+
+            public IEnumerable<object[]> Of(string name)
+            {
+                lock (Calls)
+                    return Calls.Where(c => c.Item1 == name).Select(c => c.Item2).ToList();
+            }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var method = (MethodInfo)call.MethodBase;
+                object result = method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+                lock (Calls)
+                    Calls.Add(Tuple.Create(call.MethodName, call.Args));
+                switch (call.MethodName)
+                {
+                    case "WriteFileToDisk":
+                        Files[(string)call.Args[0]] = (string)call.Args[1];
+                        result = true;
+                        break;
+                    case "ReadFileFromDisk":
+                        result = Files.TryGetValue((string)call.Args[0], out var text) ? text : null;
+                        break;
+                    case "GetFiles":
+                    case "GetIsolatedStorageFiles":
+                        result = new string[0];
+                        break;
+                    case "HasFeature":
+                        // The statistics plugin (017) and the call notifier (006) are loaded.
+                        result = (LoadedFeatures)call.Args[0] == LoadedFeatures.CallStatistics;
+                        break;
+                    case "HasSpecificPluginByUUID":
+                        result = (string)call.Args[0] == "FE684ACA-FC88-4DEF-A3C7-AD32C1C074CC";
+                        break;
+                    default:
+                        if (call.MethodName.StartsWith("add_"))
+                            Events[call.MethodName.Substring(4)] = Delegate.Combine(Events.TryGetValue(call.MethodName.Substring(4), out var d) ? d : null, (Delegate)call.Args[0]);
+                        else if (method.ReturnType == typeof(bool))
+                            result = call.MethodName != "get_IsMultiInstance";
+                        break;
+                }
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        private readonly PbxServer.Server server;
+        private readonly Engine engine = new Engine();
+        private readonly Form form = new Form();
+        private readonly OXELib lib = new OXELib();
+        private readonly int port;
+
+        public LormevanOXEJobsTests()
+        {
+            port = PbxServer.Server.FreePort();
+            server = new PbxServer.Server("1000");
+            server.Start(port);
+            form.CreateControl();
+            lib.Initialize(RunningMode.Production, form, (IOperatorEngine)engine.GetTransparentProxy());
+            ((EventHandler)engine.Events["OnPluginsLoadComplete"])(engine, EventArgs.Empty);
+            // The program places the registered controls in its window, in its colours.
+            form.Controls.AddRange(engine.Of("RegisterFeatureControl").Select(a => (Control)a[2]).Concat(engine.Of("RegisterToolbar").Select(a => (Control)a[0])).ToArray());
+            var profile = ColorProfile.ActiveProfile;
+            ColorProfile.ApplyProfile(form, ref profile);
+            var machine = new SettingsDocument(lib.SettingsDocumentName);
+            machine["Devices"].Value = "<Devices><Device id=\"1000@127.0.0.1:" + port + "\" descr=\"\" /></Devices>";
+            lib.OnReceiveMachineSettings(machine);
+            lib.OnReceiveUserSettings(null);
+            lib.OnApplicationFinishedLoading();
+            Assert.True(Pump(() => engine.Of("SignedOnState").Any()), "signed in");
+        }
+
+        public void Dispose()
+        {
+            // The messages the link has handed to the window are handled before it goes.
+            Pump(() => false, 200);
+            lib.Unload();
+            Pump(() => false, 200);
+            server.Stop();
+            form.Dispose();
+        }
+
+        /// <summary>Runs the window's messages until the condition holds (10 s at most).</summary>
+        private static bool Pump(Func<bool> condition, int milliseconds = 10000)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                if (condition())
+                    return true;
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
+        private CallQueueList Queue => (CallQueueList)Control(LoadedFeatures.CallQueue);
+        private CallWindowContainer<Abca.AbcaCallHandlingMessage> Windows => (CallWindowContainer<Abca.AbcaCallHandlingMessage>)Control(LoadedFeatures.CallWindow);
+
+        private Control Control(LoadedFeatures feature)
+        {
+            return (Control)engine.Of("RegisterFeatureControl").First(a => (LoadedFeatures)a[1] == feature)[2];
+        }
+
+        /// <summary>The key of a registered toolbar (soft keys, function keys) whose text holds this.</summary>
+        private ToolStripItem Key(string text)
+        {
+            ToolStripItem key = null;
+            Pump(() => (key = engine.Of("RegisterToolbar").SelectMany(a => ((ToolStrip)a[0]).Items.Cast<ToolStripItem>())
+                .FirstOrDefault(i => i.Available && i.Enabled && (i.Name == text || i.Text.Contains(text)))) != null, 5000);
+            Assert.True(key != null, "key " + text);
+            return key;
+        }
+
+        private bool SignedOn => (bool)engine.Of("SignedOnState").Last()[0];
+
+        private void SignOn()
+        {
+            Key("Day").PerformClick();
+            Assert.True(Pump(() => SignedOn));
+        }
+
+        /// <summary>The text of the call window showing this party, once one does.</summary>
+        private bool Shows(CallWindowEx<Abca.AbcaCallHandlingMessage> window, string party)
+        {
+            return Pump(() => window.CallId > 0 && Enum.GetValues(typeof(CallWindowEx<Abca.AbcaCallHandlingMessage>.CallInfoRow))
+                .Cast<CallWindowEx<Abca.AbcaCallHandlingMessage>.CallInfoRow>().Any(r => (window.GetCallInfoText(r) ?? "").Contains(party)));
+        }
+
+        private void Answer(string caller)
+        {
+            server.Command("call " + caller + " 1000");
+            Assert.True(Pump(() => Queue.HasCallsInQueues()));
+            Assert.True(lib.AnswerCall());
+            Assert.True(Shows(Windows.CallWindowLeft, caller), "left window shows " + caller);
+        }
+
+        private bool ServerHas(string line)
+        {
+            return Pump(() => server.Command("list").Contains(line));
+        }
+
+        [Fact]
+        public void SignsOnAndOff()
+        {
+            Assert.False(SignedOn);
+            SignOn();
+            Key("Night").PerformClick();
+            Assert.True(Pump(() => !SignedOn));
+        }
+
+        [Fact]
+        public void QueuesCallsWithPriorityAndCounters()
+        {
+            SignOn();
+            server.Command("call 2001 1000");
+            server.Command("call 2002 1000 vip");
+            server.Command("camp 2003 1000");
+            Assert.True(Pump(() => Queue.GetItemTextAt(CallQueueTargets.Right, 0) == "2003"));
+            Assert.Equal("2001", Queue.GetItemTextAt(CallQueueTargets.Left, 0));
+            var vip = Queue.GetItemAtPosition(new Abca.AbcaWaitingCallMessage.TWAIT_LIST { ListNumber = Abca.T_LIST_NUMBER.E_LIST_NEXT_CALL }, 1);
+            Assert.True(vip.IsVipOrEmergency);
+            var bar = (IQueueBarInfo)engine.Of("UpdateQueueBar").Last(a => a[0] is IQueueBarInfo)[0];
+            Assert.Equal(new[] { 1, 2, 1 }, new[] { bar.Normal, bar.Medium, bar.Urgent });
+        }
+
+        [Fact]
+        public void AnswersTheNextCall()
+        {
+            SignOn();
+            Answer("2001");
+            Assert.True(ServerHas("active: call 1 2001"));
+        }
+
+        [Fact]
+        public void AnswersAChosenQueueEntry()
+        {
+            SignOn();
+            server.Command("call 2001 1000");
+            server.Command("call 2002 1000");
+            Assert.True(Pump(() => Queue.GetItemTextAt(CallQueueTargets.Left, 1) == "2002"));
+            var list = Queue.Controls.Cast<Control>().First().Controls.OfType<ListView>().Single();
+            Assert.NotEqual(IntPtr.Zero, list.Handle);
+            list.Items[1].Selected = true;
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Assert.True(Shows(Windows.CallWindowLeft, "2002"));
+        }
+
+        [Fact]
+        public void MakesACall()
+        {
+            SignOn();
+            Assert.True(lib.MakeCall("1001"));
+            Assert.True(Shows(Windows.CallWindowLeft, "1001"));
+        }
+
+        [Fact]
+        public void TransfersAfterConsulting()
+        {
+            SignOn();
+            Answer("2001");
+            Assert.True(lib.MakeCall("1002"));
+            Assert.True(ServerHas("held: call 1 2001"));
+            Key("Transfer").PerformClick();
+            Assert.True(Pump(() => !server.Command("list").Contains("call ")));
+            Assert.True(Pump(() => Windows.CallWindowLeft.CallId <= 0 && Windows.CallWindowRight.CallId <= 0));
+        }
+
+        [Fact]
+        public void TransfersBlind()
+        {
+            var user = new SettingsDocument(lib.SettingsDocumentName);
+            user["OptBlindTransfer"].Value = "True";
+            lib.OnReceiveUserSettings(user);
+            SignOn();
+            Answer("2001");
+            Assert.True(lib.MakeCall("1002"));
+            Assert.True(Pump(() => !server.Command("list").Contains("call ")));
+        }
+
+        [Fact]
+        public void HoldsAlternatesAndReleases()
+        {
+            SignOn();
+            Answer("2001");
+            Assert.True(lib.MakeCall("1002"));
+            Assert.True(Shows(Windows.CallWindowRight, "1002") || Shows(Windows.CallWindowLeft, "1002"));
+            Key("Alternate").PerformClick();
+            Assert.True(ServerHas("active: call 1 2001"));
+            Key("Release").PerformClick();
+            Assert.True(ServerHas("active: call 2 1000 -> 1002"));
+            Key("Hold").PerformClick();
+            Assert.True(Pump(() => Queue.HasCallsInHeldQueue()));
+        }
+
+        [Fact]
+        public void FunctionKeysShowAndDialTheirNumbers()
+        {
+            SignOn();
+            Assert.Equal("F2 1002", Key("F2").AccessibleName);
+            Key("F2").PerformClick();
+            Assert.True(Shows(Windows.CallWindowLeft, "1002"));
+        }
+
+        [Fact]
+        public void StatusBarShowsConnectionAndSignOn()
+        {
+            var items = engine.Of("RegisterStatusbarItem").Select(a => (ToolStripItem)a[0]).ToDictionary(i => i.Name);
+            Func<string, bool> active = name => ((OXELib.StatusBarItemInfo)items[name].Tag).Active;
+            Assert.True(active("IMG_CNX"));
+            Assert.False(active("IMG_PLUGIN") || items["IMG_DAY"].Enabled);
+            SignOn();
+            Assert.True(active("IMG_PLUGIN") && items["IMG_DAY"].Enabled);
+        }
+
+        [Fact]
+        public void BusyLampsPostPresenceForPanelDevices()
+        {
+            var tile = new StatusData { Identifier = "1001", Action = DeviceActions.StartMonitor };
+            tile.Status.DeviceType = StatusType.PCX;
+            lib.OnStartMonitor(new[] { tile });
+            Func<TelStatus, bool> posted = s => Pump(() => engine.Of("PostPresenceData").Select(a => (StatusData)a[0]).Any(d => d.Identifier == "1001" && d.Status.TelStatus == s));
+            Assert.True(posted(TelStatus.Idle));
+            server.Command("lamp 1001 busy");
+            Assert.True(posted(TelStatus.Busy));
+        }
+
+        [Fact]
+        public void KeepsTheCallHistory()
+        {
+            SignOn();
+            Answer("2001");
+            Key("Release").PerformClick();
+            Assert.True(Pump(() => engine.Files.ContainsKey("CallHistory.txt")));
+            var group = ((PhoneList)Control(LoadedFeatures.CallMonitoring)).ActiveGroup;
+            Assert.Contains(group.Items, i => i.ToString().Contains("2001"));
+        }
+
+        [Fact]
+        public void ReceivesAndSendsMiniMessages()
+        {
+            SignOn();
+            server.Command("msg Hello");
+            frmMiniMessage form = null;
+            Assert.True(Pump(() => (form = Application.OpenForms.OfType<frmMiniMessage>().FirstOrDefault()) != null && All(form).Any(c => c.Text == "Hello")));
+            All(form).OfType<TextBox>().First(t => t.Visible).Text = "Thanks";
+            All(form).OfType<Button>().First(b => b.Name == "buttonOk").PerformClick();
+            Assert.True(ServerHas("mini message \"Thanks\""));
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void DialsOnCgiMakeCall()
+        {
+            var user = new SettingsDocument(lib.SettingsDocumentName);
+            user["OptCgi"].Value = "True";
+            lib.OnReceiveUserSettings(user);
+            SignOn();
+            using (var client = new TcpClient("127.0.0.1", 7777))
+            {
+                var stream = client.GetStream();
+                var request = Encoding.ASCII.GetBytes("makecall=1003");
+                stream.Write(request, 0, request.Length);
+                var answer = new byte[8];
+                stream.ReadTimeout = 5000;
+                Assert.Equal(8, stream.Read(answer, 0, 8));
+                Assert.Equal("4059 ACK", Encoding.ASCII.GetString(answer));
+            }
+            Assert.True(Shows(Windows.CallWindowLeft, "1003"));
+        }
+
+        [Fact]
+        public void SettingsPagesSaveAndReadBack()
+        {
+            Assert.True(lib.GetSettingsControls(out var pages));
+            var system = pages.Select(p => p.Control).OfType<OXESystemSettings>().Single();
+            var user = pages.Select(p => p.Control).OfType<OXEUserSettings>().Single();
+            system.Settings.AreaCode = "31";
+            user.Settings.OptBlindTransfer = true;
+            lib.OnSettingsControlsChanged(pages);
+            // Saved as documents, given back at the next start, shown again on the pages.
+            lib.OnReceiveMachineSettings(lib.OnRequestMachineSettings(false));
+            lib.OnReceiveUserSettings(lib.OnRequestUserSettings(false));
+            Assert.True(lib.GetSettingsControls(out pages));
+            Assert.Equal("31", pages.Select(p => p.Control).OfType<OXESystemSettings>().Single().Settings.AreaCode);
+            Assert.True(pages.Select(p => p.Control).OfType<OXEUserSettings>().Single().Settings.OptBlindTransfer);
+            Assert.Equal(new[] { "PCX Connection", "Call Handling" }, pages.Select(p => p.Title));
+        }
+
+        [Fact]
+        public void NotifiesPluginsAndCountsStatistics()
+        {
+            SignOn();
+            Answer("2001");
+            Assert.True(Pump(() => engine.Of("NotifyCallEvent").Any() && engine.Of("AddStatistics").Any()));
+        }
+
+        [Fact]
+        public void ReconnectsAfterTheLinkDrops()
+        {
+            server.Stop();
+            Assert.True(Pump(() => engine.Of("ShowMessageNotification").Any() && !SignedOn));
+            int signIns = engine.Of("SignedOnState").Count();
+            var again = new PbxServer.Server("1000");
+            again.Start(port);
+            try
+            {
+                // The link is opened again after 10 s.
+                Assert.True(Pump(() => engine.Of("SignedOnState").Count() > signIns && again.Command("list").Contains("consoles: 1000"), 25000));
+            }
+            finally
+            {
+                again.Stop();
+            }
+        }
+
+        [Fact]
+        public void BadDeviceAsksForAnother()
+        {
+            var chosen = new List<string>();
+            var picker = new System.Windows.Forms.Timer { Interval = 200 };
+            picker.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<frmDeviceSelectionDialog>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                var list = dialog.Controls.OfType<ListBox>().Single();
+                list.SelectedIndex = chosen.Count == 0 ? 0 : 1;
+                chosen.Add(dialog.SelectedDevice.Device);
+                dialog.Controls.OfType<Button>().First(b => b.Name == "buttonOk").PerformClick();
+            };
+            picker.Start();
+            int signIns = engine.Of("SignedOnState").Count();
+            var machine = new SettingsDocument(lib.SettingsDocumentName);
+            machine["Devices"].Value = "<Devices><Device id=\"9999@127.0.0.1:" + port + "\" descr=\"\" /><Device id=\"1000@127.0.0.1:" + port + "\" descr=\"\" /></Devices>";
+            lib.OnReceiveMachineSettings(machine);
+            Assert.True(Pump(() => engine.Of("SignedOnState").Count() > signIns, 15000));
+            picker.Stop();
+            Assert.Equal(new[] { "9999", "1000" }, chosen);
+        }
+    }
+}
