@@ -8,14 +8,17 @@ using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.UnifiedDirectory.Search;
 using EldaNix.Operator.UnifiedDirectoryImpl;
+using UnifiedDirectoryFactory = EldaNix.Operator.UnifiedDirectoryExtension.UnifiedDirectoryFactory;
 using EldaNix.Presence.Base.Interface;
 using EldaNix.Presence.Base.Model;
 using Xunit;
 
 namespace EldaNix.Tests
 {
-    public class UnifiedDirectoryImplTests
+    public class UnifiedDirectoryImplTests : IDisposable
     {
+        public void Dispose() => UdConsole.Pause();
+
         /// <summary>A directory provider: parses the query and matches names by prefix, numbers exactly.</summary>
         internal class TestDirectory : ISearchableDirectory
         {
@@ -185,6 +188,23 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void ASearchAfterAnAbortRunsAtOnce()
+        {
+            var ldap = new TestDirectory(UnifiedDirectoryType.Ldap, Entry(UnifiedDirectoryType.Ldap, "cn=ann", (WellKnownSearchType.LastName, "Lee")));
+            var search = NewSearch(ldap);
+            var done = new BlockingCollection<int>();
+            search.Completed += (s, a) => done.Add(a.Result.Count);
+
+            // Esc as a search starts: its worker sees the abort after passing the wait.
+            search.Search(new UnifiedDirectorySearchQuery("Lee"));
+            search.Abort();
+            Thread.Sleep(200);
+            search.Search(new UnifiedDirectorySearchQuery("Lee") { Timeout = 2000 });
+
+            Assert.Equal(1, Take(done));
+        }
+
+        [Fact]
         public void CallerNameFromNumberTakesTheFirstDirectoryThatKnowsIt()
         {
             var ldap = new TestDirectory(UnifiedDirectoryType.Ldap, Entry(UnifiedDirectoryType.Ldap, "cn=bob", (WellKnownSearchType.FirstName, "Bob"), (WellKnownSearchType.Mobile, "0171")));
@@ -200,6 +220,28 @@ namespace EldaNix.Tests
             Assert.Equal("Bob", search.GetNameFromNumber("0171"));
             Assert.Equal("Carl C.", search.GetNameFromNumber("300"));
             Assert.Equal("", search.GetNameFromNumber("999"));
+        }
+
+        [Fact]
+        public void SearchBarHitsFromBothDirectoriesAreMergedSortedAndShownAsListOrCard()
+        {
+            UdConsole.Start(UdConsole.Personal("Cid|Lee|2003", "Ann|Lee|2001"), UdConsole.Rainbow());
+
+            // Ann Lee of both directories is one row, Rainbow's richer entry with the personal
+            // entry's phone it lacks; rows go by last, then first name.
+            UdConsole.Type("lee");
+            UdConsole.Until(() => UdConsole.Rows.Count == 3, "three rows");
+            Assert.Equal(new[] { "Ann Lee 2001", "Bob Lee 4712", "Cid Lee 2003" }, UdConsole.Rows);
+            Assert.False(UdConsole.View.DetailsView);
+
+            // One hit with an identifier opens the card; one without shows as a list.
+            UdConsole.Type("bob");
+            UdConsole.Until(() => UdConsole.View.DetailsView, "no card");
+            UdConsole.Type("lee, c");
+            UdConsole.Until(() => !UdConsole.View.DetailsView && UdConsole.Rows.Count == 1, "no single row");
+            Assert.Equal("Cid Lee 2003", UdConsole.Rows.Single());
+            // The caller's name for a number, from the first directory that knows it.
+            Assert.Equal("Cid Lee", UnifiedDirectoryFactory.Instance.SearchManager.GetNameFromNumber("2003"));
         }
     }
 }

@@ -22,6 +22,10 @@ namespace EldaNix.Operator.ContactCard
   {
     #region Member Variables
     private readonly IContactCardFactory _factory;
+    // Results are shown one at a time, and only those of the latest search: Clear (before each
+    // result and on Esc) makes results still queued stale.
+    private readonly object _applyLock = new object();
+    private int _generation;
     #endregion
 
     /// <summary>
@@ -143,6 +147,7 @@ namespace EldaNix.Operator.ContactCard
     /// </summary>
     public void Clear()
     {
+      Interlocked.Increment(ref _generation);
       _factory.Clear();
     }
 
@@ -161,7 +166,7 @@ namespace EldaNix.Operator.ContactCard
     public void ApplyResult(IContactCardDetails details)
     {
       // Rendering runs on a thread pool thread, so this returns before the card is filled.
-      ThreadPool.QueueUserWorkItem(ApplyResultAsync, details);
+      QueueLatest(ApplyResultAsync, details);
     }
 
     /// <summary>
@@ -236,7 +241,7 @@ namespace EldaNix.Operator.ContactCard
     /// <param name="results"></param>
     public void ApplyResults(IResultSet results)
     {
-      ThreadPool.QueueUserWorkItem(ApplyResultsAsync, results);
+      QueueLatest(ApplyResultsAsync, results);
     }
 
     /// <summary>
@@ -345,6 +350,18 @@ namespace EldaNix.Operator.ContactCard
       _factory.UserImagePresenter.ApplyPicture(details);
     }
 
+
+    private void QueueLatest(WaitCallback apply, object state)
+    {
+      var generation = _generation;
+      ThreadPool.QueueUserWorkItem(s =>
+      {
+        lock (_applyLock)
+        {
+          if (generation == _generation) apply(s);
+        }
+      }, state);
+    }
 
     /// <summary>
     /// apply results async

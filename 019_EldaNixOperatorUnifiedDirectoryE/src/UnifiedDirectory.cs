@@ -85,6 +85,14 @@ namespace EldaNix.Operator.UnifiedDirectoryExtension
             // anything runs during base initialization.
             base.Initialize(runningMode, owningForm, operatorEngine);
 
+            // Without saved settings (a first start) the default shortcuts apply, as for an empty
+            // saved set.
+            if (this._userSettings == null)
+            {
+                this.CreateDefaultSettings();
+                this.LoadSettings();
+            }
+
             this._operatorEngine.RegisterFeatureControl(this, LoadedFeatures.UnifiedDirectoryView, (Control)this._directoryFeatureView);
 
             this._directoryFeatureView.Title = this.Name;

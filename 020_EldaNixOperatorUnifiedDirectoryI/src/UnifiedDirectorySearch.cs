@@ -210,6 +210,8 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
             if (_isAborted)
             {
                 Trace.WriteLine("UD: Aborted...");
+                // Set again as Abort left it: an aborted run's completion does not set it.
+                _syncronizedResetEvent.Set();
                 e.Result = result;
                 return;
             }

@@ -231,17 +231,17 @@ namespace EldaNix.Operator.ContactCard.Views
         }
 
         /// <summary>
-        /// Captions come from the result headers, then from the card items' DisplayAs, then from
-        /// the translated search type name.
+        /// Captions come from the card items' DisplayAs, then from the translated search type
+        /// name, then from the result headers (the raw type name).
         /// </summary>
         private void ApplyHeaders()
         {
             foreach (DataGridViewColumn gridColumn in _grid.Columns)
             {
                 if (!(gridColumn.Tag is IResultColumn column) || column.IsStatus) continue;
-                var header = _results?.Headers?.FirstOrDefault(x => x.SearchType == column.SearchType)?.Text;
-                if (string.IsNullOrEmpty(header)) header = _cardItems?.FirstOrDefault(x => x.SearchType == column.SearchType)?.DisplayAs;
+                var header = _cardItems?.FirstOrDefault(x => x.SearchType == column.SearchType)?.DisplayAs;
                 if (string.IsNullOrEmpty(header)) header = _resources.GetString("WellKnownSearchType." + column.SearchType);
+                if (string.IsNullOrEmpty(header)) header = _results?.Headers?.FirstOrDefault(x => x.SearchType == column.SearchType)?.Text;
                 gridColumn.HeaderText = string.IsNullOrEmpty(header) ? column.SearchType.ToString() : header;
             }
         }

@@ -165,7 +165,6 @@ namespace EldaNix.Operator.Interfaces.Enums
         ContactNumber,
         DisplayedName,
         DistinguishedName,
-        English,
         Extension,
         FullName,
         Home,
@@ -241,5 +240,7 @@ namespace EldaNix.Operator.Interfaces.Enums
         Zip = PostalCode,
         Photo = UserImage,
         SipUri = SIPUri,
+        // The search bar's first, untyped box: a search of every field.
+        English = UnifiedDirectorySearch,
     }
 }

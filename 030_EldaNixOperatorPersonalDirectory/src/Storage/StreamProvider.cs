@@ -43,6 +43,8 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
 		{
 			CloseStream();
 			// This stream is not tracked, so Close does not dispose it and the caller must.
+			// On a first save the store's folder may not exist yet.
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_path)));
 			return new FileStream(_path, FileMode.Create);
 		}
 
