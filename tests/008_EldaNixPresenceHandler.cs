@@ -99,10 +99,10 @@ namespace EldaNix.Tests
         private void Post(string id, TelStatus tel, DataStatus data, StatusType type = StatusType.Terminal, CalendarStatus calendar = null) =>
             ((IOperatorEngine)_engine.GetTransparentProxy()).PostPresenceData(new StatusData(id, new StatusInfo(type, tel, data, string.Empty, string.Empty) { CalendarStatus = calendar }));
 
-        // Clicks a panel menu entry as its menu does.
-        private void Click(string text)
+        // Clicks an entry of the panel menu (or of a tile's menu) as the menu does.
+        private void Click(string text, ContextMenuStrip menu = null)
         {
-            var menu = Panel.ContextMenuStrip;
+            menu = menu ?? Panel.ContextMenuStrip;
             var item = menu.Items.Cast<ToolStripItem>().Single(x => x.Text == text);
             typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(item) });
         }
@@ -216,6 +216,8 @@ namespace EldaNix.Tests
 
             Assert.Equal(new[] { "Ann Doe", "Bob Doe" }, Panel.BlfItems.Select(x => x.Description));
             Assert.Equal(new Point(40, 80), TileOf("2001").Location);
+            // A tile paints although the host has no image font (no .ttf beside the program).
+            using (var bitmap = new Bitmap(200, 60)) TileOf("2001").DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 60));
             var monitored = (StatusData[])_engine.Args("StartBLFMonitor").Single()[0];
             Assert.Equal(new[] { "2001", "2002" }, monitored.Select(x => x.Identifier));
             Assert.All(monitored, x => Assert.Equal(DeviceActions.StartMonitor, x.Action));
@@ -228,6 +230,21 @@ namespace EldaNix.Tests
             Assert.Equal(30, Panel.GridSize);
             Assert.False(Panel.AutoAlign);
             Assert.Equal(BLFTabAlignment.Bottom, Panel.TabAlignment);
+        }
+
+        [Fact]
+        public void ItemMenuLocksAndRemovesTile()
+        {
+            Start().OnPCXExportDevices(new[] { Device("2001", "Ann"), Device("2002", "Bob") });
+            var tile = TileOf("2001");
+
+            Click("Lock", tile.ContextMenuStrip);
+            Assert.True(tile.IsLockedToPosition);
+
+            WhenShown(f => f.Text == "Remove item", f => All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick());
+            Click("Remove", tile.ContextMenuStrip);
+            Assert.Equal("Bob Doe", Panel.BlfItems.Single().Description);
+            Assert.Equal("2001", ((StatusData[])_engine.Args("StopBLFMonitor").Single()[0]).Single().Identifier);
         }
 
         [Fact]
@@ -310,6 +327,20 @@ namespace EldaNix.Tests
 
             Post("2001", TelStatus.Busy, DataStatus.None);
             Assert.NotNull(tile.DeviceStatusLower);
+        }
+
+        [Fact]
+        public void SettingsPageEditsAreSaved()
+        {
+            var plugin = Start();
+            Assert.True(plugin.GetSettingsControls(out var pages));
+            var page = (EldaNix.PresenceHandler.Controls.SettingsControl)pages.Single().Control;
+            page.UpDownGridSize.Value = 30;
+            page.MultiCastEnabled.Checked = true;
+
+            var saved = plugin.OnRequestUserSettings(false);
+            Assert.Equal("30", saved["BLF.GridSize"].Value);
+            Assert.Equal("True", saved["MultiCast.Enabled"].Value);
         }
 
         [Fact]

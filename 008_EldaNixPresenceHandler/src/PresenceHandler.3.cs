@@ -453,8 +453,9 @@ namespace EldaNix.PresenceHandler
             _operatorEngine = operatorEngine;
             _operatorEngine.OnCurrentThemeChanged += OnCurrentThemeChanged;
 
-            //! Grab the font needed for super status
-            _imageFont = _operatorEngine.GetImageFont(AuditContext, 26);
+            //! Grab the font needed for super status; without it the tile glyphs (letters) are
+            //! drawn in a plain font of the same pixel size.
+            _imageFont = _operatorEngine.GetImageFont(AuditContext, 26) ?? new Font(FontFamily.GenericSansSerif, 26, FontStyle.Regular, GraphicsUnit.Pixel);
 
             if (runningMode != RunningMode.Full)
             {

@@ -438,6 +438,10 @@ namespace EldaNix.PresenceHandler
             catch (SocketException s)
             {
                 _operatorEngine.WriteToLog(LogLevels.Errors, s.ToString());
+                // Joining the group failed (no multicast route): the port is bound but not read,
+                // so listen on it for datagrams sent to it directly.
+                _presenceDaemon?.Stop();
+                _presenceDaemon?.Start();
                 return ((false));
             }
             catch (Exception e)
