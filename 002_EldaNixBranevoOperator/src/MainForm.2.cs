@@ -31,8 +31,8 @@ namespace EldaNix.Branevo.Operator
 
             // The strip is only touched on its own UI thread; Invoke blocks the caller until the
             // update has run.
-            if (messageNotificationStrip.InvokeRequired)
-                messageNotificationStrip.Invoke(new Action<MessageNotificationCallback>(MsgNotification_OnInvoke), invokeMe);
+            if (InvokeRequired)
+                Invoke(new Action<MessageNotificationCallback>(MsgNotification_OnInvoke), invokeMe);
             else
                 MsgNotification_OnInvoke(invokeMe);
         }
@@ -68,10 +68,10 @@ namespace EldaNix.Branevo.Operator
             if (messageNotificationStrip == null)
                 return;
 
-            if (messageNotificationStrip.InvokeRequired)
+            if (InvokeRequired)
             {
                 // Marshals onto the UI thread and runs this method again there.
-                messageNotificationStrip.Invoke(new Action<IEldaNixBase>(HideMessageNotification), sender);
+                Invoke(new Action<IEldaNixBase>(HideMessageNotification), sender);
                 return;
             }
 
