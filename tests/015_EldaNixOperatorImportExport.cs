@@ -55,6 +55,7 @@ namespace EldaNix.Tests
         public class Engine : RealProxy
         {
             public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+            public Action<IMethodCallMessage> OnCall;
             private readonly Dictionary<string, object> _answers;
 
             public Engine(Dictionary<string, object> answers) : base(typeof(IOperatorEngine))
@@ -68,6 +69,7 @@ namespace EldaNix.Tests
             {
                 var call = (IMethodCallMessage)msg;
                 lock (Calls) Calls.Add(call);
+                OnCall?.Invoke(call);
                 var type = ((MethodInfo)call.MethodBase).ReturnType;
                 if (!_answers.TryGetValue(call.MethodName, out var result))
                     result = type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
@@ -207,6 +209,36 @@ namespace EldaNix.Tests
             Assert.Contains(settings, d => d.Name == Package.RainbowId);
             var restart = local.Calls.Single(c => c.MethodName == "RestartApplication");
             Assert.Equal(new object[] { false, true }, restart.Args);
+        }
+
+        // The user closes the import dialog while the importer's timer is sending a Discover: no
+        // more Discovers go out afterwards (the importer lives on with the program).
+        [Fact]
+        public void NoDiscoverIsSentAfterTheImportDialogIsClosed()
+        {
+            var local = new Engine(new Dictionary<string, object>());
+            var importer = new Importer(local.Proxy);
+            var dialogField = typeof(Importer).GetField("_importSettingsDialog", BindingFlags.NonPublic | BindingFlags.Instance);
+            var sent = 0;
+            var closed = false;
+            local.OnCall = call =>
+            {
+                if (call.MethodName != "WriteToLog" || !Equals(call.Args[1], "Importer: Sending discover...")) return;
+                Interlocked.Increment(ref sent);
+                var dialog = (Form)dialogField.GetValue(importer);
+                if (!closed && dialog.InvokeRequired && dialog.Visible)
+                {
+                    closed = true;
+                    dialog.Invoke((Action)dialog.Close);
+                }
+            };
+            importer.ShowImportDialog(new Point(10, 10));
+            var atClose = sent;
+            Thread.Sleep(2500);
+            importer.Dispose();
+
+            Assert.True(closed);
+            Assert.Equal(atClose, sent);
         }
     }
 }

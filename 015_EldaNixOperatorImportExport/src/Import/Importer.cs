@@ -67,6 +67,7 @@ namespace EldaNix.Operator.ImportExport.Import
             if (!_isDisposed)
             {
                 _isDisposed = true;
+                _discoverTimer?.Dispose();
                 _discoverClient?.Stop();
             }
         }
@@ -90,13 +91,12 @@ namespace EldaNix.Operator.ImportExport.Import
             {
                 _discoverTimer = new Timer
                 {
-                    AutoReset = false,
+                    AutoReset = true,
                     Interval = 1000
                 };
                 _discoverTimer.Elapsed += (sender, args) =>
                 {
                     SendDiscover();
-                    StartDiscoverTimer();
                 };
             }
         }
