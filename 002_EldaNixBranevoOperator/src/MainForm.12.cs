@@ -260,12 +260,13 @@ namespace EldaNix.Branevo.Operator
         }
 
         /// <summary>
-        /// Restarts the program; settings that are not kept are not saved on the way out.
+        /// Restarts the program; a store that is kept (as written, e.g. by an import) is not saved
+        /// over from memory on the way out.
         /// </summary>
         public void RestartApplication(bool keepMachineSettings = false, bool keepUserSettings = false)
         {
-            ignoreMachineSettings = !keepMachineSettings;
-            ignoreSettings = !keepUserSettings;
+            ignoreMachineSettings = keepMachineSettings;
+            ignoreSettings = keepUserSettings;
             Application.Restart();
             Close();
         }
