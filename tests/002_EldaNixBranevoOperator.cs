@@ -17,6 +17,7 @@ using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.SystemLicense;
+using EldaNix.Windows.Forms.PAM;
 using Xunit;
 
 namespace EldaNix.Tests
@@ -227,6 +228,40 @@ namespace EldaNix.Tests
                 writer.Close();
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void FeatureDefaultPageIsShownUntilAPageIsPinned()
+        {
+            var pam = new PAMContainer();
+            var other = new BasicPamPage { Name = "Other" };
+            var queue = new BasicPamPage { Name = "Queue" };
+            pam.AddControl(other);
+            pam.AddControl(queue);
+            var feature = new Fake((m, a) => m == "get_DefaultPage" ? queue : null, typeof(IEldaNixBase));
+            var form = Form(("pamContainer", pam), ("CallhandlingSet", new CallhandlingSet(null, feature.As<IEldaNixBase>(), null)));
+
+            Assert.True(form.GoToDefaultView());
+            Assert.Same(queue, pam.ActivePage);
+
+            pam.DefaultControlName = "Other";
+            form.GoToDefaultView();
+            Assert.Same(other, pam.ActivePage);
+        }
+
+        [Fact]
+        public void PluginPageIsForgottenWhenItsPluginIsUnloaded()
+        {
+            // Its page is registered again when the plugin is enabled after an unload.
+            var handler = new Fake((m, a) => m == "get_SettingsDocumentName" ? "doc" : null, typeof(IEldaNixBase));
+            var plugin = new PluginBase(handler.As<IEldaNixBase>(), Plugin(LoadedFeatures.ToolbarButton).Plugin);
+            object New(string field) => Activator.CreateInstance(typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
+            var form = Form(("pamContainer", new PAMContainer()), ("_basicControls", New("_basicControls")), ("_callArrivedHandlers", New("_callArrivedHandlers")));
+
+            form.RegisterFeatureControl(plugin.BaseHandler, LoadedFeatures.ToolbarButton, new BasicPamPage());
+            Call(form, "UnloadPlugin", plugin);
+            Assert.Contains("Unload", handler.Calls);
+            form.RegisterFeatureControl(plugin.BaseHandler, LoadedFeatures.ToolbarButton, new BasicPamPage());
         }
     }
 }

@@ -37,6 +37,8 @@ namespace EldaNix.Tests
             public readonly List<Tuple<string, object[]>> Calls = new List<Tuple<string, object[]>>();
             public readonly Dictionary<string, Delegate> Events = new Dictionary<string, Delegate>();
             public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
+            public string Entered;
+            public AgentState AgentState;
             public Engine() : base(typeof(IOperatorEngine)) { }
 
             public IEnumerable<object[]> Of(string name)
@@ -67,7 +69,14 @@ namespace EldaNix.Tests
                         break;
                     case "HasFeature":
                         // The statistics plugin (017) and the call notifier (006) are loaded.
-                        result = (LoadedFeatures)call.Args[0] == LoadedFeatures.CallStatistics;
+                        result = (LoadedFeatures)call.Args[0] == LoadedFeatures.CallStatistics
+                            || (AgentState != null && (LoadedFeatures)call.Args[0] == LoadedFeatures.IloMessageManager);
+                        break;
+                    case "GetCurrentEnteredPhoneNumber":
+                        result = Entered;
+                        break;
+                    case "get_ContactCenterAgentState":
+                        result = AgentState;
                         break;
                     case "HasSpecificPluginByUUID":
                         result = (string)call.Args[0] == "FE684ACA-FC88-4DEF-A3C7-AD32C1C074CC";
@@ -116,6 +125,11 @@ namespace EldaNix.Tests
             lib.Unload();
             Pump(() => false, 200);
             server.Stop();
+            // The link's thread runs its window's message loop until the process ends; in this one test process it
+            // is ended here, as several message loops left running upset Mono's windowing for later tests.
+            var abca = typeof(OXELib).GetField("abcaClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lib);
+            var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
+            window.Invoke(new Action(Application.ExitThread));
             form.Dispose();
         }
 
@@ -376,6 +390,7 @@ namespace EldaNix.Tests
             SignOn();
             Answer("2001");
             Assert.True(Pump(() => engine.Of("NotifyCallEvent").Any() && engine.Of("AddStatistics").Any()));
+            Assert.Contains("<CallingDevice><Name /><Number>2001</Number></CallingDevice>", ((EldaNix.Operator.Interfaces.EventSink.Callhandling.CallNotification)engine.Of("NotifyCallEvent").Last()[0]).Event.ToString());
         }
 
         [Fact]
@@ -420,6 +435,163 @@ namespace EldaNix.Tests
             Assert.True(Pump(() => engine.Of("SignedOnState").Count() > signIns, 15000));
             picker.Stop();
             Assert.Equal(new[] { "9999", "1000" }, chosen);
+        }
+
+        /// <summary>Triggers the shortcut once the exchange's menu offers its function.</summary>
+        private void Shortcut(string id)
+        {
+            Assert.True(Pump(() => lib.OnShortcutActionTriggered(this, "a0d7dd18-1d82-4760-b81e-cc0a2fa21" + id), 5000), "shortcut " + id);
+        }
+
+        /// <summary>A soft key by its caption, paging right through the soft keys until it shows.</summary>
+        private ToolStripItem SoftKey(string text)
+        {
+            var items = engine.Of("RegisterToolbar").SelectMany(a => ((ToolStrip)a[0]).Items.Cast<ToolStripItem>()).ToList();
+            ToolStripItem key = null, right = items.Single(i => i.Name == "SR");
+            Assert.True(Pump(() =>
+            {
+                key = items.FirstOrDefault(i => i.Enabled && i.Text.EndsWith(text));
+                if (key == null && right.Enabled)
+                    right.PerformClick();
+                return key != null;
+            }, 5000), text);
+            return key;
+        }
+
+        [Theory]
+        [InlineData("aaf", "E_FI_CALLBACK", null)]
+        [InlineData("aae", "E_FI_ASSOCIATE", null)]
+        [InlineData("aal", "E_FI_VOICE_MAIL", null)]
+        [InlineData("aaj", "E_FI_INTRUDE_ON", "Intrusion")]
+        [InlineData("aah", "E_FI_BWD_OVERRIDE", "Ss ext ring")]
+        [InlineData("aai", "E_FI_FWD_OVERRIDE", "Ss ext ring")]
+        [InlineData("aag", "E_FI_RECORD_START", "Record online")]
+        public void CallFunctionShortcutsReachTheExchange(string shortcut, string function, string shown)
+        {
+            SignOn();
+            Answer("2001");
+            Shortcut(shortcut);
+            Assert.True(ServerHas("last function " + function));
+            if (shown == null)
+                Assert.True(Pump(() => Windows.CallWindowLeft.CallId <= 0 && !server.Command("list").Contains("call ")));
+            else
+                Assert.True(Shows(Windows.CallWindowLeft, shown), shown);
+        }
+
+        [Fact]
+        public void IntrusionAndRecordingAreEndedByTheSameShortcut()
+        {
+            SignOn();
+            Answer("2001");
+            Shortcut("aaj");
+            SoftKey("Intrude off");
+            Shortcut("aaj");
+            Assert.True(ServerHas("last function E_FI_INTRUDE_OFF"));
+            Shortcut("aag");
+            SoftKey("Record stop");
+            Shortcut("aag");
+            Assert.True(ServerHas("last function E_FI_RECORD_STOP"));
+        }
+
+        [Fact]
+        public void FastCallRingsTheReservedParty()
+        {
+            var user = new SettingsDocument(lib.SettingsDocumentName);
+            user["OptFastCall"].Value = user["OptFastCallGlobal"].Value = "True";
+            lib.OnReceiveUserSettings(user);
+            SignOn();
+            // The dialled extension is reserved; a fast call rings it without the Call key.
+            Assert.True(lib.MakeCall("1002"));
+            Assert.True(ServerHas("last function E_FI_CALL"));
+        }
+
+        [Fact]
+        public void SoftKeysPageThroughTheExchangeMenu()
+        {
+            SignOn();
+            Answer("2001");
+            var left = engine.Of("RegisterToolbar").SelectMany(a => ((ToolStrip)a[0]).Items.Cast<ToolStripItem>()).Single(i => i.Name == "SL");
+            Assert.True(Pump(() => !left.Enabled));
+            SoftKey("Callback").PerformClick();
+            Assert.True(left.Enabled);
+            Assert.True(ServerHas("last function E_FI_CALLBACK"));
+        }
+
+        [Fact]
+        public void DigitsAreOverdialledInDtmfMode()
+        {
+            SignOn();
+            Answer("2001");
+            SoftKey("Switch dtmf").PerformClick();
+            Assert.True(ServerHas("DTMF mode"));
+            var box = new EldaNix.Windows.Forms.SearchBox<KeyValueItem> { Value = new KeyValueItem { IsFixed = true } };
+            Pump(() => false, 300);
+            foreach (var typed in new[] { "4", "42" })
+            {
+                engine.Entered = typed;
+                ((EventHandler)engine.Events["OnCallNSearchInputTextChanged"])(box, EventArgs.Empty);
+            }
+            Assert.True(ServerHas("DTMF mode, digits \"42\""));
+            Assert.Contains("active: call 1 2001", server.Command("list"));
+        }
+
+        [Fact]
+        public void KeyboardSchemaDefaultsExportImportAndTranslation()
+        {
+            Assert.True(lib.RestoreDefaultKeyboardSchema());
+            var defaults = lib.KeyboardActions.Select(a => a.CallbackID + a.Keys).ToList();
+            Assert.Contains("a0d7dd18-1d82-4760-b81e-cc0a2fa21aab" + Keys.Subtract, defaults);
+            var path = System.IO.Path.GetTempFileName();
+            try
+            {
+                Assert.True(lib.SaveKeyboardSchemaToFile(path));
+                lib.KeyboardActions.Single(a => a.CallbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aab").Keys = Keys.F11;
+                Assert.True(lib.LoadKeyboardSchemaFromFile(path));
+                Assert.Equal(defaults, lib.KeyboardActions.Select(a => a.CallbackID + a.Keys));
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+            var translated = lib.GetTranslatedShortcuts();
+            Assert.All(translated, a => Assert.False(string.IsNullOrEmpty(a.Description), a.CallbackID));
+            Assert.Equal(translated.Select(a => a.Description).OrderBy(d => d), translated.Select(a => a.Description));
+        }
+
+        [Fact]
+        public void LaunchesTheExternalProgramOnAnAnsweredCall()
+        {
+            var dir = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            var script = System.IO.Path.Combine(dir, "launch.sh");
+            try
+            {
+                System.IO.File.WriteAllText(script, "#!/bin/sh\necho \"$@\" > " + dir + "/args\n");
+                System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+                var user = new SettingsDocument(lib.SettingsDocumentName);
+                user["AppLaunchPath"].Value = script;
+                lib.OnReceiveUserSettings(user);
+                SignOn();
+                Answer("2001");
+                // The caller's number first (the settings name no key for it here), then the name and entity.
+                Assert.True(Pump(() => System.IO.File.Exists(dir + "/args") && System.IO.File.ReadAllText(dir + "/args").StartsWith("2001,")));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ContactCentreHandlesTheReleaseOfAnAgentCall()
+        {
+            engine.AgentState = new AgentState { Inbound = ContactCenterAgentState.Connected };
+            ((EventHandler)engine.Events["OnPluginsLoadComplete"])(engine, EventArgs.Empty);
+            SignOn();
+            Answer("2001");
+            Shortcut("aab");
+            var action = (ContactCenterCallAction)engine.Of("InvokeCallAction").Single()[0];
+            Assert.Equal(CallAction.Release, action.Action);
+            Assert.Contains("active: call 1 2001", server.Command("list"));
         }
     }
 }

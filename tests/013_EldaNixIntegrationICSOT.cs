@@ -3,6 +3,9 @@ using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using System.Windows.Forms;
 using EldaNix.Integration.ICS.OT.Api;
@@ -12,6 +15,9 @@ using EldaNix.Integration.ICS.OT.Api.Rest;
 using EldaNix.Integration.ICS.OT.Settings;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Operator.Interfaces.Storage;
+using EldaNix.Presence.Base.Model;
+using Lormevan.OXE;
 using EldaNix.Presence.Base.Enums;
 using Xunit;
 using PresenceState = EldaNix.Integration.ICS.OT.IcsPresence.PresenceState;
@@ -24,7 +30,7 @@ namespace EldaNix.Tests
     /// </summary>
     public sealed class IcsOtFixture : IDisposable
     {
-        private const string Users = @"{ ""admin"": { ""loginName"": ""admin"", ""password"": ""pw"" }, ""timeToLive"": 2, ""users"": [
+        internal const string Users = @"{ ""admin"": { ""loginName"": ""admin"", ""password"": ""pw"" }, ""timeToLive"": 2, ""users"": [
   { ""loginName"": ""jdoe"", ""firstName"": ""John"", ""lastName"": ""Doe"", ""companyPhone"": ""2001"", ""type"": ""MULTIMEDIA"", ""state"": ""FREE"",
     ""devices"": [ { ""id"": ""2001"", ""type"": ""DESKPHONE"", ""state"": ""IN_SERVICE"" } ], ""presences"": [ { ""type"": ""im"", ""value"": ""free"" } ] },
   { ""loginName"": ""asmith"", ""firstName"": ""Anna"", ""lastName"": ""Smith"", ""companyPhone"": ""2002"", ""type"": ""STANDARD"", ""state"": ""BUSY"",
@@ -143,6 +149,27 @@ namespace EldaNix.Tests
             Assert.True(_ot.Rich.TryTake(out e, Wait));
             Assert.False(e.Success);
             Assert.Same(unknown, ((ObjectPair)e.UserState).Second);
+        }
+
+        /// <summary>
+        /// 007's dialling lookup (GetContact): only a conversation (MULTIMEDIA) user is answered with presence; for a
+        /// connection user the failure carries the lookup, and 007 then dials the number itself.
+        /// </summary>
+        [Fact]
+        public void DiallingLookupAnswersConversationUsersOnly()
+        {
+            var conversation = new Lookup { Number = "2001", Purpose = PresenceLookupPurpose.GetContact };
+            _ot.Factory.Api.QueryRichPresence(conversation);
+            Assert.True(_ot.Rich.TryTake(out var e, Wait));
+            Assert.True(e.Success);
+            Assert.Same(conversation, ((ObjectPair)e.UserState).Second);
+            Assert.Equal(PresenceState.ONLINE, e.Presence.Presence.ImPresence.imPresence);
+
+            var connection = new Lookup { Number = "2002", Purpose = PresenceLookupPurpose.GetContact };
+            _ot.Factory.Api.QueryRichPresence(connection);
+            Assert.True(_ot.Rich.TryTake(out e, Wait));
+            Assert.False(e.Success);
+            Assert.Same(connection, ((ObjectPair)e.UserState).Second);
         }
 
         [Fact]
@@ -281,7 +308,7 @@ namespace EldaNix.Tests
                 Assert.Equal($"https://{ot.Settings.LocatorHostname}/api/services/IcsPresence", urls.PresenceUrl);
                 Assert.Equal(4, urls.Count);
 
-                var lookup = new Lookup { Number = "2002", Purpose = PresenceLookupPurpose.RosterLookup };
+                var lookup = new Lookup { Number = "2002", Purpose = PresenceLookupPurpose.GetContact };
                 ot.Factory.Api.QueryRichPresence(lookup);
                 Assert.True(ot.Rich.TryTake(out var e, Wait));
                 Assert.True(e.Success);
@@ -305,6 +332,71 @@ namespace EldaNix.Tests
                 Assert.True(ot.Notified.TryTake(out var n, Wait));
                 Assert.Equal("2001", n.Presence.Identifier);
                 Assert.Equal(TelStatus.OnThePhone, n.Presence.Status.TelStatus);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 007 as the program runs it against the stand-in: machine settings naming the locator host start the client, a
+    /// presence snapshot is answered from the stand-in and a state typed into the stand-in reaches the engine.
+    /// </summary>
+    public class IcsOtThroughOxeTests
+    {
+        private sealed class Engine : RealProxy
+        {
+            public readonly BlockingCollection<IMethodCallMessage> Calls = new BlockingCollection<IMethodCallMessage>();
+
+            public Engine() : base(typeof(IOperatorEngine)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "OnGetPresenceSnapshotComplete" || call.MethodName == "PostPresenceData") Calls.Add(call);
+                var type = ((MethodInfo)call.MethodBase).ReturnType;
+                return new ReturnMessage(type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void MachineSettingsNamingTheHostStartTheClientWhoseAnswersReachTheEngine()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, IcsOtFixture.Users);
+            var server = new IcsServer.Server(file);
+            var port = IcsServer.Server.FreePort();
+            server.Start(port, true);
+            var engine = new Engine();
+            var lib = new OXELib();
+            var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            typeof(OXELib).GetField("operatorEngine", flags).SetValue(lib, engine.GetTransparentProxy());
+            try
+            {
+                var machine = new SettingsDocument(lib.SettingsDocumentName);
+                machine["LocatorHostname"].Value = "127.0.0.1:" + port;
+                lib.OnReceiveMachineSettings(machine);
+                Assert.True(SpinWait.SpinUntil(() => typeof(OXELib).GetField("apiState", flags).GetValue(lib).ToString() == "Ready", 20000));
+
+                lib.GetPresenceSnapshot("2002");
+                Assert.True(engine.Calls.TryTake(out var call, 15000));
+                var snapshot = ((System.Collections.Generic.List<StatusData>)call.Args[0]).Single();
+                Assert.Equal("2002", snapshot.Identifier);
+                Assert.Equal(DataStatus.Busy, snapshot.Status.DataStatus);
+
+                lib.OnStartMonitor(new[] { new StatusData("2001", new StatusInfo()) { Action = DeviceActions.StartMonitor } });
+                var deadline = DateTime.Now.AddSeconds(15);
+                while (!server.Command("state jdoe BUSY").StartsWith("1 ") && DateTime.Now < deadline)
+                    Thread.Sleep(200);
+                Assert.True(SpinWait.SpinUntil(() => engine.Calls.TryTake(out call, 1000)
+                    && ((StatusData)call.Args[0]).Status.TelStatus == TelStatus._2_BUSY, 15000));
+                Assert.Equal("2001", ((StatusData)call.Args[0]).Identifier);
+            }
+            finally
+            {
+                // The factory is one per process and keeps this feature set's handlers: its device leaves the list.
+                typeof(OXELib).GetMethod("RemoveMonitoredDevices", flags).Invoke(lib, new object[] { new[] { "2001" } });
+                typeof(OXELib).GetMethod("ShutdownOpenTouchIntegration", flags).Invoke(lib, null);
+                server.Stop();
+                File.Delete(file);
             }
         }
     }

@@ -103,7 +103,8 @@ namespace EldaNix.Branevo.Operator {
       }
 
       // Logging
-      if (!_stressTest) {
+      // A level not chosen in the machine settings keeps the start level (the /loglevel argument).
+      if (!_stressTest && machineSettings.LogLevel != LogLevels.NotSet) {
         logLevel = machineSettings.LogLevel;
         if (this.logLevel == LogLevels.none) {
           // Check if the listeners exists then remove it.

@@ -216,7 +216,7 @@ namespace EldaNix.Branevo.Operator
                         }
                         // The plugin is taken out of av as well as ce so a failed handler does not
                         // keep its tab mapping.
-                        _plugInPages.Remove(plugin.BaseHandler);
+                        _basicControls.Remove(plugin.BaseHandler);
                     }
                     plugins.Remove(plugin);
                 }
@@ -475,7 +475,7 @@ namespace EldaNix.Branevo.Operator
         /// </summary>
         private void UnloadPlugin(PluginBase plugin)
         {
-            if (_plugInPages == null)
+            if (_basicControls == null)
                 return;
 
             if (plugin?.Plugin == null)
@@ -492,9 +492,9 @@ namespace EldaNix.Branevo.Operator
                         Control oldTabPage = null;
                         // The lookup is guarded because the handler may have no tab, or may
                         // already have been removed from av after a failed start.
-                        if (_plugInPages.ContainsKey(plugin.BaseHandler))
+                        if (_basicControls.ContainsKey(plugin.BaseHandler))
                         {
-                            oldTabPage = _plugInPages[plugin.BaseHandler];
+                            oldTabPage = _basicControls[plugin.BaseHandler];
                         }
 
                         if (oldTabPage != null)
@@ -502,7 +502,7 @@ namespace EldaNix.Branevo.Operator
                             pamContainer.Controls.Remove(oldTabPage);
                         }
 
-                        _plugInPages.Remove(plugin.BaseHandler);
+                        _basicControls.Remove(plugin.BaseHandler);
                     }
                     catch
                     {

@@ -54,7 +54,9 @@ namespace EldaNix.Branevo.Operator
                     return true;
                 }
 
-                pamContainer.GoToDefaultPage();
+                // With no pinned page, the call-handling feature's own default page is shown.
+                if (!pamContainer.GoToDefaultPage() && CallhandlingSet?.BaseHandler?.DefaultPage != null)
+                    pamContainer.GoToPage(CallhandlingSet.BaseHandler.DefaultPage);
                 // A refresh after switching pages repaints the container with the default page.
                 pamContainer.Refresh();
                 return true;

@@ -706,6 +706,7 @@ namespace EldaNix.Branevo.Operator
 
             //Show
             if (this.pamContainer != null) this.pamContainer.Visible = true;
+            this.GoToDefaultView();
             this.searchTextboxStrip.Visible = true;
             this.queueBar.Visible = true;
             this.menuStrip.Visible = true;

@@ -567,9 +567,9 @@ namespace EldaNix.Branevo.Operator
             // page title and tag are refreshed each time.
             if (e.Node.Tag is PluginBase pluginBase)
             {
-                if (_plugInPages.ContainsKey(pluginBase.BaseHandler))
+                if (_basicControls.ContainsKey(pluginBase.BaseHandler))
                 {
-                    var pluginPage = _plugInPages[pluginBase.BaseHandler];
+                    var pluginPage = _basicControls[pluginBase.BaseHandler];
                     pluginPage.Title = pluginBase.Plugin.Name;
                     pluginPage.Tag = pluginBase;
                     pamContainer.GoToPage(pluginPage);

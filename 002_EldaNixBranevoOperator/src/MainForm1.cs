@@ -225,7 +225,6 @@ namespace EldaNix.Branevo.Operator
         private SettingsDocument pluginStateDocument;
         private List<SettingsDocument> _userOnlySettings;
         private readonly List<KeyValueItem> _availableSearchTypes = new List<KeyValueItem>();
-        private readonly Dictionary<IEldaNixBase, BasicPamPage> _plugInPages = new Dictionary<IEldaNixBase, BasicPamPage>();
         private readonly Dictionary<IEldaNixBase, string> _titleId = new Dictionary<IEldaNixBase, string>();
         private readonly System.Timers.Timer _searchTimer = new System.Timers.Timer(DefaultInterval) { AutoReset = false };
         private ToolStripEx messageNotificationStrip;

@@ -63,7 +63,7 @@ namespace Lormevan.OXE
                         NumberLookupInfo numberLookupInfo = BuildNumberLookupInfo(((PresencePresenceCompleteArg)e).Presence.Presence);
                         switch (lookup.Purpose)
                         {
-                            case PresenceLookupPurpose.CallQualifier:
+                            case PresenceLookupPurpose.GetContact:
                                 {
                                     Abca.Abca.AbcaCallHandlingMessage Call = BuildCallHandlingMessage(e, contactProfile);
                                     LogCallInfo(Call);
@@ -116,7 +116,7 @@ namespace Lormevan.OXE
                                     }
                                     break;
                                 }
-                            case PresenceLookupPurpose.BreakingNews:
+                            case PresenceLookupPurpose.PeriodicMatching:
                                 LogInfo("OnOpenTouchRichPresence():Applying presence to active call...");
                                 // BuildNumberLookupInfo always sets DeliveredByInformation, so
                                 // this branch runs for every successful lookup.
@@ -126,13 +126,13 @@ namespace Lormevan.OXE
                                     OnNumberLookupComplete2(numberLookup2);
                                 }
                                 break;
-                            case PresenceLookupPurpose.ContactCardName:
+                            case PresenceLookupPurpose.Manual:
                                 LogInfo("OnOpenTouchRichPresence():Applying presence to contact card...");
                                 operatorEngine.OnGetPresenceSnapshotComplete(BuildStatusData(e.PhoneNumber, ((PresencePresenceCompleteArg)e).Presence));
                                 break;
                         }
                     }
-                    else if (lookup.Purpose == PresenceLookupPurpose.CallQualifier)
+                    else if (lookup.Purpose == PresenceLookupPurpose.GetContact)
                     {
                         LogInfo("OnOpenTouchRichPresence()::Failed to look up >{0}<, resuming normal call handing...", lookup.Number);
                         // On failure the call is still placed, but only when calls are blocked and

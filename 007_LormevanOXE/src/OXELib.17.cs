@@ -124,9 +124,9 @@ namespace Lormevan.OXE
                 //---
                 #region Dial
 
-                if (this.apiState == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Ready)
                 {
-                    // In Alert mode a reserved call is tried before any function-key action. When
+                    // While OpenTouch is ready a reserved call is tried before any function-key action. When
                     // it succeeds with blind transfer enabled, isBlindTransferPending is set.
                     if (this.TryMakeReservedCall())
                     {
@@ -237,9 +237,9 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.apiState == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Ready)
                 {
-                    // Same order as the dial shortcut: a reserved call in Alert mode first, then
+                    // Same order as the dial shortcut: a reserved call while OpenTouch is ready first, then
                     // the call key. No entered number and no transfer are involved.
                     if (this.TryMakeReservedCall())
                         return true;
@@ -259,9 +259,9 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.apiState == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Ready)
                 {
-                    // In Alert mode, ending the current call comes before any contact-centre or
+                    // While OpenTouch is ready, ending the current call comes before any contact-centre or
                     // ABC-A release.
                     if (this.EndCurrentCall())
                         return true;
@@ -320,7 +320,7 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aad")
             {
                 //---
-                if (this.apiState == DisplayMode.Alert)
+                if (this.apiState == DisplayMode.Ready)
                 {
                     if (this.EndCurrentCall())
                         return true;

@@ -204,13 +204,13 @@ namespace Lormevan.OXE
                 return;
             LogVerbose("OnStartMonitor()::OpenTouch state is {0}", apiState);
             // Only entries whose action is StartMonitor are handed on, and nothing is added when
-            // none are present. Monitoring starts at once only in DisplayMode.Yes. In other
+            // none are present. Monitoring starts at once only in DisplayMode.Ready. In other
             // supported states the devices are only recorded.
             var tt = deviceInfo.Where(a => a.Action == DeviceActions.StartMonitor).Select(a => a.Identifier).ToArray();
             if (tt.Length == 0)
                 return;
             AddMonitoredDevices(tt);
-            if (apiState == DisplayMode.Yes)
+            if (apiState == DisplayMode.Ready)
             {
                 StartOpenTouchDeviceMonitoring2();
             }

@@ -243,22 +243,22 @@ namespace Lormevan.OXE
                     {
                         // The inner if has no braces, so the following else binds to it. If the
                         // contact-center dismiss is handled (returns true), nothing else happens.
-                        // Otherwise the code falls back to a PBX cancel, or ends the call in
-                        // Operation mode.
+                        // Otherwise the code falls back to a PBX cancel, or ends the reserved
+                        // call while OpenTouch is ready.
                         if (!operatorEngine.InvokeCallAction(new ContactCenterCallAction { Action = CallAction.Dismiss }))
                             if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_CANCEL) && !callInProgress)
                             {
                                 cancelPending = true;
                                 abcaClient.SendAbcaCancelOperation();
                             }
-                            else if (apiState == DisplayMode.Operation) EndCurrentCall();
+                            else if (apiState == DisplayMode.Ready) EndCurrentCall();
                     }
                     else if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_CANCEL) && !callInProgress)
                     {
                         cancelPending = true;
                         abcaClient.SendAbcaCancelOperation();
                     }
-                    else if (apiState == DisplayMode.Operation) EndCurrentCall();
+                    else if (apiState == DisplayMode.Ready) EndCurrentCall();
                     break;
                 }
                 case PhoneKeyboard.HidKey.HandsFree: // Hands free
@@ -323,13 +323,13 @@ namespace Lormevan.OXE
                             {
                                 // The local call is ended before the clear is sent to the PBX.
                                 // Keep this order when changing the branch.
-                                if (apiState == DisplayMode.Operation) EndCurrentCall();
+                                if (apiState == DisplayMode.Ready) EndCurrentCall();
                                 abcaClient.SendAbcaClearCall();
                             }
                     }
                     else if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_RELEASE))
                     {
-                        if (apiState == DisplayMode.Operation) EndCurrentCall();
+                        if (apiState == DisplayMode.Ready) EndCurrentCall();
                         abcaClient.SendAbcaClearCall();
                     }
                     break;
@@ -337,11 +337,11 @@ namespace Lormevan.OXE
                 case PhoneKeyboard.HidKey.RingSet: // Ringset
                 {
                     // Starting a new call has priority, but only when nothing is reserved.
-                    // Otherwise, outside Operation mode, or when the reserved call can't be made,
+                    // Otherwise, while OpenTouch is not ready, or when the reserved call can't be made,
                     // a normal call is placed.
                     if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_CALL) && !callInProgress)
                         abcaClient.SendAbcaStartCall();
-                    else if (apiState != DisplayMode.Operation || !TryMakeReservedCall())
+                    else if (apiState != DisplayMode.Ready || !TryMakeReservedCall())
                     {
                         if (TryPlaceCall())
                         {
@@ -453,9 +453,9 @@ namespace Lormevan.OXE
                 }
                 case PhoneKeyboard.HidKey.TransferHold: // TransferHold
                 {
-                    // A reserved call in Operation mode takes precedence over the PBX
+                    // A reserved call while OpenTouch is ready takes precedence over the PBX
                     // transfer/hold key. A successful call then arms a blind transfer.
-                    if (apiState == DisplayMode.Operation && GetReservationWindow() != null)
+                    if (apiState == DisplayMode.Ready && GetReservationWindow() != null)
                     {
                         if (TryMakeReservedCall())
                             isBlindTransferPending = true;

@@ -216,10 +216,10 @@ namespace Lormevan.OXE
                 }                
             }
 
-            // While a reservation window exists in the unavailable display mode, the call and
+            // While a reservation window exists while OpenTouch is ready, the call and
             // release lamps are forced on. Cancel is forced on only when that reservation is the
             // call in the right window.
-            if (apiState == DisplayMode.UNAVAILABLE)
+            if (apiState == DisplayMode.Ready)
             {
                 var callHandler = GetReservationWindow();
                 if (callHandler != null)

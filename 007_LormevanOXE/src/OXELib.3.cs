@@ -189,13 +189,13 @@ namespace Lormevan.OXE
         private void StartPresenceLookup(string number, int callId)
         {
             LogInfo("PresenceLookup() - Looking up {0}", number);
-            // In OXO3 display mode, presence is queried through the ICS API. The result therefore
-            // does not come back through OnNumberLookupComplete2.
-            if (apiState == DisplayMode.OXO3)
+            // While OpenTouch is ready, presence is queried through the ICS API. The result comes
+            // back through OnRichPresenceComplete, which hands it to OnNumberLookupComplete2.
+            if (apiState == DisplayMode.Ready)
             {
                 icsFactory.Api.QueryRichPresence(new OpenTouchPresenceLookup
                 {
-                    Purpose = PresenceLookupPurpose.Contact,
+                    Purpose = PresenceLookupPurpose.PeriodicMatching,
                     CallId = callId,
                     Number = number
                 });

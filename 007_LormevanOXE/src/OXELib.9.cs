@@ -103,6 +103,12 @@ namespace Lormevan.OXE
                     if (e.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
                         notification.Event.DeviceState.DeviceState = e.DeviceStatus.ToString();
 
+                    if (!string.IsNullOrEmpty(e.CallingDevice))
+                        notification.Event.CallingDevice.CallingDevice.DeviceNumber = e.CallingDevice;
+
+                    if (!string.IsNullOrEmpty(e.CallingUsername))
+                        notification.Event.CallingDevice.CallingDevice.DeviceName = e.CallingUsername;
+
                     if (!string.IsNullOrEmpty(e.CalledDevice))
                         notification.Event.CalledDevice.CalledDevice.DeviceNumber = e.CalledDevice;
 

@@ -319,13 +319,13 @@ namespace Lormevan.OXE
         /// </summary>
         public void GetPresenceSnapshot(string identifier)
         {
-            if(apiState == DisplayMode.Initialized)
+            if(apiState == DisplayMode.Ready)
             {
                 LogInfo("Invoking opentouch presence snapshot for {0}", identifier);
                 icsFactory.Api
                     .QueryRichPresence(new OpenTouchPresenceLookup {
                         Number = identifier
-                    , Purpose = PresenceLookupPurpose.Snapshot
+                    , Purpose = PresenceLookupPurpose.Manual
                     });
                 return;
             }
@@ -448,12 +448,12 @@ namespace Lormevan.OXE
                     // When OpenTouch is initialized, the result is true as soon as the presence
                     // query is issued. The call itself continues from the asynchronous presence
                     // result.
-                    if(apiState == DisplayMode.Initialized)
+                    if(apiState == DisplayMode.Ready)
                     {
                         LogVerbose("MakeCall()::OpenTouch is initialized, querying for presence...");
                         IcsFactory.Instance.Api
                             .QueryRichPresence(new OpenTouchPresenceLookup()
-                            {   Purpose = PresenceLookupPurpose.SenderClient
+                            {   Purpose = PresenceLookupPurpose.GetContact
                             ,   Number = phoneNumber
                             });
                         result = true;

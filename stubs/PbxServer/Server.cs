@@ -26,7 +26,9 @@ namespace PbxServer
             T_SBC_FI_FUNCTION.E_FI_EXTENSION, T_SBC_FI_FUNCTION.E_FI_REDIAL, T_SBC_FI_FUNCTION.E_FI_TEXT_MAIL, T_SBC_FI_FUNCTION.E_FI_NIGHT };
         private static readonly T_SBC_FI_FUNCTION[] CallMenu = { T_SBC_FI_FUNCTION.E_FI_RELEASE, T_SBC_FI_FUNCTION.E_FI_TRANS_HOLD,
             T_SBC_FI_FUNCTION.E_FI_TRANSFER, T_SBC_FI_FUNCTION.E_FI_CALL, T_SBC_FI_FUNCTION.E_FI_ALTERNATE, T_SBC_FI_FUNCTION.E_FI_HOLD,
-            T_SBC_FI_FUNCTION.E_FI_CANCEL, T_SBC_FI_FUNCTION.E_FI_TRUNK, T_SBC_FI_FUNCTION.E_FI_TEXT_MAIL };
+            T_SBC_FI_FUNCTION.E_FI_CANCEL, T_SBC_FI_FUNCTION.E_FI_TRUNK, T_SBC_FI_FUNCTION.E_FI_TEXT_MAIL,
+            T_SBC_FI_FUNCTION.E_FI_CALLBACK, T_SBC_FI_FUNCTION.E_FI_ASSOCIATE, T_SBC_FI_FUNCTION.E_FI_VOICE_MAIL,
+            T_SBC_FI_FUNCTION.E_FI_BWD_OVERRIDE, T_SBC_FI_FUNCTION.E_FI_FWD_OVERRIDE };
 
         // The exchange's directory: surname, first name, extension.
         private static readonly string[][] Directory =
@@ -65,7 +67,8 @@ namespace PbxServer
         private TcpListener _listener;
         private Call _active, _other;
         private bool _signedOn;
-        private string _lastMessage;
+        private string _lastMessage, _lastFunction, _dtmf;
+        private bool _intruding, _recording;
         private int _nextCallId = 1;
 
         /// <param name="devices">The operator devices the exchange knows; none: any device is accepted.</param>
@@ -277,7 +280,10 @@ namespace PbxServer
                     break;
                 case TABCA_MESSAGES.M_KEYPAD_DIGIT:
                     var digit = Get(m, TABCA_ELEMENTS.E_DIGIT);
-                    Dial(digit != null ? ((char)('0' + digit[0])).ToString() : GetText(m, TABCA_ELEMENTS.E_DIGIT_STR));
+                    if (_dtmf != null && digit != null)
+                        _dtmf += (char)('0' + digit[0]);
+                    else
+                        Dial(digit != null ? ((char)('0' + digit[0])).ToString() : GetText(m, TABCA_ELEMENTS.E_DIGIT_STR));
                     break;
                 case TABCA_MESSAGES.M_MAKE_CALL:
                     Dial(GetText(m, TABCA_ELEMENTS.E_CALLED_DEV));
@@ -369,7 +375,12 @@ namespace PbxServer
 
         private AbcaMessage.AbcaElement[] MenuElements()
         {
-            var functions = !_signedOn ? new[] { T_SBC_FI_FUNCTION.E_FI_DAY } : _active == null ? IdleMenu : CallMenu;
+            var functions = !_signedOn ? new[] { T_SBC_FI_FUNCTION.E_FI_DAY } : _active == null ? IdleMenu : CallMenu.Concat(new[]
+            {
+                _intruding ? T_SBC_FI_FUNCTION.E_FI_INTRUDE_OFF : T_SBC_FI_FUNCTION.E_FI_INTRUDE_ON,
+                _recording ? T_SBC_FI_FUNCTION.E_FI_RECORD_STOP : T_SBC_FI_FUNCTION.E_FI_RECORD_START,
+                _dtmf != null ? T_SBC_FI_FUNCTION.E_FI_ANN_DTMF : T_SBC_FI_FUNCTION.E_FI_SWITCH_DTMF,
+            }).ToArray();
             var ids = new byte[functions.Length * 2];
             for (int i = 0; i < functions.Length; i++)
                 ids[i * 2 + 1] = (byte)functions[i];
@@ -389,8 +400,50 @@ namespace PbxServer
 
         private void Function(T_SBC_FI_FUNCTION function)
         {
+            _lastFunction = function.ToString();
+            Console.WriteLine("function {0}", function);
             switch (function)
             {
+                case T_SBC_FI_FUNCTION.E_FI_CALLBACK:
+                    // A callback is booked on the busy party; the operator's call ends.
+                    if (_active != null)
+                        Clear(_active.Id);
+                    return;
+                case T_SBC_FI_FUNCTION.E_FI_ASSOCIATE:
+                case T_SBC_FI_FUNCTION.E_FI_VOICE_MAIL:
+                    // The call goes on to the party's associate or mailbox.
+                    if (_active != null)
+                    {
+                        CallEvent(TABCA_MESSAGES.M_CALL_TRANSFER_EVT, _active, T_DS_STATUS.E_DS_SS_BUSY_CONV,
+                            function == T_SBC_FI_FUNCTION.E_FI_ASSOCIATE ? "associate" : "voicemail");
+                        Clear(_active.Id);
+                    }
+                    return;
+                case T_SBC_FI_FUNCTION.E_FI_INTRUDE_ON:
+                case T_SBC_FI_FUNCTION.E_FI_INTRUDE_OFF:
+                    _intruding = function == T_SBC_FI_FUNCTION.E_FI_INTRUDE_ON;
+                    if (_active != null)
+                        CallEvent(TABCA_MESSAGES.M_CALL_ESTAB_EVT, _active, T_DS_STATUS.E_DS_SS_BUSY_CONV, null,
+                            _intruding ? T_CC_CONDIT.E_CC_INTRUSION : T_CC_CONDIT.E_CC_NOT_DEFINED);
+                    break;
+                case T_SBC_FI_FUNCTION.E_FI_BWD_OVERRIDE:
+                case T_SBC_FI_FUNCTION.E_FI_FWD_OVERRIDE:
+                    // The party's forwarding is overridden: its own set rings.
+                    if (_active != null)
+                        CallEvent(TABCA_MESSAGES.M_CALL_DELIVD_EVT, _active, T_DS_STATUS.E_DS_SS_EXT_RING);
+                    break;
+                case T_SBC_FI_FUNCTION.E_FI_RECORD_START:
+                case T_SBC_FI_FUNCTION.E_FI_RECORD_STOP:
+                    _recording = function == T_SBC_FI_FUNCTION.E_FI_RECORD_START;
+                    if (_active != null)
+                        CallEvent(TABCA_MESSAGES.M_CALL_RECORD_EVT, _active, T_DS_STATUS.E_DS_SS_BUSY_CONV, null,
+                            _recording ? T_CC_CONDIT.E_CC_RECORD_ONLINE : T_CC_CONDIT.E_CC_NOT_DEFINED);
+                    break;
+                case T_SBC_FI_FUNCTION.E_FI_SWITCH_DTMF:
+                case T_SBC_FI_FUNCTION.E_FI_ANN_DTMF:
+                    // In DTMF mode the operator's digits go to the party (overdial), not to a new call.
+                    _dtmf = function == T_SBC_FI_FUNCTION.E_FI_SWITCH_DTMF ? string.Empty : null;
+                    break;
                 case T_SBC_FI_FUNCTION.E_FI_TRUNK:
                 case T_SBC_FI_FUNCTION.E_FI_EXTENSION:
                     Answer(T_LIST_NUMBER.E_LIST_NEXT_CALL, 0);
@@ -400,7 +453,10 @@ namespace PbxServer
                     return;
                 case T_SBC_FI_FUNCTION.E_FI_CALL:
                     if (_active != null)
+                    {
+                        CallEvent(TABCA_MESSAGES.M_CALL_DELIVD_EVT, _active, T_DS_STATUS.E_DS_SS_EXT_RING);
                         CallEvent(TABCA_MESSAGES.M_CALL_ESTAB_EVT, _active, T_DS_STATUS.E_DS_SS_BUSY_CONV);
+                    }
                     break;
                 case T_SBC_FI_FUNCTION.E_FI_RELEASE:
                 case T_SBC_FI_FUNCTION.E_FI_CANCEL:
@@ -455,7 +511,11 @@ namespace PbxServer
             if (_active != null)
                 Hold();
             _active = call;
-            CallEvent(list == T_LIST_NUMBER.E_LIST_HOLD ? TABCA_MESSAGES.M_CALL_RETRIEV_EVT : TABCA_MESSAGES.M_CALL_ESTAB_EVT, call, T_DS_STATUS.E_DS_SS_BUSY_CONV);
+            // A waiting call is put through to the operator; a held one is back in conversation.
+            if (list == T_LIST_NUMBER.E_LIST_HOLD)
+                CallEvent(TABCA_MESSAGES.M_CALL_RETRIEV_EVT, call, T_DS_STATUS.E_DS_SS_BUSY_CONV);
+            else
+                CallEvent(TABCA_MESSAGES.M_CALL_ESTAB_EVT, call, T_DS_STATUS.E_DS_SS_CONN_OPER);
             Menu();
         }
 
@@ -481,19 +541,12 @@ namespace PbxServer
             if (string.IsNullOrEmpty(number))
                 return;
             var call = new Call { Id = _nextCallId++, From = _links.FirstOrDefault()?.Device ?? string.Empty, To = number, Outgoing = true };
-            if (_active != null)
-            {
-                _other = _active;
-                _active = call;
+            _other = _active;
+            _active = call;
+            if (_other != null)
                 CallEvent(TABCA_MESSAGES.M_CALL_ONHOLD_EVT, _other, T_DS_STATUS.E_DS_SS_BUSY_CONV);
-                CallEvent(TABCA_MESSAGES.M_CALL_RESERV_EVT, call, Lamp(number));
-            }
-            else
-            {
-                _active = call;
-                CallEvent(TABCA_MESSAGES.M_CALL_DELIVD_EVT, call, T_DS_STATUS.E_DS_SS_EXT_RING);
-                CallEvent(TABCA_MESSAGES.M_CALL_ESTAB_EVT, call, T_DS_STATUS.E_DS_SS_BUSY_CONV);
-            }
+            // The dialled party is reserved; the operator's Call key (or a fast call) rings it.
+            CallEvent(TABCA_MESSAGES.M_CALL_RESERV_EVT, call, Lamp(number));
             Menu();
         }
 
@@ -577,18 +630,23 @@ namespace PbxServer
 
         #region Calls and lists
 
-        private void CallEvent(TABCA_MESSAGES id, Call call, T_DS_STATUS status, string answeringDevice = null)
+        private void CallEvent(TABCA_MESSAGES id, Call call, T_DS_STATUS status, string answeringDevice = null,
+            T_CC_CONDIT condition = T_CC_CONDIT.E_CC_NOT_DEFINED)
         {
             // The called party is the operator's correspondent; a call queued for another number was redirected from it.
             var elements = new List<AbcaMessage.AbcaElement>
             {
                 Int(TABCA_ELEMENTS.E_CALL_ID, call.Id, 2), Text(TABCA_ELEMENTS.E_CALLING_DEV, call.From),
                 Text(TABCA_ELEMENTS.E_CALLED_DEV, call.Outgoing ? call.To : call.From), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)status),
+                // Waiting callers come in on a trunk; the operator dials extensions.
+                Int(TABCA_ELEMENTS.E_DEV_TYPE, (int)(call.Outgoing ? T_DT_DEV_TYPE.E_DT_UA_MR2_2 : T_DT_DEV_TYPE.E_DT_ANALOG_TRUNK)),
             };
             if (!call.Outgoing && !_links.Any(l => l.Device == call.To))
                 elements.Add(Text(TABCA_ELEMENTS.E_FIRST_REDIR, call.To));
             if (answeringDevice != null)
                 elements.Add(Text(TABCA_ELEMENTS.E_ANSW_DEV, answeringDevice));
+            if (condition != T_CC_CONDIT.E_CC_NOT_DEFINED)
+                elements.Add(Int(TABCA_ELEMENTS.E_CALL_CONDIT, (int)condition));
             Push(Ext, id, elements.ToArray());
         }
 
@@ -640,6 +698,8 @@ namespace PbxServer
             if (call == null)
                 return false;
             CallEvent(TABCA_MESSAGES.M_CALL_CLEARED_EVT, call, T_DS_STATUS.E_DS_SS_IDLE);
+            _intruding = _recording = false;
+            _dtmf = null;
             if (call == _active)
             {
                 _active = _other;
@@ -702,6 +762,10 @@ namespace PbxServer
                         sb.AppendFormat("consoles: {0}; signed on: {1}", string.Join(", ", _links.Select(l => l.Device)), _signedOn);
                         if (_lastMessage != null)
                             sb.AppendFormat("\nlast mini message \"{0}\"", _lastMessage);
+                        if (_lastFunction != null)
+                            sb.AppendFormat("\nlast function {0}", _lastFunction);
+                        if (_dtmf != null)
+                            sb.AppendFormat("\nDTMF mode, digits \"{0}\"", _dtmf);
                         foreach (var list in _lists)
                             foreach (var c in list.Value)
                                 sb.AppendFormat("\n{0}: call {1} {2} -> {3}", list.Key, c.Id, c.From, c.To);

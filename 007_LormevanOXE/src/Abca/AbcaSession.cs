@@ -25,18 +25,21 @@ namespace Lormevan.OXE.Abca
             var owner = oxeLibrary?.MainForm;
             if (owner != null)
             {
+                // Mono may run the queued calls out of turn, so each one takes the oldest frame.
+                var frames = new System.Collections.Concurrent.ConcurrentQueue<MessageFrame>();
                 messageBuffer.MessageReceived -= HandleMessage;
-                messageBuffer.MessageReceived += frame => owner.BeginInvoke(new Action(() =>
+                messageBuffer.MessageReceived += frame => { frames.Enqueue(frame); owner.BeginInvoke(new Action(() =>
                 {
                     try
                     {
-                        HandleMessage(frame);
+                        if (frames.TryDequeue(out var oldest))
+                            HandleMessage(oldest);
                     }
                     catch (Exception ex)
                     {
                         logger("HandleMessage()::{0}", ex);
                     }
-                }));
+                })); };
             }
             Application.Run();
         }

@@ -360,9 +360,9 @@ namespace EldaNix.Integration.ICS.OT.Api
             else
             {
 
-                if (e.Purpose == EldaNix.Operator.Interfaces.Enums.PresenceLookupPurpose.RosterLookup)
+                if (e.Purpose == EldaNix.Operator.Interfaces.Enums.PresenceLookupPurpose.GetContact)
                 {
-                    // A roster lookup uses only the first contact returned. RichPresenceReceived
+                    // A GetContact lookup uses only the first contact returned. RichPresenceReceived
                     // reports failure when the lookup failed or found nothing.
                     if (e.Contacts.Length > 0)
                     {
