@@ -226,6 +226,17 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void TheFirstSaveCreatesTheStoreFolder()
+        {
+            var store = Path.Combine(_dir, "new", "Personal Directory.xml");
+            new PersonalDirectoryHandler(store).AddEntry(new PersonalDirectoryEntry
+            {
+                Searchables = new List<ISearchable> { new Searchable { SearchType = WellKnownSearchType.ContactLastName, Result = new SearchableResult { Data = "Roe" } } }
+            });
+            Assert.Contains("Lastname=\"Roe\"", File.ReadAllText(store).AesDecrypt());
+        }
+
+        [Fact]
         public void EntriesAreStoredEncryptedAndReadBackAfterARestart()
         {
             Seed("Ann|Lee|2001|VIP");
