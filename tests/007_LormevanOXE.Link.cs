@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+using System.Reflection;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
@@ -50,6 +53,9 @@ namespace EldaNix.Tests
             {
                 abca.Stop(true);
                 server.Stop();
+                // The link's thread runs its window's message loop until the process ends: ended here, for later tests.
+                var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
+                window.Invoke(new Action(Application.ExitThread));
             }
         }
     }

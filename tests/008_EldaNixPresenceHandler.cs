@@ -330,6 +330,23 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AddItemDialogExtensionIsMonitored()
+        {
+            Start();
+            WhenShown(f => f is ItemDialog, f =>
+            {
+                Field<RadioButton>(f, "radioItemTypeDevice").Checked = true;
+                Field<TextBox>(f, "textBoxDescription").Text = "Desk";
+                Field<TextBox>(f, "textBoxIdentifier").Text = "2001";
+                Field<Button>(f, "buttonOk").PerformClick();
+            });
+            Click("Add item");
+
+            Assert.Equal(Tile.BlfItemType.Device, Panel.BlfItems.Single().ItemType);
+            Assert.Equal("2001", ((StatusData[])_engine.Args("StartBLFMonitor").Single()[0]).Single().Identifier);
+        }
+
+        [Fact]
         public void SettingsPageEditsAreSaved()
         {
             var plugin = Start();

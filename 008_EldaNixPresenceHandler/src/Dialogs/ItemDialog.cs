@@ -299,7 +299,8 @@ namespace EldaNix.PresenceHandler.Dialogs
 
         /// <summary>
         /// A user starts with no device; an extension or trunk holds one default device whose
-        /// identifier the text boxes fill in. The description typed so far is kept.
+        /// identifier the text boxes fill in. The description typed so far is kept. An extension is
+        /// a switch device, PCX as the panel monitors it.
         /// </summary>
         private void CreateItem(BLFItemType itemType)
         {
@@ -307,7 +308,7 @@ namespace EldaNix.PresenceHandler.Dialogs
             switch (itemType)
             {
                 case BLFItemType.Device:
-                    devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.DiDevice}) {IsDefault = true});
+                    devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.PCX}) {IsDefault = true});
                     break;
                 case BLFItemType.TrunkLine:
                     devices.Add(new StatusBLFData(string.Empty, new StatusInfo {DeviceType = StatusType.DiTrunkLine}) {IsDefault = true});
