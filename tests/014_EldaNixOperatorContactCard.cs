@@ -20,6 +20,7 @@ using EldaNix.Presence.Base.Model;
 using EldaNix.Windows.Forms.Dialogs;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.Interfaces;
+using EldaNix.Operator.Interfaces.EventSink.Callhandling;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -50,6 +51,26 @@ namespace EldaNix.Tests
             Assert.Equal("Call%20from%20", subject);
             Assert.Equal("Hi%20Anna%20Smith", body);
             Assert.Equal("mailto:anna@example.com?subject=Call%20from%20&body=Hi%20Anna%20Smith", mailto);
+
+            // During a call the caller's number and name and the operator's login fill the macros.
+            var caller = new Call { CallingNumber = "4711", Name = "Bob" };
+            var user = char.ToUpperInvariant(Environment.UserName[0]) + Environment.UserName.Substring(1);
+            new MessageManager(null, null).FormatMessage(new CallStateSnapshot(caller, null), "anna@example.com", "Anna", "Smith",
+                new Template { Subject = "{NAME} {NUMBER}", Body = "{RCPTFN}: {USER}" }, UnifiedDirectoryType.Ldap, out mailto, out _, out _);
+            Assert.Equal("mailto:anna@example.com?subject=Bob%204711&body=Anna:%20" + user, mailto);
+        }
+
+        private class Call : ICallInfo
+        {
+            public string CallID { get; set; }
+            public string CalledNumber { get; set; }
+            public string CallingNumber { get; set; }
+            public string AlertingNumber { get; set; }
+            public string FirstRedirNumber { get; set; }
+            public string LastRedirNumber { get; set; }
+            public string Name { get; set; }
+            public CallDirection CallDirection { get; set; }
+            public EldaNix.Operator.Interfaces.EventSink.Callhandling.CallAction CallAction { get; set; }
         }
 
         [Fact]

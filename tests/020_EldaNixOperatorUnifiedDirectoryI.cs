@@ -78,7 +78,12 @@ namespace EldaNix.Tests
         {
             // The console gets results on its UI thread; here they come on the thread pool.
             SynchronizationContext.SetSynchronizationContext(null);
-            return new UnifiedDirectorySearch(directories.ToList());
+            var search = new UnifiedDirectorySearch(directories.ToList());
+            // A pool thread may keep the WinForms context an earlier test's code left on it, which
+            // Mono posts to the held test window: searches started from a completion (a nested
+            // search, the pending rerun) must complete on the pool too.
+            search.Completed += (s, a) => SynchronizationContext.SetSynchronizationContext(null);
+            return search;
         }
 
         [Fact]
