@@ -205,9 +205,14 @@ namespace EldaNix.Tests
         }
 
         [Fact]
-        public void DetailsByDistinguishedName()
+        public void DetailsByIdentifierOrDistinguishedName()
         {
             var plugin = StartConnected(new Engine());
+            // A single hit carries its uid as the LDAP identifier (opens the card); 020 asks for the details with it
+            // as a unique-id query.
+            var id = Assert.Single(Search(plugin, "Smith")).Identifiers[UnifiedDirectoryType.Ldap];
+            Assert.Equal("jsmith", id);
+            Assert.Equal("John Smith", Assert.Single(Search(plugin, id, UnifiedSearchType.Unique, WellKnownSearchType.UniqueId)).GetValue(WellKnownSearchType.Cn));
             var john = Assert.Single(Search(plugin, JohnDn, UnifiedSearchType.SingleContactUnique));
             Assert.Equal(("jsmith", "Berlin", "0170 5550101"), (john.GetValue(WellKnownSearchType.UniqueId), john.GetValue(WellKnownSearchType.City), john.GetValue(WellKnownSearchType.Mobile)));
         }

@@ -943,7 +943,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
                         switch (searchFound.SearchType)
                         {
-							case WellKnownSearchType.Name:
+							case WellKnownSearchType.UniqueId:
 								unifiedDirectoryDetails.Identifiers.Add(UnifiedDirectoryType.Ldap, searchFound?.Result?.Data ?? string.Empty);
 								break;
                         }

@@ -633,7 +633,8 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
         {
             // The order of this list is the default order of the searchables. Common name "cn" is
             // used for GivenName, while FirstName maps to "givenname". The photo and unique id can
-            // be searched but are not selectable.
+            // be searched but are not selectable. The unique id, the identifier a result's details are
+            // fetched by, matches exactly (an approximate match finds "jsmithers" for "jsmith").
             return new List<ILdapSearchable>
             {
                 new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.GivenName)) { LdapAttributeName = "cn" },
@@ -651,7 +652,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                 new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.FirstName)) { LdapAttributeName = "givenname" },
                 new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.Surname)) { LdapAttributeName = "sn" },
                 new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.UserImage)) { LdapAttributeName = "jpegphoto", IsSelectable = false },
-                new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.UniqueId)) { LdapAttributeName = "uid", IsSearchable = true, IsSelectable = false}
+                new LdapSearchable(Searchable.GetDefaultSearchable(WellKnownSearchType.UniqueId)) { LdapAttributeName = "uid", IsSearchable = true, IsSelectable = false, Filter = SearchFilter.Equals }
             };
         }
 
