@@ -230,6 +230,29 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void CardMenuOfARosterContactIsMadeOnTheWindowThread()
+        {
+            // The card is filled on a pool thread; a menu made there (under Mono its window is made
+            // with it) opened unpainted at the screen's corner and took no clicks.
+            UdConsole.Start(UdConsole.Rainbow());
+            UdConsole.Engine.Answers["HasRainbowIntegration"] = a => true;
+            UdConsole.Engine.Answers["HasContactInRainbowRoster"] = a => true;
+            try
+            {
+                UdConsole.Type("bob");
+                UdConsole.Until(() => UdConsole.View.DetailsView && Column(0).ContextActionMenu?.Tag as string == "bob@example.com", "no menu on Bob's card");
+                var menu = Column(0).ContextActionMenu;
+                Assert.Equal("SendMessage", menu.Items.Cast<ToolStripItem>().Single().Name);
+                Assert.False(UdConsole.Ui(() => menu.InvokeRequired));
+            }
+            finally
+            {
+                UdConsole.Engine.Answers.Remove("HasRainbowIntegration");
+                UdConsole.Engine.Answers.Remove("HasContactInRainbowRoster");
+            }
+        }
+
+        [Fact]
         public void CalendarOfThePersonComesFromThePresenceServiceByDayWeekAndMonth()
         {
             // The presence service's calendar address (port 55070 of the presence host, 127.0.0.1).

@@ -600,8 +600,12 @@ namespace EldaNix.Operator.ContactCard.Presenters
                 if (!string.IsNullOrEmpty(email))
                 {
                     // Each container gets its own menu instance. All of them carry the same email
-                    // address in Tag.
-                    containers.ForEach(x=> x.ContextActionMenu = CreateContextMenu(email));
+                    // address in Tag. A menu makes its window on the thread that builds it (under
+                    // Mono), so they are built on the form's thread; containers not shown yet have no
+                    // handle to marshal through.
+                    var form = containers.Cast<Control>().FirstOrDefault()?.FindForm();
+                    Action setMenus = () => containers.ForEach(x=> x.ContextActionMenu = CreateContextMenu(email));
+                    if (form != null && form.InvokeRequired) form.Invoke(setMenus); else setMenus();
                 }
                 foreach (var container in containers)
                 {
