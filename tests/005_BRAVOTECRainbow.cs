@@ -284,8 +284,11 @@ namespace EldaNix.Tests
             Assert.DoesNotContain("secret", system["CustomAppSecret"].Value);
             Assert.Equal(new[] { "99", _file, "Name:NickName" }, new[] { system["SystemId"].Value, system["CustomHost"].Value, system["AttributeMappings"].Value });
 
-            // Read back by a new plugin, as on the next start: the pages show what was saved.
-            var again = Start(user, system, online: false);
+            // Read back by a new plugin, as on the next start from the settings files' XML (element versions
+            // in "v"): the pages show what was saved.
+            SettingsDocument Reload(SettingsDocument doc) => EldaNix.Branevo.Operator.Settings.SettingsHelper.DocumentsFromXML(
+                EldaNix.Branevo.Operator.Settings.SettingsHelper.FeatureSetsSettingsToXML(new[] { doc }))[0];
+            var again = Start(Reload(user), Reload(system), online: false);
             Assert.True(again.GetSettingsControls(out var controls));
             var userPage = controls.Select(c => c.Control).OfType<UserSettingsControl>().Single().Settings;
             var systemPage = controls.Select(c => c.Control).OfType<SystemSettingsControl>().Single().Settings;
