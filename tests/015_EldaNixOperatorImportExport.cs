@@ -164,6 +164,9 @@ namespace EldaNix.Tests
             var udpClient = (UdpClient)client.GetType().GetField("_udpClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
             var importerPort = ((IPEndPoint)udpClient.Client.LocalEndPoint).Port;
             string listed = null;
+            // The restart must come after the dialog's modal loop: an exit from inside it ends only that loop.
+            bool? dialogOpenAtRestart = null;
+            local.OnCall = call => { if (call.MethodName == "RestartApplication") dialogOpenAtRestart = Application.OpenForms.OfType<ImportSettingsDialog>().Any(f => f.Visible); };
 
             var driver = Task.Run(() =>
             {
@@ -209,6 +212,7 @@ namespace EldaNix.Tests
             Assert.Contains(settings, d => d.Name == Package.RainbowId);
             var restart = local.Calls.Single(c => c.MethodName == "RestartApplication");
             Assert.Equal(new object[] { false, true }, restart.Args);
+            Assert.False(dialogOpenAtRestart);
         }
 
         // The user closes the import dialog while the importer's timer is sending a Discover: no

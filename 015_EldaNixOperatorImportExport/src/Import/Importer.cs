@@ -47,6 +47,8 @@ namespace EldaNix.Operator.ImportExport.Import
         private readonly Dictionary<string, IPackageInfoExtended> _downloadedPackages;
 
         private bool _isDisposed;
+
+        private Action _restart;
         #endregion Private Fields
 
         public Importer(IOperatorEngine operatorEngine)
@@ -212,7 +214,10 @@ namespace EldaNix.Operator.ImportExport.Import
                     if (machineSettings || userSettings)
                     {
                         Debugoutput("Requesting Application Restart...");
-                        _operatorEngine.RestartApplication(machineSettings, userSettings);
+                        // Restart once ShowDialog has returned: an exit asked for inside the dialog's
+                        // modal loop ends only that loop under Mono, and the old program runs on.
+                        _restart = () => _operatorEngine.RestartApplication(machineSettings, userSettings);
+                        _importSettingsDialog.Close();
                     }
                 }; // Import packages
 
@@ -232,6 +237,9 @@ namespace EldaNix.Operator.ImportExport.Import
             SendDiscover();
             StartDiscoverTimer();
             _importSettingsDialog.ShowDialog();
+            var restart = _restart;
+            _restart = null;
+            restart?.Invoke();
         }
 
         #endregion User Interface
