@@ -571,9 +571,9 @@ namespace EldaNix.Tests
                 user["AppLaunchPath"].Value = script;
                 lib.OnReceiveUserSettings(user);
                 SignOn();
-                Answer("2001");
+                Answer("0301234567");
                 // The caller's number first (the settings name no key for it here), then the name and entity.
-                Assert.True(Pump(() => System.IO.File.Exists(dir + "/args") && System.IO.File.ReadAllText(dir + "/args").StartsWith("2001,")));
+                Assert.True(Pump(() => System.IO.File.Exists(dir + "/args") && System.IO.File.ReadAllText(dir + "/args").StartsWith("0301234567,")));
             }
             finally
             {

@@ -284,6 +284,8 @@ namespace EldaNix.PresenceHandler
             {
                 OnPresenceData(cached);
             }
+            // Presence posted before the tile existed is asked for again from the providers.
+            _operatorEngine.SnapshotDevice(item.Devices.ToArray());
         }
 
         /// <summary>

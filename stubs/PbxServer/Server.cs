@@ -638,8 +638,8 @@ namespace PbxServer
             {
                 Int(TABCA_ELEMENTS.E_CALL_ID, call.Id, 2), Text(TABCA_ELEMENTS.E_CALLING_DEV, call.From),
                 Text(TABCA_ELEMENTS.E_CALLED_DEV, call.Outgoing ? call.To : call.From), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)status),
-                // Waiting callers come in on a trunk; the operator dials extensions.
-                Int(TABCA_ELEMENTS.E_DEV_TYPE, (int)(call.Outgoing ? T_DT_DEV_TYPE.E_DT_UA_MR2_2 : T_DT_DEV_TYPE.E_DT_ANALOG_TRUNK)),
+                // Callers with up to four digits are extensions, longer numbers come in on a trunk; the operator dials extensions.
+                Int(TABCA_ELEMENTS.E_DEV_TYPE, (int)(call.Outgoing || call.From.Length <= 4 ? T_DT_DEV_TYPE.E_DT_UA_MR2_2 : T_DT_DEV_TYPE.E_DT_ANALOG_TRUNK)),
             };
             if (!call.Outgoing && !_links.Any(l => l.Device == call.To))
                 elements.Add(Text(TABCA_ELEMENTS.E_FIRST_REDIR, call.To));

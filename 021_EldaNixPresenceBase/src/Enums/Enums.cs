@@ -3,20 +3,20 @@ using System;
 namespace EldaNix.Presence.Base.Enums
 {
 	/// <summary>
-	/// Telephone state of a device. None (0) means the update carries no telephone state. The
-	/// numbered names carry their number as value.
+	/// Telephone state of a device. None (0) means the update carries no telephone state.
 	/// </summary>
 	public enum TelStatus
 	{
 		None = 0,
 		_0_UNKNOWN = None,
-		_1_AVAILABLE = 1,
-		_2_BUSY = 2,
-		_8_FORWARDING = 8,
-		_13_OUT_OF_SERVICE = 13,
+		// The telephony server's states are the panel's states under their wire names.
+		_1_AVAILABLE = Available,
+		_2_BUSY = Busy,
+		_8_FORWARDING = Forwarding,
+		_13_OUT_OF_SERVICE = OutOfService,
 		_15_BUSY_WITH_NEXT = 15,
-		_DND = 16,
-		Tel_Unknown, Tel_Idle, Tel_Busy, Tel_BusyExternal, Tel_BusyInternal, Tel_Custom, Tel_Dialing, Tel_Dnd,
+		_DND = DND,
+		Tel_Unknown = 17, Tel_Idle, Tel_Busy, Tel_BusyExternal, Tel_BusyInternal, Tel_Custom, Tel_Dialing, Tel_Dnd,
 		Tel_Fwd, Tel_FwdExternal, Tel_FwdToText, Tel_FwdUnconditional, Tel_Offline, Tel_OutOfService,
 		Tel_PartiallyBusy, Tel_PartiallyBusyExt, Tel_PartiallyBusyInt, Tel_Ringing, Tel_Unobtainable,
 		NotSet, Idle, Busy, Ringing, RingingSilently, DND, Hold, Held, Meeting, ProcessingCall, Speaking,
@@ -32,18 +32,18 @@ namespace EldaNix.Presence.Base.Enums
 
 	/// <summary>
 	/// Availability (data/IM) state. None (0) means the update carries no data state. The
-	/// numbered names carry their number as value.
+	/// telephony server's states are the panel's states under their wire names.
 	/// </summary>
 	public enum DataStatus
 	{
 		None = 0,
 		_0_UNKNOWN = None,
-		_1_OFFLINE = 1,
-		_2_AVAILABLE = 2,
+		_1_OFFLINE = Offline,
+		_2_AVAILABLE = Available,
 		_4_NOT_AVAILABLE = 4,
-		_5_BUSY = 5,
-		_7_OUT_FOR_LUNCH = 7,
-		_9_BE_BACK = 9,
+		_5_BUSY = Busy,
+		_7_OUT_FOR_LUNCH = OutToLunch,
+		_9_BE_BACK = BeRightBack,
 		Data_Unknown = 16, Data_Away, Data_BeRightBack, Data_Busy, Data_Custom, Data_Dnd, Data_Idle,
 		Data_Invisible, Data_Lunch, Data_Offline, Data_OnLine,
 		NotSet, Online, Idle, Busy, DND, Away, BRB, OutOfOffice, Offline, Available, BeRightBack,
