@@ -125,11 +125,7 @@ namespace EldaNix.Tests
             lib.Unload();
             Pump(() => false, 200);
             server.Stop();
-            // The link's thread runs its window's message loop until the process ends; in this one test process it
-            // is ended here, as several message loops left running upset Mono's windowing for later tests.
-            var abca = typeof(OXELib).GetField("abcaClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lib);
-            var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
-            window.Invoke(new Action(Application.ExitThread));
+            LormevanOXELinkTests.EndMessageLoop((Abca)typeof(OXELib).GetField("abcaClient", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lib));
             form.Dispose();
         }
 

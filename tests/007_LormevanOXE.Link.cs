@@ -53,10 +53,18 @@ namespace EldaNix.Tests
             {
                 abca.Stop(true);
                 server.Stop();
-                // The link's thread runs its window's message loop until the process ends: ended here, for later tests.
-                var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
-                window.Invoke(new Action(Application.ExitThread));
+                EndMessageLoop(abca);
             }
+        }
+
+        /// <summary>
+        /// The link's thread runs its window's message loop until the process ends; in this one test process it is
+        /// ended after each test, as several message loops left running upset Mono's windowing for later tests.
+        /// </summary>
+        internal static void EndMessageLoop(Abca abca)
+        {
+            var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
+            window.Invoke(new Action(Application.ExitThread));
         }
     }
 }
