@@ -347,6 +347,24 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void DetachedPanelOpensInItsOwnWindowAgainAtTheNextStart()
+        {
+            var first = Start();
+            var panel = Panel;
+            Click("Detach window");
+            Assert.Same(panel, _engine.Args("RemoveFeatureControl").Single()[2]);
+            Assert.True(Field<DetachedDialog>(first, "_detachedDialog").Visible);
+
+            var second = Start(first.OnRequestUserSettings(false));
+            var dialog = Field<DetachedDialog>(second, "_detachedDialog");
+            Assert.True(dialog.Visible);
+
+            Click("Attach window", dialog.BlfControl.ContextMenuStrip);
+            Assert.Same(dialog.BlfControl, Panel);
+            Assert.False(dialog.Visible);
+        }
+
+        [Fact]
         public void SettingsPageEditsAreSaved()
         {
             var plugin = Start();
