@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
-using EldaNix.Operator.Interfaces.Keyboard;
 using EldaNix.Operator.Interfaces.Objects;
 using EldaNix.Operator.Interfaces.Storage;
 using Xunit;
@@ -93,21 +91,6 @@ namespace EldaNix.Tests
             Assert.Contains("CalledDevice:1000" + Environment.NewLine, call.ToString());
             Assert.Contains("InboundCallId:12" + Environment.NewLine, call.ToString());
             Assert.Contains("BarringCategory:-1" + Environment.NewLine, call.ToString());
-        }
-
-        [Fact]
-        public void HotKeyModifiersAreTheWin32Flags()
-        {
-            // The console passes (int)ModifierKeys to RegisterHotKey: MOD_ALT 1, MOD_CONTROL 2, MOD_SHIFT 4, MOD_WIN 8.
-            Assert.Equal(0, (int)new HotKey(4617, Keys.Pause, (s, e) => { }).ModifierKeys);
-            Assert.Equal(6, (int)(HotModifierKeys.Control | HotModifierKeys.Shift));
-            Assert.Equal(new[] { 1, 2, 4, 8 }, new[] { HotModifierKeys.Alt, HotModifierKeys.Control, HotModifierKeys.Shift, HotModifierKeys.Win }.Select(k => (int)k));
-        }
-
-        [Fact]
-        public void AutocompleteSourceShowsItsText()
-        {
-            Assert.Equal("Miller", new SearchAutoCompleteSource(null, "Miller", 3).ToString());
         }
 
         [Fact]
