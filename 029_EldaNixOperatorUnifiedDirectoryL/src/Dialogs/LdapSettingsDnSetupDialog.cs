@@ -84,7 +84,8 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Dialogs
         #region Public Methods
 
         /// <summary>
-        /// Shows the current base DN and connects to the server to fetch its naming contexts.
+        /// Shows the current base DN and, once the dialog has its window, connects to the server to fetch its naming
+        /// contexts (the tree is filled on the window's thread, so it paints).
         /// </summary>
         public void Init()
         {
@@ -95,7 +96,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Dialogs
             // Children come as partial results and with the completed search.
             _ldapHelper.OnLdapSearchPartialResults += OnOrganisationEntries;
             _ldapHelper.OnLdapSearchOrganisationComplete += OnOrganisationEntries;
-            Connect();
+            Load += (sender, e) => Connect();
         }
 
         #endregion
