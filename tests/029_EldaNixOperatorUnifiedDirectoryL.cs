@@ -16,6 +16,7 @@ using EldaNix.Operator.Interfaces.Enums;
 using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Operator.UnifiedDirectory;
 using EldaNix.Operator.UnifiedDirectory.LDAP;
+using EldaNix.Operator.UnifiedDirectory.LDAP.Controls;
 using EldaNix.Operator.UnifiedDirectory.LDAP.Dialogs;
 using EldaNix.Operator.UnifiedDirectory.LDAP.Interfaces;
 using EldaNix.Operator.UnifiedDirectory.Search;
@@ -232,27 +233,89 @@ namespace EldaNix.Tests
             Assert.Equal(Slapd, LdapUserSettings.FromSettingsDocument(plugin.OnRequestUserSettings(true)).ActiveHost);
         }
 
+        private static void WaitFor(Func<bool> done) { for (var i = 0; i < 100 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); } }
+
+        // The machine settings page as the settings dialog shows it, once it has fetched the schema.
+        private static LdapSettingsControl ShowSettingsPage(LdapPlugin plugin, Form form)
+        {
+            Assert.True(plugin.GetSettingsControls(out var controls));
+            var page = (LdapSettingsControl)controls.Single(c => c.Scope == SettingsScope.Machine).Control;
+            form.Controls.Add(page);
+            form.Show();
+            var schema = typeof(LdapSettingsControl).GetField("ldapObjectClasses", BindingFlags.NonPublic | BindingFlags.Instance);
+            WaitFor(() => ((Dictionary<string, LdapObjectClass>)schema.GetValue(page)).Count > 0);
+            return page;
+        }
+
+        // Clicks a button of the page and acts on the modal dialog it opens, which is then closed should it stay open.
+        private static void ClickAndAct<T>(LdapSettingsControl page, string button, Action<T> act) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null) return;
+                Application.Idle -= idle;
+                act(dialog);
+                if (dialog.Visible) dialog.Close();
+            };
+            Application.Idle += idle;
+            ((Button)page.Controls[button]).PerformClick();
+            Application.Idle -= idle;
+        }
+
         [Fact]
         public void BaseDnDialogBrowsesTheOrganisationTree()
         {
             RequireSlapd();
-            var resources = new ComponentResourceManager(typeof(EldaNix.Operator.UnifiedDirectory.LDAP.Translations.Settings.LdapSettings));
-            using (var dialog = new LdapSettingsDnSetupDialog(ref resources) { Settings = new LdapSettings { LdapServer = Slapd } })
+            using (var form = new Form())
             {
-                dialog.Init();
-                dialog.Show();
-                var tree = dialog.Controls.OfType<TreeView>().Single();
-                void WaitFor(Func<bool> done) { for (var i = 0; i < 100 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); } }
+                var page = ShowSettingsPage(Start(new Engine(), new LdapSettings { LdapServer = Slapd }), form);
+                var seen = new List<string>();
+                ClickAndAct<LdapSettingsDnSetupDialog>(page, "buttonBaseDn", dialog =>
+                {
+                    var tree = dialog.Controls.OfType<TreeView>().Single();
+                    // The server's naming context, and below it the organisational units (no people).
+                    WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Count == 1);
+                    var context = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).FirstOrDefault();
+                    // The tree's window must belong to the dialog's thread: on the LDAP helper's thread it never paints.
+                    if (context == null || tree.InvokeRequired) return;
+                    seen.Add(context.Text);
+                    context.Expand();
+                    WaitFor(() => context.Nodes.Count == 1 && context.Nodes[0].Tag != null);
+                    seen.AddRange(context.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                    tree.SelectedNode = context.Nodes[0];
+                    dialog.Controls.OfType<Button>().Single(b => b.Name == "buttonOk").PerformClick();
+                });
+                Assert.Equal(new[] { "dc=example,dc=com", "People" }, seen);
+                Assert.Equal("ou=People,dc=example,dc=com", page.Settings.LdapBaseDn);
+            }
+        }
 
-                // The server's naming context, and below it the organisational units (no people).
-                WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Count == 1);
-                var context = tree.Nodes[0].Nodes[0];
-                Assert.Equal("dc=example,dc=com", context.Text);
-                context.Expand();
-                WaitFor(() => context.Nodes.Count == 1 && context.Nodes[0].Tag != null);
-                Assert.Equal("People", context.Nodes[0].Text);
-                tree.SelectedNode = context.Nodes[0];
-                Assert.Equal("ou=People,dc=example,dc=com", dialog.DistinguishedName);
+        [Fact]
+        public void MappingsAreAssignedAndKeptForTheSearch()
+        {
+            RequireSlapd();
+            // The surname is mapped to an attribute no name is in.
+            var plugin = Start(new Engine(), new LdapSettings { LdapServer = Slapd, LdapBaseDn = "dc=example,dc=com",
+                Searchables = Mapped((WellKnownSearchType.Surname, "description", SearchFilter.Equals)) });
+            using (var form = new Form())
+            {
+                var page = ShowSettingsPage(plugin, form);
+                var classes = new List<string>();
+                ClickAndAct<LdapSettingsMappingsDialog>(page, "buttonAttributeMappings", dialog =>
+                {
+                    IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+                    classes.AddRange(All(dialog).OfType<ListView>().First().Items.Cast<ListViewItem>().Select(i => i.Text));
+                    All(dialog).OfType<Button>().Single(b => b.Name == "buttonSetDefault").PerformClick();
+                    All(dialog).OfType<Button>().Single(b => b.Name == "buttonOk").PerformClick();
+                });
+                Assert.Contains("inetOrgPerson", classes);
+                // The page's Ok hands the page to the plugin, whose searches then use the default mappings.
+                plugin.OnSettingsControlsChanged(new[] { new SettingsControlInfo { Control = page, Scope = SettingsScope.Machine } });
+                for (var i = 0; i < 20 && Search(plugin, "Smith", timeout: 500).Count == 0; i++) { }
+                Assert.Equal("sn", page.Settings.Searchables.Single(s => s.SearchType == WellKnownSearchType.Surname).LdapAttributeName);
+                Assert.Equal("John Smith", Assert.Single(Search(plugin, "Smith")).GetValue(WellKnownSearchType.Cn));
             }
         }
 
