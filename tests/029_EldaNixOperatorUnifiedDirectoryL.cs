@@ -303,14 +303,19 @@ namespace EldaNix.Tests
             {
                 var page = ShowSettingsPage(plugin, form);
                 var classes = new List<string>();
+                var fields = new List<string>();
                 ClickAndAct<LdapSettingsMappingsDialog>(page, "buttonAttributeMappings", dialog =>
                 {
                     IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
                     classes.AddRange(All(dialog).OfType<ListView>().First().Items.Cast<ListViewItem>().Select(i => i.Text));
+                    fields.AddRange(All(dialog).OfType<ListView>().Single(l => l.Name == "lvMappedAttributes").Items.Cast<ListViewItem>().Select(i => i.Text));
                     All(dialog).OfType<Button>().Single(b => b.Name == "buttonSetDefault").PerformClick();
                     All(dialog).OfType<Button>().Single(b => b.Name == "buttonOk").PerformClick();
                 });
                 Assert.Contains("inetOrgPerson", classes);
+                // Each field once, by its name.
+                Assert.DoesNotContain(fields, string.IsNullOrEmpty);
+                Assert.Single(fields, "Surname");
                 // The page's Ok hands the page to the plugin, whose searches then use the default mappings.
                 plugin.OnSettingsControlsChanged(new[] { new SettingsControlInfo { Control = page, Scope = SettingsScope.Machine } });
                 for (var i = 0; i < 20 && Search(plugin, "Smith", timeout: 500).Count == 0; i++) { }

@@ -334,6 +334,13 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Dialogs
                 {
                     continue;
                 }
+                // Only fields with a name are offered, each search type once: the enum also holds other parts' types,
+                // which have no field name, and several names for one type.
+                var type = (WellKnownSearchType)Enum.Parse(typeof(WellKnownSearchType), searchable);
+                if (string.IsNullOrEmpty(resources.GetString("WellKnownSearchType." + searchable)) || displayList.Any(i => (WellKnownSearchType)i.Tag == type))
+                {
+                    continue;
+                }
 
                 var item = new ListViewItem(new[] { resources.GetString("WellKnownSearchType." + searchable), String.Empty })
                 {
