@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Security.Authentication;
 using System.Threading;
 using System.Windows.Forms;
 using EldaNix.Integration.ICS.OT.Api;
@@ -244,6 +245,27 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AWrongPasswordIsReportedAsInvalidCredentialsAndNotRetried()
+        {
+            _ot.Settings.AdminPassword = "wrong";
+            try
+            {
+                _ot.Ready.Reset();
+                _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
+                Assert.True(_ot.Errors.TryTake(out var error, Wait));
+                Assert.IsType<InvalidCredentialException>(error.Error);
+                Assert.Equal("GetSessionUrls: Authentication failed for user admin", error.Error.Message);
+                Assert.False(_ot.Errors.TryTake(out _, TimeSpan.FromSeconds(12)));
+            }
+            finally
+            {
+                _ot.Settings.AdminPassword = "pw";
+            }
+            _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
+            Assert.True(_ot.Ready.Wait(Wait));
+        }
+
+        [Fact]
         public void SettingsViewShowsSavesAndTestsTheAdminCredentials()
         {
             var presenter = _ot.Factory.SettingsPresenter;
@@ -371,9 +393,8 @@ namespace EldaNix.Tests
             typeof(OXELib).GetField("operatorEngine", flags).SetValue(lib, engine.GetTransparentProxy());
             try
             {
-                var machine = new SettingsDocument(lib.SettingsDocumentName);
-                machine["LocatorHostname"].Value = "127.0.0.1:" + port;
-                lib.OnReceiveMachineSettings(machine);
+                var settings = new OxeMachineSettings { OpenTouchSettings = new IcsSettings { LocatorHostname = "127.0.0.1:" + port, AdminUsername = "admin", AdminPassword = "pw" } };
+                lib.OnReceiveMachineSettings(OxeMachineSettings.CreateSettingsDocument(lib.SettingsDocumentName, settings));
                 Assert.True(SpinWait.SpinUntil(() => typeof(OXELib).GetField("apiState", flags).GetValue(lib).ToString() == "Ready", 20000));
 
                 lib.GetPresenceSnapshot("2002");

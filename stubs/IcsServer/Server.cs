@@ -4,12 +4,15 @@
 //     "users": [ { "loginName", "firstName", "lastName", "companyPhone", "companyEmail", "type": "STANDARD|MULTIMEDIA",
 //                  "state": "FREE|BUSY", "devices": [ {"id","type","label","state": "IN_SERVICE|OUT_OF_SERVICE"} ],
 //                  "presences": [ {"type": "im|note|phone|...", "value"} ], "routing": {RoutingState} } ] }
-// REST (under /api/rest): GET root (server info and the CURRENT version), GET authenticate (the session url),
+// REST (under /api/rest): GET root (server info and the CURRENT version), GET authenticate (the session url, to the
+// holder of a current session cookie OTSESSION; Basic credentials of the file's admin get a new session cookie and a
+// 302 back to the same url; anything else a 401 challenge, WWW-Authenticate: Basic),
 // POST 1.0/sessions (session details and service urls), POST 1.0/sessions/keepalive, GET 1.0/logins,
 // GET 1.0/users/{login}, GET 1.0/presence/user?loginName=, POST|DELETE 1.0/presence/connection,
 // GET 1.0/devices?loginName=, GET 1.0/routing/state?loginName=, GET 1.0/telephony/state?loginName= (one active call
 // while the user is BUSY), POST 1.0/subscriptions, DELETE 1.0/subscriptions/{id}, GET 1.0/notifications/{id} (the
-// notification channel as 013's RestNotifier describes it: one ApiEvent JSON object per line on an open response).
+// notification channel as 013's RestNotifier describes it: one ApiEvent JSON object per line on an open response);
+// every 1.0 call without a current session cookie answers 401.
 // SOAP 1.1 (POST /api/services/<service>, the envelopes 013's proxies send): IcsLocator getServicesLocation;
 // IcsApiFramework login (the admin of the file), logout, restartSessionTimer, setSessionTimerValue; IcsContactProfile
 // getContactProfile (every user is an ICM user, the contact id is the number asked for); IcsPresence getRichPresence,
@@ -257,6 +260,8 @@ namespace IcsServer
                 object body = null;
                 XElement reply = null;
                 var status = 200;
+                var restSession = request.Cookies["OTSESSION"]?.Value;
+                lock (_sessions) if (!_sessions.Contains(restSession ?? "")) restSession = null;
 
                 if (path.StartsWith("/api/services/") && method == "POST")
                 {
@@ -270,10 +275,20 @@ namespace IcsServer
                         serverInfo = new { haMode = false, productType = "OpenTouch", productName = "IcsServer stand-in", productVersion = new { major = "11", minor = "0" } },
                         versions = _rest == "down" ? new object[0] : new[] { new { id = "1.0", status = "CURRENT", internalUrl = _base + "/authenticate?version=1.0", publicUrl = _base + "/authenticate?version=1.0" } }
                     };
-                else if (path == "/api/rest/authenticate")
+                else if (path == "/api/rest/authenticate" && restSession != null)
+                    body = new { credential = restSession, publicUrl = _base + "/1.0/sessions", internalUrl = _base + "/1.0/sessions" };
+                else if (path == "/api/rest/authenticate" && BasicLogin(request.Headers["Authorization"]))
                 {
-                    response.SetCookie(new Cookie("OTSESSION", "1", "/"));
-                    body = new { credential = "stand-in", publicUrl = _base + "/1.0/sessions", internalUrl = _base + "/1.0/sessions" };
+                    var session = Guid.NewGuid().ToString();
+                    lock (_sessions) _sessions.Add(session);
+                    response.SetCookie(new Cookie("OTSESSION", session, "/"));
+                    response.RedirectLocation = request.Url.PathAndQuery;
+                    status = 302;
+                }
+                else if (path == "/api/rest/authenticate" || restSession == null)
+                {
+                    response.AddHeader("WWW-Authenticate", "Basic realm=\"IcsServer\"");
+                    status = 401;
                 }
                 else if (path == "/api/rest/1.0/sessions" && method == "POST")
                     body = new
@@ -370,7 +385,7 @@ namespace IcsServer
                         new XElement(Locator + "serviceName", tag.Value), new XElement(Locator + "privateUrl", _host + "/api/services/" + tag.Value),
                         new XElement(Locator + "publicUrl", _host + "/api/services/" + tag.Value))));
                 case "login":
-                    if (_admin != null && (Value(call, "loginName") != (string)_admin["loginName"] || Value(call, "password") != (string)_admin["password"]))
+                    if (!Login(Value(call, "loginName"), Value(call, "password")))
                         return Reply(Field("resultCode", "ERROR_AUTHENTICATION_FAILED"), Field("comment", "wrong login or password"));
                     session = Guid.NewGuid().ToString();
                     lock (_sessions) _sessions.Add(session);
@@ -410,6 +425,24 @@ namespace IcsServer
                     return Reply(Field("resultCode", subscribed ? "SUCCESS" : "ERROR_INVALID_SUBSCRIPTION"));
             }
             return null;
+        }
+
+        /// <summary>
+        /// True for the admin of the file (anyone when the file names none).
+        /// </summary>
+        private bool Login(string login, string password)
+        {
+            return _admin == null || (login == (string)_admin["loginName"] && password == (string)_admin["password"]);
+        }
+
+        /// <summary>
+        /// True for an Authorization header "Basic base64(login:password)" that Login takes.
+        /// </summary>
+        private bool BasicLogin(string authorization)
+        {
+            if (authorization == null || !authorization.StartsWith("Basic ")) return false;
+            var pair = Encoding.ASCII.GetString(Convert.FromBase64String(authorization.Substring(6))).Split(new[] { ':' }, 2);
+            return pair.Length == 2 && Login(pair[0], pair[1]);
         }
 
         private static string Availability(JObject user)

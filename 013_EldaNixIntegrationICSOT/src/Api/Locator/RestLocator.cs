@@ -145,11 +145,29 @@ namespace EldaNix.Integration.ICS.OT.Api.Locator
                         redirUrl = ValidateUrl(webResponse.GetResponseHeader("Location"), url);
                         break;
                 }
+                webResponse.Close();
                 return true;
             }
             catch (Exception)
             {
                 return false;
+            }
+        }
+
+        /// <summary>
+        /// GetJsonFromUrl without its catch-all: an error status such as the 401 challenge comes out as the
+        /// WebException that GetSessionUrls answers.
+        /// </summary>
+        private static string GetJson(string url, Action<HttpWebRequest> requestFilter, Action<HttpWebResponse> responseFilter)
+        {
+            var webRequest = (HttpWebRequest)WebRequest.Create(url);
+            webRequest.Accept = "application/json";
+            requestFilter(webRequest);
+            using (var webResponse = (HttpWebResponse)webRequest.GetResponse())
+            using (var reader = new System.IO.StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.UTF8))
+            {
+                responseFilter(webResponse);
+                return reader.ReadToEnd();
             }
         }
 
@@ -184,7 +202,7 @@ namespace EldaNix.Integration.ICS.OT.Api.Locator
             {
                 // The header value is masked so credentials never reach the trace output.
                 Trace.WriteLine("GetSessionUrls: Url:" + url + ", auth:" + (string.IsNullOrEmpty(authHeaderValue) ? string.Empty : "***"));
-                var json = url.GetJsonFromUrl(webRequest =>
+                var json = GetJson(url, webRequest =>
                 {
                     webRequest.CookieContainer = new CookieContainer();
                     webRequest.Timeout = TimeoutHttpRequest;
