@@ -43,7 +43,7 @@ namespace EldaNix.Tests
       ""overflowRoutes"": [ { ""overflowType"": ""BUSY"", ""destinations"": [ { ""type"": ""NUMBER"", ""number"": ""2001"", ""acceptable"": true, ""selected"": true } ] } ] } } ] }";
 
         private readonly string _file = Path.GetTempFileName();
-        public readonly IcsServer.Server Server;
+        public IcsServer.Server Server;
         public readonly IcsSettings Settings;
         public readonly IIcsFactory Factory = IcsFactory.Instance;
         public readonly ManualResetEventSlim Ready = new ManualResetEventSlim();
@@ -83,6 +83,16 @@ namespace EldaNix.Tests
             Factory.TelephonicPresenceReceived += (s, e) => Telephonic.Add(e);
             Factory.NotificationReceived += (s, e) => Notified.Add(e);
             Ready.Wait(TimeSpan.FromSeconds(20));
+        }
+
+        /// <summary>
+        /// A new server on the same port, which knows none of the sessions the old one gave.
+        /// </summary>
+        public void RestartServer()
+        {
+            Server.Stop();
+            Server = new IcsServer.Server(_file);
+            Server.Start(int.Parse(Settings.LocatorHostname.Split(':')[1]), true);
         }
 
         public void Dispose()
@@ -263,6 +273,16 @@ namespace EldaNix.Tests
             }
             _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
             Assert.True(_ot.Ready.Wait(Wait));
+        }
+
+        [Fact]
+        public void KeepAlivesRefusedByARestartedServerLogInAgain()
+        {
+            _ot.Ready.Reset();
+            _ot.RestartServer();
+            // The third refused keep-alive (one second, then five and five) restarts the login.
+            Assert.False(_ot.Ready.Wait(TimeSpan.FromSeconds(5)));
+            Assert.True(_ot.Ready.Wait(TimeSpan.FromSeconds(25)));
         }
 
         [Fact]

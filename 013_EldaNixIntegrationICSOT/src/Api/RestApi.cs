@@ -726,6 +726,7 @@ namespace EldaNix.Integration.ICS.OT.Api
             {
                 DebugOutput("Sending keep alive...");
                 var req = new ApiAlcUserId {AlcUserId = _apiSession.credential};
+                var answered = false;
                 _apiSession.internalUrl.AppendPath("keepalive")
                     .PostJsonToUrl(req, webRequest =>
                         {
@@ -740,6 +741,7 @@ namespace EldaNix.Integration.ICS.OT.Api
                         },
                         webResponse =>
                         {
+                            answered = true;
                             switch (webResponse.StatusCode)
                             {
                                 case HttpStatusCode.OK:
@@ -781,6 +783,9 @@ namespace EldaNix.Integration.ICS.OT.Api
                                 }
                             }
                         });
+                // PostJsonToUrl answers an error status (a 401 for a session the server no longer
+                // holds) with "" and no response: it counts as a failure too.
+                if (!answered) throw new WebException("No keep alive response");
             }
             catch (Exception ex)
             {
