@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Security.Authentication;
 using System.Threading;
 using System.Windows.Forms;
 using EldaNix.Integration.ICS.OT.Api;
@@ -42,7 +43,7 @@ namespace EldaNix.Tests
       ""overflowRoutes"": [ { ""overflowType"": ""BUSY"", ""destinations"": [ { ""type"": ""NUMBER"", ""number"": ""2001"", ""acceptable"": true, ""selected"": true } ] } ] } } ] }";
 
         private readonly string _file = Path.GetTempFileName();
-        public readonly IcsServer.Server Server;
+        public IcsServer.Server Server;
         public readonly IcsSettings Settings;
         public readonly IIcsFactory Factory = IcsFactory.Instance;
         public readonly ManualResetEventSlim Ready = new ManualResetEventSlim();
@@ -82,6 +83,16 @@ namespace EldaNix.Tests
             Factory.TelephonicPresenceReceived += (s, e) => Telephonic.Add(e);
             Factory.NotificationReceived += (s, e) => Notified.Add(e);
             Ready.Wait(TimeSpan.FromSeconds(20));
+        }
+
+        /// <summary>
+        /// A new server on the same port, which knows none of the sessions the old one gave.
+        /// </summary>
+        public void RestartServer()
+        {
+            Server.Stop();
+            Server = new IcsServer.Server(_file);
+            Server.Start(int.Parse(Settings.LocatorHostname.Split(':')[1]), true);
         }
 
         public void Dispose()
@@ -244,6 +255,37 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AWrongPasswordIsReportedAsInvalidCredentialsAndNotRetried()
+        {
+            _ot.Settings.AdminPassword = "wrong";
+            try
+            {
+                _ot.Ready.Reset();
+                _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
+                Assert.True(_ot.Errors.TryTake(out var error, Wait));
+                Assert.IsType<InvalidCredentialException>(error.Error);
+                Assert.Equal("GetSessionUrls: Authentication failed for user admin", error.Error.Message);
+                Assert.False(_ot.Errors.TryTake(out _, TimeSpan.FromSeconds(12)));
+            }
+            finally
+            {
+                _ot.Settings.AdminPassword = "pw";
+            }
+            _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
+            Assert.True(_ot.Ready.Wait(Wait));
+        }
+
+        [Fact]
+        public void KeepAlivesRefusedByARestartedServerLogInAgain()
+        {
+            _ot.Ready.Reset();
+            _ot.RestartServer();
+            // The third refused keep-alive (one second, then five and five) restarts the login.
+            Assert.False(_ot.Ready.Wait(TimeSpan.FromSeconds(5)));
+            Assert.True(_ot.Ready.Wait(TimeSpan.FromSeconds(25)));
+        }
+
+        [Fact]
         public void SettingsViewShowsSavesAndTestsTheAdminCredentials()
         {
             var presenter = _ot.Factory.SettingsPresenter;
@@ -371,9 +413,8 @@ namespace EldaNix.Tests
             typeof(OXELib).GetField("operatorEngine", flags).SetValue(lib, engine.GetTransparentProxy());
             try
             {
-                var machine = new SettingsDocument(lib.SettingsDocumentName);
-                machine["LocatorHostname"].Value = "127.0.0.1:" + port;
-                lib.OnReceiveMachineSettings(machine);
+                var settings = new OxeMachineSettings { OpenTouchSettings = new IcsSettings { LocatorHostname = "127.0.0.1:" + port, AdminUsername = "admin", AdminPassword = "pw" } };
+                lib.OnReceiveMachineSettings(OxeMachineSettings.CreateSettingsDocument(lib.SettingsDocumentName, settings));
                 Assert.True(SpinWait.SpinUntil(() => typeof(OXELib).GetField("apiState", flags).GetValue(lib).ToString() == "Ready", 20000));
 
                 lib.GetPresenceSnapshot("2002");
