@@ -189,6 +189,25 @@ namespace EldaNix.Tests
             return Pump(() => server.Command("list").Contains(line));
         }
 
+        /// <summary>A list in the program's window scrolls while the link's frames come in (a hang, not a failure, when
+        /// another thread reads the window events: Mono's ScrollWindow waits for its exposure event).</summary>
+        [Fact]
+        public void ScrollsAListWhileTheLinkRuns()
+        {
+            var list = new ListView { View = View.Details, Dock = DockStyle.Fill };
+            list.Columns.Add("");
+            list.Items.AddRange(Enumerable.Range(0, 500).Select(i => new ListViewItem(i.ToString())).ToArray());
+            form.Controls.Add(list);
+            list.BringToFront();
+            form.Show();
+            SignOn();
+            server.Command("call 2001 1000");
+            for (int i = 0; i < 100; i++)
+                list.EnsureVisible(i % 2 == 0 ? 499 : 0);
+            Assert.Equal(0, list.TopItem.Index);
+            Assert.True(Pump(() => Queue.HasCallsInQueues()));
+        }
+
         [Fact]
         public void SignsOnAndOff()
         {

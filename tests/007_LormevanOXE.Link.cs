@@ -58,13 +58,17 @@ namespace EldaNix.Tests
         }
 
         /// <summary>
-        /// The link's thread runs its window's message loop until the process ends; in this one test process it is
-        /// ended after each test, as several message loops left running upset Mono's windowing for later tests.
+        /// Without a main window the link's thread runs its window's message loop until the process ends; in this one
+        /// test process it is ended after each test, as several message loops left running upset Mono's windowing for
+        /// later tests. With a main window the link's window is on the caller's thread and only goes.
         /// </summary>
         internal static void EndMessageLoop(Abca abca)
         {
             var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
-            window.Invoke(new Action(Application.ExitThread));
+            if (window.InvokeRequired)
+                window.Invoke(new Action(Application.ExitThread));
+            else
+                window.Dispose();
         }
     }
 }

@@ -9,8 +9,8 @@ using Xunit.Abstractions;
 namespace EldaNix.Tests
 {
     /// <summary>
-    /// Classes run in name order, the web clients' first and those that sign in through the PBX link last: each link
-    /// runs a window message loop on its own thread, and under Mono windows shown after many of them were seen to hang.
+    /// Classes run in name order, the web clients' first and those that sign in through the PBX link last: a link without
+    /// a main window runs a window message loop on its own thread, and under Mono other windows can hang while it runs.
     /// </summary>
     public class LinkTestsLast : ITestCollectionOrderer
     {

@@ -115,6 +115,12 @@ namespace Lormevan.OXE.Abca
 			// finds them in place.
 			InitResponseTimer();
 			ArmKeepAliveTimer();
+			// The feature is initialized on its main window's thread: the hidden window is made here.
+			if (caller?.MainForm != null)
+			{
+				LaunchAbca();
+				return;
+			}
 
 			// A background thread does not keep the process alive when the application exits.
 			Thread anAbcaThread = new Thread(LaunchAbca)

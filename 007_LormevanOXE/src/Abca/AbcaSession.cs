@@ -11,10 +11,12 @@ namespace Lormevan.OXE.Abca
         private readonly System.Threading.ManualResetEvent windowCreated = new System.Threading.ManualResetEvent(false);
 
         /// <summary>
-        /// Body of the Abca thread: creates the hidden window the native layer posts to and runs
-        /// its message loop. The received messages are handled on the thread of the feature's main
-        /// window: its controls are not thread-safe under Mono (on Windows the handlers' calls into
-        /// them are marshalled by the system).
+        /// Creates the hidden window the native layer posts to. With the feature's main window it is
+        /// created on that window's thread, whose message loop reads the posted frames and hands them
+        /// to HandleMessage there, in arrival order: the window's controls are not thread-safe under
+        /// Mono, and under Mono a second thread's message loop on the same X connection takes events
+        /// the window's thread waits for (ScrollWindow's exposures), which hangs it. Without a main
+        /// window this is the body of the Abca thread, which runs the window's message loop.
         /// </summary>
         private void LaunchAbca()
         {
@@ -22,26 +24,8 @@ namespace Lormevan.OXE.Abca
             // Creating the handle binds the window to this thread.
             logger("LaunchAbca()::Notification window 0x{0:X}", messageBuffer.Handle.ToInt64());
             windowCreated.Set();
-            var owner = oxeLibrary?.MainForm;
-            if (owner != null)
-            {
-                // Mono may run the queued calls out of turn, so each one takes the oldest frame.
-                var frames = new System.Collections.Concurrent.ConcurrentQueue<MessageFrame>();
-                messageBuffer.MessageReceived -= HandleMessage;
-                messageBuffer.MessageReceived += frame => { frames.Enqueue(frame); owner.BeginInvoke(new Action(() =>
-                {
-                    try
-                    {
-                        if (frames.TryDequeue(out var oldest))
-                            HandleMessage(oldest);
-                    }
-                    catch (Exception ex)
-                    {
-                        logger("HandleMessage()::{0}", ex);
-                    }
-                })); };
-            }
-            Application.Run();
+            if (oxeLibrary?.MainForm == null)
+                Application.Run();
         }
 
         /// <summary>
