@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
@@ -98,10 +99,15 @@ namespace EldaNix.Tests
         private readonly OXELib lib = new OXELib();
         private readonly int port;
 
-        public LormevanOXEJobsTests()
+        public LormevanOXEJobsTests() : this(null)
+        {
+        }
+
+        /// <param name="files">The folder of the exchange's files; none: it hands out none.</param>
+        private LormevanOXEJobsTests(string files)
         {
             port = PbxServer.Server.FreePort();
-            server = new PbxServer.Server("1000");
+            server = new PbxServer.Server("1000") { Folder = files };
             server.Start(port);
             form.CreateControl();
             lib.Initialize(RunningMode.Production, form, (IOperatorEngine)engine.GetTransparentProxy());
@@ -588,6 +594,23 @@ namespace EldaNix.Tests
             var action = (ContactCenterCallAction)engine.Of("InvokeCallAction").Single()[0];
             Assert.Equal(CallAction.Release, action.Action);
             Assert.Contains("active: call 1 2001", server.Command("list"));
+        }
+
+        /// <summary>Signed in to an exchange that hands out files (the stand-in's sample set).</summary>
+        public class WithFiles
+        {
+            [Fact]
+            public void DownloadsTheExchangesFilesAtSignIn()
+            {
+                using (var jobs = new LormevanOXEJobsTests(PbxServer.Server.Samples))
+                {
+                    // Block by block, with a progress bar, into the user's OXEFiles.
+                    Assert.True(Pump(() => jobs.engine.Files.TryGetValue(Path.Combine("OXEFiles", "RDV"), out var last) && last.Length > 0));
+                    foreach (var name in new[] { "MSG", "EXT", "GSVC", "GUID", "MESS", "RDV" })
+                        Assert.Equal(File.ReadAllText(Path.Combine(PbxServer.Server.Samples, name)), jobs.engine.Files[Path.Combine("OXEFiles", name)]);
+                    Assert.Contains(jobs.engine.Of("RegisterStatusbarItem"), a => a[0] is ToolStripProgressBar);
+                }
+            }
         }
     }
 }

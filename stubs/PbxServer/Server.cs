@@ -2,6 +2,8 @@
 // library (stubs/abca). It speaks 007's own codec (Abca.AbcaMessage) in the frames the link library relays:
 // [length: int32 LE][T_MSG_API_HEADER: five int32 LE][payload]. It answers the sign-in sequence of both
 // sessions and the operator's requests, and pushes calls, queue entries, busy lamps and messages on commands.
+// It hands out the exchange's files (MSG, EXT, GSVC, GUID, MESS, RDV) from a folder, in blocks, and opens the
+// windows those files define (EXT: the extensions; GUID, MESS, RDV: their windows) on the console.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,10 +19,11 @@ namespace PbxServer
     public class Server
     {
         public const string Commands = "Commands: call <from> <to> [vip|er], camp <from> <to>, clear <callId>, " +
-            "lamp <device> idle|busy|ring|dnd|oos, msg <text>, alarm <text>, list, help";
+            "lamp <device> idle|busy|ring|dnd|oos, msg <text>, alarm <text>, open <file>, list, help";
 
         private const TSESSION_NAME Ext = TSESSION_NAME.SS_SBC_EXTENDED;
         private const TSESSION_NAME Blf = TSESSION_NAME.SS_SBC_BLF;
+        private const int BlockSize = 128;
 
         private static readonly T_SBC_FI_FUNCTION[] IdleMenu = { T_SBC_FI_FUNCTION.E_FI_TRUNK, T_SBC_FI_FUNCTION.E_FI_EXTD_TRUNK,
             T_SBC_FI_FUNCTION.E_FI_EXTENSION, T_SBC_FI_FUNCTION.E_FI_REDIAL, T_SBC_FI_FUNCTION.E_FI_TEXT_MAIL, T_SBC_FI_FUNCTION.E_FI_NIGHT };
@@ -44,6 +47,9 @@ namespace PbxServer
             public readonly HashSet<TSESSION_NAME> Open = new HashSet<TSESSION_NAME>();
             public string Device = string.Empty;
             public bool Subscribed;
+            public string DownloadName;
+            public byte[] Download;
+            public int Block;
         }
 
         private class Call
@@ -70,6 +76,13 @@ namespace PbxServer
         private string _lastMessage, _lastFunction, _dtmf;
         private bool _intruding, _recording;
         private int _nextCallId = 1;
+        private int _window = -1;
+
+        /// <summary>The sample set of the exchange's files (stubs/PbxServer/OXEFiles), copied beside the program.</summary>
+        public static readonly string Samples = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "OXEFiles");
+
+        /// <summary>The folder of the exchange's files, by name; none: it hands out no files.</summary>
+        public string Folder;
 
         /// <param name="devices">The operator devices the exchange knows; none: any device is accepted.</param>
         public Server(params string[] devices)
@@ -262,11 +275,49 @@ namespace PbxServer
                         SignedIn(link);
                     break;
                 case TABCA_MESSAGES.M_DOWNLOAD_START:
-                    // No files to hand out: every download ends at once.
-                    Send(link, session, TABCA_MESSAGES.M_DOWNLOAD_START_ACK, Int(TABCA_ELEMENTS.E_CAUSE, (int)T_C_CAUSE.E_C_DIR_NO_MORE_SUBS));
+                    link.DownloadName = GetText(m, TABCA_ELEMENTS.E_TEXT);
+                    var path = Find(link.DownloadName);
+                    link.Download = path == null ? null : File.ReadAllBytes(path);
+                    if (link.Download == null)
+                    {
+                        // A file the exchange lacks: the download ends at once.
+                        Send(link, session, TABCA_MESSAGES.M_DOWNLOAD_START_ACK, Int(TABCA_ELEMENTS.E_CAUSE, (int)T_C_CAUSE.E_C_DIR_NO_MORE_SUBS));
+                        break;
+                    }
+                    int blocks = Math.Max(1, (link.Download.Length + BlockSize - 1) / BlockSize);
+                    Console.WriteLine("{0}: download {1}, {2} blocks", link.Device, link.DownloadName, blocks);
+                    Send(link, session, TABCA_MESSAGES.M_DOWNLOAD_START_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0), Int(TABCA_ELEMENTS.E_TOTAL_BLOCKS, blocks, 2));
+                    break;
+                case TABCA_MESSAGES.M_DOWNLOAD_DATA:
+                    link.Block = ConvertToInt32(Get(m, TABCA_ELEMENTS.E_BLOCK_NUM));
+                    Send(link, session, TABCA_MESSAGES.M_DOWNLOAD_DATA_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0), Int(TABCA_ELEMENTS.E_BLOCK_NUM, link.Block, 2),
+                        Bytes(TABCA_ELEMENTS.E_APPL_DATA, link.Download.Skip(link.Block * BlockSize).Take(BlockSize).ToArray()));
+                    break;
+                case TABCA_MESSAGES.M_DOWNLOAD_STOP:
+                    if (link.Download != null)
+                        Console.WriteLine("{0}: download {1} stopped after block {2}", link.Device, link.DownloadName, link.Block);
+                    link.Download = null;
+                    Send(link, session, TABCA_MESSAGES.M_DOWNLOAD_STOP_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0));
                     break;
                 case TABCA_MESSAGES.M_DEVICE_FEATURE:
-                    Feature((T_DF_DEV_FEATURE)Get(m, TABCA_ELEMENTS.E_DEV_FEATURE)[0], Get(m, TABCA_ELEMENTS.E_FEATURE_STATE)[0] == (byte)T_FS_FEATURE_STATE.E_FS_ON);
+                    var feature = (T_DF_DEV_FEATURE)Get(m, TABCA_ELEMENTS.E_DEV_FEATURE)[0];
+                    Feature(feature, Get(m, TABCA_ELEMENTS.E_FEATURE_STATE)[0] == (byte)T_FS_FEATURE_STATE.E_FS_ON);
+                    // Guide and service mode open the guide-service windows.
+                    if (feature == T_DF_DEV_FEATURE.E_DF_GUIDE || feature == T_DF_DEV_FEATURE.E_DF_SERVICE)
+                        OpenWindow("GUID", feature == T_DF_DEV_FEATURE.E_DF_GUIDE ? "win_id_guide" : "win_id_service");
+                    break;
+                case TABCA_MESSAGES.M_WIN_EXTENSION_EVT:
+                    // The console asks for an extension's window (E_CALL_ID: its line in EXT; E_SEQUENCE: the window),
+                    // or closes the open one.
+                    if (Get(m, TABCA_ELEMENTS.E_WIN_WINDOW_ACTION_ID)[0] == (byte)T_WIN_WINDOW_ACTION_ID.E_WIN_OPEN_EXTENSION)
+                        OpenWindow(ConvertToInt32(Get(m, TABCA_ELEMENTS.E_CALL_ID)), ConvertToInt32(Get(m, TABCA_ELEMENTS.E_SEQUENCE)));
+                    else if (_window >= 0)
+                    {
+                        Push(Ext, TABCA_MESSAGES.M_WIN_EXTENSION_EVT, Int(TABCA_ELEMENTS.E_WIN_WINDOW_ACTION_ID, (int)T_WIN_WINDOW_ACTION_ID.E_WIN_CLOSE_EXTENSION),
+                            Int(TABCA_ELEMENTS.E_FUNCTION, _window, 2));
+                        Console.WriteLine("window {0} closed", _window);
+                        _window = -1;
+                    }
                     break;
                 case TABCA_MESSAGES.M_MENU_FUNCT_INPUT:
                     var list = Get(m, TABCA_ELEMENTS.E_LISTE_NUM);
@@ -361,6 +412,42 @@ namespace PbxServer
                 Int(TABCA_ELEMENTS.E_FEATURE_STATE, (int)(_signedOn ? T_FS_FEATURE_STATE.E_FS_ON : T_FS_FEATURE_STATE.E_FS_OFF)));
             Send(link, Ext, TABCA_MESSAGES.M_MENU_DISPLAY, MenuElements());
             Console.WriteLine("{0}: signed in", link.Device);
+        }
+
+        /// <summary>Opens the window of this name (or the first) of a file in the folder; false when the folder lacks it.</summary>
+        private bool OpenWindow(string file, string name)
+        {
+            string[] extensions = ReadLines("EXT"), lines = ReadLines(file);
+            int extension = extensions == null ? -1 : Array.FindIndex(extensions.Skip(1).ToArray(), l => l.Split(' ')[0] == file);
+            var begin = lines?.Select(l => l.Split(new[] { ' ', '|' }, StringSplitOptions.RemoveEmptyEntries))
+                .FirstOrDefault(w => w.Length > 2 && w[0] == "BEGIN_WINDOW" && (name == null || w[1] == name));
+            if (extension < 0 || begin == null)
+                return false;
+            OpenWindow(extension, int.Parse(begin[2]));
+            return true;
+        }
+
+        private string[] ReadLines(string file)
+        {
+            var path = Find(file);
+            return path == null ? null : File.ReadAllLines(path);
+        }
+
+        private string Find(string file)
+        {
+            var path = Folder == null ? null : Path.Combine(Folder, file);
+            return path != null && File.Exists(path) ? path : null;
+        }
+
+        /// <summary>Opens the extension (its line in EXT) on the console and shows its window (its id in the file).</summary>
+        private void OpenWindow(int extension, int window)
+        {
+            _window = window;
+            Push(Ext, TABCA_MESSAGES.M_WIN_EXTENSION_EVT, Int(TABCA_ELEMENTS.E_WIN_WINDOW_ACTION_ID, (int)T_WIN_WINDOW_ACTION_ID.E_WIN_OPEN_EXTENSION),
+                Int(TABCA_ELEMENTS.E_CALL_ID, extension, 2), Int(TABCA_ELEMENTS.E_FUNCTION, window, 2), Int(TABCA_ELEMENTS.E_SEQUENCE, 0, 2));
+            Push(Ext, TABCA_MESSAGES.M_WIN_WINDOW_EVT, Int(TABCA_ELEMENTS.E_WIN_WINDOW_ACTION_ID, (int)T_WIN_WINDOW_ACTION_ID.E_WIN_SHOW_WINDOW),
+                Int(TABCA_ELEMENTS.E_FUNCTION, window, 2), Int(TABCA_ELEMENTS.E_SEQUENCE, 0, 2));
+            Console.WriteLine("window {0} of extension {1} opened", window, extension);
         }
 
         private void Feature(T_DF_DEV_FEATURE feature, bool on)
@@ -757,6 +844,9 @@ namespace PbxServer
                         Push(Ext, TABCA_MESSAGES.M_ALARM_EVT, Int(TABCA_ELEMENTS.E_ALARM_TYPE, (int)T_AT_ALARM_TYPE.E_AT_MINOR),
                             Text(TABCA_ELEMENTS.E_DATE_TIME, DateTime.Now.ToString("yyyyMMddHHmmss")), Text(TABCA_ELEMENTS.E_TEXT, w.Length > 1 ? w[1] : string.Empty));
                         return "alarm sent";
+                    case "open":
+                        // The exchange opens a file's (first) window itself, as for a due appointment reminder (RDV).
+                        return args.Length > 0 && OpenWindow(args[0], null) ? "window opened" : "usage: open <file> (a file of the folder listed in EXT, with a window)";
                     case "list":
                         var sb = new StringBuilder();
                         sb.AppendFormat("consoles: {0}; signed on: {1}", string.Join(", ", _links.Select(l => l.Device)), _signedOn);
