@@ -337,7 +337,7 @@ namespace Lormevan.OXE
                             exceptMSG ?
                             "ALL FILES EXCEPT MSG" : "ALL FILES" : fileName);
                 var sFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                    "ExampleVendor", "4059EE", "OXEFiles");
+                    "NorthwindTelecom", "4059EE", "OXEFiles");
 
                 // A missing folder counts as success because there is nothing to delete.
                 if (!Directory.Exists(sFolder))
@@ -396,7 +396,7 @@ namespace Lormevan.OXE
             try
             {
                 var sFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                    "ExampleVendor", "4059EE", "OXEFiles");
+                    "NorthwindTelecom", "4059EE", "OXEFiles");
                 fileName = Path.Combine(sFolder, fileName);
                 if (File.Exists(fileName))
                 {
