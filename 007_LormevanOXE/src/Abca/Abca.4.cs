@@ -206,9 +206,9 @@ namespace Lormevan.OXE.Abca
                                     pendingState = SessionState.Started;
                                     break;
                             }
-                            // readyHandler fires only once the BLF side has started. The extended
-                            // acknowledgement alone fires it only if BLF was already started.
-                            if (pendingState == SessionState.Started)
+                            // readyHandler fires here for the BLF side once it has started; the
+                            // extended side is ready on its first waiting-call event.
+                            if (e.Header.app_name == TSESSION_NAME.SS_SBC_BLF)
                             {
                                 readyHandler?.Invoke(this, e.Header.app_name);
                             }
