@@ -39,6 +39,8 @@ namespace EldaNix.Tests
             public readonly Dictionary<string, Delegate> Events = new Dictionary<string, Delegate>();
             public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
             public string Entered;
+            /// <summary>A log line at which the link is held a while, so the exchange answers what was sent before it.</summary>
+            public string HoldAt;
             public AgentState AgentState;
             public Engine() : base(typeof(IOperatorEngine)) { }
 
@@ -57,6 +59,10 @@ namespace EldaNix.Tests
                     Calls.Add(Tuple.Create(call.MethodName, call.Args));
                 switch (call.MethodName)
                 {
+                    case "WriteToLog":
+                        if (HoldAt != null && call.Args.OfType<string>().Any(a => a.Contains(HoldAt)))
+                            Thread.Sleep(200);
+                        break;
                     case "WriteFileToDisk":
                         Files[(string)call.Args[0]] = (string)call.Args[1];
                         result = true;
@@ -450,6 +456,8 @@ namespace EldaNix.Tests
             };
             picker.Start();
             int signIns = engine.Of("SignedOnState").Count();
+            // The exchange acknowledges the stop of the signed-in sessions before the restart closes them.
+            engine.HoldAt = "Stop()::Closing session SS_SBC_EXTENDED";
             var machine = new SettingsDocument(lib.SettingsDocumentName);
             machine["Devices"].Value = "<Devices><Device id=\"9999@127.0.0.1:" + port + "\" descr=\"\" /><Device id=\"1000@127.0.0.1:" + port + "\" descr=\"\" /></Devices>";
             lib.OnReceiveMachineSettings(machine);

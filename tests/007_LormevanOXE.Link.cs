@@ -64,6 +64,9 @@ namespace EldaNix.Tests
         /// </summary>
         internal static void EndMessageLoop(Abca abca)
         {
+            // Its timers go too: a reconnect from one would take the one native link over from a later test.
+            foreach (var timer in new[] { "heartbeatTimer", "monitorTimer" })
+                ((IDisposable)typeof(Abca).GetField(timer, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca)).Dispose();
             var window = (Control)typeof(Abca).GetField("messageBuffer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(abca);
             if (window.InvokeRequired)
                 window.Invoke(new Action(Application.ExitThread));

@@ -223,13 +223,15 @@ namespace Lormevan.OXE.Abca
                     Log("M_STOP_SESSION_ACK::" + e.Header.app_name.ToString());
                     switch (e.Header.app_name)
                     {
-                        case TSESSION_NAME.SS_SBC_EXTENDED:
+                        // The stop acknowledgement drives the actual close of the matching
+                        // session. Other session names are ignored, and so is the late
+                        // acknowledgement of a stop that Stop closed itself (es_undef): the session
+                        // may have been opened again since, e.g. by a restart on another device.
+                        case TSESSION_NAME.SS_SBC_EXTENDED when protocolState != SessionState.es_undef:
                             protocolState = SessionState.Closed;
-                            // The stop acknowledgement drives the actual close of the matching
-                            // session. Other session names are ignored.
                             CloseSession(TSESSION_NAME.SS_SBC_EXTENDED);
                             break;
-                        case TSESSION_NAME.SS_SBC_BLF:
+                        case TSESSION_NAME.SS_SBC_BLF when pendingState != SessionState.es_undef:
                             pendingState = SessionState.Closed;
                             CloseSession(TSESSION_NAME.SS_SBC_BLF);
                             break;
