@@ -250,18 +250,8 @@ namespace EldaNix.Tests
         // Clicks a button of the page and acts on the modal dialog it opens, which is then closed should it stay open.
         private static void ClickAndAct<T>(LdapSettingsControl page, string button, Action<T> act) where T : Form
         {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (dialog == null) return;
-                Application.Idle -= idle;
-                act(dialog);
-                if (dialog.Visible) dialog.Close();
-            };
-            Application.Idle += idle;
+            PersonalDirectoryTests.WhenShown(act);
             ((Button)page.Controls[button]).PerformClick();
-            Application.Idle -= idle;
         }
 
         [Fact]

@@ -79,7 +79,7 @@ namespace EldaNix.Tests
         }
 
         // Acts on the next modal dialog of type T once it shows, and closes it should it stay open.
-        private static void WhenShown<T>(Action<T> act) where T : Form
+        internal static void WhenShown<T>(Action<T> act) where T : Form
         {
             EventHandler idle = null;
             idle = (s, e) =>
