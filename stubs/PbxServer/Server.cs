@@ -1,7 +1,8 @@
 // Stand-in for the PBX that the operator console's feature (007 Lormevan.OXE) talks to through its link
 // library (stubs/abca). It speaks 007's own codec (Abca.AbcaMessage) in the frames the link library relays:
 // [length: int32 LE][T_MSG_API_HEADER: five int32 LE][payload]. It answers the sign-in sequence of both
-// sessions and the operator's requests, and pushes calls, queue entries, busy lamps and messages on commands.
+// sessions and the operator's requests, and pushes calls, queue entries, busy lamps and messages on commands
+// (a device's lamp only to the consoles that monitor it).
 // It hands out the exchange's files (MSG, EXT, GSVC, GUID, MESS, RDV) from a folder, in blocks, and opens the
 // windows those files define (EXT: the extensions; GUID, MESS, RDV: their windows) on the console.
 using System;
@@ -47,6 +48,7 @@ namespace PbxServer
             public readonly HashSet<TSESSION_NAME> Open = new HashSet<TSESSION_NAME>();
             public string Device = string.Empty;
             public bool Subscribed;
+            public readonly HashSet<string> Monitored = new HashSet<string>();
             public string DownloadName;
             public byte[] Download;
             public int Block;
@@ -358,6 +360,9 @@ namespace PbxServer
                     Monitor(link, m);
                     break;
                 case TABCA_MESSAGES.M_STOP_DEV_MONITOR:
+                    var stopped = Get(m, TABCA_ELEMENTS.E_DEV_ID_LIST);
+                    for (int i = 0; stopped != null && i < stopped[0]; i++)
+                        link.Monitored.Remove(Encoding.ASCII.GetString(stopped, 2 + i * stopped[1], stopped[1]));
                     Send(link, Blf, TABCA_MESSAGES.M_STOP_DEV_MONITOR_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0));
                     break;
                 case TABCA_MESSAGES.M_MSG_NOTIFY_EVT:
@@ -670,7 +675,7 @@ namespace PbxServer
             Send(link, Ext, TABCA_MESSAGES.M_DIR_QUERY_ACK, elements.ToArray());
         }
 
-        /// <summary>Busy lamp start or status request: one answer for each device, with its state.</summary>
+        /// <summary>Busy lamp start or status request: one answer for each device, with its state. A start monitors the devices.</summary>
         private void Monitor(Link link, AbcaMessage m)
         {
             var ack = m.MessageId == TABCA_MESSAGES.M_DEVICE_STATUS ? TABCA_MESSAGES.M_DEVICE_STATUS_ACK : TABCA_MESSAGES.M_START_DEV_MONITOR_ACK;
@@ -682,6 +687,8 @@ namespace PbxServer
                 for (int i = 0; i < count && 2 + (i + 1) * length <= ids.Length; i++)
                 {
                     string id = Encoding.ASCII.GetString(ids, 2 + i * length, length);
+                    if (ack == TABCA_MESSAGES.M_START_DEV_MONITOR_ACK)
+                        link.Monitored.Add(id);
                     // E_NEW_DEV_INFO: [len][id][type][status][network][node][crystal][coupler][term], read when over 16 bytes.
                     var info = new byte[Math.Max(17, length + 8)];
                     info[0] = (byte)length;
@@ -831,7 +838,8 @@ namespace PbxServer
                         if (args.Length < 2 || !states.ContainsKey(args[1]))
                             return "usage: lamp <device> idle|busy|ring|dnd|oos";
                         _lamps[args[0]] = states[args[1]];
-                        Push(Blf, TABCA_MESSAGES.M_DEVICE_MONITOR_EVT, Text(TABCA_ELEMENTS.E_DEV_ID, args[0]), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)states[args[1]]));
+                        foreach (var link in _links.Where(l => l.Subscribed && l.Open.Contains(Blf) && l.Monitored.Contains(args[0])))
+                            Send(link, Blf, TABCA_MESSAGES.M_DEVICE_MONITOR_EVT, Text(TABCA_ELEMENTS.E_DEV_ID, args[0]), Int(TABCA_ELEMENTS.E_DEV_STATUS, (int)states[args[1]]));
                         return args[0] + " " + args[1];
                     case "msg":
                         // A text mail opens the console's message window; the mini message fills in the text.
