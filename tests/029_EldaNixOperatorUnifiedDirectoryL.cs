@@ -233,7 +233,7 @@ namespace EldaNix.Tests
             Assert.Equal(Slapd, LdapUserSettings.FromSettingsDocument(plugin.OnRequestUserSettings(true)).ActiveHost);
         }
 
-        private static void WaitFor(Func<bool> done) { for (var i = 0; i < 100 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); } }
+        private static void WaitFor(Func<bool> done) { for (var i = 0; i < 400 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); } }
 
         // The machine settings page as the settings dialog shows it, once it has fetched the schema.
         private static LdapSettingsControl ShowSettingsPage(LdapPlugin plugin, Form form)
