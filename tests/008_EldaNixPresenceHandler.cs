@@ -365,6 +365,18 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void SavedSwitchTileIsMonitoredAgainAtTheNextStart()
+        {
+            var first = Start();
+            first.OnPCXExportDevices(new[] { Device("3101", "Lena") });
+            // The exchange answers the monitor request with the device's state, as a terminal.
+            Post("3101", TelStatus.Idle, DataStatus.None);
+
+            Start(first.OnRequestUserSettings(false));
+            Assert.Equal(new[] { "3101", "3101" }, _engine.Args("StartBLFMonitor").Select(x => ((StatusData[])x[0]).Single().Identifier));
+        }
+
+        [Fact]
         public void SettingsPageEditsAreSaved()
         {
             var plugin = Start();

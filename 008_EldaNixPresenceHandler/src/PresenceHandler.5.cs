@@ -41,6 +41,9 @@ namespace EldaNix.PresenceHandler
                 var menuItem = e.ClickedItem;
 
                 DebugOutput("mnuContextBLF_ItemClicked()::Menu is {0}", menuItem);
+                // Closed before the entry acts, as a menu is: a dialog the entry opens would
+                // otherwise keep it on screen (the menu closes itself only after the handler).
+                _mnuContextBlf.Close();
 
                 if (menuItem == _mnuCtxAddItem)
                 {
