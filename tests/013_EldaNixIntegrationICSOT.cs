@@ -286,6 +286,28 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AfterARestartedServerLogsInAgainMonitoredStatesArriveOnTheNewSession()
+        {
+            _ot.Factory.Api.StartDeviceStateMonitoring(new[] { "2002" }, null);
+            Assert.True(_ot.Telephonic.TryTake(out _, Wait));
+            _ot.Ready.Reset();
+            _ot.RestartServer();
+            Assert.True(_ot.Ready.Wait(TimeSpan.FromSeconds(30)));
+            // 007 starts monitoring again once the API is ready.
+            _ot.Factory.Api.StartDeviceStateMonitoring(new[] { "2002" }, null);
+            Assert.True(_ot.Telephonic.TryTake(out _, Wait));
+            while (_ot.Notified.TryTake(out _)) { }
+            var deadline = DateTime.Now + Wait;
+            while (!_ot.Server.Command("state asmith BUSY").StartsWith("1 ") && DateTime.Now < deadline)
+                Thread.Sleep(200);
+            Assert.True(_ot.Notified.TryTake(out var n, Wait));
+            Assert.Equal("2002", n.Presence.Identifier);
+            // Once: the new login does not add a second handler.
+            Assert.False(_ot.Notified.TryTake(out _, 1000));
+            _ot.Factory.Api.StopDeviceStateMonitoring(null);
+        }
+
+        [Fact]
         public void SettingsViewShowsSavesAndTestsTheAdminCredentials()
         {
             var presenter = _ot.Factory.SettingsPresenter;

@@ -75,6 +75,7 @@ namespace EldaNix.Integration.ICS.OT.Api
         {
             _locator = locator;
             _notifier = notifier;
+            _notifier.Notification += (sender, args) => HandleNotification(args);
             _contactProfile = contactProfile;
             _presence = presence;
         }
@@ -134,7 +135,6 @@ namespace EldaNix.Integration.ICS.OT.Api
         {
             _notifier.ApiSessionDetails = _apiSessionDetails;
             _notifier.Cookies = _cookies;
-            _notifier.Notification += (sender, args) => HandleNotification(args);
             _notifier.Init();
         }
 

@@ -65,6 +65,7 @@ namespace EldaNix.Integration.ICS.OT.Api.Notifier
         {
             var service = ApiSessionDetails?.services?.FirstOrDefault(x => x.serviceName == ServiceName);
             Url = service != null ? ApiSessionDetails.privateBaseUrl + service.relativeUrl : string.Empty;
+            lock (_subscriptionLock) _subscription = null;
         }
 
         public void Subscribe(IIcsSession session, ContactProfile.ContactProfile[] contactProfiles)
