@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -354,6 +355,23 @@ namespace EldaNix.Tests
             Assert.True(Pump(() => engine.Files.ContainsKey("CallHistory.txt")));
             var group = ((PhoneList)Control(LoadedFeatures.CallMonitoring)).ActiveGroup;
             Assert.Contains(group.Items, i => i.ToString().Contains("2001"));
+        }
+
+        /// <summary>A waiting caller is logged with no call-type image (-1); the call log paints its row.</summary>
+        [Fact]
+        public void PaintsAWaitingCallerInTheCallHistory()
+        {
+            SignOn();
+            server.Command("call 0622222222 1000");
+            var view = Control(LoadedFeatures.CallMonitoring).Controls.OfType<ListView>().Single();
+            ListViewItem row = null;
+            Assert.True(Pump(() => (row = view.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[1].Text == "0622222222")) != null));
+            // Painted as the list view does (a shown list repaints without end under Mono: the handler sets ForeColor).
+            using (var bitmap = new Bitmap(100, 20))
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                for (int c = 0; c < view.Columns.Count; c++)
+                    typeof(ListView).GetMethod("OnDrawSubItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] {
+                        new DrawListViewSubItemEventArgs(graphics, new Rectangle(0, 0, 100, 20), row, row.SubItems[c], row.Index, c, view.Columns[c], ListViewItemStates.Default) });
         }
 
         [Fact]

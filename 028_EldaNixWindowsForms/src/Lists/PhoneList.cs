@@ -128,6 +128,7 @@ namespace EldaNix.Windows.Forms.Lists
                 }
                 if (args.ColumnIndex == 0) // State
                 {
+                    if (args.Item.ImageIndex < 0) return; // -1: no image
                     var image = args.Item.ImageList.Images[args.Item.ImageIndex];
                     args.Graphics.DrawImage(image, new Rectangle(new Point(args.Bounds.Location.X + image.Width, args.Bounds.Location.Y + 3), image.Size));
                 }
