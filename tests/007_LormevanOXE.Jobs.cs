@@ -366,7 +366,7 @@ namespace EldaNix.Tests
             var view = Control(LoadedFeatures.CallMonitoring).Controls.OfType<ListView>().Single();
             ListViewItem row = null;
             Assert.True(Pump(() => (row = view.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems[1].Text == "0622222222")) != null));
-            // Painted as the list view does (a shown list repaints without end under Mono: the handler sets ForeColor).
+            // Each column painted as the list view paints it.
             using (var bitmap = new Bitmap(100, 20))
             using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
                 for (int c = 0; c < view.Columns.Count; c++)

@@ -140,7 +140,7 @@ namespace EldaNix.Windows.Forms.Lists
 
                         foreach (ListViewItem.ListViewSubItem item in args.Item.SubItems)
                         {
-                            item.ForeColor = color;
+                            if (item.ForeColor != color) item.ForeColor = color; // Mono repaints the list on every set
                         }
                         args.DrawText();
                     }
