@@ -360,9 +360,7 @@ namespace PbxServer
                     Monitor(link, m);
                     break;
                 case TABCA_MESSAGES.M_STOP_DEV_MONITOR:
-                    var stopped = Get(m, TABCA_ELEMENTS.E_DEV_ID_LIST);
-                    for (int i = 0; stopped != null && i < stopped[0]; i++)
-                        link.Monitored.Remove(Encoding.ASCII.GetString(stopped, 2 + i * stopped[1], stopped[1]));
+                    link.Monitored.ExceptWith(DeviceIds(Get(m, TABCA_ELEMENTS.E_DEV_ID_LIST)));
                     Send(link, Blf, TABCA_MESSAGES.M_STOP_DEV_MONITOR_ACK, Int(TABCA_ELEMENTS.E_CAUSE, 0));
                     break;
                 case TABCA_MESSAGES.M_MSG_NOTIFY_EVT:
@@ -683,10 +681,9 @@ namespace PbxServer
             var lines = Get(m, TABCA_ELEMENTS.E_NEW_LINE_NUM_LIST);
             if (ids != null && ids.Length >= 2)
             {
-                int count = ids[0], length = ids[1];
-                for (int i = 0; i < count && 2 + (i + 1) * length <= ids.Length; i++)
+                int count = ids[0], length = ids[1], i = 0;
+                foreach (var id in DeviceIds(ids))
                 {
-                    string id = Encoding.ASCII.GetString(ids, 2 + i * length, length);
                     if (ack == TABCA_MESSAGES.M_START_DEV_MONITOR_ACK)
                         link.Monitored.Add(id);
                     // E_NEW_DEV_INFO: [len][id][type][status][network][node][crystal][coupler][term], read when over 16 bytes.
@@ -695,7 +692,7 @@ namespace PbxServer
                     Encoding.ASCII.GetBytes(id, 0, length, info, 1);
                     info[length + 1] = (byte)T_DT_DEV_TYPE.E_DT_UA_MR2_2;
                     info[length + 2] = (byte)Lamp(id);
-                    Send(link, Blf, ack, Int(TABCA_ELEMENTS.E_CAUSE, 0), Int(TABCA_ELEMENTS.E_TOT_DEV_ITM, count), Int(TABCA_ELEMENTS.E_DEV_ITM, i + 1),
+                    Send(link, Blf, ack, Int(TABCA_ELEMENTS.E_CAUSE, 0), Int(TABCA_ELEMENTS.E_TOT_DEV_ITM, count), Int(TABCA_ELEMENTS.E_DEV_ITM, ++i),
                         Bytes(ack == TABCA_MESSAGES.M_DEVICE_STATUS_ACK ? TABCA_ELEMENTS.E_DEV_INFO : TABCA_ELEMENTS.E_NEW_DEV_INFO, info));
                 }
             }
@@ -713,6 +710,13 @@ namespace PbxServer
             }
             else
                 Send(link, Blf, ack, Int(TABCA_ELEMENTS.E_CAUSE, 0));
+        }
+
+        /// <summary>The ids of an E_DEV_ID_LIST: [count][length] and the ids of that length.</summary>
+        private static IEnumerable<string> DeviceIds(byte[] ids)
+        {
+            for (int i = 0; ids != null && ids.Length >= 2 && i < ids[0] && 2 + (i + 1) * ids[1] <= ids.Length; i++)
+                yield return Encoding.ASCII.GetString(ids, 2 + i * ids[1], ids[1]);
         }
 
         private T_DS_STATUS Lamp(string device)
