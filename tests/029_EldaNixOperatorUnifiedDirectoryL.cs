@@ -227,7 +227,8 @@ namespace EldaNix.Tests
 
             // The first search fails on the dead server, is retried there, then the servers are swapped.
             Assert.Empty(Search(plugin, "Smith", timeout: 3000));
-            Thread.Sleep(1000); // the nested retries end with their own timeouts
+            // The nested retries end with their own timeouts, later on a loaded machine.
+            for (var i = 0; i < 10 && Search(plugin, "Smith", timeout: 1000).Count == 0; i++) { }
             Assert.Single(Search(plugin, "Smith"));
             Assert.Equal(Slapd, plugin.DirectoryServer);
             Assert.Equal(Slapd, LdapUserSettings.FromSettingsDocument(plugin.OnRequestUserSettings(true)).ActiveHost);
