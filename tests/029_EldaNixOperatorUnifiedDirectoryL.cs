@@ -228,8 +228,9 @@ namespace EldaNix.Tests
             // The first search fails on the dead server, is retried there, then the servers are swapped.
             Assert.Empty(Search(plugin, "Smith", timeout: 3000));
             // The nested retries end with their own timeouts, later on a loaded machine.
-            for (var i = 0; i < 10 && Search(plugin, "Smith", timeout: 1000).Count == 0; i++) { }
-            Assert.Single(Search(plugin, "Smith"));
+            var found = Search(plugin, "Smith", timeout: 1000);
+            for (var i = 0; i < 10 && found.Count == 0; i++) found = Search(plugin, "Smith", timeout: 1000);
+            Assert.Single(found);
             Assert.Equal(Slapd, plugin.DirectoryServer);
             Assert.Equal(Slapd, LdapUserSettings.FromSettingsDocument(plugin.OnRequestUserSettings(true)).ActiveHost);
         }
