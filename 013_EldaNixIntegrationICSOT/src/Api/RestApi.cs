@@ -585,8 +585,6 @@ namespace EldaNix.Integration.ICS.OT.Api
         {
             try
             {
-                _locator.Init();
-
                 _locator.LocatorCompleted += (sender, args) =>
                 {
                     DebugOutput("LocatorCompleted:{0}", args.Success);
@@ -623,6 +621,9 @@ namespace EldaNix.Integration.ICS.OT.Api
                         ServerInfo.serverInfo.productVersion.minor ?? string.Empty);
                     DebugOutput("------------------------------");
                 };
+
+                // Started once its handlers are on: it raises its events on a pool thread.
+                _locator.Init();
             }
             catch (Exception ex)
             {
