@@ -174,8 +174,9 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                 ContactCardResources = crmContactCard,
 				SettingsResources = crmSettings,
                 ItemImages = itemImageList,
-				Settings = machineSettings,
-                UserSettings = userSettings
+                UserSettings = userSettings,
+                // Last: the setter starts the schema fetch on a pool thread, whose LdapHelper takes UserSettings.
+				Settings = machineSettings
             };
 
 			LdapUserSettingsControl userControl = new LdapUserSettingsControl()
