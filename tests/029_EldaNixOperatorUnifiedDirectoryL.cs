@@ -31,12 +31,13 @@ namespace EldaNix.Tests
         private const string Slapd = "127.0.0.1:3890";
         private const string JohnDn = "uid=jsmith,ou=People,dc=example,dc=com";
 
-        // The operator engine as 002's main window is to the plugin: it records the search types, answers the
-        // access codes, and gives defaults for the rest.
+        // The operator engine as 002's main window is to the plugin: it records the search types and the log lines,
+        // answers the access codes, and gives defaults for the rest.
         private class Engine : RealProxy
         {
             public readonly List<KeyValueItem> Registered = new List<KeyValueItem>();
             public readonly List<KeyValueItem> Removed = new List<KeyValueItem>();
+            public readonly List<string> Logged = new List<string>();
             public IAccessCodes AccessCodes;
 
             public Engine() : base(typeof(IOperatorEngine)) { }
@@ -49,6 +50,7 @@ namespace EldaNix.Tests
                 object ret = null;
                 if (call.MethodName == "RegisterSearchTypes") Registered.AddRange((KeyValueItem[])call.Args[0]);
                 if (call.MethodName == "RemoveSearchTypes") Removed.AddRange((KeyValueItem[])call.Args[0]);
+                if (call.MethodName == "WriteToLog") lock (Logged) Logged.Add(call.Args.OfType<string>().First());
                 if (call.MethodName == "get_AccessCodes") ret = AccessCodes;
                 var type = ((MethodInfo)call.MethodBase).ReturnType;
                 if (ret == null && type.IsValueType && type != typeof(void)) ret = Activator.CreateInstance(type);
@@ -222,14 +224,18 @@ namespace EldaNix.Tests
         public void FailsOverToTheSecondServer()
         {
             RequireSlapd();
-            var plugin = Start(new Engine(), new LdapSettings { LdapServer = "127.0.0.1:3899;" + Slapd, LdapBaseDn = "dc=example,dc=com" });
-            Thread.Sleep(500);
+            var engine = new Engine();
+            var plugin = Start(engine, new LdapSettings { LdapServer = "127.0.0.1:3899;" + Slapd, LdapBaseDn = "dc=example,dc=com" });
+            // The plugin's own bind to the dead server fails in the background; a search sent before then counts that
+            // failure as its own, one too many: the plugin gives up after the swap and suspends its searches.
+            WaitFor(() => { lock (engine.Logged) return engine.Logged.Any(l => l.Contains("[0x34]")); });
 
             // The first search fails on the dead server, is retried there, then the servers are swapped.
             Assert.Empty(Search(plugin, "Smith", timeout: 3000));
-            // The nested retries end with their own timeouts, later on a loaded machine.
+            // The nested retries end with their own timeouts, later on a loaded machine; the end of each releases the
+            // search then waiting at once, and that search's answer lands in the next one.
             var found = Search(plugin, "Smith", timeout: 1000);
-            for (var i = 0; i < 10 && found.Count == 0; i++) found = Search(plugin, "Smith", timeout: 1000);
+            for (var i = 0; i < 10 && found.Count != 1; i++) found = Search(plugin, "Smith", timeout: 1000);
             Assert.Single(found);
             Assert.Equal(Slapd, plugin.DirectoryServer);
             Assert.Equal(Slapd, LdapUserSettings.FromSettingsDocument(plugin.OnRequestUserSettings(true)).ActiveHost);
