@@ -484,8 +484,10 @@ namespace DevComponents.DotNetBar
         readonly ToolTip _tip = new ToolTip();
         BaseItem _hot, _pressed;
         [ThreadStatic] static Graphics _measure;
+        // Held with the graphics: a collected image would free the pixels it still draws on.
+        [ThreadStatic] static Bitmap _measureImage;
         /// <summary>A graphics object for measuring text outside painting (one per thread).</summary>
-        internal static Graphics MeasureGraphics => _measure ?? (_measure = Graphics.FromImage(new Bitmap(1, 1)));
+        internal static Graphics MeasureGraphics => _measure ?? (_measure = Graphics.FromImage(_measureImage = new Bitmap(1, 1)));
         internal event EventHandler ItemClick;
         internal bool ShowToolTips = true;
 
