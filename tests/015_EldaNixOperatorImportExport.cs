@@ -202,7 +202,7 @@ namespace EldaNix.Tests
                 }
             });
             importer.ShowImportDialog(new Point(10, 10));
-            await driver;
+            await driver.ConfigureAwait(false); // the test thread has a WinForms context that nothing pumps once ShowDialog is back
             importer.Dispose();
 
             Assert.Equal(@"PEER-PC\bob", listed);
