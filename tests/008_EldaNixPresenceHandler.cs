@@ -90,8 +90,8 @@ namespace EldaNix.Tests
             return doc;
         }
 
-        private static StatusBLFData Device(string id, string first, string tab = "", string tabTitle = "", int x = 10, int y = 10) =>
-            new StatusBLFData(id, new StatusInfo { DeviceType = StatusType.PCX })
+        private static StatusBLFData Device(string id, string first, string tab = "", string tabTitle = "", int x = 10, int y = 10, StatusType type = StatusType.PCX) =>
+            new StatusBLFData(id, new StatusInfo { DeviceType = type })
             {
                 Firstname = first, Lastname = "Doe", TabIdentifier = tab, TabTitle = tabTitle, Location = new Point(x, y)
             };
@@ -196,9 +196,9 @@ namespace EldaNix.Tests
         public void ProviderErrorClearsIconsOfSupportedDevices()
         {
             var plugin = Start();
-            plugin.OnPCXExportDevices(new[] { Device("2001", "Ann"), Device("2002", "Bob") });
+            plugin.OnPCXExportDevices(new[] { Device("2001", "Ann"), Device("2002", "Bob", type: StatusType.Softphone) });
             Post("2001", TelStatus.Busy, DataStatus.None);
-            Post("2002", TelStatus.Busy, DataStatus.None, StatusType.Softphone);
+            Post("2002", TelStatus.Busy, DataStatus.None);
 
             plugin.OnProviderCommError(ProviderType.OXE, false);
             Assert.NotNull(TileOf("2001").DeviceStatusLower);
@@ -253,7 +253,7 @@ namespace EldaNix.Tests
             int port;
             using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0))) port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
             var plugin = Start();
-            plugin.OnPCXExportDevices(new[] { Device("2001", "Ann") });
+            plugin.OnPCXExportDevices(new[] { Device("2001", "Ann", type: StatusType.User) });
             plugin.OnReceiveUserSettings(Settings(plugin, "MultiCast.Enabled", "True", "MultiCast.Port", port.ToString()));
 
             var tile = TileOf("2001");
@@ -365,15 +365,24 @@ namespace EldaNix.Tests
         }
 
         [Fact]
-        public void SavedSwitchTileIsMonitoredAgainAtTheNextStart()
+        public void SavedSwitchTileIsMonitoredAgainAtTheNextStartAndStoppedWhenRemoved()
         {
             var first = Start();
-            first.OnPCXExportDevices(new[] { Device("3101", "Lena") });
-            // The exchange answers the monitor request with the device's state, as a terminal.
+            first.OnPCXExportDevices(new[] { Device("3101", "Lena"), Device("3102", "Tom") });
+            // The providers' states carry their own types: the exchange's Terminal (007), the
+            // telephony server's _1_SEMANTIC (013).
             Post("3101", TelStatus.Idle, DataStatus.None);
+            Post("3102", TelStatus.Busy, DataStatus.None, StatusType._1_SEMANTIC);
 
             Start(first.OnRequestUserSettings(false));
-            Assert.Equal(new[] { "3101", "3101" }, _engine.Args("StartBLFMonitor").Select(x => ((StatusData[])x[0]).Single().Identifier));
+            var monitored = (StatusData[])_engine.Args("StartBLFMonitor").Last()[0];
+            Assert.Equal(new[] { "3101", "3102" }, monitored.Select(x => x.Identifier));
+            Assert.All(monitored, x => Assert.Equal(DeviceActions.StartMonitor, x.Action));
+
+            Post("3101", TelStatus.Busy, DataStatus.None);
+            WhenShown(f => f.Text == "Remove item", f => All(f).OfType<Button>().First(b => b.Text == "OK").PerformClick());
+            Click("Remove", TileOf("3101").ContextMenuStrip);
+            Assert.Equal("3101", ((StatusData[])_engine.Args("StopBLFMonitor").Single()[0]).Single().Identifier);
         }
 
         [Fact]

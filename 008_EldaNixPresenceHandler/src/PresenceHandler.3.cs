@@ -107,13 +107,14 @@ namespace EldaNix.PresenceHandler
                         foreach (var blfItem in matchingDevices)
                         {
                             // Only the first device with a matching identifier (case-insensitive)
-                            // on each tile gets the new status; the status object is shared, not
-                            // copied.
+                            // on each tile gets the new status, as a copy that keeps the device's
+                            // own type (the item dialog's or the saved one): the provider's type
+                            // (Terminal, _1_SEMANTIC) would end its monitoring as a switch device.
                             foreach (StatusData device in blfItem.Devices)
                             {
                                 if (device.Identifier.Equals(data.Identifier, StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    device.Status = data.Status;
+                                    device.Status = new StatusInfo(device.Status.DeviceType, data.Status.TelStatus, data.Status.DataStatus, data.Status.ForwardStatus, data.Status.CustomStatus, data.Status.Where) { CalendarStatus = data.Status.CalendarStatus };
                                     break;
                                 }
                             }

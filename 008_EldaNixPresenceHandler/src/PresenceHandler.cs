@@ -558,10 +558,9 @@ namespace EldaNix.PresenceHandler
                 // Items loaded here use absolute positions and monitoring is started in bulk
                 // afterwards, not per item.
                 AddBlfItem(item, false, true);
-                // Only switch devices need device monitoring: PCX, PVX and SpearFish, and Terminal,
-                // the type the exchange's state gives a device (and the tile saves); all are
-                // collected so monitoring starts in one call.
-                devices.AddRange(item.Devices.Where(x => x.Status.DeviceType == StatusType.PCX || x.Status.DeviceType == StatusType.PVX || x.Status.DeviceType == StatusType.SpearFish || x.Status.DeviceType == StatusType.Terminal));
+                // Only PCX, PVX and SpearFish devices need device monitoring; all are collected so
+                // monitoring starts in one call.
+                devices.AddRange(item.Devices.Where(x => x.Status.DeviceType == StatusType.PCX || x.Status.DeviceType == StatusType.PVX || x.Status.DeviceType == StatusType.SpearFish));
             }
 
             if (devices.Any())
