@@ -165,6 +165,11 @@ namespace EldaNix.Tests
             Assert.False(migrated.EnablePamTo);
             Assert.Equal("pres.local", migrated.PresenceServiceHost);
             Assert.Equal(LogLevels.High, migrated.LogLevel);
+
+            // Old application settings bring every saved search type into the user settings.
+            var app = new ApplicationSettings { DefaultSearchTypes = { new KeyValueItem("Name", WellKnownSearchType.Internal, true), new KeyValueItem("Phone", WellKnownSearchType.Internal, true) } };
+            var user = SettingsHelper.MigrateSettings(ApplicationSettings.FromSettingsDocument(SaveAndLoad(ApplicationSettings.CreateSettingsDocument(app))[0]));
+            Assert.Equal(new[] { "Name", "Phone" }, user.DefaultSearchTypes.Select(t => t.Text));
         }
     }
 }

@@ -126,7 +126,6 @@ namespace EldaNix.Branevo.Operator.Settings
 				//Since the searchtypes are not in sync with the plugins at this point
 				//we need to allow unknown types. Plugin sync will sync to the right type later on
 				items.Add(new KeyValueItem(sp[0], (isVisible ? WellKnownSearchType.Internal : 0), isVisible));
-				break;
 				
 			}
 			return items;
