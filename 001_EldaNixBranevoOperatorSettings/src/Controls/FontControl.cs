@@ -62,10 +62,11 @@ namespace EldaNix.Branevo.Operator.Settings.Controls
             InitializeComponent();
             // Font hides the base property. Setting it here runs ApplyFont before any combo items
             // exist, so no family or size is selected yet. PopulateFontNames re-runs SelectFont
-            // afterwards, but the size combo stays unselected until Font is set again.
+            // afterwards, and SelectFontSize runs once the sizes exist.
             Font = base.Font;
             PopulateFontNames();
             PopulateFontSizes();
+            SelectFontSize();
             TranslateUi();
         }
 
@@ -275,7 +276,15 @@ namespace EldaNix.Branevo.Operator.Settings.Controls
                         // The new font takes its whole-point size from the combo, so any user
                         // change turns a starting size like 8.25 into 8.
                         var fontSize = Convert.ToInt32(comboBoxFontSize.SelectedItem);
-                        return new Font(fontFamilyWrapper.Family, fontSize, GetFontStyle());
+                        try
+                        {
+                            return new Font(fontFamilyWrapper.Family, fontSize, GetFontStyle());
+                        }
+                        catch (ArgumentException)
+                        {
+                            // The family does not support the selected style.
+                            return null;
+                        }
                     }
                 }
             }
