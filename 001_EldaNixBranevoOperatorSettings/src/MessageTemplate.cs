@@ -35,11 +35,11 @@ namespace EldaNix.Branevo.Operator.Settings
         public override string ToString()
         {
             var sb = new System.Text.StringBuilder();
-            // Name, subject and body are inserted unescaped, so any XML markup inside them lands
-            // in the output as it stands.
-            sb.AppendFormat("<template name=\"{0}\" isDefault=\"{1}\">", Name, IsDefault);
-            sb.AppendFormat("<subject>{0}</subject>", Subject);
-            sb.AppendFormat("<body>{0}</body>", BodyForXml);
+            // Name, subject and body are XML-escaped, so any markup characters inside them are
+            // written as entities.
+            sb.AppendFormat("<template name=\"{0}\" isDefault=\"{1}\">", System.Security.SecurityElement.Escape(Name), IsDefault);
+            sb.AppendFormat("<subject>{0}</subject>", System.Security.SecurityElement.Escape(Subject));
+            sb.AppendFormat("<body>{0}</body>", System.Security.SecurityElement.Escape(BodyForXml));
             sb.Append("</template>");
             return sb.ToString();
         }
