@@ -171,5 +171,20 @@ namespace EldaNix.Tests
             var user = SettingsHelper.MigrateSettings(ApplicationSettings.FromSettingsDocument(SaveAndLoad(ApplicationSettings.CreateSettingsDocument(app))[0]));
             Assert.Equal(new[] { "Name", "Phone" }, user.DefaultSearchTypes.Select(t => t.Text));
         }
+
+        // Typed text with markup characters or a "]]>" is saved and read back as typed, and the
+        // other settings of the file with it.
+        [Fact]
+        public void TypedMarkupSurvivesSaveAndLoad()
+        {
+            var settings = new UserSettings { DefaultTemplate = "R&D ]]> <1>", SearchTimeout = 7 };
+            settings.MessageTemplates.Add(new MessageTemplate { Name = "R&D ]]> <1>", Subject = "\"A\" & B", Body = "x < y" });
+
+            var back = UserSettings.FromSettingsDocument(SaveAndLoad(UserSettings.CreateSettingsDocument(settings))[0]);
+            Assert.Equal("R&D ]]> <1>", back.DefaultTemplate);
+            Assert.Equal(7, back.SearchTimeout);
+            var template = back.MessageTemplates.Single();
+            Assert.Equal(new[] { "R&D ]]> <1>", "\"A\" & B", "x < y" }, new[] { template.Name, template.Subject, template.Body });
+        }
     }
 }

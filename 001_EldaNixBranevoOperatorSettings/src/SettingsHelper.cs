@@ -530,10 +530,10 @@ namespace EldaNix.Branevo.Operator.Settings
                     sb.AppendLine("<Element Name=\"" + se.Name.Trim('\r', '\n', ' ') + "\" v=\"" + se.Version.ToString() + "\">");
                 else
                     sb.AppendLine("<Element Name=\"" + se.Name.Trim('\r', '\n', ' ') + "\">");
-                // The value is wrapped in CDATA without escaping, so a value containing "]]>"
-                // would end the section early. Leading and trailing CR, LF and spaces are trimmed
+                // The value is wrapped in CDATA, and any "]]>" in it is split across two adjacent
+                // sections. Leading and trailing CR, LF and spaces are trimmed
                 // here, and again when read back.
-                sb.AppendLine("<![CDATA[" + se.Value.Trim('\r', '\n', ' ') + "]]>");
+                sb.AppendLine("<![CDATA[" + se.Value.Trim('\r', '\n', ' ').Replace("]]>", "]]]]><![CDATA[>") + "]]>");
                 sb.AppendLine("</Element>");
             }
             sb.AppendLine("</SettingsDocument>");
