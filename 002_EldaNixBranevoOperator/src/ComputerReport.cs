@@ -5,6 +5,7 @@ using System.Management;
 using System.IO;
 using System.Xml.XPath;
 using System.Diagnostics;
+using System.Security;
 
 namespace EldaNix.Branevo.Operator
 {
@@ -93,6 +94,8 @@ namespace EldaNix.Branevo.Operator
             // example, Win32_VideoController gives VideoController.
             xmlOut.Append("<" + clazzName.Trim() + ">");
 
+            try
+            {
             ManagementClass wmi = new ManagementClass(clazz);
             ManagementObjectCollection inst = wmi.GetInstances();
 
@@ -122,6 +125,12 @@ namespace EldaNix.Branevo.Operator
                         // ignored
                     }
                 }
+            }
+            }
+            catch
+            {
+                xmlData = readableData = string.Empty;
+                return false;
             }
 
             xmlOut.Append("</" + clazzName.Trim() + ">");
@@ -425,12 +434,12 @@ namespace EldaNix.Branevo.Operator
                         string outTextConsole = $"Process: {Environment.NewLine}";
                         outTextConsole += "-------------------------------------------" + Environment.NewLine;
 
-                        string outTextXML = $"<Process Name=\"{P.ProcessName}\">" + Environment.NewLine;
+                        string outTextXML = $"<Process Name=\"{SecurityElement.Escape(P.ProcessName)}\">" + Environment.NewLine;
                        
                         // MainModule throws for processes this account cannot inspect, such as
                         // system or other-session processes. Those are traced and skipped, so the
                         // list normally holds only accessible processes.
-                        outTextXML += $"<ModuleInfo Name=\"{P.MainModule.ModuleName}\" Version=\"{P.MainModule.FileVersionInfo.ProductVersion}\" Filename=\"{P.MainModule.FileName}\" />" + Environment.NewLine;
+                        outTextXML += $"<ModuleInfo Name=\"{SecurityElement.Escape(P.MainModule.ModuleName)}\" Version=\"{SecurityElement.Escape(P.MainModule.FileVersionInfo.ProductVersion)}\" Filename=\"{SecurityElement.Escape(P.MainModule.FileName)}\" />" + Environment.NewLine;
                        
                         outTextConsole += $"Module info: \r\n\t{P.MainModule.ModuleName}, {P.MainModule.FileVersionInfo.ProductVersion}, {P.MainModule.FileName}";
                         
