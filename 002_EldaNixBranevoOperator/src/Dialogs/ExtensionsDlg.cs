@@ -66,12 +66,14 @@ namespace EldaNix.Branevo.Operator.Dialogs
 				Color foreColor = profile.DialogForeColor;
 				Color backColor = profile.DialogBackColor;
 
+				PluginBase rowPlugin = e.Item.Tag as PluginBase;
+				bool rowDisabled = rowPlugin != null && rowPlugin.Disabled;
+
 				// A selected row is drawn with the two dialog colors swapped. The item's own
-				// colors are overwritten here, so the red used for a disabled extension is
-				// replaced when the row is painted.
+				// colors are overwritten here, except that a disabled extension keeps its red text.
 				if (e.Item.Selected)
 				{
-					e.Item.ForeColor = backColor;
+					e.Item.ForeColor = rowDisabled ? Color.Red : backColor;
 					e.Item.BackColor = foreColor;
 					using (SolidBrush brush = new SolidBrush(foreColor))
 					{
@@ -80,7 +82,7 @@ namespace EldaNix.Branevo.Operator.Dialogs
 				}
 				else
 				{
-					e.Item.ForeColor = foreColor;
+					e.Item.ForeColor = rowDisabled ? Color.Red : foreColor;
 					e.Item.BackColor = backColor;
 					using (SolidBrush brush = new SolidBrush(backColor))
 					{
