@@ -27,6 +27,14 @@ namespace EldaNix.Branevo.Operator.Dialogs
             {
                 return 1;
             }
+            if (item2.Tag is EldaNix.Operator.Interfaces.Features.IOperatorFeature && !(item1.Tag is EldaNix.Operator.Interfaces.Features.IOperatorFeature))
+            {
+                return 1;
+            }
+            if (item2.Tag is EldaNix.Operator.Interfaces.ThirdParty.IEldaNixPlugin && !(item1.Tag is EldaNix.Operator.Interfaces.ThirdParty.IEldaNixPlugin))
+            {
+                return -1;
+            }
             // All remaining pairs are ordered by their displayed text, compared with the current
             // culture's rules.
             return item1.Text.CompareTo(item2.Text);
