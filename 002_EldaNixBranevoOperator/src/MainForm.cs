@@ -217,7 +217,7 @@ namespace EldaNix.Branevo.Operator
             {
                 foreach (PopupAlertAction info1 in info.Actions)
                 {
-                    if (info1?.Callback == null) return;
+                    if (info1?.Callback == null) continue;
                     EldaNix.Windows.Forms.PopupAlertAction action = new EldaNix.Windows.Forms.PopupAlertAction(info1.Text, info1.Image, OnActionClickedHandler)
                     {
                         Tag = info1
