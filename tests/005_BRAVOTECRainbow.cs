@@ -207,7 +207,8 @@ namespace EldaNix.Tests
             Assert.True(plugin.SearchEnabled);
             Until(() => _engine.Posted("bob.smith@example.com").Any(), "no presence");
 
-            var bob = (UnifiedDirectoryDetails)plugin.Search(new UnifiedDirectorySearchQuery("smith") { Timeout = 5000 }).Single();
+            var first = plugin.Search(new UnifiedDirectorySearchQuery("smith") { Timeout = 5000 });
+            var bob = (UnifiedDirectoryDetails)first.Single();
             Assert.Equal(UnifiedDirectoryType.Rainbow, bob.Type);
             Assert.Equal("u2", bob.Identifiers[UnifiedDirectoryType.Rainbow]);
             Assert.Equal(DataStatus.Busy, bob.Presence.Status.DataStatus);
@@ -222,6 +223,8 @@ namespace EldaNix.Tests
             Assert.Empty(plugin.Search(new UnifiedDirectorySearchQuery("471")));
             Assert.Single(plugin.Search(new UnifiedDirectorySearchQuery("sal", UnifiedSearchType.Default, WellKnownSearchType.Tag1)));
             Assert.Equal(20, plugin.Search(new UnifiedDirectorySearchQuery("Many")).Count);
+            // Later searches leave an earlier caller's results as they were.
+            Assert.Same(bob, first.Single());
 
             // Combined fields and presence queries are not for Rainbow; nor is anything when left out of search.
             Assert.Empty(plugin.Search(new UnifiedDirectorySearchQuery(UnifiedSearchType.Default, new List<UnifiedDirectoryQueryInfo>

@@ -527,6 +527,7 @@ namespace BRAVOTEC.Rainbow
                     Status = new StatusInfo
                     {
                         DeviceType = StatusType.ThirdPartyWithPresence,
+                        TelStatus = ConvertPresence(args.Presence.PhonePresence),
                         DataStatus = ConvertPresence(args.Presence.PresenceLevel),
                         CalendarStatus = ConvertCalendarPresence(args.Presence.PresenceCalendar),
                         Where = ConvertPresenceDetails(args.Presence.PresenceDetails)
@@ -1016,7 +1017,7 @@ namespace BRAVOTEC.Rainbow
             // Clearing first means a response that arrives with no contacts, which does not
             // replace the field, is still reported as empty instead of returning the previous
             // search.
-            _searchResult.Clear();
+            _searchResult = new UnifiedDirectoryResult();
             if (_rainbowHandler.IsLoggedIn)
             {
                 if (!_userSettings.IncludeInSearch)
@@ -1113,6 +1114,7 @@ namespace BRAVOTEC.Rainbow
                             // A zero or negative query timeout falls back to 3000 ms, used both
                             // for the remote search and the local wait, and at most 20 results are
                             // requested.
+                            _searchTrigger.Reset();
                             _rainbowHandler.Search(searchType, searchFilter, value, 20, query.Timeout > 0 ? query.Timeout : 3000);
                             // Blocks the calling thread until the SearchResponse handler sets the
                             // trigger or the timeout expires; an empty response leaves the cleared
