@@ -162,7 +162,24 @@ namespace BRAVOTEC.Rainbow
         /// </returns>
         public SystemSettings Clone()
         {
-            return (SystemSettings)this.MemberwiseClone();
+            var clone = new SystemSettings();
+            clone.Systems.Clear();
+            clone.Systems.AddRange(Systems.Select(s => s == null ? null : new SystemInfo
+            {
+                Id = s.Id,
+                Host = s.Host,
+                ApplicationId = s.ApplicationId,
+                ApplicationKey = s.ApplicationKey,
+                Description = s.Description,
+                IsSystem = s.IsSystem
+            }));
+            var selectedIndex = Systems.IndexOf(SelectedSystem);
+            clone.SelectedSystem = selectedIndex >= 0 ? clone.Systems[selectedIndex] : SelectedSystem;
+            clone.ProxyUrl = ProxyUrl;
+            clone.ProxyUser = ProxyUser;
+            clone.ProxyPassword = ProxyPassword;
+            clone.AttributeMappings = AttributeMappings == null ? null : new Dictionary<WellKnownSearchType, string>(AttributeMappings);
+            return clone;
         }
 
         #endregion
