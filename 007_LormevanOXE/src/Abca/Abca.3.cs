@@ -28,7 +28,7 @@ namespace Lormevan.OXE.Abca
             bool result = InitAbca((int)messageBuffer.Handle);
             logger("Start()::InitAbca returned " + result);
 
-            if (!OpenSession(TSESSION_NAME.SS_SBC_EXTENDED, device, hosts))
+            if (!OpenSession(TSESSION_NAME.SS_SBC_EXTENDED, logFilePath, configPath))
             {
                 StopKeepAliveTimer();
                 StartReconnect();
@@ -98,7 +98,7 @@ namespace Lormevan.OXE.Abca
         public void Restart(String device, String hosts)
         {
             String mdevice = device;
-            String mhosts = hosts;
+            String mhosts = hosts.Replace(",", ";");
             logFilePath = mdevice;
             configPath = mhosts;
             Restart(true);
