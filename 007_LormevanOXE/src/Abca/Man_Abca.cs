@@ -336,6 +336,10 @@ namespace Lormevan.OXE.Abca
                     // Values are handled as raw bytes here. Strings are decoded with
                     // DefaultEncoding, and ints go through ConvertToInt32.
                     var data = (byte[])v.Data;
+                    if (data.Length == 0)
+                    {
+                        continue;
+                    }
 
                     switch (v.InfoElement)
                     {
