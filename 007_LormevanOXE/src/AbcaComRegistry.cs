@@ -325,9 +325,10 @@ internal abstract class AbcaComRegistry {
 			if (_key != null)
 			{
 				_key.SetValue(_valName, _valPrimaryAccess, RegistryValueKind.String);
-				// Writes Mode2, which LoadSettings reads back as Active, whatever L2Protocol holds
-				// in the settings.
-				_key.SetValue(_valL2Protocol, L2ProtocolCode.Mode2, RegistryValueKind.DWord);
+				// Mode2 is written only where no protocol is set yet; a code already there (the
+				// user's choice, which LoadSettings reads into L2Protocol) is kept as it is.
+				if (_key.GetValue(_valL2Protocol) == null)
+					_key.SetValue(_valL2Protocol, L2ProtocolCode.Mode2, RegistryValueKind.DWord);
 				_key.SetValue(_valSupport, 0, RegistryValueKind.DWord);
 			}
 
