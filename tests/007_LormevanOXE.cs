@@ -55,6 +55,17 @@ namespace EldaNix.Tests
             Assert.Equal(Abca.TABCA_MESSAGES.M_TEXT_OUTPUT, decoded.MessageId);
             Assert.Equal(7, Abca.BytesToInt((byte[])decoded.Elements.Single().Data));
         }
+
+        [Fact]
+        public void CallHistoryAtItsCapDropsTheOldestEntry()
+        {
+            var history = new Lormevan.OXE.CallHistory.CallHistoryEntries();
+            for (int i = 0; i <= 15000; i++)
+                history.Add(new Lormevan.OXE.CallHistory.CallHistoryEntry { Id = i.ToString() });
+            Assert.Equal(15000, history.Entries.Count);
+            Assert.Equal("1", history.Entries.First().Id);
+            Assert.Equal(new[] { "14999", "15000" }, history.Entries.Skip(14998).Select(e => e.Id));
+        }
     
 
         /// <summary>The engine's file store, holding one window definition file.</summary>

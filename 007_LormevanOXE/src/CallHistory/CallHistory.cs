@@ -133,12 +133,12 @@ namespace Lormevan.OXE.CallHistory
         
         public void Add(CallHistoryEntry entry)
         {
-            // At the cap, the last item in the list is dropped before the new one is appended, so
+            // At the cap, the first (oldest) item in the list is dropped before the new one is appended, so
             // Add never takes the count above 15000.
             bool flag = this.Entries.Count >= 15000;
             if (flag)
             {
-                this.Entries.RemoveAt(this.Entries.Count - 1);
+                this.Entries.RemoveAt(0);
             }
             this.Entries.Add(entry);
         }
