@@ -50,6 +50,7 @@ namespace Lormevan.OXE.Dialogs
 			this.caller = caller;
 			extension = string.Empty;
 			timeoutTimer = new Timer(40000.0);
+			timeoutTimer.SynchronizingObject = this;
 			timeoutTimer.Elapsed += timeoutTimer_Elapsed;
 			InitializeComponent();
 		}
@@ -161,11 +162,21 @@ namespace Lormevan.OXE.Dialogs
 			this.Close();
 		}
 
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			timeoutTimer.Stop();
+			base.OnFormClosed(e);
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
+			}
+			if (disposing)
+			{
+				timeoutTimer.Dispose();
 			}
 			base.Dispose(disposing);
 		}
