@@ -384,6 +384,10 @@ namespace EldaNix.Tests
             All(form).OfType<TextBox>().First(t => t.Visible).Text = "Thanks";
             All(form).OfType<Button>().First(b => b.Name == "buttonOk").PerformClick();
             Assert.True(ServerHas("mini message \"Thanks\""));
+            // A sent message clears the box and greys OK out; the next one typed sends again.
+            All(form).OfType<TextBox>().First(t => t.Visible).Text = "Bye";
+            All(form).OfType<Button>().First(b => b.Name == "buttonOk").PerformClick();
+            Assert.True(ServerHas("mini message \"Bye\""));
         }
 
         private static IEnumerable<Control> All(Control parent)

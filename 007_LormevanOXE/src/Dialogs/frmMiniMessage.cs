@@ -235,6 +235,14 @@ namespace Lormevan.OXE.Dialogs
             this.Close();
         }
 
+        private void txtMiniMessage_TextChanged(object sender, EventArgs e)
+        {
+            if (this.txtMiniMessage.Text.Length > 0)
+            {
+                this.buttonOk.Enabled = true;
+            }
+        }
+
         /// <summary>
         /// The timer starts only when the selected text contains "___". The blank entry and
         /// messages without a placeholder leave the selection as it is.
@@ -337,6 +345,7 @@ namespace Lormevan.OXE.Dialogs
             this.txtMiniMessage.Size = new System.Drawing.Size(444, 20);
             this.txtMiniMessage.TabIndex = 0;
             this.txtMiniMessage.WatermarkText = "Enter your message here";
+            this.txtMiniMessage.TextChanged += new EventHandler(txtMiniMessage_TextChanged);
 
             //
             // buttonOk Contrôle
