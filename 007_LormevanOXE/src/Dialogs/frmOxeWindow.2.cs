@@ -82,14 +82,14 @@ namespace Lormevan.OXE.Dialogs
                         {
                             // A control listed under SEND_ELT_ALWAYS that has no stored value is
                             // still sent, with a default ControlValue.
-                            result.Add(c, new ActionInformation.ControlValue());
+                            result[c] = new ActionInformation.ControlValue();
                         }
                     }
                     else
                     {
                         // With nothing stored for the window at all, every listed control gets a
                         // default ControlValue.
-                        result.Add(c, new ActionInformation.ControlValue());
+                        result[c] = new ActionInformation.ControlValue();
                     }
                 }
             }
