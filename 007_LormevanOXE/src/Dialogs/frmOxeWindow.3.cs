@@ -370,7 +370,10 @@ namespace Lormevan.OXE.Dialogs
                             // Assigning Text raises TextChanged again inside this handler. On that
                             // pass the text is in range, so it is stored without a further change,
                             // and the outer call then stores the same text.
-                            if (val < txt.MinValue) txt.Text = txt.MinValue.ToString();
+                            // While the user types, a value shorter than the minimum is kept so that it can still grow into range.
+                            if (val < txt.MinValue && (!txt.Focused || txt.Text.Length >= txt.MinValue.ToString().Length)) txt.Text = txt.MinValue.ToString();
+                            // Until then the minimum is what gets sent, as it was before.
+                            else if (val < txt.MinValue) { StoreActionStringValue(window_id, control_id, txt.MinValue.ToString()); break; }
                             else if (val > txt.MaxValue) txt.Text = txt.MaxValue.ToString();
                         }
 
