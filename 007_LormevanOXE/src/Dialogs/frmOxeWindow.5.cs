@@ -1018,11 +1018,11 @@ namespace Lormevan.OXE.Dialogs
 						' ',
 						'|'
 					}, StringSplitOptions.RemoveEmptyEntries);
-                    // With fewer than four tokens the constructor returns before assigning
-                    // anything. The values array is then left unassigned rather than set to an
-                    // empty array, and the action type keeps its default enum value.
-                    if (array.Length < 4)
+                    // With fewer than two tokens there is no action type. The values array is
+                    // then set to an empty array, and the action type keeps its default enum value.
+                    if (array.Length < 2)
                     {
+                        this.actionValues = new int[0];
                         return;
                     }
                     // The first token is skipped and the second becomes the action type, so the
@@ -1255,7 +1255,7 @@ namespace Lormevan.OXE.Dialogs
                         // The path is the two shorts joined by a dot. For example, 12 and 3 give
                         // "12.3".
                         this.numberPath = string.Format("{0}.{1}", element.ShortValues[3], element.ShortValues[4]);
-                        this.SetNodeProperties(element.ShortValues[3]);
+                        this.SetNodeProperties(element.ShortValues[5]);
                     }
                 }
                 else if (length == 5)
