@@ -143,10 +143,10 @@ namespace Lormevan.OXE.Dialogs
                                             if (control.ControlProps.CtrlLabelProperties.TextUnderlined)
                                                 resFs |= FontStyle.Underline;
 
-                                            // This Font constructor keeps the family and size of
-                                            // the label's current font and only swaps the style
-                                            // flags.
-                                            refLabel.Font = new Font(refLabel.Font, resFs);
+                                            // The new Font keeps the family of the label's current
+                                            // font, applies the size step to its size and sets the
+                                            // style flags.
+                                            refLabel.Font = new Font(refLabel.Font.FontFamily, refLabel.Font.Size + fontSizeModifier, resFs);
                                         }
 
                                         // Any alignment value not listed here leaves the label's
@@ -662,7 +662,7 @@ namespace Lormevan.OXE.Dialogs
 
                                                             if (eltCount == 4)
                                                             {
-                                                                refTextKey = string.Format("{0}.{1}", e.Elts[i].ShortValues[1], e.Elts[i].ShortValues[2]);
+                                                                refTextKey = string.Format("{0}.{1}", e.Elts[i].ShortValues[2], e.Elts[i].ShortValues[3]);
 
                                                                 if (this.oxeTextTable.ContainsKey(refTextKey))
                                                                     refText = this.oxeTextTable[refTextKey];
