@@ -241,22 +241,30 @@ namespace Lormevan.OXE
                 LogInfo("StartOpenTouchIntegration()");
 
                 var factory = icsFactory;
-                // Handlers are attached only on the first start, while the state is uninitialized
-                // or no factory is held; later starts only re-run Init with true, so the same
-                // handler is never subscribed twice and events are not delivered twice.
+                // Handlers are attached while the state is uninitialized or no factory is held,
+                // after removing any earlier subscription; later starts only re-run Init with true,
+                // so the same handler is never subscribed twice and events are not delivered twice.
                 if (apiState == DisplayMode.Uninitialized || factory == null)
                 {
                     // only create our factory once...
                     icsFactory = IcsFactory.Instance;
                     icsFactory.Init(false, new IcsFallbackLogger(), machineSettings.OpenTouchSettings);
+                    icsFactory.ApiReady -= OnOpenTouchApiReady2;
                     icsFactory.ApiReady += OnOpenTouchApiReady2;
+                    icsFactory.ApiShutdown -= OnOpenTouchApiShutdown2;
                     icsFactory.ApiShutdown += OnOpenTouchApiShutdown2;
+                    icsFactory.InitializationError -= OnOpenTouchInitializationError2;
                     icsFactory.InitializationError += OnOpenTouchInitializationError2;
 
+                    icsFactory.RichPresenceReceived -= OnRichPresenceComplete;
                     icsFactory.RichPresenceReceived += OnRichPresenceComplete;
+                    icsFactory.TelephonicPresenceReceived -= OnTelephonicPresenceComplete;
                     icsFactory.TelephonicPresenceReceived += OnTelephonicPresenceComplete;
+                    icsFactory.NotificationReceived -= OnOpenTouchNotification2;
                     icsFactory.NotificationReceived += OnOpenTouchNotification2;
+                    icsFactory.RichPresenceLoginFailed -= OnOpenTouchRichPresenceLoginFailed2;
                     icsFactory.RichPresenceLoginFailed += OnOpenTouchRichPresenceLoginFailed2;
+                    icsFactory.ConversationUsersReceived -= OnOpenTouchConversationUsers2;
                     icsFactory.ConversationUsersReceived += OnOpenTouchConversationUsers2;
                     // The method returns here without the second Init; the state becomes Ready,
                     // Stopped or stays Initializing depending on which factory event fires next.
