@@ -661,5 +661,18 @@ namespace EldaNix.Tests
                 }
             }
         }
+
+        /// <summary>A '+' number of another country loses the trunk zero written after its two-digit country code.</summary>
+        [Fact]
+        public void ForeignNumbersLoseTheTrunkZeroAfterTheCountryCode()
+        {
+            Assert.True(lib.GetSettingsControls(out var pages));
+            var system = pages.Select(p => p.Control).OfType<OXESystemSettings>().Single();
+            system.Settings.CountryCode = "33";
+            system.Settings.InternationalCode = "00";
+            lib.OnSettingsControlsChanged(pages);
+            Assert.Equal("006491234567", lib.FormatPhoneNumber("+64 (0)9 123 4567"));
+            Assert.Equal("00861012345678", lib.FormatPhoneNumber("+86 (0)10 1234 5678"));
+        }
     }
 }

@@ -108,8 +108,7 @@ namespace Lormevan.OXE
                     }
                     break;
                 case '6':
-                    if (phoneNumber.StartsWith("60") || phoneNumber.StartsWith("64") ||
-                        phoneNumber.StartsWith("67") || phoneNumber.StartsWith("68") ||
+                    if (phoneNumber.StartsWith("67") || phoneNumber.StartsWith("68") ||
                         phoneNumber.StartsWith("69"))
                     {
                         if (phoneNumber[3] == at)
@@ -123,7 +122,7 @@ namespace Lormevan.OXE
                     break;
                 case '8':
                     if (phoneNumber.StartsWith("80") || phoneNumber.StartsWith("85") ||
-                        phoneNumber.StartsWith("86") || phoneNumber.StartsWith("87") ||
+                        phoneNumber.StartsWith("87") ||
                         phoneNumber.StartsWith("88"))
                     {
                         if (phoneNumber[3] == at)
@@ -455,25 +454,31 @@ namespace Lormevan.OXE
         private void OnApplicationClosing(object sender, FormClosingEventArgs e)
         {
             LogInfo("operatorEngine_OnApplicationClosing()::Reason:{0}", e.CloseReason);
-            // OpenTouch integration is shut down on every close attempt, even one the user then
-            // cancels below.
-            ShutdownOpenTouchIntegration();
-            if (abcaClient == null) return;
-            // Only user or application-initiated closes ask for confirmation. Windows shutdown and
-            // similar reasons close without a prompt.
-            if (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.ApplicationExitCall)
+            // OpenTouch integration is shut down when the close goes ahead, but not when it is
+            // cancelled below.
+            try
             {
-                return;
+                if (abcaClient == null) return;
+                // Only user or application-initiated closes ask for confirmation. Windows shutdown and
+                // similar reasons close without a prompt.
+                if (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.ApplicationExitCall)
+                {
+                    return;
+                }
+                if (HasPendingCalls())
+                {
+                    string caption = resources2.GetString("AppClosing.MsgBox.Caption");
+                    string msg = resources2.GetString("AppClosing.MsgBox.Message");
+                    // Any answer other than an explicit No lets the close continue. The default button
+                    // is No, so pressing Enter cancels.
+                    if (MsgBox.Show(msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No) return;
+                    LogInfo("operatorEngine_OnApplicationClosing()::Cancelled by user...", e.CloseReason);
+                    e.Cancel = true;
+                }
             }
-            if (HasPendingCalls())
+            finally
             {
-                string caption = resources2.GetString("AppClosing.MsgBox.Caption");
-                string msg = resources2.GetString("AppClosing.MsgBox.Message");
-                // Any answer other than an explicit No lets the close continue. The default button
-                // is No, so pressing Enter cancels.
-                if (MsgBox.Show(msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != DialogResult.No) return;
-                LogInfo("operatorEngine_OnApplicationClosing()::Cancelled by user...", e.CloseReason);
-                e.Cancel = true;
+                if (!e.Cancel) ShutdownOpenTouchIntegration();
             }
         }
         private void HandlePluginsLoadComplete(object sender, EventArgs e)
