@@ -52,7 +52,7 @@ namespace Lormevan.OXE
             // These actions are registered with no key bound.
             userSettings.KeyboardShortCuts.Add(new ShortcutAction(Keys.None, "a0d7dd18-1d82-4760-b81e-cc0a2fa22aad", false, string.Empty, string.Empty));
             userSettings.KeyboardShortCuts.Add(new ShortcutAction(Keys.None, "a0d7dd18-1d82-4760-b81e-cc0a2fa22aae", false, string.Empty, string.Empty));
-            userSettings.KeyboardShortCuts.Add(new ShortcutAction(Keys.F9, "a0d7dd18-1d82-4760-b81e-cc0a2fa22aaf", false, string.Empty, string.Empty));
+            userSettings.KeyboardShortCuts.Add(new ShortcutAction(Keys.None, "a0d7dd18-1d82-4760-b81e-cc0a2fa22aaf", false, string.Empty, string.Empty));
 
             // With the operator keyboard present, only the entries above are registered. The
             // entries below are added only when it is absent.
