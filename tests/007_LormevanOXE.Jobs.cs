@@ -674,5 +674,21 @@ namespace EldaNix.Tests
             Assert.Equal("006491234567", lib.FormatPhoneNumber("+64 (0)9 123 4567"));
             Assert.Equal("00861012345678", lib.FormatPhoneNumber("+86 (0)10 1234 5678"));
         }
+
+        /// <summary>With the user's own soft key order, functions it does not list (it holds 133 of them) still show.</summary>
+        [Fact]
+        public void CustomSoftKeyOrderShowsUnlistedFunctions()
+        {
+            var listed = Enum.GetValues(typeof(Abca.T_SBC_FI_FUNCTION)).Cast<Abca.T_SBC_FI_FUNCTION>()
+                .Where(f => f != Abca.T_SBC_FI_FUNCTION.E_FI_NOT_DEFINED && f != Abca.T_SBC_FI_FUNCTION.E_FI_CALLBACK).Take(133);
+            var user = new SettingsDocument(lib.SettingsDocumentName);
+            user["OptDefaultSKeys"].Value = "False";
+            user["SKeys"].Value = "<skeys>" + string.Concat(listed.Select(f => "<skey value=\"" + f + "\" />")) + "</skeys>";
+            lib.OnReceiveUserSettings(user);
+            SignOn();
+            Answer("2001");
+            SoftKey("Callback").PerformClick();
+            Assert.True(ServerHas("last function E_FI_CALLBACK"));
+        }
     }
 }

@@ -422,12 +422,17 @@ namespace Lormevan.OXE
                     }
 
                     // Custom order: the user's stored position is the sort key; a function missing
-                    // from SKeys throws here, and two functions sharing a position keep only the
-                    // first.
-                    if (!sortedKeys.ContainsKey(userSettings.SKeys[function]))
+                    // from SKeys is placed after the stored ones, and two functions sharing a
+                    // position keep only the first.
+                    if (!userSettings.SKeys.TryGetValue(function, out var savedPosition))
+                    {
+                        savedPosition = userSettings.SKeys.Values.Max() + 1 + index;
+                    }
+
+                    if (!sortedKeys.ContainsKey(savedPosition))
                     {
                         LogVerbose("HandleMenuDisplay: Sorting {0}function {1}", isFake ? "fake " : string.Empty, function);
-                        sortedKeys.Add(userSettings.SKeys[function], new SKeyInfo
+                        sortedKeys.Add(savedPosition, new SKeyInfo
                         {
                             KeyFunction = function,
                             IsFake      = isFake
