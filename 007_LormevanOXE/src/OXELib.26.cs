@@ -134,8 +134,8 @@ namespace Lormevan.OXE
                     ImageIndex = imageIndex,
                     Date = item.TimeStamp,
                     CallType = item.CallType,
-                    Name = name.Trim(),
-                    Number = number.Trim(),
+                    Name = (name ?? string.Empty).Trim(),
+                    Number = (number ?? string.Empty).Trim(),
                     Entity = item.Entity.Trim(),
                     Tag = item
                 };
@@ -258,9 +258,8 @@ namespace Lormevan.OXE
                     return null;
                 }
 
-                // Splitting on both CR and LF without removing empty entries turns every CRLF into
-                // an empty line between entries.
-                return fileContents.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.None);
+                // CRLF, CR and LF each end one line; empty entries are kept as they appear.
+                return fileContents.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
             }
             catch
             {
@@ -633,8 +632,7 @@ namespace Lormevan.OXE
             if (info.Cause == Abca.Abca.T_C_CAUSE.E_C_NORMAL)
             {
                 // The start response only opens a download when the switch reports at least one
-                // block; a zero-block response falls through to the data branch, which does
-                // nothing while no progress bar exists.
+                // block; a zero-block response moves straight on to the next queued file.
                 if (info.Msg == Abca.Abca.TABCA_MESSAGES.M_DOWNLOAD_START_ACK && info.TotalBlocks > 0)
                 {
                     // We got data so start downloading...
@@ -654,6 +652,12 @@ namespace Lormevan.OXE
                 }
                 else
                 {
+                    if (info.Msg == Abca.Abca.TABCA_MESSAGES.M_DOWNLOAD_START_ACK)
+                    {
+                        ProcessDownloadQueue();
+                        return;
+                    }
+
                     #region Download blocks of data...
 
                     // A null progress bar means no download is running, so late or stray data
