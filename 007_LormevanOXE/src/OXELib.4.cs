@@ -183,7 +183,7 @@ namespace Lormevan.OXE
         private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage e, bool isFakeCall, NumberLookupInfo lookupResult)
         {
             // Always updates with no business marking and no tint image.
-            return UpdateCallWindow(ref e, isFakeCall, false, (NumberLookupInfo)null, (Image)null);
+            return UpdateCallWindow(ref e, isFakeCall, false, lookupResult, (Image)null);
         }
 
         /// <summary>
