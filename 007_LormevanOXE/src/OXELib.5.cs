@@ -277,7 +277,7 @@ namespace Lormevan.OXE
                 if (((int)message.Cause >= 24 && (int)message.Cause <= 26)
                     || message.Cause == Abca.Abca.T_C_CAUSE.E_C_CH_INACCESS_STN
                     || message.Cause == Abca.Abca.T_C_CAUSE.E_C_CH_CALL_REJECTED)
-                    return FindImage("CallWindow.State.CircleRed", style);
+                    return FindImage("CallWindow.Shape.CircleRed", style);
 
                 return FindImage("CallWindow.Shape.TriangleRed", style);
             }
