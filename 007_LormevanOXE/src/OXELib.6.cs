@@ -514,8 +514,8 @@ namespace Lormevan.OXE
 
             if (!string.IsNullOrEmpty(e.CalledDevice))
             {
-                if (!e.CalledDevice.Contains(e.CalledUsername) ||
-                    string.IsNullOrEmpty(e.CalledUsername))
+                if (string.IsNullOrEmpty(e.CalledUsername) ||
+                    !e.CalledDevice.Contains(e.CalledUsername))
                 {
                     // The separating blank is added only when something was already written.
                     name.AppendFormat("{0}{1}", (name.Length == 0) ? string.Empty : " ", e.CalledDevice);
