@@ -788,8 +788,7 @@ namespace Lormevan.OXE
             {
                 // A NORMAL reply carrying entries asks for the next page with the same transaction
                 // and directory ids; an empty NORMAL reply ends the search as if it were the last
-                // page, but without converting entries, so directoryResult keeps its earlier
-                // value.
+                // page, converting the entries gathered so far.
                 if (e.Directory.Count > 0)
                 {
                     directory.Directory.AddRange(e.Directory);
@@ -798,6 +797,8 @@ namespace Lormevan.OXE
                 }
                 else
                 {
+                    directoryResult = ToUnifiedDirectoryResult2(directory.Directory);
+                    directory = new Abca.Abca.TABCA_DIRECTORY();
                     abcaClient.SendAbcaAlarm(Abca.Abca.T_AT_ALARM_TYPE.E_AT_DIRECTORY, Abca.Abca.T_ET_EVENT_TYPE.E_ET_CLOSE_ABORT);
                     directoryDone.Set();
                 }
