@@ -103,7 +103,7 @@ namespace Lormevan.OXE.Objects
                     builder.AppendFormat("{0}={1}", tuple.Item1, tuple.Item2);
                     first = true;
                 }
-                else if (!string.IsNullOrEmpty(tuple.Item2))
+                else if (!string.IsNullOrEmpty(tuple.Item2) || AllowEmptyArgument)
                 {
                     builder.Append(tuple.Item2);
                     first = true;
