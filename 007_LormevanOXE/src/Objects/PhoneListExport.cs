@@ -67,10 +67,17 @@ namespace Lormevan.OXE.Objects
 
         public string ToCsv()
         {
-            // Fields are written without quoting, so a comma in a name or entity moves the later
-            // columns; the date uses the current culture's format.
+            // A name or entity holding a comma, quote or line break is written in quotes;
+            // the date uses the current culture's format.
             return String.Format("{1}{0}{2}{0}{3}{0}{4}{0}{5}{6}"
-                , Wrap, CallType, Number, Name, Entity, TimeStamp, Environment.NewLine);
+                , Wrap, CallType, Number, Quote(Name), Quote(Entity), TimeStamp, Environment.NewLine);
+        }
+
+        private static string Quote(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
