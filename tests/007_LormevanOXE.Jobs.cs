@@ -623,8 +623,8 @@ namespace EldaNix.Tests
                 lib.OnReceiveUserSettings(user);
                 SignOn();
                 Answer("0301234567");
-                // The caller's number first (the settings name no key for it here), then the name and entity.
-                Assert.True(Pump(() => System.IO.File.Exists(dir + "/args") && System.IO.File.ReadAllText(dir + "/args").StartsWith("0301234567,")));
+                // The caller's number first, under the default key (the settings name none here), then the name and entity.
+                Assert.True(Pump(() => System.IO.File.Exists(dir + "/args") && System.IO.File.ReadAllText(dir + "/args").StartsWith("number=0301234567,")));
             }
             finally
             {

@@ -367,14 +367,13 @@ namespace Lormevan.OXE
                 uSettings.OptAutoSignOnOnError = Convert.ToBoolean(doc["OptAutoSignOnOnError"].Value);
             }
 
-            // Unlike the defaults set in the constructor, a missing argument name or number here
-            // becomes an empty string, so a document without these keys replaces the "number" and
-            // "name" defaults.
+            // A missing argument name or number keeps the constructor's "number" and "name"
+            // defaults; the other strings here become empty when missing.
             uSettings.CallWaitingMedia = doc["CallWaitingMedia"]?.Value ?? string.Empty;
 
             uSettings.AppLaunchPath = doc["AppLaunchPath"]?.Value ?? string.Empty;
-            uSettings.AppLaunchArgNumber = doc["AppLaunchArgNumber"]?.Value ?? string.Empty;
-            uSettings.AppLaunchArgName = doc["AppLaunchArgName"]?.Value ?? string.Empty;
+            uSettings.AppLaunchArgNumber = doc.Contains("AppLaunchArgNumber") ? doc["AppLaunchArgNumber"].Value ?? string.Empty : uSettings.AppLaunchArgNumber;
+            uSettings.AppLaunchArgName = doc.Contains("AppLaunchArgName") ? doc["AppLaunchArgName"].Value ?? string.Empty : uSettings.AppLaunchArgName;
             uSettings.AppLaunchArgEntity = doc["AppLaunchArgEntity"]?.Value ?? string.Empty;
 
             if (!string.IsNullOrEmpty(doc["AppLaunchArgumentDelimiter"].Value))
