@@ -100,6 +100,10 @@ namespace EldaNix.PresenceHandler.Controls
 				{
 					((CheckBoxX)ctrl).AutoCheck = false;
 				}
+				else if (ctrl is System.Windows.Forms.CheckBox)
+				{
+					((System.Windows.Forms.CheckBox)ctrl).AutoCheck = false;
+				}
 				else if (ctrl is MaskedTextBoxAdv)
 				{
 					((MaskedTextBoxAdv)ctrl).ReadOnly = true;
