@@ -735,7 +735,10 @@ namespace EldaNix.PresenceHandler
                                         case ".jpeg":
                                         case ".bmp":
                                         case ".gif":
-                                            return Image.FromStream(stream);
+                                            var memory = new MemoryStream();
+                                            stream.CopyTo(memory);
+                                            memory.Position = 0;
+                                            return Image.FromStream(memory);
                                     }
                                 }
                             }
