@@ -161,7 +161,7 @@ namespace EldaNix.Common {
             string workingData = formatString.Replace("*", "");
 
             if (workingData.Contains(PhoneFormatCountryCode)) {
-                workingData = workingData.Replace(PhoneFormatCountryCode, (prependPlus ? "+" + countryCode : countryCode));
+                workingData = workingData.Replace(PhoneFormatCountryCode, ((prependPlus && (countryCode.Length > 0)) ? "+" + countryCode : countryCode));
             }
             if (workingData.Contains(PhoneFormatAreaCode1)) {
                 workingData = workingData.Replace(PhoneFormatAreaCode1, a1);
