@@ -14,7 +14,7 @@ namespace EldaNix.Cryptography {
             string hash = "";
             MD5 md5Hash = MD5.Create();
             // Convert the input string to a byte array and compute the hash. 
-            byte[] data = new ASCIIEncoding().GetBytes(strData);
+            byte[] data = new UTF8Encoding().GetBytes(strData);
             byte[] dataMd5 = md5Hash.ComputeHash(data);
 
                 foreach (byte actByte in dataMd5) {
