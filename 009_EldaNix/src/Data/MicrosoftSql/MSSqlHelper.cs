@@ -939,6 +939,11 @@ namespace EldaNix.Data.MicrosoftSql
             if (sql.StartsWith("insert into"))
             {
                 int pos = sql.IndexOf("(", StringComparison.Ordinal);
+                int valuesPos = sql.IndexOf(" values", 11, StringComparison.Ordinal);
+                if (valuesPos > 0 && (pos < 0 || valuesPos < pos))
+                {
+                    pos = valuesPos;
+                }
                 if (pos > 0)
                 {
                     // Example: "INSERT INTO Users (Name) VALUES ('a')" has its first "(" at 18, so
@@ -990,7 +995,7 @@ namespace EldaNix.Data.MicrosoftSql
                                 pos2 = sql.IndexOf("]", pos, StringComparison.Ordinal);
                                 if (pos2 > pos)
                                 {
-                                    return sql.Substring(pos, pos2 - pos).Trim(' ', ';');
+                                    return sql.Substring(pos + 1, pos2 - pos - 1).Trim(' ', ';');
                                 }
                             }
                         }
