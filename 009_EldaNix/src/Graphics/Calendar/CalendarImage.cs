@@ -402,15 +402,7 @@ namespace EldaNix.Graphics.Calendar
 
 					if (calendarItems[indx].DrawText && calendarItems[indx].Text.Length > 0)
 					{
-						Size strSize = TextRenderer.MeasureText(calendarItems[indx].Text, textFont);
-						float xdiff = 0;
-
-						if (strSize.Width > calendarItems[indx].Rects[pos].Width)
-						{
-							xdiff = (strSize.Width - calendarItems[indx].Rects[pos].Width) + 1;
-						}
-
-						RectangleF text = new RectangleF(calendarItems[indx].Rects[pos].Left, calendarItems[indx].Rects[pos].Top, calendarItems[indx].Rects[pos].Width - xdiff, Math.Min(calendarItems[indx].Rects[pos].Height, isize.Height));
+						RectangleF text = new RectangleF(calendarItems[indx].Rects[pos].Left, calendarItems[indx].Rects[pos].Top, calendarItems[indx].Rects[pos].Width, Math.Min(calendarItems[indx].Rects[pos].Height, isize.Height));
 
 						using (SolidBrush fontBrush = new SolidBrush(fontColor))
 						{
