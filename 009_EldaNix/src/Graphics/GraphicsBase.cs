@@ -287,7 +287,10 @@ namespace EldaNix.Graphics
       {
         ms = new MemoryStream(sourceImage);
         img = Image.FromStream(ms);
-        return ResizeImage(img, newWidth, newHeight, backgroundColor, shrinkOnly);
+        Image result = ResizeImage(img, newWidth, newHeight, backgroundColor, shrinkOnly);
+        if (result == img)
+          result = new Bitmap(img);
+        return result;
 
       }
       catch { return null; }
@@ -343,9 +346,9 @@ namespace EldaNix.Graphics
       float nScale = 0;
       if (shrinkOnly)
       {
-        // With shrinkOnly, if either target side exceeds the source, the source itself is returned
+        // With shrinkOnly, if both target sides exceed the source, the source itself is returned
         // unscaled, not a copy.
-        if (newHeight > originalImageHeight || newWidth > originalImageWidth)
+        if (newHeight > originalImageHeight && newWidth > originalImageWidth)
           return sourceImage;
       }
       try
