@@ -90,7 +90,7 @@ namespace EldaNix.Timers {
 
             DateTime currentTime = DateTime.Now;
             if (nextEvent.CompareTo(currentTime) <= 0) {
-                t = currentTime.Subtract(nextEvent);
+                return MINIMUMINTERVAL;
             } else {
                 t = nextEvent.Subtract(currentTime);
             }
