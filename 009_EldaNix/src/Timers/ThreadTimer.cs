@@ -14,7 +14,8 @@ namespace EldaNix.Timers {
                 if (StartTime <= dt) {
                     switch (intervalType) {
                         case ClockTimer.IntervalType.Hour:
-                            StartTime = StartTime.AddDays(1);
+                            if (intervalValue <= 0) StartTime = StartTime.AddDays(1);
+                            while (StartTime <= dt) StartTime = StartTime.AddHours(intervalValue);
                             break;
                         case ClockTimer.IntervalType.Second:
                         case ClockTimer.IntervalType.Minute:
