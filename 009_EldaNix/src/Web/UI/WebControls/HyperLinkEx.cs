@@ -12,7 +12,7 @@ namespace EldaNix.Web.UI.WebControls
 	public class HyperLinkEx : HyperLink
 	{
 		/// <summary>
-		/// Kept only to call UrlPathEncode when a parameter is added; it is never checked for null,
+		/// Kept only to call UrlEncode when a parameter is added; it is never checked for null,
 		/// so a null server fails on the first AddParameter.
 		/// </summary>
 		private HttpServerUtility server;
@@ -20,9 +20,9 @@ namespace EldaNix.Web.UI.WebControls
 
 		/// <summary>
 		/// Class constructor. Needs a reference to HttpServerUtility in order to access
-		/// its UrlPathEncode
+		/// its UrlEncode
 		/// </summary>
-		/// <param name="server">HttpServerUtility that allows access to UrlPathEncode</param>
+		/// <param name="server">HttpServerUtility that allows access to UrlEncode</param>
 		public HyperLinkEx(System.Web.HttpServerUtility server)
 		{
 			this.server = server;
@@ -42,9 +42,9 @@ namespace EldaNix.Web.UI.WebControls
 				// it has paramemters, so start generating a new link
 				for(int i=0; i<parameters.Count; i++)
 				{
-					// The first parameter always gets "?", so a NavigateUrl that already holds a
-					// query string ends up with a second "?".
-					string separator = i == 0 ? "?" : "&";
+					// "?" starts the query string only when NavigateUrl does not hold one yet;
+					// otherwise parameters are joined with "&".
+					string separator = base.NavigateUrl.IndexOf('?') < 0 ? "?" : "&";
 					base.NavigateUrl += separator + parameters[i].ToString();
 				}
 			}
@@ -59,9 +59,9 @@ namespace EldaNix.Web.UI.WebControls
 		/// <param name="value">Parameter value</param>
 		public void AddParameter(string name, string value)
 		{
-			// The whole "name=value" pair is path-encoded as one string, so an "=" or "&" inside
-			// the name or value is not escaped apart from the separator.
-			parameters.Add(server.UrlPathEncode(name + "=" + value));
+			// The name and the value are URL-encoded separately, so an "=" or "&" inside
+			// them is escaped apart from the separator.
+			parameters.Add(server.UrlEncode(name) + "=" + server.UrlEncode(value));
 		}
 	}
 }
