@@ -230,11 +230,14 @@ namespace EldaNix.WorldClock
 									info.InitTzi((byte[])subkey.GetValue("Tzi"));
 
                                     // Init time structs
-                                    info.m_stdDate = SystemTimeToDateTime(ref info.m_tzi.standardDate);
-                                    // Shift dates here are the raw SYSTEMTIME values converted
-                                    // directly, unlike EnumZonesSorted which works them out for
-                                    // the current year.
-                                    info.m_daylDate = SystemTimeToDateTime(ref info.m_tzi.daylightDate);
+                                    info.m_stdDate = CalculateShiftDate(DateTime.UtcNow.Year,
+                                                                        info.m_tzi.standardDate.wMonth, info.m_tzi.standardDate.wDayOfWeek, info.m_tzi.standardDate.wDay,
+                                                                        info.m_tzi.standardDate.wHour, info.m_tzi.standardDate.wMinute, info.m_tzi.standardDate.wSecond);
+                                    // Shift dates are worked out for the current year, as in
+                                    // EnumZonesSorted.
+                                    info.m_daylDate = CalculateShiftDate(DateTime.UtcNow.Year,
+                                                                         info.m_tzi.daylightDate.wMonth, info.m_tzi.daylightDate.wDayOfWeek, info.m_tzi.daylightDate.wDay,
+                                                                         info.m_tzi.daylightDate.wHour, info.m_tzi.daylightDate.wMinute, info.m_tzi.daylightDate.wSecond);
 
                                     // Init VISTA extra properties
                                     if (Environment.OSVersion.Version.Major < 6)
