@@ -102,7 +102,7 @@ namespace EldaNix.Diagnostics
                     else
                         readData = recvBuffer.Clone() as byte[];
 
-                    clientSocket.GetStream().Read(readData, recvLen, clientSocket.Available);          // read data
+                    clientSocket.GetStream().Read(readData, recvLen, Math.Min(clientSocket.Available, readData.Length - recvLen));          // read data
                 }
                 else
                     readData = recvBuffer.Clone() as byte[];
