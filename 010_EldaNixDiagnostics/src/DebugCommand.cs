@@ -16,9 +16,9 @@ namespace EldaNix.Diagnostics
         /// A command is its words, a usage text and a description, plus either a local delegate or
         /// a client delegate to run it.
         /// </summary>
-        private readonly String[] commandText;
-        private readonly String usage;
-        private readonly String description;
+        private String[] commandText;
+        private String usage;
+        private String description;
 
         private Int32 authLevel = 0;
         private String targetApp = String.Empty;
@@ -99,6 +99,7 @@ namespace EldaNix.Diagnostics
         public string TargetApplication
         {
             get { return targetApp; }
+            set { targetApp = value; }
         }
 
         /// <summary>
@@ -116,6 +117,7 @@ namespace EldaNix.Diagnostics
         public string[] Command
         {
             get { return commandText; }           
+            set { commandText = value; }
         }
 
         /// <summary>
@@ -124,6 +126,7 @@ namespace EldaNix.Diagnostics
         public string Description
         {
             get { return description; }
+            set { description = value; }
         }
 
         /// <summary>
@@ -132,6 +135,7 @@ namespace EldaNix.Diagnostics
         public string Usage
         {
             get { return usage; }
+            set { usage = value; }
         }
 
         #endregion
