@@ -23,6 +23,7 @@ namespace EldaNix.Diagnostics
 		private byte[] recvBuffer;
 		private MemoryStream ms;
 		private byte[] appPrompt = Encoding.Default.GetBytes(" >");
+		private readonly object listLock = new object();
 
 		public TelnetDebugServer()
 		{
@@ -82,7 +83,8 @@ namespace EldaNix.Diagnostics
 						myCommandsText = myCommands.ConvertAll<string>(new Converter<DebugCommand,string>(DebugCommand.ConvertToString));
 					}
 
-					connectedClients.Remove(client);
+					lock (this.listLock)
+						connectedClients.Remove(client);
 				}
 				else //we've got some additional debug info
 				{
@@ -93,7 +95,7 @@ namespace EldaNix.Diagnostics
 					tempBuffer.CopyTo(tempWName,client.ClientInformation.ClientName.Length+this.appPrompt.Length);
 					string compareBuffer = Encoding.Default.GetString(tempBuffer);
 
-					foreach(DebugMonitor monitor in connectedMonitors)
+					foreach(DebugMonitor monitor in Snapshot(connectedMonitors))
 					{
 						try
 						{
@@ -127,7 +129,8 @@ namespace EldaNix.Diagnostics
 					}
 					foreach(DebugMonitor monitor in disList)
 					{//remove dead debug monitors
-						this.connectedMonitors.Remove(monitor);
+						lock (this.listLock)
+							this.connectedMonitors.Remove(monitor);
 					}
 				}
 			}
@@ -200,7 +203,8 @@ namespace EldaNix.Diagnostics
 									byte[] temp = myCommands[tempPos].Invoke(param);
 									if (temp.Length == 1 && Convert.ToBoolean(temp[0]) == false)
 									{
-										connectedMonitors.Remove(monitor);
+										lock (this.listLock)
+											connectedMonitors.Remove(monitor);
 										monitor.Close();
 										return;
 									}
@@ -234,6 +238,7 @@ namespace EldaNix.Diagnostics
 				try
 				{
 					TcpClient newClient = listener.EndAcceptTcpClient(ar);
+					listener.BeginAcceptTcpClient(new AsyncCallback(this.AcceptClient), listener);
 
 					if (newClient.Connected)
 					{
@@ -247,20 +252,20 @@ namespace EldaNix.Diagnostics
 							newClient.GetStream().Read(buffer,1,buffer.Length-1);
 
 							DebugMonitor newMonitor = new DebugMonitor(newClient, myCommandsText);
-							this.connectedMonitors.Add(newMonitor);
+							lock (this.listLock)
+								this.connectedMonitors.Add(newMonitor);
 							Thread messageThread = new Thread(new ParameterizedThreadStart(this.DebugMonitorReadThread));
 							messageThread.IsBackground = true;
 							messageThread.Start(newMonitor);
 						}
 						else
 						{
-							this.ms = new MemoryStream();
-							this.recvBuffer = new byte[1024];
-							this.recvBuffer[0] = (byte)tempFirst;
-							newClient.GetStream().BeginRead(this.recvBuffer, 1, this.recvBuffer.Length-1, new AsyncCallback(this.GetClientInfoCallBack), newClient);
+							MemoryStream clientStream = new MemoryStream();
+							byte[] clientBuffer = new byte[1024];
+							clientBuffer[0] = (byte)tempFirst;
+							newClient.GetStream().BeginRead(clientBuffer, 1, clientBuffer.Length-1, new AsyncCallback(this.GetClientInfoCallBack), new object[] { newClient, clientStream, clientBuffer });
 						}
 					}
-					listener.BeginAcceptTcpClient(new AsyncCallback(this.AcceptClient), listener);
 				}
 				catch
 				{
@@ -273,28 +278,45 @@ namespace EldaNix.Diagnostics
 		{
 			try
 			{
-				TcpClient tempClient = (TcpClient)ar.AsyncState;
+				object[] clientState = (object[])ar.AsyncState;
+				TcpClient tempClient = (TcpClient)clientState[0];
+				MemoryStream ms = (MemoryStream)clientState[1];
+				byte[] recvBuffer = (byte[])clientState[2];
 				
 				if (tempClient != null && tempClient.Connected)
 				{
 					NetworkStream netStream = tempClient.GetStream();
 					int bytesRead = netStream.EndRead(ar);
-					if (this.ms.Length==0 && bytesRead > 0)
+					if (ms.Length==0 && bytesRead > 0)
 						bytesRead++;
-                    this.ms.Write(this.recvBuffer, 0, bytesRead);
+                    ms.Write(recvBuffer, 0, bytesRead);
 
 					if (tempClient.Available > 0)
-						netStream.BeginRead(this.recvBuffer, 0, this.recvBuffer.Length, new AsyncCallback(this.GetClientInfoCallBack), tempClient);
+						netStream.BeginRead(recvBuffer, 0, recvBuffer.Length, new AsyncCallback(this.GetClientInfoCallBack), ar.AsyncState);
 					else
 					{
 						BinaryFormatter bFormatter = new BinaryFormatter();
 						bFormatter.Binder = new ClientInformationBinder();
-						if (this.ms.Length > 0)
+						if (ms.Length > 0)
 						{	
-							this.ms.Position = 0;
-                            DebugClientInformation tempInfo = (DebugClientInformation)bFormatter.Deserialize(this.ms);
+							ms.Position = 0;
+                            DebugClientInformation tempInfo;
+                            try
+                            {
+                                tempInfo = (DebugClientInformation)bFormatter.Deserialize(ms);
+                            }
+                            catch (SerializationException)
+                            {
+                                if (bytesRead == 0)
+                                    throw;
+                                //the client information is not complete yet, keep reading
+                                ms.Position = ms.Length;
+                                netStream.BeginRead(recvBuffer, 0, recvBuffer.Length, new AsyncCallback(this.GetClientInfoCallBack), ar.AsyncState);
+                                return;
+                            }
 							DebugClient newClient = new DebugClient(tempClient, (DebugClientInformation)tempInfo, new SendClientData(this.ReceiveClientData));
-							this.connectedClients.Add(newClient);
+							lock (this.listLock)
+								this.connectedClients.Add(newClient);
 
 							//client sent some debug commands, so lets add those to the monitor as well...
 							if (newClient.ClientInformation.ClientDbgArr.Length != 0)
@@ -310,7 +332,7 @@ namespace EldaNix.Diagnostics
 
 							}
 
-							foreach(DebugMonitor monitor in this.connectedMonitors)
+							foreach(DebugMonitor monitor in Snapshot(this.connectedMonitors))
 							{
 								string msg = string.Format("{0}\tNew application connected: {1} [{2}]{3}", System.DateTime.Now,
 									newClient.ClientInformation.ClientAlias, 
@@ -346,7 +368,7 @@ namespace EldaNix.Diagnostics
                 StringBuilder returnText = new StringBuilder(Environment.NewLine);
 				if (this.connectedClients.Count != 0 )
 				{
-					foreach(DebugClient item in this.connectedClients)
+					foreach(DebugClient item in Snapshot(this.connectedClients))
 					{
 						returnText.AppendFormat("{0,-10} Ver:{1,-10} Alias:{2}{3}",
 							Encoding.Default.GetString(item.ClientInformation.ClientName),
@@ -506,7 +528,7 @@ namespace EldaNix.Diagnostics
 						break;
 					case "ve" :  case "ver" :  case "vers" :  case "versi" :  case "versio" :  case "version" :
 						if (dbg != null)
-							foreach(DebugClient item in this.connectedClients)
+							foreach(DebugClient item in Snapshot(this.connectedClients))
 								statusText.AppendFormat("{0} version {1}{2}", Encoding.Default.GetString(item.ClientInformation.ClientName),
 									item.ClientInformation.ClientVersion,
 									Environment.NewLine);
@@ -540,7 +562,7 @@ namespace EldaNix.Diagnostics
 				switch (parameters[0])
 				{
 					case "node" :
-						foreach(DebugClient client in connectedClients)
+						foreach(DebugClient client in Snapshot(connectedClients))
 						{
 							statusText.AppendFormat("Sending data to client...{0}",Environment.NewLine);
 							byte[] tempData = Encoding.Default.GetBytes(tempCommand);
@@ -614,7 +636,7 @@ namespace EldaNix.Diagnostics
 				if (((DebugMonitor)Thread.GetData(this.dataSlot)).Subfolder == string.Empty)
 				{
 					StringBuilder dirText = new StringBuilder(Environment.NewLine);
-					foreach(DebugClient client in connectedClients)
+					foreach(DebugClient client in Snapshot(connectedClients))
 					{
 						dirText.AppendFormat("{0}{1}",client.ClientInformation.ClientAlias,Environment.NewLine);
 					}
@@ -655,7 +677,7 @@ namespace EldaNix.Diagnostics
 				}
 				else
 				{
-					foreach(DebugClient client in connectedClients)
+					foreach(DebugClient client in Snapshot(connectedClients))
 					{
 						if (client.ClientInformation.ClientAlias.ToLower() == parameters[0].ToLower())
 						{
@@ -746,7 +768,7 @@ namespace EldaNix.Diagnostics
 				else
 				{
 					bool tempFound = false;
-					foreach(DebugClient client in this.connectedClients)
+					foreach(DebugClient client in Snapshot(this.connectedClients))
 					{
 						if (client.ClientInformation.ClientAlias == monitorDir && client.ClientSocket.Connected)
 						{
@@ -760,7 +782,7 @@ namespace EldaNix.Diagnostics
 							{
 								client.ClientSocket.GetStream().Write(tempBuffer,0,tempBuffer.Length);
 
-								foreach(DebugMonitor mon in this.connectedMonitors)
+								foreach(DebugMonitor mon in Snapshot(this.connectedMonitors))
 								{
 									mon.SendMessage(string.Format("{0}Executing debugcommand ({1}):{2}{3}",Environment.NewLine, dbg.Subfolder, tempCmd, Environment.NewLine), false);
 								}
@@ -794,6 +816,14 @@ namespace EldaNix.Diagnostics
 			catch
 			{
 				return string.Empty;
+			}
+		}
+
+		private T[] Snapshot<T>(List<T> list)
+		{
+			lock (this.listLock)
+			{
+				return list.ToArray();
 			}
 		}
 
