@@ -292,6 +292,8 @@ namespace EldaNix.Diagnostics
                     {
                         this.OnDebugCommand(this, dataBuffer);
                     }
+                    else
+                        break;
                 }
             }
             catch { }
