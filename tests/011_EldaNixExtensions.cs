@@ -115,7 +115,7 @@ namespace EldaNix.Tests
                 Assert.True(((Exception)failure).Is400());
                 Assert.True(((HttpWebResponse)failure.Response).IsErrorResponse());
 
-                Assert.Equal(HttpStatusCode.OK, new IOException("no http").GetStatus());
+                Assert.Equal(default(HttpStatusCode), new IOException("no http").GetStatus());
                 Assert.False(new IOException("no http").Is400());
             }
             finally
