@@ -6,12 +6,12 @@ namespace EldaNix.Extensions {
 
         public static string ToJson<T>(this T obj)
         {
-            // Any serialization failure yields an empty string, which SendToUrl treats as "no
-            // body".
+            // Any serialization failure is traced and rethrown to the caller.
             try {
                 return JsonConvert.SerializeObject(obj);
-            } catch {
-                return string.Empty;
+            } catch(System.Exception e) {
+                Trace.WriteLine(e);
+                throw;
             }
         }
 
@@ -34,7 +34,7 @@ namespace EldaNix.Extensions {
 
         public static string PostJsonToUrl(this string url, object data, System.Action<System.Net.HttpWebRequest> requestFilter = null, System.Action<System.Net.HttpWebResponse> responseFilter = null)
         {
-            // If serialization fails, the POST goes out with no body at all.
+            // If serialization fails, the exception propagates and no POST is sent.
             return url.SendToUrl("POST", "application/json", "application/json", data.ToJson(), requestFilter, responseFilter);
         }
     }
