@@ -18,7 +18,9 @@ namespace EldaNix.Extensions {
                     return response.StatusCode;
                 }
             }catch(Exception e) {
-                return e.GetStatus();
+                var status = e.GetStatus();
+                (e as WebException)?.Response?.Dispose();
+                return status;
             }
         }
 
@@ -65,6 +67,8 @@ namespace EldaNix.Extensions {
                         }
                     }
                 }
+            } catch (WebException e) {
+                e.Response?.Dispose();
             } catch { }
 
             return string.Empty;
