@@ -87,13 +87,13 @@ namespace EldaNix.Integration.ICS.OT.Api.ContactProfile
       }
       
       IcsApi.ContactProfileUserState userState = (IcsApi.ContactProfileUserState)e.UserState;
-      // If the call succeeded but Result is null, this line throws.
+      // If the call succeeded but Result is null, this is not treated as a session error.
       bool notLoggedIn = (e.Error != null) 
-        || (e.Result.resultCode == ResultCode.ERROR_BAD_FRAMEWORK_SESSION_IDENTIFIER);
+        || (e.Result != null && e.Result.resultCode == ResultCode.ERROR_BAD_FRAMEWORK_SESSION_IDENTIFIER);
 
       // Numbers named in the server comment are added only for the single-number dialog and only
       // when the call itself succeeded.
-      if( ( userState.Purpose == PresenceLookupPurpose.SinglePhoneNumberDialog ) && ! ( e.Error != null ) && ! string.IsNullOrEmpty( e.Result.comment ) )
+      if( ( userState.Purpose == PresenceLookupPurpose.SinglePhoneNumberDialog ) && ! ( e.Error != null ) && ( e.Result != null ) && ! string.IsNullOrEmpty( e.Result.comment ) )
       {
           string[] invalidPhoneNumbers;
           if ( ParseResponseComment( e.Result.comment, out invalidPhoneNumbers ) )
