@@ -61,9 +61,9 @@ namespace EldaNix.Tests
         /// <summary>
         /// Without REST the server's REST root answers 404 and the client listens for SOAP callbacks.
         /// </summary>
-        internal IcsOtFixture(bool rest)
+        internal IcsOtFixture(bool rest, string users = Users)
         {
-            File.WriteAllText(_file, Users);
+            File.WriteAllText(_file, users);
             Server = new IcsServer.Server(_file);
             var port = IcsServer.Server.FreePort();
             Server.Start(port, true);
@@ -360,6 +360,36 @@ namespace EldaNix.Tests
             finally
             {
                 AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// A user without an office phone, listed first, leaves the others found by number (a fresh program, as above).
+        /// </summary>
+        [Fact]
+        public void AUserWithoutOfficePhoneLeavesTheOthersFoundByNumber()
+        {
+            var domain = AppDomain.CreateDomain("fresh console", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(NoPhoneScenario);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void NoPhoneScenario()
+        {
+            using (var ot = new IcsOtFixture(true, IcsOtFixture.Users.Replace(@"""users"": [", @"""users"": [ { ""loginName"": ""guest"", ""type"": ""STANDARD"", ""state"": ""FREE"" },")))
+            {
+                Assert.True(ot.Ready.IsSet);
+                var lookup = new Lookup { Number = "2002", Purpose = PresenceLookupPurpose.Manual };
+                ot.Factory.Api.QueryRichPresence(lookup);
+                Assert.True(ot.Rich.TryTake(out var e, Wait));
+                Assert.True(e.Success);
+                Assert.Equal("asmith", ((ContactProfile)((ObjectPair)e.UserState).First).LoginName);
             }
         }
 

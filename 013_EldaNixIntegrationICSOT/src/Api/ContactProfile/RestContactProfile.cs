@@ -199,14 +199,14 @@ namespace EldaNix.Integration.ICS.OT.Api.ContactProfile
 
     /// <summary>
     /// Returns an empty string when no user has this office phone; a user with a null companyPhone
-    /// makes Equals throw, which also yields an empty string.
+    /// never matches.
     /// </summary>
     private string GetLoginName(string phoneNumber)
     {
       string result;
       try
       {
-        var user = _users.Values.FirstOrDefault(x => x.companyPhone.Equals(phoneNumber));
+        var user = _users.Values.FirstOrDefault(x => string.Equals(x.companyPhone, phoneNumber));
         result = user != null ? user.loginName : string.Empty;
       }
       catch { result = string.Empty; }
