@@ -102,6 +102,11 @@ namespace EldaNix.Integration.ICS.OT.Api.Framework
 
         private void HandleSupervisorLogoutComplete(logoutCompletedEventArgs logoutCompletedEventArgs)
         {
+            if (logoutCompletedEventArgs.Cancelled || logoutCompletedEventArgs.Error != null)
+            {
+                LogoutComplete?.Invoke(this, new FrameworkGeneralArgs(logoutCompletedEventArgs.Error?.Message ?? string.Empty, false));
+                return;
+            }
             var response = logoutCompletedEventArgs.Result;
             LogoutComplete?.Invoke(this, new FrameworkGeneralArgs(response.comment, response.resultCode == ResultCode.SUCCESS));
         }
