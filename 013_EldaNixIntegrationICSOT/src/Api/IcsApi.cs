@@ -376,15 +376,21 @@ namespace EldaNix.Integration.ICS.OT.Api
                             {
                                 _presence.QueryRichPresence(_session, contactInfo.LoginName, new[] { contactInfo.ContactId }, new ObjectPair(contactInfo, e.UserState));
                             }
+                            else
+                            {
+                                StartSessionTimer();
+                            }
                         }
                         else
                         {
                             RichPresenceReceived?.Invoke(this, new PresenceRichPresenceCompleteArg(false, new ObjectPair(e.Contacts[0], e.UserState), string.Empty, string.Empty, null, false));
+                            StartSessionTimer();
                         }
                     }
                     else
                     {
                         RichPresenceReceived?.Invoke(this, new PresenceRichPresenceCompleteArg(false, new ObjectPair(null, e.UserState), string.Empty, string.Empty, null, false));
+                        StartSessionTimer();
                     }
                 }
                 else
@@ -426,6 +432,10 @@ namespace EldaNix.Integration.ICS.OT.Api
                         // The notifier subscription always covers the full mapping, which is why
                         // the previous one was dropped first.
                         _notifier.Subscribe(_session, contactProfiles);
+                    }
+                    else
+                    {
+                        StartSessionTimer();
                     }
                 }
             }
