@@ -138,6 +138,7 @@ namespace EldaNix.Integration.ICS.OT.Api
         #region Shutdown
         public void Shutdown()
         {
+            _reinitTimer?.Stop();
             ShutdownApi();
         }
 
