@@ -280,6 +280,8 @@ namespace EldaNix.Integration.ICS.OT.Api.Locator
                             string redirUrl;
                             if (Authenticate(url, authHeader, out redirUrl))
                             {
+                                if (string.IsNullOrEmpty(redirUrl))
+                                    redirUrl = url;
                                 Trace.WriteLine("GetSessionUrls: Authenticated! Retrieving session urls from " + redirUrl);
                                 GetSessionUrls(redirUrl, IsSameHost(redirUrl, url) ? authHeader : string.Empty);
                             }
