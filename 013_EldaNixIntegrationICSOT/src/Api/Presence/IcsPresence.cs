@@ -117,7 +117,7 @@ namespace EldaNix.Integration.ICS.OT.Api.Presence
 
         /// <summary>
         /// An empty catch swallows every error, including handler exceptions. On success, a null
-        /// basicRoutingState or telephonicAvailability array therefore ends with no event at all.
+        /// basicRoutingState or telephonicAvailability array is treated as empty.
         /// </summary>
         private void HandleRichPresenceComplete(getRichPresenceCompletedEventArgs presenceArg)
         {
@@ -141,8 +141,8 @@ namespace EldaNix.Integration.ICS.OT.Api.Presence
                                                ImPresence = response.presence.FirstOrDefault()
                                            };
                     devicePresence = new DevicePresence(
-                        response.basicRoutingState.FirstOrDefault(),
-                        response.telephonicAvailability.FirstOrDefault(),
+                        FirstOrDefaultOf(response.basicRoutingState),
+                        FirstOrDefaultOf(response.telephonicAvailability),
                         presenceInfo);
                 }
 
@@ -151,7 +151,8 @@ namespace EldaNix.Integration.ICS.OT.Api.Presence
                                             ResultCode.ERROR_BAD_FRAMEWORK_SESSION_IDENTIFIER);
                 // The first routing state's contactId becomes both UserId and PhoneNumber. It is
                 // null on failure or when there is no routing state.
-                var loginName = (response != null && response.basicRoutingState.Length != 0)
+                var loginName = (response != null && response.basicRoutingState != null
+                                 && response.basicRoutingState.Length != 0)
                     ? response.basicRoutingState[0].contactId
                     : null;
 
@@ -216,6 +217,11 @@ namespace EldaNix.Integration.ICS.OT.Api.Presence
             {
                 handler(this, arg);
             }
+        }
+
+        private static T FirstOrDefaultOf<T>(T[] items)
+        {
+            return items != null ? items.FirstOrDefault() : default(T);
         }
 
         #endregion // Methods
