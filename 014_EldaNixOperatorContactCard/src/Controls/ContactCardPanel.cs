@@ -33,6 +33,7 @@ namespace EldaNix.Operator.ContactCard.Controls
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
             // The custom border draws only without a standard border style, and a zero or negative
             // width draws nothing.
             if (BorderStyle == BorderStyle.None && BorderWidth > 0)
