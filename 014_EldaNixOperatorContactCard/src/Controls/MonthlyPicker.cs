@@ -117,10 +117,9 @@ namespace EldaNix.Operator.ContactCard.Controls
             // next DisplayMonth.
             if (!ShowWeekend)
             {
-                // This uses CurrentCulture, while the cell offsets and headers use
-                // CurrentUICulture. Monday-first hides columns 5 and 6, and otherwise columns 0
-                // and 6 are hidden.
-                if (CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek == DayOfWeek.Monday)
+                // This uses CurrentUICulture, like the cell offsets and headers. Sunday-first
+                // hides columns 0 and 6, and otherwise columns 5 and 6 are hidden.
+                if (CultureInfo.CurrentUICulture.DateTimeFormat.FirstDayOfWeek != DayOfWeek.Sunday)
                 {
                     tableLayoutPanel.ColumnStyles[5].SizeType = SizeType.Absolute;
                     tableLayoutPanel.ColumnStyles[5].Width = 0f;
@@ -137,7 +136,7 @@ namespace EldaNix.Operator.ContactCard.Controls
             }
             else
             {
-                if (CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek == DayOfWeek.Monday)
+                if (CultureInfo.CurrentUICulture.DateTimeFormat.FirstDayOfWeek != DayOfWeek.Sunday)
                 {
                     // 14.28571 is 100 / 7, one equal share of the seven columns.
                     tableLayoutPanel.ColumnStyles[5].SizeType = SizeType.Percent;
@@ -491,13 +490,13 @@ namespace EldaNix.Operator.ContactCard.Controls
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 14.28572F));
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 14.28572F));
             this.tableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 14.28572F));
-            this.tableLayoutPanel.Controls.Add(this.buttonDay38, 0, 6);
-            this.tableLayoutPanel.Controls.Add(this.buttonDay37, 0, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay38, 2, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay37, 1, 6);
             this.tableLayoutPanel.Controls.Add(this.buttonDay36, 0, 6);
-            this.tableLayoutPanel.Controls.Add(this.buttonDay39, 0, 6);
-            this.tableLayoutPanel.Controls.Add(this.buttonDay42, 0, 6);
-            this.tableLayoutPanel.Controls.Add(this.buttonDay41, 0, 6);
-            this.tableLayoutPanel.Controls.Add(this.buttonDay40, 0, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay39, 3, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay42, 6, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay41, 5, 6);
+            this.tableLayoutPanel.Controls.Add(this.buttonDay40, 4, 6);
             this.tableLayoutPanel.Controls.Add(this.buttonDay35, 6, 5);
             this.tableLayoutPanel.Controls.Add(this.buttonDay34, 5, 5);
             this.tableLayoutPanel.Controls.Add(this.buttonDay33, 4, 5);
