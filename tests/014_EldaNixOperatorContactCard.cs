@@ -310,11 +310,11 @@ namespace EldaNix.Tests
                 Assert.NotEqual(marks[0], marks[1]);
                 Assert.Equal(("eve@example.com", today, today.AddDays(1)), ((string)requests[0]["Identifier"], (DateTime)requests[0]["StartTime"], (DateTime)requests[0]["EndTime"]));
 
-                // Week and month ask for 7 and 35 days from the period's first day.
+                // Week and month ask for 7 and 42 days (six grid rows) from the period's first day.
                 UdConsole.Ui(() => ((Button)view.Controls.Find("buttonWeekView", true).Single()).PerformClick());
                 UdConsole.Ui(() => ((Button)view.Controls.Find("buttonMonthView", true).Single()).PerformClick());
                 UdConsole.Until(() => requests.Count == 3, "no week and month requests");
-                Assert.Equal(new[] { 7.0, 35.0 }, requests.Skip(1).Select(r => ((DateTime)r["EndTime"] - (DateTime)r["StartTime"]).TotalDays));
+                Assert.Equal(new[] { 7.0, 42.0 }, requests.Skip(1).Select(r => ((DateTime)r["EndTime"] - (DateTime)r["StartTime"]).TotalDays));
                 Assert.Equal(CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek, ((DateTime)requests[1]["StartTime"]).DayOfWeek);
             }
             finally

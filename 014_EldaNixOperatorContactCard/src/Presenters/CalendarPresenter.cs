@@ -133,9 +133,8 @@ namespace EldaNix.Operator.ContactCard.Presenters
                     totalDays = 7;
                     break;
                 case ViewSelection.Month:
-                    // Five weeks from the grid start; when a month's days spill into a sixth grid
-                    // row, items in that row are not requested.
-                    totalDays = 35;
+                    // Six weeks from the grid start, covering every row a month grid can need.
+                    totalDays = 42;
                     break;
             }
             // Only one request may be in flight; a date or view change made while waiting is
@@ -281,15 +280,15 @@ namespace EldaNix.Operator.ContactCard.Presenters
                 FooterImage = Resources.Location_Tooltip
             };
             // Subjects are blank in month view, so the tooltip takes the raw item's subject and
-            // location instead; this path does not apply the sensitivity masking.
+            // location instead, masked by sensitivity as in the other views.
             if (string.IsNullOrEmpty(appointment.Subject))
             {
                 if (appointment.Tag is ICalendarItemBase)
                 {
 
                     var item = (ICalendarItemBase)appointment.Tag;
-                    tip.HeaderText = ToHtml(item.Subject ?? string.Empty);
-                    tip.FooterText = ToHtml(item.Location ?? string.Empty);
+                    tip.HeaderText = ApplyCalendarSecretString(item, ToHtml(item.Subject ?? string.Empty), true);
+                    tip.FooterText = ApplyCalendarSecretString(item, ToHtml(item.Location ?? string.Empty), false);
                 }
             }
             var appointmentView = _calendarView.GetAppointmentView(appointment);
