@@ -350,7 +350,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
                     var activeCall = _operatorEngine.GetActiveCall();
                     message = ContactCardFactory.Instance.MessageManager.GetMessage(activeCall, message);
                 }
-                _sendMessageDialog = new SendMessageDialog(_resources, templates, uSettings.DefaultTemplate)
+                var dialog = _sendMessageDialog = new SendMessageDialog(_resources, templates, uSettings.DefaultTemplate)
                 {
                     StartPosition = FormStartPosition.Manual,
                     Location = point,
@@ -371,7 +371,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
                 {
                     if (string.IsNullOrEmpty(args.Template))
                     {
-                        _sendMessageDialog.Message = string.Empty;
+                        dialog.Message = string.Empty;
                         uSettings.DefaultTemplate = string.Empty;
                     }
                     else
@@ -380,7 +380,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
                         var body = uSettings.MessageTemplates
                                             ?.FirstOrDefault(x => x.Name.Equals(args.Template))
                                             ?.Body ?? string.Empty;
-                        _sendMessageDialog.Message = ContactCardFactory.Instance.MessageManager.GetMessage(activeCall, body);
+                        dialog.Message = ContactCardFactory.Instance.MessageManager.GetMessage(activeCall, body);
                         uSettings.DefaultTemplate = args.Template;
                     }
                     _operatorEngine.SaveUserSettings(uSettings);
@@ -389,8 +389,8 @@ namespace EldaNix.Operator.ContactCard.Presenters
                 {
                     // The dialog's priority value is cast straight to the enum, so both must use
                     // the same numbering.
-                    var priority = (RainbowMessagePriority) _sendMessageDialog.Priority;
-                    var messageText = _sendMessageDialog.Message;
+                    var priority = (RainbowMessagePriority) dialog.Priority;
+                    var messageText = dialog.Message;
                     // An empty message is never sent and the dialog stays open.
                     if (string.IsNullOrEmpty(messageText)) return;
                     if (!string.IsNullOrEmpty(email))
@@ -401,16 +401,16 @@ namespace EldaNix.Operator.ContactCard.Presenters
                         {
                             if (callBack.Success)
                             {
-                                _sendMessageDialog?.Close();
+                                dialog.Close();
                             }
                             else
                             {
-                                _sendMessageDialog?.ShowErrorMessage(callBack.Message);
+                                dialog.ShowErrorMessage(callBack.Message);
                             }
                         });
                     }
                 };
-                _sendMessageDialog.CancelOperation += (s, args) => _sendMessageDialog?.Close();
+                _sendMessageDialog.CancelOperation += (s, args) => dialog.Close();
                 _sendMessageDialog.Show();
             }
             else if (e.ClickedItem.Name == "Invite")
