@@ -111,11 +111,12 @@ namespace EldaNix.Tests
         private static DataGridViewColumn Column(WellKnownSearchType type) =>
             UdConsole.Grid.Columns.Cast<DataGridViewColumn>().Single(c => (c.Tag as IResultColumn)?.SearchType == type);
 
-        private static void RaiseViewEvent(string name, string email) => UdConsole.Ui(() =>
+        private static void RaiseViewEvent(string name, string email, bool onWindowThread = false) => UdConsole.Ui(() =>
         {
             var view = (ResultViewContainer)UdConsole.View.ResultViewContainer;
-            ((EventHandler<GenericInfoEventArgs>)typeof(ResultViewContainer).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view))
-                .BeginInvoke(view, new GenericInfoEventArgs(email), null, null);
+            var handler = (EventHandler<GenericInfoEventArgs>)typeof(ResultViewContainer).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            if (onWindowThread) handler(view, new GenericInfoEventArgs(email));
+            else handler.BeginInvoke(view, new GenericInfoEventArgs(email), null, null);
         });
 
         [Fact]
@@ -158,6 +159,20 @@ namespace EldaNix.Tests
             UdConsole.Until(() => engine.Args("SendRainbowMessage").Any(), "no message sent");
             Assert.Equal(new object[] { "bob@example.com", "Call back" }, engine.Args("SendRainbowMessage").Single().Take(2));
             UdConsole.Ui(() => message.Close());
+            // With a second message dialog open, the first still sends its own text.
+            var open = UdConsole.Ui(() => Application.OpenForms.OfType<SendMessageDialog>().ToList());
+            RaiseViewEvent("RainbowMessage", "bob@example.com", true);
+            RaiseViewEvent("RainbowMessage", "cid@example.com", true);
+            var dialogs = UdConsole.Ui(() => Application.OpenForms.OfType<SendMessageDialog>().Except(open).ToList());
+            Assert.Equal(new[] { "bob@example.com", "cid@example.com" }, dialogs.Select(d => d.Text));
+            UdConsole.Ui(() =>
+            {
+                dialogs[0].Message = "Call Ann";
+                dialogs[0].Controls.OfType<Button>().Single(b => b.Text == "Send").PerformClick();
+            });
+            UdConsole.Until(() => engine.Args("SendRainbowMessage").Count == 2, "first dialog sent nothing");
+            Assert.Equal(new object[] { "bob@example.com", "Call Ann" }, engine.Args("SendRainbowMessage").Last().Take(2));
+            UdConsole.Ui(() => dialogs.ForEach(d => d.Close()));
             RaiseViewEvent("RainbowInvite", "eve@example.com");
             var invite = UdConsole.Dialog<InviteDialog>();
             UdConsole.Ui(() => invite.AcceptButton.PerformClick());

@@ -157,8 +157,8 @@ namespace EldaNix.Operator.ContactCard.Presenters
             }
 
             // The dialog is modeless and kept in a field so theme changes in Init can recolour it.
-            // Opening a second one replaces the reference, and the handlers below then act on the
-            // newest dialog, not the one that raised them.
+            // Opening a second one replaces the reference; the handlers below act on their own
+            // dialog through a local copy.
             _sendMessageDialog = new SendMessageDialog(_resources, items, userSettings.DefaultTemplate)
             {
                 StartPosition = FormStartPosition.Manual,
@@ -177,13 +177,15 @@ namespace EldaNix.Operator.ContactCard.Presenters
                 SupportsUrgentPriority = _operatorEngine.CanSendUrgentMessageToContact(email)
             };
 
+            var dialog = _sendMessageDialog;
+
             _sendMessageDialog.Template += delegate (object s, SendMessageDialog.TemplateEventArgs args)
             {
                 // Picking an empty template also clears the saved default, so the next dialog
                 // opens blank.
                 if (string.IsNullOrEmpty(args.Template))
                 {
-                    _sendMessageDialog.Message = string.Empty;
+                    dialog.Message = string.Empty;
                     userSettings.DefaultTemplate = string.Empty;
                 }
                 else
@@ -194,7 +196,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
                             x.Name.Equals(args.Template))
                         ?.Body ?? string.Empty;
 
-                    _sendMessageDialog.Message = ContactCardFactory.Instance.MessageManager.GetMessage(callInfo, text);
+                    dialog.Message = ContactCardFactory.Instance.MessageManager.GetMessage(callInfo, text);
 
                     userSettings.DefaultTemplate = args.Template;
                 }
@@ -206,8 +208,8 @@ namespace EldaNix.Operator.ContactCard.Presenters
 
             _sendMessageDialog.SendMessage += delegate (object s, EventArgs args)
             {
-                var priority = (RainbowMessagePriority)_sendMessageDialog.Priority;
-                var messageText = _sendMessageDialog.Message;
+                var priority = (RainbowMessagePriority)dialog.Priority;
+                var messageText = dialog.Message;
 
                 // An empty message is not sent and the dialog stays open.
                 if (string.IsNullOrEmpty(messageText))
@@ -222,9 +224,9 @@ namespace EldaNix.Operator.ContactCard.Presenters
                         _operatorEngine.SendRainbowMessage(email, messageText, priority, (callBack) =>
                         {
                             if (callBack.Success)
-                                (_sendMessageDialog as Form)?.Close();
+                                (dialog as Form)?.Close();
                             else
-                                _sendMessageDialog?.ShowErrorMessage(callBack.Message);
+                                dialog?.ShowErrorMessage(callBack.Message);
                         });
                     }
                 }
@@ -232,7 +234,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
 
             _sendMessageDialog.CancelOperation += delegate (object s, EventArgs args)
             {
-                (_sendMessageDialog as Form)?.Close();
+                (dialog as Form)?.Close();
             };
 
             _sendMessageDialog.Show();
