@@ -102,6 +102,11 @@ namespace EldaNix.Operator.ContactCard.Presenters
 
 		public void ApplyPresence(IContactCardDetails details)
 		{
+			ApplyPresence(details, true);
+		}
+
+		private void ApplyPresence(IContactCardDetails details, bool updateCache)
+		{
 			if (_userImageView == null)
 				return;
 
@@ -110,13 +115,14 @@ namespace EldaNix.Operator.ContactCard.Presenters
 				// Presence updates can arrive off the UI thread; this re-posts the same call
 				// asynchronously to the indicator's thread and returns, so nothing below touches
 				// the control from another thread.
-				_userImageView.PresenceIndicator.BeginInvoke(new Action<IContactCardDetails>(ApplyPresence), details);
+				_userImageView.PresenceIndicator.BeginInvoke(new Action<IContactCardDetails, bool>(ApplyPresence), details, updateCache);
 				return;
 			}
 
-			// The cache is stored before the identifier check, so the mood phrase and birthday
+			// The cache of real details is stored before the identifier check, so the mood phrase and birthday
 			// popups use the latest details even when those details are rejected for presence.
-			_contactCardDetailsCache = details;
+			if (updateCache)
+				_contactCardDetailsCache = details;
 
 			// Only details whose identifier is among this card's UserIdentifiers are applied;
 			// after Clear the list is empty and every update is dropped until identifiers are set
@@ -244,6 +250,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
 			// the busy colour; without one, Unknown restores the neutral background.
 			var statusData = new StatusData
 			{
+				Identifier = UserIdentifiers.FirstOrDefault(),
 				Status = new StatusInfo
 				{
 					DataStatus = hasActiveAbsenceItem
@@ -258,7 +265,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
 			{
 				Identifiers = UserIdentifiers,
 				Presence = statusData
-			});
+			}, false);
 		}
 
 		#endregion
