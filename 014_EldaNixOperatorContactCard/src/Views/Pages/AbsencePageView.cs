@@ -70,6 +70,8 @@ namespace EldaNix.Operator.ContactCard.Views.Pages
                 return;
             }
 
+            Controls.Clear();
+
             // Adds items last to first.
             for (var i = _items.Count - 1; i >= 0; i--)
             {
