@@ -123,6 +123,7 @@ namespace EldaNix.Operator.ContactCard.Views
                 Visible = false
             };
             _birthDayContainer.Click += OnBirthDayContainerClick;
+            _birthDayContainer.MouseHover += OnBirthDayContainerHover;
 
             _moodPhraseContainer = new Button
             {
@@ -145,6 +146,7 @@ namespace EldaNix.Operator.ContactCard.Views
                 Visible = false
             };
             _moodPhraseContainer.Click += OnMoodPhraseContainerClick;
+            _moodPhraseContainer.MouseHover += OnMoodPhraseContainerHover;
         }
 
         /// <summary>
