@@ -206,7 +206,7 @@ namespace EldaNix.Operator.ImportExport.Dialogs
 			listViewOffers.Items.Add(item);
 
 			// Force update
-			if (listViewOffers.Items.Count > 0) listViewOffers.Items[0].Selected = true;
+			if (listViewOffers.Items.Count > 0 && listViewOffers.SelectedItems.Count == 0) listViewOffers.Items[0].Selected = true;
 		}
 
 		/// <summary>
