@@ -70,7 +70,7 @@ namespace EldaNix.Operator.Interfaces
 
       public static async Task<string> DecryptAsync(string data)
       {
-         return await Task.FromResult(Crypto.DESDecrypt(data, Key));
+         return await Task.FromResult(Decrypt(data));
       }
    }
 }
