@@ -100,10 +100,10 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
 			/// <returns></returns>
 			public override string ToString()
 			{
-				// Values are inserted unescaped, so markup characters in names or numbers break
-				// the XML. Null and empty values both become self-closing elements.
-				string name = String.IsNullOrEmpty(this.DeviceName) ? "<Name />" : String.Format("<Name>{0}</Name>", this.DeviceName);
-				string number = String.IsNullOrEmpty(this.DeviceNumber) ? "<Number />" : String.Format("<Number>{0}</Number>", this.DeviceNumber);
+				// Values are escaped, so markup characters in names or numbers keep the XML
+				// well-formed. Null and empty values both become self-closing elements.
+				string name = String.IsNullOrEmpty(this.DeviceName) ? "<Name />" : String.Format("<Name>{0}</Name>", System.Security.SecurityElement.Escape(this.DeviceName));
+				string number = String.IsNullOrEmpty(this.DeviceNumber) ? "<Number />" : String.Format("<Number>{0}</Number>", System.Security.SecurityElement.Escape(this.DeviceNumber));
 				return name + number;
 			}
 		}
@@ -151,8 +151,8 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
 			public override string ToString()
 			{
 				string id = String.Format("<TrunkId>{0}</TrunkId>", this.TrunkId);
-				string name = String.IsNullOrEmpty(this.TrunkGroupName) ? "<TrunkGroupName />" : String.Format("<TrunkGroupName>{0}</TrunkGroupName>", this.TrunkGroupName);
-				string selector = String.IsNullOrEmpty(this.TrunkGroupSelector) ? "<TrunkGroupSelector />" : String.Format("<TrunkGroupSelector>{0}</TrunkGroupSelector>", this.TrunkGroupSelector);
+				string name = String.IsNullOrEmpty(this.TrunkGroupName) ? "<TrunkGroupName />" : String.Format("<TrunkGroupName>{0}</TrunkGroupName>", System.Security.SecurityElement.Escape(this.TrunkGroupName));
+				string selector = String.IsNullOrEmpty(this.TrunkGroupSelector) ? "<TrunkGroupSelector />" : String.Format("<TrunkGroupSelector>{0}</TrunkGroupSelector>", System.Security.SecurityElement.Escape(this.TrunkGroupSelector));
 				return id + name + selector;
 			}
 		}
@@ -446,8 +446,8 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
 			{
 				if (!String.IsNullOrEmpty(this.Cause))
 				{
-					// Cause is inserted without escaping. The same applies to the other
-					// string-valued info classes below.
+					// Cause holds the name of the cause value and is inserted without escaping, as
+					// are condition, characteristics and state below; user data and entity are escaped.
 					return String.Format("<Cause>{0}</Cause>", Cause);
 				}
 				return "<Cause />";
@@ -588,7 +588,7 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
 			{
 				if (!String.IsNullOrEmpty(this.Data))
 				{
-					return String.Format("<UserData>{0}</UserData>", this.Data);
+					return String.Format("<UserData>{0}</UserData>", System.Security.SecurityElement.Escape(this.Data));
 				}
 				return "<UserData />";
 			}
@@ -623,7 +623,7 @@ namespace EldaNix.Operator.Interfaces.EventSink.Callhandling
 			{
 				if (!String.IsNullOrEmpty(this.Name))
 				{
-					return String.Format("<Entity>{0}</Entity>", this.Name);
+					return String.Format("<Entity>{0}</Entity>", System.Security.SecurityElement.Escape(this.Name));
 				}
 				return "<Entity />";
 			}
