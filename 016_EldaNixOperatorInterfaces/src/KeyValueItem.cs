@@ -47,10 +47,11 @@ namespace EldaNix.Operator.Interfaces
 
       public string ToXml()
       {
-         return string.Format("<item type=\"{0}\" fixed=\"{1}\" global=\"{2}\" />",
+         return string.Format("<item type=\"{0}\" fixed=\"{1}\" global=\"{2}\" text=\"{3}\" />",
              SearchType,
              IsFixed,
-             GlobalItem);
+             GlobalItem,
+             System.Security.SecurityElement.Escape(Text ?? string.Empty));
       }
 
       public static KeyValueItem FromXml(string xml)
@@ -63,6 +64,7 @@ namespace EldaNix.Operator.Interfaces
                SearchType = ToWellKnownSearchType(e.Attribute("type")?.Value),
                IsFixed = ToBool(e.Attribute("fixed")?.Value ?? "False"),
                GlobalItem = ToBool(e.Attribute("global")?.Value ?? "False"),
+               Text = e.Attribute("text")?.Value ?? string.Empty,
             }).FirstOrDefault();
          }
          catch
