@@ -1,8 +1,13 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using EldaNix.Operator.Interfaces;
 using EldaNix.Operator.Interfaces.Enums;
+using EldaNix.Operator.Interfaces.EventSink.Callhandling;
+using EldaNix.Operator.Interfaces.Keyboard;
 using EldaNix.Operator.Interfaces.Objects;
 using EldaNix.Operator.Interfaces.Storage;
 using Xunit;
@@ -32,6 +37,24 @@ namespace EldaNix.Tests
             Assert.Equal(new[] { 3, 2, 1 }, new[] { read[1].DetailsPosition.Column, read[1].DetailsPosition.Row, read[1].DetailsPosition.View });
             Assert.True(read.All(i => i.IsDisplayedInDetails && i.InformationType == ContactCardInformationType.Details));
             Assert.True(read[2].ForeColor.IsEmpty);
+        }
+
+        // Names with markup characters, as typed or sent by the PBX, keep the shortcut and call
+        // notification XML readable and come back as they were.
+        [Fact]
+        public void NamesWithMarkupKeepTheXmlReadable()
+        {
+            var shortcuts = new[] { new ShortcutAction(Keys.Control | Keys.F5, "Park", false, "Park & \"hold\" <1>", "", true) };
+            Assert.Equal("Park & \"hold\" <1>", ShortcutAction.LoadFromXML("R&D", ShortcutAction.ShortcutsToXML("R&D", shortcuts)).Single().Name);
+
+            var call = new CallNotification { Event = new CallNotification.DeliveredEventInfo() };
+            call.Event.CallingDevice.CallingDevice.DeviceName = "Smith & Sons <Ltd>";
+            call.Event.TrunkDevice.TrunkGroupName = "A&B";
+            call.Event.UserData.Data = "x<y";
+            call.Event.Entity.Name = "R&D";
+            var xml = XDocument.Parse(call.ToXML(Encoding.UTF8)).Root.Element("Line_Delivered");
+            Assert.Equal(new[] { "Smith & Sons <Ltd>", "A&B", "x<y", "R&D" },
+                new[] { xml.Element("CallingDevice").Element("Name").Value, xml.Element("TrunkGroupName").Value, xml.Element("UserData").Value, xml.Element("Entity").Value });
         }
 
         [Fact]

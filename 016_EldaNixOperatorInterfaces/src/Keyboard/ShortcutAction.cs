@@ -79,9 +79,9 @@ namespace EldaNix.Operator.Interfaces.Keyboard
 		public static string ShortcutsToXML(string owner, ShortcutAction[] shortcuts)
 		{
 			StringBuilder b = new StringBuilder();
-			// Values are inserted without XML escaping. An owner or name containing quotes, '<' or
-			// '&' produces XML that LoadFromXML cannot parse.
-			b.AppendFormat("<Keyboard.Shortcuts Owner=\"{0}\">{1}", owner, Environment.NewLine);
+			// String values are XML-escaped so quotes, '<' or '&' still produce XML that
+			// LoadFromXML can parse.
+			b.AppendFormat("<Keyboard.Shortcuts Owner=\"{0}\">{1}", System.Security.SecurityElement.Escape(owner), Environment.NewLine);
 
 			// The "true &&" has no effect, so the filter is just _isCustomizable. A null array
 			// throws here.
@@ -90,7 +90,7 @@ namespace EldaNix.Operator.Interfaces.Keyboard
 				// The description is not written, so the element text carries only the name. bool
 				// and Keys go out through ToString(), for example "True" and "Control, F5", which
 				// is the form Enum.Parse and bool.TryParse read back.
-				b.AppendFormat("<Action CallbackID=\"{0}\" HighBit=\"{1}\" Keys=\"{2}\">{3}</Action>{4}", s._callbackId, s._check24TBit, s._keys, s._name, Environment.NewLine);
+				b.AppendFormat("<Action CallbackID=\"{0}\" HighBit=\"{1}\" Keys=\"{2}\">{3}</Action>{4}", System.Security.SecurityElement.Escape(s._callbackId), s._check24TBit, s._keys, System.Security.SecurityElement.Escape(s._name), Environment.NewLine);
 			}
 
 			b.AppendLine("</Keyboard.Shortcuts>");
