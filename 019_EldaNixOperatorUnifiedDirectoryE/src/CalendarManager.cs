@@ -46,10 +46,25 @@ namespace EldaNix.Operator.UnifiedDirectoryExtension
                     client.Headers["Content-Type"] = "application/json";
                     client.UploadDataCompleted += (sender, args) =>
                     {
-                        // A cancelled or failed upload returns here without raising Completed, so
+                        // A cancelled upload returns here without raising Completed, so
                         // subscribers get no callback in that case.
-                        if (args.Cancelled || args.Error != null)
+                        if (args.Cancelled)
                         {
+                            return;
+                        }
+
+                        // A failed upload raises Completed with Success false and the error message.
+                        if (args.Error != null)
+                        {
+                            var failed = new CalendarItemsResponse
+                            {
+                                CalendarItems = null,
+                                Request = request,
+                                Response = args.Error.Message,
+                                Success = false
+                            };
+
+                            Completed?.Invoke(this, new CalendarItemResponseArg(null, failed));
                             return;
                         }
                         
