@@ -70,7 +70,7 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl.Presenters
         {
             // Unlike ApplyPhones, this does not reset _nextY afterwards, so a later call continues
             // from where this one stopped.
-            if (_nextY == 0) _nextY = 25 * _view.Controls.Count;
+            if (_nextY == 0) _nextY = Math.Max(25 * _view.Controls.Count, _view.Controls.Cast<Control>().Select(c => c.Bottom + 2).DefaultIfEmpty(0).Max());
 
             foreach (var optional in optionals)
             {
