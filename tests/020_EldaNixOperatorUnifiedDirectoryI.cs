@@ -209,6 +209,31 @@ namespace EldaNix.Tests
             Assert.Equal(1, Take(done));
         }
 
+        private class FailingDirectory : ISearchableDirectory
+        {
+            public int Priority => 0;
+            public bool SearchByFirstnameFirst { get; set; }
+            public bool SearchEnabled { get; set; } = true;
+            public UnifiedDirectoryType DirectoryType => UnifiedDirectoryType.Rainbow;
+            public UnifiedDirectoryResult Search(UnifiedDirectorySearchQuery query) => throw new InvalidOperationException("server down");
+        }
+
+        [Fact]
+        public void ADirectoryThatFailsKeepsTheHitsOfTheOthers()
+        {
+            var ldap = new TestDirectory(UnifiedDirectoryType.Ldap, Entry(UnifiedDirectoryType.Ldap, "cn=ann", (WellKnownSearchType.LastName, "Lee")));
+            var search = NewSearch(ldap, new FailingDirectory());
+            var done = new BlockingCollection<UnifiedDirectoryResult>();
+            search.Completed += (s, a) => done.Add(a.Result);
+
+            var query = new UnifiedDirectorySearchQuery("Lee");
+            search.Search(query);
+            var result = Take(done);
+
+            Assert.Same(query, result.SearchQuery);
+            Assert.Single(result);
+        }
+
         [Fact]
         public void CallerNameFromNumberTakesTheFirstDirectoryThatKnowsIt()
         {

@@ -234,11 +234,19 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
                             Query = uniqueId.Value,
                             FieldType = WellKnownSearchType.UniqueId
                         });
-                        var uniqueResult = directory.Search(query);
-                        if (uniqueResult != null && uniqueResult.Count > 0)
+                        try
                         {
-                            Trace.WriteLine($"UD::Adding {uniqueResult.Count} entries from {uniqueResult[0].Type}...");
-                            result.AddRange(uniqueResult);
+                            var uniqueResult = directory.Search(query);
+                            if (uniqueResult != null && uniqueResult.Count > 0)
+                            {
+                                Trace.WriteLine($"UD::Adding {uniqueResult.Count} entries from {uniqueResult[0].Type}...");
+                                result.AddRange(uniqueResult);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.WriteLine($"Unable to perform search of directory: {directory}");
+                            Trace.WriteLine(ex);
                         }
                     }
                 }
@@ -282,10 +290,9 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
                     Trace.WriteLine($"Unable to perform search of directory: {directory}");
                     Trace.WriteLine($"Error: ");
                     Trace.WriteLine(ex);
-                    // A failure in any one directory throws away everything gathered so far, and
-                    // later directories add to the fresh, empty result, which also no longer
-                    // carries the query.
-                    result = new UnifiedDirectoryResult();
+                    // A failure in any one directory is logged and the remaining directories are
+                    // still searched.
+                    continue;
                 }
             }
 
@@ -294,6 +301,9 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
 
         private void WorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A worker superseded by a newer search after Abort has nothing left to report.
+            if (!ReferenceEquals(sender, _worker))
+                return;
             SetSearchInProgress(false);
             // When aborted, the event is left as Abort set it and the pending query was cleared
             // there, so nothing reruns and no result is raised.
