@@ -54,6 +54,17 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void TileNamesWithAnAmpersandKeepTheLayout()
+        {
+            var tile = new StatusBLFData("1001", new StatusInfo()) { Firstname = "Ann", Lastname = "Lee & Co" };
+
+            StatusBLFData[] read = StatusBLFData.ParseXML(StatusBLFData.GenerateXML(new[] { tile, new StatusBLFData("1002", new StatusInfo()) }, "utf-8", true));
+
+            Assert.Equal(2, read.Length);
+            Assert.Equal("Lee & Co", read[0].Lastname);
+        }
+
+        [Fact]
         public void NewStatusDataDoNotShareTheirStatus()
         {
             // Producers fill in the status of a new StatusData in place.

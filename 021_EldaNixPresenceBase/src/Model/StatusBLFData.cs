@@ -85,19 +85,19 @@ namespace EldaNix.Presence.Base.Model
 		/// <returns>XML string</returns>
 		public override string ToXml()
 		{
-			// Only the tab title is encoded; names, identifier and tab id are written as given,
+			// Names, identifier, tab id and tab title are encoded,
 			// and colours are written as signed ARGB integers, so white is -1.
 			return string.Format(
 				"<StatusData firstName=\"{0}\" lastName=\"{1}\" identifier=\"{2}\" location=\"{3}\" defcolor=\"{4}\" devcolor=\"{5}\" txtcolor=\"{6}\" locked=\"{7}\" tabId=\"{8}\" tabTitle=\"{9}\">{10}</StatusData>",
-				Firstname,
-				Lastname,
-				Identifier,
+				Firstname != null ? XmlString.HtmlEncode(Firstname) : string.Empty,
+				Lastname != null ? XmlString.HtmlEncode(Lastname) : string.Empty,
+				Identifier != null ? XmlString.HtmlEncode(Identifier) : string.Empty,
 				LocationToString(Location),
 				UseDefaultColor,
 				DeviceColor.ToArgb(),
 				TextColor.ToArgb(),
 				Locked.ToString(CultureInfo.InvariantCulture),
-				TabIdentifier,
+				TabIdentifier != null ? XmlString.HtmlEncode(TabIdentifier) : string.Empty,
 				TabTitle != null ? XmlString.HtmlEncode(TabTitle) : string.Empty,
 				Status.ToXml());
 		}
