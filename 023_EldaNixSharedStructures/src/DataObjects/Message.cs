@@ -40,7 +40,7 @@ namespace EldaNix.SharedStructures.DataObjects
             "", 
             "", 
             DateTime.MinValue, 
-            Severities.Information, 
+            Severities.Informational, 
             -1, 
             MessageTypes.Unknown, 
             MessageTypes.Unknown, 
