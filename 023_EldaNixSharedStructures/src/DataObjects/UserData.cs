@@ -60,6 +60,7 @@ namespace EldaNix.SharedStructures.DataObjects
             this.strFirstName           = firstName;
             this.strLastName            = lastName;
             this.strEmail               = email;
+            this.iTimeZoneIndex         = timeZoneIndex;
             // A null phone is replaced by an empty PhoneInfo, so ActivePhone is non-null after
             // construction.
             this.activePhone            = activePhone != null ? activePhone : new PhoneInfo();
