@@ -51,16 +51,17 @@ namespace EldaNix.Sockets
         private void ReadThread()
         {
             IPEndPoint ipe = null;
+            UdpClient client = _udpClient;
 
             Trace.WriteLine("Entering ReadThread...");
 
-            while (_isStarted)
+            while (_isStarted && client != null && ReferenceEquals(client, _udpClient))
             {
                 try
                 {
                     // Blocks until a datagram arrives; ipe is overwritten with the sender of each
                     // datagram.
-                    byte[] data = _udpClient.Receive(ref ipe);
+                    byte[] data = client.Receive(ref ipe);
 
                     Trace.WriteLine($"ReadThread::Received {data.Length} byte(s)...");
 
@@ -74,6 +75,10 @@ namespace EldaNix.Sockets
                 {
                     if (e.ErrorCode != WSAEINTR)
                         OnException?.Invoke(this, e);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Socket was closed by Stop; the loop condition ends this thread.
                 }
             }
 
