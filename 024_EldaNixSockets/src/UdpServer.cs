@@ -51,6 +51,7 @@ namespace EldaNix.Sockets
         private Socket _socket;
         private Timer _resetTimer;
         private IPAddress _multicastGroupAddress = null;
+        private MulticastOption _multicastOption;
         readonly AutoResetEvent _readThreadExitTrigger;
 
         /// <summary>
@@ -217,6 +218,7 @@ namespace EldaNix.Sockets
                     Trace.WriteLine("Joining multicast group, using address: " + listenAddress);
                     option = new MulticastOption(multicastGroupAddress, listenAddress);
                 }
+                _multicastOption = option;
                 _socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, option);
 
                 var t = new Thread(ReadSocketThread) { IsBackground = true };
@@ -466,8 +468,19 @@ namespace EldaNix.Sockets
             // before Start binds a new socket to the same _endPoint.
             Stop();
             // Start always goes through Bind on _endPoint, so a server started with StartMulticast
-            // comes back without rejoining the group.
+            // rejoins its group afterwards with the same membership option.
             Start();
+            if (UseNativeSocketImplementation && _multicastGroupAddress != null && _multicastOption != null)
+            {
+                try
+                {
+                    _socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, _multicastOption);
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine("Failed to rejoin multicast group: " + ex.Message);
+                }
+            }
         }
 
         /// <summary>
@@ -550,27 +563,38 @@ namespace EldaNix.Sockets
         private void ReadThread()
         {
             IPEndPoint remoteEndPoint = null;
+            IAsyncResult result = null;
             try
             {
                 while (_isStarted)
                 {
-                    // Waiting on the async handle with a 5 second limit lets the loop recheck
-                    // _isStarted at least that often instead of blocking for good on a quiet port.
-                    var result = _udpServer.BeginReceive(null, null);
-
-                    bool completed = result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(5));
-                    if (completed)
+                    try
                     {
-                        // EndReceive is only called when the wait completed; on a 5 second timeout
-                        // the pending receive is left and a new one is started on the next pass.
-                        byte[] buff = _udpServer.EndReceive(result, ref remoteEndPoint);
-                        if (buff.Length > 0)
+                        // Waiting on the async handle with a 5 second limit lets the loop recheck
+                        // _isStarted at least that often instead of blocking for good on a quiet port.
+                        if (result == null)
+                            result = _udpServer.BeginReceive(null, null);
+
+                        bool completed = result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(5));
+                        if (completed)
                         {
-                            if (OnDataReceived != null)
+                            // EndReceive is only called when the wait completed; on a 5 second timeout
+                            // the pending receive is kept and waited on again on the next pass.
+                            byte[] buff = _udpServer.EndReceive(result, ref remoteEndPoint);
+                            result = null;
+                            if (buff.Length > 0)
                             {
-                                OnDataReceived(this, new UDPData(remoteEndPoint, buff));
+                                if (OnDataReceived != null)
+                                {
+                                    OnDataReceived(this, new UDPData(remoteEndPoint, buff));
+                                }
                             }
                         }
+                    }
+                    catch (SocketException exc)
+                    {
+                        result = null;
+                        if (OnException != null) OnException(this, exc);
                     }
                 }
             }
