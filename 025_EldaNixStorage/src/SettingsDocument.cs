@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Security;
 using System.Xml.Linq;
 using System.Collections.Generic;
 
@@ -126,18 +127,18 @@ namespace EldaNix.Storage
             }
             StringBuilder returnValue = new StringBuilder();
             // Only line breaks and tabs are removed from the name; quotes, ampersands and angle
-            // brackets are written unescaped.
-            returnValue.AppendFormat("<SettingsDocument Name=\"{0}\">{1}", doc.Name.Replace("\r\n", "").Replace("\n", "").Replace("\t", ""), Environment.NewLine);
+            // brackets are written as XML entities.
+            returnValue.AppendFormat("<SettingsDocument Name=\"{0}\">{1}", SecurityElement.Escape(doc.Name.Replace("\r\n", "").Replace("\n", "").Replace("\t", "")), Environment.NewLine);
             foreach (SettingsElement element in doc.Elements)
             {
                 if (element == null || string.IsNullOrEmpty(element.Name))
                 {
                     continue;
                 }
-                returnValue.AppendLine("<Element Name=\"" + element.Name.Trim(new char[] { '\r', '\n', ' ' }) + "\">");
-                // The value goes inside CDATA without escaping, so a value containing "]]>" ends
-                // the section early and the text no longer parses.
-                returnValue.AppendLine("<![CDATA[" + element.Value.Trim(new char[] { '\r', '\n', ' ' }) + "]]>");
+                returnValue.AppendLine("<Element Name=\"" + SecurityElement.Escape(element.Name.Trim(new char[] { '\r', '\n', ' ' })) + "\">");
+                // The value goes inside CDATA; any "]]>" in it is split across two CDATA
+                // sections so the text still parses.
+                returnValue.AppendLine("<![CDATA[" + element.Value.Trim(new char[] { '\r', '\n', ' ' }).Replace("]]>", "]]]]><![CDATA[>") + "]]>");
                 returnValue.AppendLine("</Element>");
             }
             returnValue.AppendLine("</SettingsDocument>");
