@@ -140,6 +140,25 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void BlfControlReloadTakesEveryItemOffItsTab()
+        {
+            var blf = new BLFControl<string>();
+            using (Host(blf, 400, 400))
+            {
+                blf.AddNewTab("Sales", "sales", false);
+                var items = new[] { new BLFItem<string>("2001"), new BLFItem<string>("2002"), new BLFItem<string>("2003") };
+                Assert.True(blf.AddDeviceToTab(items[0]));
+                Assert.True(blf.AddDeviceToTab(items[1]));
+                Assert.True(blf.AddDeviceToTab(items[2], "sales"));
+
+                blf.ReloadBLFItems();
+
+                Assert.Empty(blf.BlfItems);
+                Assert.All(items, item => Assert.Null(item.Parent));
+            }
+        }
+
+        [Fact]
         public void CallWindowSortsItsLinesShowsItsActionBarWhileHoveredAndClears()
         {
             var window = new CallWindow();

@@ -351,7 +351,6 @@ namespace EldaNix.Windows.Forms.BLF
         private void AlignDevices(TabItem tab, BLFItem<T> item)
         {
             tab.AttachedControl.SuspendLayout();
-            tab.AttachedControl.BackColor = Color.Pink;
             for (var i = tab.AttachedControl.Controls.Count - 1; i >= 0; i--)
             {
                 if (!(tab.AttachedControl.Controls[i] is BLFItem<T>)) continue;
@@ -873,14 +872,13 @@ namespace EldaNix.Windows.Forms.BLF
 
         public void ReloadBLFItems()
         {
-            foreach (var blfItem in BlfItems)
+            foreach (var blfItem in BlfItems.ToList())
             {
                 foreach (TabItem tItem in tcTabs.Tabs)
                 {
                     // For each item, only the first tab whose ID matches has the item removed, and
-                    // that removal also takes it out of BlfItems. Because this happens while
-                    // BlfItems is being looped over, changing the list mid-loop can make the
-                    // enumeration throw.
+                    // that removal also takes it out of BlfItems. The loop runs over a copy of
+                    // BlfItems, so changing the list here does not disturb the enumeration.
                     if (blfItem.TabIdentifier != tItem.Tag.ToString()) continue;
                     tItem.AttachedControl.Controls.Remove(blfItem);
                     break;
