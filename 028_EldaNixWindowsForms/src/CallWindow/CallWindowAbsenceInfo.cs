@@ -49,6 +49,18 @@ namespace EldaNix.Windows.Forms.CallWindow
             OnDetailsChanged();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.trackingTimer != null)
+            {
+                this.trackingTimer.Stop();
+                this.trackingTimer.Elapsed -= new ElapsedEventHandler(OnTrackingTimerEvent);
+                this.trackingTimer.Dispose();
+                this.trackingTimer = null;
+            }
+            base.Dispose(disposing);
+        }
+
         private void InitControls()
         {
             SuspendLayout();
