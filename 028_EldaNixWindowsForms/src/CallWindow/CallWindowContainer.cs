@@ -31,13 +31,23 @@ namespace EldaNix.Windows.Forms.CallWindow
         public CallWindowEx<T> CallWindowLeft
         {
             get { return this.callWindowLeft; }
-            set { this.callWindowLeft = value; }
+            set
+            {
+                this.splitContainer.Panel1.Controls.Remove(this.callWindowLeft);
+                this.callWindowLeft = value;
+                this.splitContainer.Panel1.Controls.Add(value);
+            }
         }
 
         public CallWindowEx<T> CallWindowRight
         {
             get { return this.callWindowRight; }
-            set { this.callWindowRight = value; }
+            set
+            {
+                this.splitContainer.Panel2.Controls.Remove(this.callWindowRight);
+                this.callWindowRight = value;
+                this.splitContainer.Panel2.Controls.Add(value);
+            }
         }
 
         #region IColorProfile Members
