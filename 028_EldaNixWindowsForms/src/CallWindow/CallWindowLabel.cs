@@ -86,6 +86,7 @@ namespace EldaNix.Windows.Forms.CallWindow
             set
             {
                 label.Text = value;
+                OnTextChanged(EventArgs.Empty);
             }
             get
             {
