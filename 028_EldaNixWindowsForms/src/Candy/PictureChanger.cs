@@ -400,7 +400,7 @@ namespace EldaNix.Windows.Forms.Candy
             // Every change restarts the blend from zero; the worker counts this field up to 1.
             currentBlendProcent = 0.0f;
             // The previous target is disposed before being replaced.
-            if(nextImage != null)
+            if(nextImage != null && nextImage != activeImage && nextImage != currentImage)
                 nextImage.Dispose();
             nextImage = newImage;
             // When no image was loaded, the active image becomes the target, so the displayed
@@ -411,7 +411,10 @@ namespace EldaNix.Windows.Forms.Candy
             if(!enableTransitions)
             {
                 //simply change image out
+                Image previous = activeImage;
                 activeImage = nextImage;
+                if (previous != null && previous != activeImage && previous != currentImage)
+                    previous.Dispose();
               Refresh();
             }
             else
@@ -460,13 +463,14 @@ namespace EldaNix.Windows.Forms.Candy
                 e.Cancel = true;
                 return;
             }
+            BackgroundWorker worker = (BackgroundWorker)sender;
             Bitmap currentBmp = null;
             // At the default step of .25 this gives four frames at 25, 50, 75 and 100 percent. A
             // step of .3 gives .3, .6, .9 and a clamped 1.0.
-            while (currentBlendProcent < 1.0F)
+            while (currentBlendProcent < 1.0F && !worker.CancellationPending)
             {
                 currentBlendProcent += blendStepSize;
-                if (currentBlendProcent > 1.0F)
+                if (currentBlendProcent > 1.0F || blendStepSize <= 0)
                     currentBlendProcent = 1.0F;
                 if (images[0] != null && images[1] != null)
                 {
@@ -508,12 +512,15 @@ namespace EldaNix.Windows.Forms.Candy
                 // ProgressChanged is raised through the context captured by RunWorkerAsync, so
                 // when the fade is started from the UI thread the handler runs there. currentBmp
                 // stays null when either image is missing.
-                blender.ReportProgress((int)(currentBlendProcent * 100.0F), currentBmp);
+                worker.ReportProgress((int)(currentBlendProcent * 100.0F), currentBmp);
                 // Sleeps half the blend interval, at least 1 ms: the default 5 gives 2 ms, and 1
                 // or less gives 1 ms.
                 int sleepTime = imageBlendInterval <= 0 ? 1 : imageBlendInterval / 2;
                 Thread.Sleep(sleepTime > 0 ? sleepTime : 1);
             }
+            foreach (Image image in images)
+                if (image != null)
+                    image.Dispose();
             currentBlendProcent = 0.0f;
         }
 
@@ -528,7 +535,10 @@ namespace EldaNix.Windows.Forms.Candy
             {
                 // Each frame becomes both the shown image and currentImage, so the next fade
                 // starts from whatever was last on screen.
+                Image previous = activeImage;
                 currentImage = activeImage = (Image)e.UserState;
+                if (previous != null && previous != nextImage)
+                    previous.Dispose();
                 Refresh();
             }
         }
