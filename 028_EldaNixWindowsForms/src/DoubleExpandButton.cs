@@ -67,9 +67,10 @@ namespace EldaNix.Windows.Forms {
 
 		private void PositionItems() {
 			int width = Width / 2;
-			// Example: Width 200 with a 20-pixel expand button gives each side 100 - 40 = 60
-			// pixels; without it each side gets 98.
-			if (expandButton.Visible) width -= expandButton.Width * 2;
+			// Example: Width 200 with a 20-pixel expand button gives each side 100 - 12 = 88
+			// pixels, so the three buttons and their 1-pixel gaps fit in 199; without it each
+			// side gets 98.
+			if (expandButton.Visible) width -= expandButton.Width / 2 + 2;
 			else width -= 2;
 
 			// Height - 2 leaves a one-pixel margin above and below, matching the Location offsets
