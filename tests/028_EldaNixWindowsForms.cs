@@ -445,6 +445,20 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AbsenceListItemShowsItsTimesWithoutIcons()
+        {
+            using (var item = new AbsenceListItem { StartTimeIcon = null, EndTimeIcon = null })
+            {
+                var start = new DateTime(2024, 5, 1, 8, 30, 0);
+                item.StartTime = start;
+                item.EndTime = start.AddHours(2);
+                var texts = Descendants(item).OfType<LabelX>().Select(l => l.Text).ToArray();
+                Assert.Contains(" " + start.ToString("f"), texts);
+                Assert.Contains(" " + start.AddHours(2).ToString("f"), texts);
+            }
+        }
+
+        [Fact]
         public void KeyboardMappingControlOffersActionsAndTakesTheShortcutToAssign()
         {
             var mapping = new KeyboardMappingControl();

@@ -169,10 +169,8 @@ namespace EldaNix.Windows.Forms.PAM.AbsenceManagement
             LabelX label = isStartTime ? startTimeLabel : endTimeLabel;
             DateTime dt = isStartTime ? startTime : endTime;
             Size s = TextRenderer.MeasureText("W", label.Font);
-            // label.Image must not be null here: an image width of zero or a missing image makes
-            // this line throw. Setting StartTimeIcon or EndTimeIcon to null and then a time
-            // triggers this.
-            int numTabChars = s.Width % label.Image.Width;
+            // A missing image or one with a width of zero falls back to a single space below.
+            int numTabChars = (label.Image == null || label.Image.Width == 0) ? 0 : s.Width % label.Image.Width;
             // The prefix always holds at least one space, so the time text never touches the icon.
             // For example, a "W" 11 pixels wide and a 16-pixel icon give 11 % 16 = 11 spaces.
             if(numTabChars < 1) numTabChars = 1;
