@@ -68,11 +68,13 @@ namespace EldaNix.Windows.Forms.PAM.AbsenceManagement
             if (target == ActionContainers.OutContainer)
             {
                 outActions.AddRange(items);
+                drpOutAction.Items.Clear();
                 drpOutAction.Items.AddRange(outActions.ToArray());
             }
             else
             {
                 returnActions.AddRange(items);
+                drpReturnAction.Items.Clear();
                 drpReturnAction.Items.AddRange(returnActions.ToArray());
             }
         }
