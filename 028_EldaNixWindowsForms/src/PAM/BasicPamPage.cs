@@ -126,6 +126,7 @@ namespace EldaNix.Windows.Forms.PAM
 		/// </summary>
 		public void EndActivate()
 		{
+			this.ResumeLayout(true);
 			_isActive = true;
 		}
 
