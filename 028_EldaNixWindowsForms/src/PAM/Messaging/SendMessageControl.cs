@@ -393,7 +393,7 @@ namespace EldaNix.Windows.Forms.PAM.Messaging
         /// <param name="e"></param>
         private void OnRemoveCheckedUsers(object sender, EventArgs e)
         {
-            // RemoveRecipient below is called with updateControl false, so ipUsers.Items stays
+            // Recipients are removed from the list only, so ipUsers.Items stays
             // unchanged for the whole loop and the indexes remain valid. The panel is rebuilt once
             // at the end.
             for (int i = 0; i < this.ipUsers.Items.Count; ++i)
@@ -403,9 +403,8 @@ namespace EldaNix.Windows.Forms.PAM.Messaging
                 if (cb == null || !cb.Checked)
                     continue;
 
-                // Each checked item raises OnRemoveRecipient here and again inside
-                // RemoveRecipient. A handler therefore runs twice per item, and a cancel from
-                // either call keeps the recipient.
+                // Each checked item raises OnRemoveRecipient once here, and a cancel keeps the
+                // recipient.
                 ListInfoBase li = cb.Tag as ListInfoBase;
                 if (li == null)
                     continue;
@@ -422,7 +421,7 @@ namespace EldaNix.Windows.Forms.PAM.Messaging
                     continue;
 
                 //Remove the element
-                this.RemoveRecipient(li, false);
+                this.recipients.Remove(li);
             }
 
             // The rebuild also unchecks every remaining item, because UpdateRecipientControls
