@@ -459,6 +459,28 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void PresenceContainerShowsAnItemAddedWithItsSeparatorAndTakesBothAway()
+        {
+            var container = new PresenceContainer();
+            using (Host(container, 300, 300))
+            {
+                var bob = new PresenceItem();
+                container.AddSeparator(new PresenceItemSeparator(), bob, true);
+                Assert.Equal(new[] { bob }, container.Items);
+                Assert.Same(container, bob.Parent);
+                Assert.Single(container.Controls.OfType<ButtonX>(), b => b.Tag is PresenceItemSeparator);
+
+                container.RemoveItem(bob);
+                Assert.Null(bob.Parent);
+                Assert.DoesNotContain(container.Controls.OfType<ButtonX>(), b => b.Tag is PresenceItemSeparator);
+
+                // The item can come back with a separator of its own.
+                container.AddSeparator(new PresenceItemSeparator(), bob, true);
+                Assert.Equal(new[] { bob }, container.Items);
+            }
+        }
+
+        [Fact]
         public void KeyboardMappingControlOffersActionsAndTakesTheShortcutToAssign()
         {
             var mapping = new KeyboardMappingControl();

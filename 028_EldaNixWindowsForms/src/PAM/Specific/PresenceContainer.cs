@@ -101,8 +101,13 @@ namespace EldaNix.Windows.Forms.PAM.Specific
         {
             // Nothing happens if forItem is not listed and the flag is false. Each item can hold
             // one separator, because Add throws on a second one.
-            if (!this.items.Contains(forItem) && !addItemIfNotInList)
-                return;
+            if (!this.items.Contains(forItem))
+            {
+                if (!addItemIfNotInList)
+                    return;
+
+                AddItem(forItem);
+            }
 
             this.separators.Add(forItem, separator);
             this.Controls.Add(CreateSeparatorButton(ref separator));
@@ -171,7 +176,19 @@ namespace EldaNix.Windows.Forms.PAM.Specific
         public void RemoveItem(PresenceItem item)
         {
             if (this.items.Remove(item))
+            {
+                this.Controls.Remove(item);
+
+                PresenceItemSeparator sep;
+                if (this.separators.TryGetValue(item, out sep))
+                {
+                    if (sep.Button != null)
+                        this.Controls.Remove(sep.Button);
+                    this.separators.Remove(item);
+                }
+
                 HandleTimer();
+            }
         }
 
         public void ClearItems()
@@ -180,6 +197,7 @@ namespace EldaNix.Windows.Forms.PAM.Specific
             // layout pass.
             this.Controls.Clear();
             this.items.Clear();
+            this.separators.Clear();
 
             this.Refresh();
         }
