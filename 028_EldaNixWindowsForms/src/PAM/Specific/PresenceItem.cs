@@ -615,7 +615,7 @@ namespace EldaNix.Windows.Forms.PAM.Specific
 		public bool StopDateVisible
 		{
 			get { return this.lblStopDate.Visible; }
-			set { this.lblStopDate.Visible = value; }
+			set { this.lblStopDate.Visible = value; Refresh(); }
 		}
 		
 
