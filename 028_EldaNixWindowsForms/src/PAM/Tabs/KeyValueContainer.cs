@@ -17,6 +17,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
     {
         protected ItemPanel itemPanel = null;
         protected List<KeyValueLabelGroup> itemGroups = null;
+        private List<KeyValueLabelGroup> untrackedGroups = new List<KeyValueLabelGroup>();
 
         protected int itemSpacing = 5;
         /// <summary>
@@ -149,10 +150,12 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
             if (targetGroup == null || item == null)
                 return;
 
-            // Every call for an untracked group adds it again, including another header, because
-            // it is never stored in itemGroups.
-            if (!itemGroups.Contains(targetGroup))
+            // An untracked group is drawn once, on its first item; it is never stored in itemGroups.
+            if (!itemGroups.Contains(targetGroup) && !untrackedGroups.Contains(targetGroup))
+            {
+                untrackedGroups.Add(targetGroup);
                 AddGroup(targetGroup, false);
+            }
 
             item.Label.WordWrap = true;            
             targetGroup.Items.Add(item);
@@ -165,6 +168,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
         public virtual void RemoveAllItems()
         {
             itemGroups.Clear();
+            untrackedGroups.Clear();
             itemPanel.Items.Clear();
         }
 
