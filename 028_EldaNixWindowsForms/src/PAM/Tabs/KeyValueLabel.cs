@@ -59,7 +59,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 			{
 				img = value;
 				if ( ValueLabel != null )
-					Label.Image = value;
+					ValueLabel.Image = value;
 			}
 		}
 

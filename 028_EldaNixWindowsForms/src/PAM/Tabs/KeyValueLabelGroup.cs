@@ -114,9 +114,14 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 		/// </summary>
 		protected virtual void OnItemsChanged()
 		{
+			if (OwningControl != null && LabelItems != null)
+				foreach (ItemContainer oldContainer in LabelItems)
+					OwningControl.Items.Remove(oldContainer);
+			LabelItems = null;
 			if (OwningControl == null || items == null || items.Count <= 0) return;
+			LabelItems = new List<ItemContainer>(items.Count);
 
-			// Rows are only appended to OwningControl.Items; nothing already there is removed.
+			// Rows built earlier by this group are removed before the new rows are appended.
 			// Nothing is built until an owner and at least one item exist.
 			float labelWidth = showValueLabel ? CalculateLabelWidth(): 0;
 
@@ -147,9 +152,8 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 					// add the titleItem - winforms
 					container.SubItems.Add(valueLabel);
 				}
-				// For control rows Label keeps the caption, or null when captions are hidden. For
-				// text rows it is replaced below by the value item, and the caption moves to
-				// ValueLabel.
+				// Label keeps the caption, or null when captions are hidden. For text rows the
+				// value item is stored in ValueLabel below.
 				items[x].Label = valueLabel;
 
 				// add the value - note that we test for a control first!
@@ -178,8 +182,8 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 					valueObject.Cursor = Cursors.Hand;
 					if (items[x].LinkClicked != null)
 						valueObject.MarkupLinkClick += new MarkupLinkClickEventHandler(items[x].LinkClicked.Invoke);
-					items[x].Label = valueObject;
-					items[x].ValueLabel = valueLabel;
+					items[x].Label = valueLabel;
+					items[x].ValueLabel = valueObject;
 					valueObject.ImagePosition = eImagePosition.Left;
 					if (items[x].Icon != null)
 						valueObject.Image = items[x].Icon;
@@ -195,6 +199,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 
 				// add the container to the owning collection
 				OwningControl.Items.Add(container);
+				LabelItems.Add(container);
 			}
 
 			// Layout is recalculated once, after all rows are added.
