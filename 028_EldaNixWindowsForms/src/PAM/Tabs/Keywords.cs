@@ -127,8 +127,11 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 					return;
 				}
 
-				// Assign Label var
-				value.Label = items[index].Label;
+				// Assign Label var and point the button at the new entry
+				ButtonItem label = (ButtonItem) items[index].Label;
+				label.Text = value.Text;
+				label.Tag = value;
+				value.Label = label;
 
 				// Assign new value
 				items[index] = value;
