@@ -92,8 +92,8 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
                 this.Controls.Add(this.actionBar);
 
                 // ShowDialog below blocks until the form closes, so this branch runs from the
-                // form's own click or key handler, and popupForm must be nulled so the next call
-                // opens a fresh form.
+                // form's own click or key handler, or after ShowDialog returns from any other
+                // close, and popupForm must be nulled so the next call opens a fresh form.
                 popupForm.Close();
                 popupForm.Dispose();
                 popupForm = null;
@@ -133,9 +133,10 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
                 popupForm.Controls.Add(this.schemaItemDetails);
                 popupForm.Controls.Add(this.actionBar);
                 this.schemaItemDetails.RecalcLayout();
-                // Modal: this call does not return until the pop-up is closed by a click or the
-                // toggle keys.
+                // Modal: this call does not return until the pop-up is closed, by a click, the
+                // toggle keys or the system close.
                 popupForm.ShowDialog(this.ParentForm);
+                if (popupForm != null) ToggleLargeSchemaPopup();
             }
         }
 
