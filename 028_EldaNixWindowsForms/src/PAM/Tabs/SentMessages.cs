@@ -160,13 +160,14 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 		}
 
 		/// <summary>
-		/// The same index is used for the list and the grid, which only match while rows are in
-		/// insertion order.
+		/// The index refers to the items list; the item's own grid row is removed with it.
 		/// </summary>
 		public void RemoveItemAt(int index)
 		{
+			SentMessageItem item = this.items[index];
 			this.items.RemoveAt(index);
-			messageGrid.Rows.RemoveAt(index);
+			if (item.Row != null && item.Row.DataGridView == messageGrid)
+				messageGrid.Rows.Remove(item.Row);
 		}
 
 		public void ClearItems()
