@@ -96,7 +96,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
             {
                 items[i].Parent = this;
                 items[i].Dock = DockStyle.None;
-                items[i].Location = new Point(this.Padding.Left, margin_top);
+                items[i].Location = new Point(this.Padding.Left + this.AutoScrollPosition.X, margin_top + this.AutoScrollPosition.Y);
                 // Width minus twice the left padding plus the right padding: at 300 pixels wide
                 // with left 4, the result is 292.
                 items[i].Width = this.ClientRectangle.Width - (this.Padding.Left * 2 + this.Padding.Right); // full width with some padding
@@ -133,7 +133,10 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
                     return;
                 }
 
+                AbsenceListItem oldItem = items[index];
                 items[index] = value;
+                if (oldItem != value)
+                    this.Controls.Remove(oldItem);
                 OnItemsChanged(false);
             }
         }
