@@ -1376,7 +1376,7 @@ namespace EldaNix.Windows.Forms.Rendering
                                            || btn.Name == "CallAndSearchBarSaveButton";
             if (isCallAndSearchBarButton)
             {
-                btn.ForeColor = profile.CallAndSearchBarBackColor;
+                btn.ForeColor = profile.CallAndSearchBarForeColor;
                 btn.BackColor = profile.CallAndSearchBarBackColor;
             }
             else
