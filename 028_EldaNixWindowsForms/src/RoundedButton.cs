@@ -86,7 +86,7 @@ namespace EldaNix.Windows.Forms
                 else
                 {
                     // Square corner: the top edge runs straight to the right edge.
-                    path.AddLine(rect.X, rect.Y, clientRect.Right, clientRect.Top);
+                    path.AddLine(rect.X, rect.Y, TopRight ? clientRect.Right - Radius - margin : clientRect.Right, clientRect.Top);
                 }
                 if (TopRight)
                 {
@@ -109,7 +109,7 @@ namespace EldaNix.Windows.Forms
                 {
                     rect.X = clientRect.Right;
                     rect.Y = clientRect.Bottom;
-                    path.AddLine(clientRect.Right, clientRect.Top, clientRect.Right, clientRect.Bottom);
+                    path.AddLine(path.GetLastPoint(), new PointF(clientRect.Right, clientRect.Bottom));
                 }
                 if (BottomLeft)
                 {
@@ -121,7 +121,7 @@ namespace EldaNix.Windows.Forms
                 {
                     rect.X = clientRect.Left;
                     rect.Y = clientRect.Bottom;
-                    path.AddLine(clientRect.Right, clientRect.Bottom, clientRect.Left, clientRect.Bottom);
+                    path.AddLine(path.GetLastPoint(), new PointF(clientRect.Left, clientRect.Bottom));
                 }
                 path.CloseFigure();
                 // The new region replaces the control's shape. Drawing outside the path is
