@@ -122,7 +122,9 @@ namespace EldaNix.Windows.Forms
             // OnSelectionChanged or by shortcuts do not rewrite the selection font a second time.
             if(btnEditBold.Focused || btnEditItalic.Focused || btnEditItalic.Focused || btnEditStrikeThrough.Focused || btnEditUnderline.Focused)
             {
-                richTextBox.SelectionFont = GetFontStyle();
+                var font = GetFontStyle();
+                if(font != null)
+                    richTextBox.SelectionFont = font;
             }
         }
 
@@ -187,6 +189,7 @@ namespace EldaNix.Windows.Forms
                     // Shows the F button pressed while the modal dialog is open.
                     btnEditFont.Checked = !btnEditFont.Checked;
                     ShowFontDialog();
+                    OnSelectionChanged(this, EventArgs.Empty);
                     btnEditFont.Checked = !btnEditFont.Checked;
                 }
                 else if(e.Control && e.KeyCode == Keys.I)
@@ -210,7 +213,9 @@ namespace EldaNix.Windows.Forms
                     e.SuppressKeyPress = true;
                     // The buttons' click handler needs button focus, so the keyboard path applies
                     // the style here.
-                    richTextBox.SelectionFont = GetFontStyle();
+                    var font = GetFontStyle();
+                    if(font != null)
+                        richTextBox.SelectionFont = font;
                 }
             }
         }
