@@ -948,6 +948,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP.Dialogs
             // Selecting the item raises SelectedIndexChanged, which fills the attribute list
             // before the defaults below are set.
             setSelectedItem(_newSettings.LdapObjectClassFilter);
+            clearMappedAttributesList();
             _newSettings.Searchables = LdapSettings.GetDefaultSearchables();
             // If the default class is not in the list, nothing is selected, and the defaults stay
             // in the settings without being shown.
