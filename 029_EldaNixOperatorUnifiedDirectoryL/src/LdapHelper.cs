@@ -312,8 +312,10 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP {
             //begin request
             try {
 
-                if (_ldapConnection == null)
-                    TrueResetLdapConnection();
+                if (_ldapConnection == null) {
+                    if (!BindToServer())
+                        return;
+                }
                 else if(_tls) { 
                     //check ttl for reneg
                     if (DateTime.Now.Subtract(_tlsExpiration).TotalSeconds > TlsSessionSeconds) {
@@ -589,12 +591,75 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP {
             var chain = new X509Chain();
             // Revocation is not checked, so the chain must only build to a trusted root.
             chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-            if (!chain.Build(new X509Certificate2(cert))) {
+            var cert2 = new X509Certificate2(cert);
+            if (!chain.Build(cert2)) {
                 if (OnLdapInvalidCert != null)
                     OnLdapInvalidCert(this, "Invalid Cert, certificate chain could not be verified");
                 return false;
             }
+            //the certificate must be issued for the server being contacted
+            var identifier = conn.Directory as LdapDirectoryIdentifier;
+            string host = identifier != null && identifier.Servers != null && identifier.Servers.Length > 0
+                ? identifier.Servers[0]
+                : string.Empty;
+            if (!CertificateMatchesHost(cert2, host)) {
+                if (OnLdapInvalidCert != null)
+                    OnLdapInvalidCert(this, string.Format("Invalid Cert, certificate name does not match server {0}", host));
+                return false;
+            }
             return true;
+        }
+
+        private static bool CertificateMatchesHost(X509Certificate2 cert, string host) {
+            host = (host ?? string.Empty).Trim().TrimEnd('.');
+            if (host.Length == 0) return false;
+            System.Net.IPAddress ip;
+            byte[] hostIp = System.Net.IPAddress.TryParse(host, out ip) ? ip.GetAddressBytes() : null;
+            bool hasDnsNames = false;
+            foreach (X509Extension ext in cert.Extensions) {
+                if (ext.Oid == null || ext.Oid.Value != "2.5.29.17") continue;
+                byte[] d = ext.RawData;
+                if (d == null || d.Length < 2 || d[0] != 0x30) return false;
+                int i = 1;
+                int total = ReadDerLength(d, ref i);
+                if (total < 0) return false;
+                int end = Math.Min(i + total, d.Length);
+                while (i < end) {
+                    byte tag = d[i++];
+                    int len = ReadDerLength(d, ref i);
+                    if (len < 0 || i + len > d.Length) return false;
+                    if (tag == 0x82) {
+                        hasDnsNames = true;
+                        if (hostIp == null && HostNameMatches(Encoding.ASCII.GetString(d, i, len), host)) return true;
+                    }
+                    else if (tag == 0x87 && hostIp != null && len == hostIp.Length) {
+                        if (d.Skip(i).Take(len).SequenceEqual(hostIp)) return true;
+                    }
+                    i += len;
+                }
+            }
+            if (hasDnsNames) return false;
+            return HostNameMatches(cert.GetNameInfo(X509NameType.SimpleName, false), host);
+        }
+
+        private static int ReadDerLength(byte[] d, ref int i) {
+            if (i >= d.Length) return -1;
+            int b = d[i++];
+            if (b < 0x80) return b;
+            int n = b & 0x7f;
+            if (n == 0 || n > 3 || i + n > d.Length) return -1;
+            int len = 0;
+            while (n-- > 0) len = (len << 8) | d[i++];
+            return len;
+        }
+
+        private static bool HostNameMatches(string pattern, string host) {
+            if (string.IsNullOrEmpty(pattern)) return false;
+            pattern = pattern.Trim().TrimEnd('.');
+            if (string.Equals(pattern, host, StringComparison.OrdinalIgnoreCase)) return true;
+            if (!pattern.StartsWith("*.")) return false;
+            int dot = host.IndexOf('.');
+            return dot > 0 && string.Equals(pattern.Substring(1), host.Substring(dot), StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// callback for getting namingcontexts, dns, ldap versions, etc.

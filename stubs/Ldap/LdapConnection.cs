@@ -31,6 +31,7 @@ namespace System.DirectoryServices.Protocols
         public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(30);
         public NetworkCredential Credential { private get; set; }
         public LdapSessionOptions SessionOptions { get; }
+        public LdapDirectoryIdentifier Directory => identifier;
 
         public void Bind()
         {
