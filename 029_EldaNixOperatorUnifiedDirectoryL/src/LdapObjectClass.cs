@@ -425,7 +425,13 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
 				// The extra 1 skips the opening quote. In " NAME 'top' ", the value starts just
 				// after the quote and ends at the closing quote, giving "top".
-				findStart = beginSearch + beginString.Length + 1;
+				// A bracketed list such as " NAME ( 'a' 'b' ) " starts at its first quoted value.
+				findStart = beginSearch + beginString.Length;
+				if (objectClassString[findStart] == '(')
+				{
+					findStart = objectClassString.IndexOf(delimiterChar, findStart);
+				}
+				findStart += 1;
 				int findEnd = objectClassString.IndexOf(delimiterChar, findStart);
 
 				if (findEnd <= findStart)
