@@ -4,6 +4,7 @@ using System.DirectoryServices.Protocols;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Text.RegularExpressions;
 
 
 
@@ -114,6 +115,8 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 			{
 				memoryStream = new MemoryStream(rawImage);
 				UserImage = Image.FromStream(memoryStream);
+				// The image keeps reading from this stream, so it stays open with the image.
+				memoryStream = null;
 			}
 			catch
 			{
@@ -129,7 +132,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
 		private string GetFriendlyName(string dn)
 		{
-			string[] array = dn.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			string[] array = Array.FindAll(Regex.Split(dn, @"(?<!\\),"), s => s.Length != 0);
 			string[] array2 = array.Length switch
 			{
 				0 => null, 
@@ -138,7 +141,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 			// Returns the value of the first RDN. "CN=Sales Team,OU=Staff" gives "Sales Team", a
 			// first part without '=' comes back whole, and a DN with no parts comes back
 			// unchanged.
-			return (array2 == null || array2.Length <= 1) ? (array.Length == 0 ? dn : array[0]) : array2[1];
+			return (array2 == null || array2.Length <= 1) ? (array.Length == 0 ? dn : array[0]) : array2[1].Replace("\\,", ",");
 		}
 
 		private ImageType GuessImageFormat(byte[] data)
@@ -151,7 +154,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 				{
 					return ImageType.JPEG;
 				}
-				if (data[0] == 66 && data[1] == 77)
+				if (data.Length >= 14 && data[0] == 66 && data[1] == 77 && data[6] == 0 && data[7] == 0 && data[8] == 0 && data[9] == 0)
 				{
 					return ImageType.BMP;
 				}
