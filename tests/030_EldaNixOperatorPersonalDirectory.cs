@@ -64,7 +64,7 @@ namespace EldaNix.Tests
             var plugin = new PersonalDirectoryPlugin();
             Assert.True(plugin.Initialize(RunningMode.Operator, _owner, (IOperatorEngine)_engine.GetTransparentProxy()));
             plugin.OnReceiveUserSettings(UserSettings.CreateSettingsDocument(plugin.SettingsDocumentName, new UserSettings { Path = _dir }));
-            // The store loads on the thread pool; the hash file is read last.
+            // The store loads at once; the hash file is read last.
             Assert.True(SpinWait.SpinUntil(() => File.Exists(Path.ChangeExtension(Store, ".hash")), 5000));
             Thread.Sleep(200);
             return plugin;

@@ -35,9 +35,8 @@ namespace EldaNix.Operator.PersonalDirectory
             _proposalHandler = null;
             _personalDirectorySearchHandler = null;
             _personalDirectoryHandler = new PersonalDirectoryHandler(OperatorEngine, fullFilename) { HasAdminRights = OperatorEngine.IsRunningAsElevatedUser() };
-            // Loading runs on the thread pool, so callers can see an empty list until Init
-            // finishes.
-            ThreadPool.QueueUserWorkItem(state => _personalDirectoryHandler.Init());
+            // Loading completes before Init returns, so callers never see a partly loaded list.
+            _personalDirectoryHandler.Init();
             return this;
         }
 
