@@ -166,6 +166,18 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AStoredInternationalNumberIsFoundByTheStartOfItsLocalPart()
+        {
+            _engine.Answers["get_Country"] = "49";
+            _engine.Answers["get_Area"] = "30";
+            var plugin = Seed("Carl|Moe|+49301234|");
+
+            Assert.Equal("Carl", Find(plugin, "12").Single().GetValue(WellKnownSearchType.FirstName));
+            // A whole number that ends with the local part, as a caller's number arrives, still finds it.
+            Assert.Single(Find(plugin, "0301234"));
+        }
+
+        [Fact]
         public void CallerNumberLookupAppendsTheNotesOfASingleMatch()
         {
             var plugin = Seed("Ann|Lee|2001|Prefers German", "Bob|Roe|2002|", "Cid|Poe|2003|Other");

@@ -37,13 +37,13 @@ namespace EldaNix.Operator.PersonalDirectory
     }
 
     /// <summary>
-    /// Without a "*" the pattern is used as a raw regex, so Contains then matches it anywhere in
+    /// Without a "*" the pattern is escaped and used literally, so Contains then matches it anywhere in
     /// the input; with one the pattern is anchored and each "*" becomes ".*", e.g. "55*" becomes
     /// "^55.*$".
     /// </summary>
     private string WildcardToRegex(string pattern)
     {
-      var result = pattern.Contains(Wildcard) ? "^" + Regex.Escape(pattern).Replace("\\" + Wildcard, ".*") + "$" : pattern;
+      var result = pattern.Contains(Wildcard) ? "^" + Regex.Escape(pattern).Replace("\\" + Wildcard, ".*") + "$" : Regex.Escape(pattern);
 
       return result;
     }
@@ -271,8 +271,9 @@ namespace EldaNix.Operator.PersonalDirectory
             aPhone = aPhone.Substring( _operatorEngine.AccessCodes.Area.Length );
           }
         }
-        // The direction is reversed here: the typed number must end with the stored local part.
-        return query.Number.EndsWith( aPhone);
+        // A typed part of the local number matches, and so does a whole number (e.g. a caller's)
+        // that ends with the stored local part.
+        return aPhone.StartsWith( query.Number) || query.Number.EndsWith( aPhone);
       }
       
       return true;
