@@ -178,6 +178,25 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void RowsRemovedOneAfterTheOtherRemoveTheirOwnEntries()
+        {
+            var plugin = Seed("Ann|Lee|2001|", "Bob|Roe|2002|");
+            var presenter = PersonalDirectoryFactory.Instance.SearchDialogPresenter;
+            var view = (SearchDialog)presenter.View;
+            presenter.Show();
+            view.SearchBoxText = "";
+            presenter.HandleSearchboxKeyPress(new KeyEventArgs(Keys.Return));
+
+            view.DataRows[0].Cells[0].Value = true;
+            view.RemoveButton.PerformClick();
+            view.DataRows[0].Cells[0].Value = true;
+            view.RemoveButton.PerformClick();
+            view.CloseButton.PerformClick();
+
+            Assert.Empty(Find(plugin, ""));
+        }
+
+        [Fact]
         public void CallerNumberLookupAppendsTheNotesOfASingleMatch()
         {
             var plugin = Seed("Ann|Lee|2001|Prefers German", "Bob|Roe|2002|", "Cid|Poe|2003|Other");

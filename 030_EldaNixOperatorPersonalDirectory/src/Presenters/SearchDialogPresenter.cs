@@ -420,6 +420,7 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
          foreach (var index in selected)
          {
             _view.DataRows.RemoveAt(index);
+            _currentResultData.RemoveAt(index);
          }
       }
    }
