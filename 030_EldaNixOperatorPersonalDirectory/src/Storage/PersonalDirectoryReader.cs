@@ -113,7 +113,7 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
 		}
 
 		/// <summary>
-		/// Any parse error, including a missing root element or an unknown Type name, drops the
+		/// Any parse error, including a missing root element, drops the
 		/// whole list and returns it empty.
 		/// </summary>
 		private List<IUnifiedDirectoryResultItem> ParseXml(XDocument doc)
@@ -146,9 +146,10 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
 							// with an empty number.
 							entry.PhoneNumber = x.Attribute("PhoneNumber") != null ?
 								new UnifiedDirectoryPhone(PhoneType.Home, x.Attribute("PhoneNumber").Value) : UnifiedDirectoryPhone.NullPhone;
-							// Enum.Parse is case-sensitive here and throws on an unknown name,
-							// which empties the whole result.
-							entry.Type = x.Attribute("Type") != null ? (UnifiedDirectoryType)Enum.Parse(typeof(UnifiedDirectoryType), x.Attribute("Type").Value) : UnifiedDirectoryType.PersonalDirectory;
+							// The Type name is matched ignoring case; a missing or unknown name
+							// gives PersonalDirectory.
+							UnifiedDirectoryType type;
+							entry.Type = x.Attribute("Type") != null && Enum.TryParse(x.Attribute("Type").Value, true, out type) ? type : UnifiedDirectoryType.PersonalDirectory;
 							entry.Notes = x.Attribute("Notes")?.Value ?? string.Empty;
 
 							return entry;
