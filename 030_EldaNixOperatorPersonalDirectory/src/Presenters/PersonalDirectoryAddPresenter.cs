@@ -194,10 +194,19 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
                 {
                     // An edit is done as remove-then-add, so the stored contact afterwards is the
                     // new object, not the edited one.
-                    if (EditEntry != null)
-                        _directoryHandler.RemoveEntry(new[] { EditEntry });
+                    try
+                    {
+                        if (EditEntry != null)
+                            _directoryHandler.RemoveEntry(new[] { EditEntry });
 
-                    _directoryHandler.AddEntry(newEntry);
+                        _directoryHandler.AddEntry(newEntry);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed save is reported and the dialog stays open.
+                        EldaNix.Windows.Forms.Dialogs.MsgBox.Show(ex.Message, "Error during save!");
+                        return;
+                    }
                     // SavedEntry is set only here, so it stays null until a save passes both
                     // checks.
                     _savedEntry = newEntry;

@@ -416,7 +416,14 @@ namespace EldaNix.Operator.PersonalDirectory.Presenters
 
          // The entries are looked up while the indices still line up with _currentResultData,
          // before any grid row is removed.
-         _directoryHandler.RemoveEntry(selected.Select(index => _currentResultData[index]).ToArray());
+         try
+         {
+            _directoryHandler.RemoveEntry(selected.Select(index => _currentResultData[index]).ToArray());
+         }
+         catch (Exception ex)
+         {
+            MsgBox.Show(ex.Message, "Error during save!");
+         }
          foreach (var index in selected)
          {
             _view.DataRows.RemoveAt(index);

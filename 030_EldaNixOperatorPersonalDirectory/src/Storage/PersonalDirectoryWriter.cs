@@ -31,12 +31,14 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
 			// it empty or partial.
 			var stream = _streamProvider.SaveFileStream();
             var hashStream = _streamProvider.HashStream();
+			var saved = false;
 			try
 			{
 				using (StreamWriter writer = new StreamWriter(stream))
 				{
 					Write(entries, writer, encrypt);
 				}
+				saved = true;
 
                 // Clears the old value first so a shorter number does not leave trailing digits
                 // behind.
@@ -47,7 +49,13 @@ namespace EldaNix.Operator.PersonalDirectory.Storage
                     Write(entries.GetHashCode(), writer);
                 }
 			}
-			catch {}
+			catch
+			{
+				// A failed write of the entries reaches the caller. The hash file only marks changes,
+				// and a path without ".xml" names the open data file itself, so it may be missing.
+				if (!saved)
+					throw;
+			}
 			finally
 			{
 				_streamProvider.Close();
