@@ -962,7 +962,7 @@ namespace Lormevan.OXE.Dialogs
                 {
                     // The first action value is the Id of the control that triggers the action.
                     // Actions keep their definition order.
-                    return (from action in actions where action.ActionValues[0] == controlId select action)
+                    return (from action in actions where action.ActionValues.Length > 0 && action.ActionValues[0] == controlId select action)
                         .ToList();
                 }
             }
@@ -1047,7 +1047,9 @@ namespace Lormevan.OXE.Dialogs
             for (int y = 0; y < windowInfos[windowId].ControlContainer.WindowActions.Count; y++)
             {
                 // Only actions whose first value is the changed control run. Several actions may
-                // match, and they run in definition order.
+                // match, and they run in definition order. Actions without values name no control.
+                if (windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues.Length == 0)
+                    continue;
                 int firstControlId = windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues[0];
                 if (firstControlId != controlId)
                     continue;
