@@ -517,8 +517,9 @@ namespace EldaNix.Branevo.Operator.Settings
                 return string.Empty;
 
             StringBuilder sb = new StringBuilder();
-            // Line breaks and tabs are removed from the name, but quotes are not escaped.
-            sb.AppendFormat("<SettingsDocument Name=\"{0}\">{1}", doc.Name.Replace("\r\n", "").Replace("\n", "").Replace("\t", ""), Environment.NewLine);
+            // Line breaks and tabs are removed from the name, and quotes, ampersands and angle
+            // brackets are written as XML entities.
+            sb.AppendFormat("<SettingsDocument Name=\"{0}\">{1}", System.Security.SecurityElement.Escape(doc.Name.Replace("\r\n", "").Replace("\n", "").Replace("\t", "")), Environment.NewLine);
             foreach (SettingsElement se in doc.Elements)
             {
                 // Elements with an empty value are skipped, so an empty-string setting does not
@@ -527,9 +528,9 @@ namespace EldaNix.Branevo.Operator.Settings
                 // A version of 0 or less writes no "v" attribute, which DocumentsFromXML reads
                 // back as 0.
                 if(se.Version > 0)
-                    sb.AppendLine("<Element Name=\"" + se.Name.Trim('\r', '\n', ' ') + "\" v=\"" + se.Version.ToString() + "\">");
+                    sb.AppendLine("<Element Name=\"" + System.Security.SecurityElement.Escape(se.Name.Trim('\r', '\n', ' ')) + "\" v=\"" + se.Version.ToString() + "\">");
                 else
-                    sb.AppendLine("<Element Name=\"" + se.Name.Trim('\r', '\n', ' ') + "\">");
+                    sb.AppendLine("<Element Name=\"" + System.Security.SecurityElement.Escape(se.Name.Trim('\r', '\n', ' ')) + "\">");
                 // The value is wrapped in CDATA, and any "]]>" in it is split across two adjacent
                 // sections. Leading and trailing CR, LF and spaces are trimmed
                 // here, and again when read back.
