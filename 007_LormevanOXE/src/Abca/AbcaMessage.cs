@@ -25,7 +25,7 @@ namespace Lormevan.OXE.Abca
     /// </code>
     /// Element data: integers are big-endian in the given number of bytes, enums are one byte,
     /// strings are ISO-8859-1 without terminator; structured elements keep their own layouts
-    /// (E_KEY_INFO, E_WAIT_LIST, E_WINDOW_ELT ... as their parsers in Abca.4-7 read them).
+    /// (E_KEY_INFO, E_WAIT_LIST, E_WINDOW_ELT ... as their parsers in the Abca parts read them).
     /// E_DEV_ID_LIST (<see cref="AbcaMessage.ToLormevanPackedBytes"/>) is [count][idLength][ids...].
     /// A header-only frame (M_OPEN_SESSION_ACK) carries an all-zero payload.
     ///

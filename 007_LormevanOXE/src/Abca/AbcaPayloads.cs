@@ -4,7 +4,7 @@ using EldaNix.Operator.UnifiedDirectory.Search;
 namespace Lormevan.OXE.Abca
 {
     /// <summary>
-    /// Payload builders for the Send* methods of Abca.5. Each payload names its real message,
+    /// Payload builders for the Send* methods of Abca.Requests.cs. Each payload names its real message,
     /// which can differ from the message id it is sent under (see AbcaMessage.cs), and carries
     /// the information elements listed here.
     /// </summary>
