@@ -537,7 +537,7 @@ namespace Lormevan.OXE
                                 ApplySpeakerState((Side) ledState);
                                 break;
                             case T_KF_KEY_FUNCT.E_KF_MUTE:
-                                ApplyMuteState((Encoding2) ledState);
+                                ApplyMuteState((MuteState) ledState);
                                 break;
                         }
 
@@ -650,11 +650,11 @@ namespace Lormevan.OXE
             }
         }
 
-        private void ApplyMuteState(Encoding2 state)
+        private void ApplyMuteState(MuteState state)
         {
             switch (state)
             {
-                case Encoding2.On:
+                case MuteState.On:
                     ((StatusBarItemInfo) statusBarItems["IMG_MUTE"].Tag).Active = true;
                     statusBarItems["IMG_MUTE"].Image = FindImage("StatusBar.MicMute");
                     if (bravotecKeyboard)
@@ -665,7 +665,7 @@ namespace Lormevan.OXE
                     operatorEngine.SetKeyboardKeyState(32, 1);
 
                     break;
-                case Encoding2.Off:
+                case MuteState.Off:
                     ((StatusBarItemInfo) statusBarItems["IMG_MUTE"].Tag).Active = false;
                     statusBarItems["IMG_MUTE"].Image = FindImage("StatusBar.Mic");
                     if (bravotecKeyboard)

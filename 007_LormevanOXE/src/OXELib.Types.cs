@@ -329,7 +329,7 @@ namespace Lormevan.OXE
 			Manual = 1,
 			Automatic
 		}
-		private enum Encoding2
+		private enum MuteState
 		{
 			Off = 1,
 			On
