@@ -534,7 +534,7 @@ namespace Lormevan.OXE
                                 UpdateVolumeIcon(keyFunction, ledState);
                                 break;
                             case T_KF_KEY_FUNCT.E_KF_LOUDSP_MODE:
-                                ApplySpeakerState((Side) ledState);
+                                ApplySpeakerState((SpeakerState) ledState);
                                 break;
                             case T_KF_KEY_FUNCT.E_KF_MUTE:
                                 ApplyMuteState((MuteState) ledState);
@@ -678,11 +678,11 @@ namespace Lormevan.OXE
             }
         }
 
-        private void ApplySpeakerState(Side state)
+        private void ApplySpeakerState(SpeakerState state)
         {
             switch (state)
             {
-                case Side.On:
+                case SpeakerState.On:
                     ((StatusBarItemInfo) statusBarItems["IMG_LSPK"].Tag).Active = true;
                     statusBarItems["IMG_LSPK"].Image = FindImage("StatusBar.Speaker");
                     if (bravotecKeyboard)
@@ -693,7 +693,7 @@ namespace Lormevan.OXE
                     operatorEngine.SetKeyboardKeyState(33, 1);
 
                     break;
-                case Side.Off:
+                case SpeakerState.Off:
                     ((StatusBarItemInfo) statusBarItems["IMG_LSPK"].Tag).Active = false;
                     statusBarItems["IMG_LSPK"].Image = FindImage("StatusBar.SpeakerMuted");
                     if (bravotecKeyboard)

@@ -334,7 +334,7 @@ namespace Lormevan.OXE
 			Off = 1,
 			On
 		}
-		private enum Side
+		private enum SpeakerState
 		{
 			Off = 1,
 			On
