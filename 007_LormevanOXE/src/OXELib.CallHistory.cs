@@ -745,9 +745,9 @@ namespace Lormevan.OXE
             // forward compatibility conversion
             foreach (EldaNix.Windows.Forms.Lists.PhoneListGroup phoneListGroup in userSettings.PhoneLists)
             {
-                // Only groups whose Tag parses to BlinkMode.CallHistory are converted.
-                if (Enum.TryParse(phoneListGroup.Tag.ToString(), out BlinkMode tag) &&
-                    tag == BlinkMode.CallHistory)
+                // Only groups whose Tag parses to PhoneListGroupTag.CallHistory are converted.
+                if (Enum.TryParse(phoneListGroup.Tag.ToString(), out PhoneListGroupTag tag) &&
+                    tag == PhoneListGroupTag.CallHistory)
                 {
                     if (phoneListGroup.Items != null)
                         foreach (EldaNix.Windows.Forms.Lists.PhoneListItem phoneListItem in phoneListGroup.Items)

@@ -420,7 +420,7 @@ namespace Lormevan.OXE
 		/// <summary>
 		/// The Tag of the call log group is 3.
 		/// </summary>
-		private enum BlinkMode
+		private enum PhoneListGroupTag
 		{
 			CallHistory = 3
 		}
