@@ -200,17 +200,17 @@ namespace Lormevan.OXE
                 }
             }
             
-            if (apiState == DisplayMode.NotSupported)
+            if (apiState == ApiState.NotSupported)
                 return;
             LogVerbose("OnStartMonitor()::OpenTouch state is {0}", apiState);
             // Only entries whose action is StartMonitor are handed on, and nothing is added when
-            // none are present. Monitoring starts at once only in DisplayMode.Ready. In other
+            // none are present. Monitoring starts at once only in ApiState.Ready. In other
             // supported states the devices are only recorded.
             var tt = deviceInfo.Where(a => a.Action == DeviceActions.StartMonitor).Select(a => a.Identifier).ToArray();
             if (tt.Length == 0)
                 return;
             AddMonitoredDevices(tt);
-            if (apiState == DisplayMode.Ready)
+            if (apiState == ApiState.Ready)
             {
                 StartOpenTouchDeviceMonitoring2();
             }

@@ -191,7 +191,7 @@ namespace Lormevan.OXE
             LogInfo("PresenceLookup() - Looking up {0}", number);
             // While OpenTouch is ready, presence is queried through the ICS API. The result comes
             // back through OnRichPresenceComplete, which hands it to OnNumberLookupComplete2.
-            if (apiState == DisplayMode.Ready)
+            if (apiState == ApiState.Ready)
             {
                 icsFactory.Api.QueryRichPresence(new OpenTouchPresenceLookup
                 {

@@ -209,7 +209,7 @@ namespace Lormevan.OXE
             // null, before any fallback window replaces it.
             bool flag2 = IsUnidentifiedCaller(ref winForCall, ref e);
             bool flag3 = IsUnnamedCaller(ref winForCall, ref e);
-            if (apiState == DisplayMode.Ready && winForCall == null)
+            if (apiState == ApiState.Ready && winForCall == null)
             {
                 winForCall = GetReservationWindow();
                 if (winForCall != null)

@@ -166,7 +166,7 @@ namespace Lormevan.OXE
             superTooltip.MinimumTooltipSize = default(Size);
 
             nameCache = new Dictionary<string, Tuple<string, DateTime>>();
-            apiState = default(DisplayMode);
+            apiState = default(ApiState);
             agentState = new AgentState();
             imageCache = new Dictionary<string, Dictionary<string, Image>>();
             activeNumbers = new List<string>();

@@ -251,14 +251,14 @@ namespace Lormevan.OXE
                                 cancelPending = true;
                                 abcaClient.SendAbcaCancelOperation();
                             }
-                            else if (apiState == DisplayMode.Ready) EndCurrentCall();
+                            else if (apiState == ApiState.Ready) EndCurrentCall();
                     }
                     else if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_CANCEL) && !callInProgress)
                     {
                         cancelPending = true;
                         abcaClient.SendAbcaCancelOperation();
                     }
-                    else if (apiState == DisplayMode.Ready) EndCurrentCall();
+                    else if (apiState == ApiState.Ready) EndCurrentCall();
                     break;
                 }
                 case PhoneKeyboard.HidKey.HandsFree: // Hands free
@@ -323,13 +323,13 @@ namespace Lormevan.OXE
                             {
                                 // The local call is ended before the clear is sent to the PBX.
                                 // Keep this order when changing the branch.
-                                if (apiState == DisplayMode.Ready) EndCurrentCall();
+                                if (apiState == ApiState.Ready) EndCurrentCall();
                                 abcaClient.SendAbcaClearCall();
                             }
                     }
                     else if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_RELEASE))
                     {
-                        if (apiState == DisplayMode.Ready) EndCurrentCall();
+                        if (apiState == ApiState.Ready) EndCurrentCall();
                         abcaClient.SendAbcaClearCall();
                     }
                     break;
@@ -341,7 +341,7 @@ namespace Lormevan.OXE
                     // a normal call is placed.
                     if (HasFunctionKey(Abca.Abca.T_SBC_FI_FUNCTION.E_FI_CALL) && !callInProgress)
                         abcaClient.SendAbcaStartCall();
-                    else if (apiState != DisplayMode.Ready || !TryMakeReservedCall())
+                    else if (apiState != ApiState.Ready || !TryMakeReservedCall())
                     {
                         if (TryPlaceCall())
                         {
@@ -455,7 +455,7 @@ namespace Lormevan.OXE
                 {
                     // A reserved call while OpenTouch is ready takes precedence over the PBX
                     // transfer/hold key. A successful call then arms a blind transfer.
-                    if (apiState == DisplayMode.Ready && GetReservationWindow() != null)
+                    if (apiState == ApiState.Ready && GetReservationWindow() != null)
                     {
                         if (TryMakeReservedCall())
                             isBlindTransferPending = true;

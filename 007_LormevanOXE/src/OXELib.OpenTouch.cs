@@ -244,7 +244,7 @@ namespace Lormevan.OXE
                 // Handlers are attached while the state is uninitialized or no factory is held,
                 // after removing any earlier subscription; later starts only re-run Init with true,
                 // so the same handler is never subscribed twice and events are not delivered twice.
-                if (apiState == DisplayMode.Uninitialized || factory == null)
+                if (apiState == ApiState.Uninitialized || factory == null)
                 {
                     // only create our factory once...
                     icsFactory = IcsFactory.Instance;
@@ -268,7 +268,7 @@ namespace Lormevan.OXE
                     icsFactory.ConversationUsersReceived += OnOpenTouchConversationUsers2;
                     // The method returns here without the second Init; the state becomes Ready,
                     // Stopped or stays Initializing depending on which factory event fires next.
-                    apiState = DisplayMode.Initializing;
+                    apiState = ApiState.Initializing;
                     return;
                 }
                 icsFactory.Init(true, new IcsFallbackLogger(), machineSettings.OpenTouchSettings);
@@ -285,14 +285,14 @@ namespace Lormevan.OXE
 
             // Only a Ready API moves to Stopped; a shutdown during initialization leaves the state
             // unchanged.
-            if (apiState != DisplayMode.Ready) return;
-            apiState = DisplayMode.Stopped;
+            if (apiState != ApiState.Ready) return;
+            apiState = ApiState.Stopped;
         }
 
         private void OnOpenTouchRichPresenceLoginFailed2(object sender, RichPresenceLoginFailedEventArg e)
         {
             LogInfo("OnOpenTouchRichPresenceLoginFailed()::{0}", e.Reason);
-            apiState = DisplayMode.Stopped;
+            apiState = ApiState.Stopped;
         }
 
         private void OnOpenTouchConversationUsers2(object sender, ApiUsersEventArgs e)
@@ -450,13 +450,13 @@ namespace Lormevan.OXE
             if (instance == null) return;
             // Uninitialized means the factory was never started or was already shut down, so
             // Shutdown is not called twice.
-            if (apiState == DisplayMode.Uninitialized) return;
+            if (apiState == ApiState.Uninitialized) return;
 
             try
             {
                 // The state is reset before Shutdown, so even if Shutdown throws, a later start
                 // goes through the full path again, including handler subscription.
-                this.apiState = DisplayMode.Uninitialized;
+                this.apiState = ApiState.Uninitialized;
                 icsFactory.Shutdown();
             }
             catch { }
@@ -471,19 +471,19 @@ namespace Lormevan.OXE
                     LogInfo("OnOpenTouchApiReady()::LocatorHost:{0}", entry.Value);
                     // The state is set to Ready per URL entry; with no entries it stays as before
                     // and monitoring does not start unless it was already Ready.
-                    apiState = DisplayMode.Ready;
+                    apiState = ApiState.Ready;
                 }
                 catch (System.Exception ex)
                 {
                     LogInfo("OnOpenTouchApiReady()::Exception:{0}", ex);
-                    apiState = DisplayMode.Stopped;
+                    apiState = ApiState.Stopped;
                     // One failing entry marks the API Stopped and ends the loop, so device
                     // monitoring is skipped.
                     break;
                 }
             }
-            LogInfo("OnOpenTouchApiReady()::Factory {0}", apiState == DisplayMode.Ready ? "successfully initialized" : "failed to initialize");
-            if (apiState != DisplayMode.Ready)
+            LogInfo("OnOpenTouchApiReady()::Factory {0}", apiState == ApiState.Ready ? "successfully initialized" : "failed to initialize");
+            if (apiState != ApiState.Ready)
                 return;
 
             StartOpenTouchDeviceMonitoring2();
@@ -542,7 +542,7 @@ namespace Lormevan.OXE
         private void OnOpenTouchInitializationError2(object sender, IcsApiInitializationErrorArg e)
         {
             LogInfo("OnOpenTouchInitializationError()::Error initializing api: {0}", e.Error);
-            apiState = DisplayMode.Stopped;
+            apiState = ApiState.Stopped;
         }
         #endregion
     }

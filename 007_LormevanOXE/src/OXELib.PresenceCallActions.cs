@@ -319,7 +319,7 @@ namespace Lormevan.OXE
         /// </summary>
         public void GetPresenceSnapshot(string identifier)
         {
-            if(apiState == DisplayMode.Ready)
+            if(apiState == ApiState.Ready)
             {
                 LogInfo("Invoking opentouch presence snapshot for {0}", identifier);
                 icsFactory.Api
@@ -448,7 +448,7 @@ namespace Lormevan.OXE
                     // When OpenTouch is initialized, the result is true as soon as the presence
                     // query is issued. The call itself continues from the asynchronous presence
                     // result.
-                    if(apiState == DisplayMode.Ready)
+                    if(apiState == ApiState.Ready)
                     {
                         LogVerbose("MakeCall()::OpenTouch is initialized, querying for presence...");
                         IcsFactory.Instance.Api

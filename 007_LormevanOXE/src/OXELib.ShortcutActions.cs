@@ -124,7 +124,7 @@ namespace Lormevan.OXE
                 //---
                 #region Dial
 
-                if (this.apiState == DisplayMode.Ready)
+                if (this.apiState == ApiState.Ready)
                 {
                     // While OpenTouch is ready a reserved call is tried before any function-key action. When
                     // it succeeds with blind transfer enabled, isBlindTransferPending is set.
@@ -237,7 +237,7 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.apiState == DisplayMode.Ready)
+                if (this.apiState == ApiState.Ready)
                 {
                     // Same order as the dial shortcut: a reserved call while OpenTouch is ready first, then
                     // the call key. No entered number and no transfer are involved.
@@ -259,7 +259,7 @@ namespace Lormevan.OXE
             {
 
                 //---
-                if (this.apiState == DisplayMode.Ready)
+                if (this.apiState == ApiState.Ready)
                 {
                     // While OpenTouch is ready, ending the current call comes before any contact-centre or
                     // ABC-A release.
@@ -320,7 +320,7 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aad")
             {
                 //---
-                if (this.apiState == DisplayMode.Ready)
+                if (this.apiState == ApiState.Ready)
                 {
                     if (this.EndCurrentCall())
                         return true;

@@ -219,7 +219,7 @@ namespace Lormevan.OXE
             // While a reservation window exists while OpenTouch is ready, the call and
             // release lamps are forced on. Cancel is forced on only when that reservation is the
             // call in the right window.
-            if (apiState == DisplayMode.Ready)
+            if (apiState == ApiState.Ready)
             {
                 var callHandler = GetReservationWindow();
                 if (callHandler != null)

@@ -201,7 +201,7 @@ namespace Lormevan.OXE
 			IsWaitingCall,
 			IsOther
 		}
-		private enum DisplayMode
+		private enum ApiState
 		{
 			Uninitialized,
 			Initializing,

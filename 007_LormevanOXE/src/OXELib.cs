@@ -89,7 +89,7 @@ namespace Lormevan.OXE
         private List<string> conversationUsers;
         private DevicePresence devicePresence;
         private const int MaxMonitors = 600;
-        private OXELib.DisplayMode apiState;
+        private OXELib.ApiState apiState;
         private frmDeviceSelectionDialog deviceDialog;
         private RunningMode runningMode;
         private IOperatorEngine operatorEngine;
@@ -526,7 +526,7 @@ namespace Lormevan.OXE
         /// </summary>
         private void ReportCommError()
         {
-            if (this.apiState == DisplayMode.Online)
+            if (this.apiState == ApiState.Online)
             {
                 this.operatorEngine.OnPresenceProviderCommError(EldaNix.Presence.Base.Enums.ProviderType.OXE, true);
             }
