@@ -263,11 +263,11 @@ namespace Lormevan.OXE
         /// The method marshals itself onto the UI thread first, because it touches the call
         /// windows' StatusImage.
         /// </summary>
-        private void ApplyAgentState2(IContactCenterAgentState state)
+        private void ApplyAgentState(IContactCenterAgentState state)
         {
             if (callWindowContainer.InvokeRequired)
             {
-                callWindowContainer.Invoke(new Action<IContactCenterAgentState>(ApplyAgentState2), state);
+                callWindowContainer.Invoke(new Action<IContactCenterAgentState>(ApplyAgentState), state);
                 return;
             }
             try
@@ -329,7 +329,7 @@ namespace Lormevan.OXE
 
         public IContactCenterAgentState AgentState
         {
-            set => ApplyAgentState2(value);
+            set => ApplyAgentState(value);
         }
 
         /// <summary>
