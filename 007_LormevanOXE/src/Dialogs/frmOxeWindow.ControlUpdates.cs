@@ -189,7 +189,7 @@ namespace Lormevan.OXE.Dialogs
         /// data[1] holds the child id, so data needs at least two entries. Only a visible, enabled
         /// ButtonOxe becomes the form's AcceptButton. Otherwise the current default button stays.
         /// </summary>
-        private void ChangeDefaultButton2(int windowId, int[] data)
+        private void ChangeDefaultButton(int windowId, int[] data)
         {
             TraceLog("ChangeDefaultButton():: Window:{0}", windowId);
             if (windowInfos.ContainsKey(windowId))

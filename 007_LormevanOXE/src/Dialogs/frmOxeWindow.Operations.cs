@@ -1081,7 +1081,7 @@ namespace Lormevan.OXE.Dialogs
                         break;
                     // The default button action does not use the value.
                     case T_EXT_ACTION.EXT_ACTION_DEFAULT_PUSHBUTTON:
-                        ChangeDefaultButton2(windowId, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
+                        ChangeDefaultButton(windowId, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
                         break;
                     case T_EXT_ACTION.EXT_ACTION_SEND_ELT_ALWAYS:
                         break;
