@@ -265,7 +265,7 @@ namespace Lormevan.OXE.Dialogs
         /// from index 2. Example: length 8 gives subItems = 2, with triples data[2..4] and
         /// data[5..7]. controlState 1 then uses data[5..7].
         /// </summary>
-        private void ChangeFormat2(int windowId, int controlState, int[] data)
+        private void ChangeFormat(int windowId, int controlState, int[] data)
         {
             TraceLog("ChangeFormat():: Window:{0}, ControlState:{1}", windowId, controlState);
             try

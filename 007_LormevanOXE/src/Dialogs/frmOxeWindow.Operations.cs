@@ -1070,7 +1070,7 @@ namespace Lormevan.OXE.Dialogs
                         UpdateControlAttributes(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
                         break;
                     case T_EXT_ACTION.EXT_ACTION_CHANGE_FORMAT:
-                        ChangeFormat2(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
+                        ChangeFormat(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
                         break;
                     case T_EXT_ACTION.EXT_ACTION_CHANGE_TEXT:
                         ChangeText2(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
