@@ -226,7 +226,7 @@ namespace Lormevan.OXE.Dialogs
         /// exactly two entries, with data[1] as the child id. A state beyond the Texts list leaves
         /// the caption unchanged.
         /// </summary>
-        private void ChangeText2(int windowId, int controlState, int[] data)
+        private void ChangeText(int windowId, int controlState, int[] data)
         {
             TraceLog("ChangeText():: Window:{0}, ControlState:{1}", windowId, controlState);
             if (windowInfos.ContainsKey(windowId))

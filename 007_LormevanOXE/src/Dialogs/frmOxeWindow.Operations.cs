@@ -1073,7 +1073,7 @@ namespace Lormevan.OXE.Dialogs
                         ChangeFormat(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
                         break;
                     case T_EXT_ACTION.EXT_ACTION_CHANGE_TEXT:
-                        ChangeText2(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
+                        ChangeText(windowId, value, windowInfos[windowId].ControlContainer.WindowActions[y].ActionValues);
                         break;
                     // Format checks, send rules and spin updates have no effect on the controls
                     // here.
