@@ -549,7 +549,7 @@ namespace Lormevan.OXE.Dialogs
 
                     // This runs before the store below, so the list view's own value is kept even
                     // if the call clears the window's stored values.
-                    ClearActionControlValues2(window_id);
+                    ClearActionControlValues(window_id);
 
                     StoreActionControlValue(window_id, control_id, ctl_value);
                     if (listview_props.ActionSentToPbxOnSelChange)

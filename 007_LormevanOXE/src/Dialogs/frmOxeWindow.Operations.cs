@@ -986,7 +986,7 @@ namespace Lormevan.OXE.Dialogs
             // Removing an unknown window is a no-op.
             if (!this.controlValues.ContainsKey(windowId))
                 return;
-            // The whole window entry is dropped, unlike ClearActionControlValues2, which keeps an
+            // The whole window entry is dropped, unlike ClearActionControlValues, which keeps an
             // empty dictionary for the window.
             this.controlValues.Remove(windowId);
         }
@@ -1005,7 +1005,7 @@ namespace Lormevan.OXE.Dialogs
         /// <summary>
         /// Method which is used to clean up some stuff, better do that before closing, but it's not mendatory.
         /// </summary>
-        private void ClearActionControlValues2(int windowId)
+        private void ClearActionControlValues(int windowId)
         {
             TraceLog("ClearActionControlValues()::{0}", windowId);
             if (!this.controlValues.ContainsKey(windowId))

@@ -32,7 +32,7 @@ namespace Lormevan.OXE.Dialogs
                     // Stored action values for this window are cleared before the controls are
                     // rebuilt, so nothing left from an earlier instance of the same window
                     // survives.
-                    ClearActionControlValues2(windowId);
+                    ClearActionControlValues(windowId);
                     // Create the window itself
                     ControlContainer container = new ControlContainer();
                     container.Location = definition.WindowLocation;
