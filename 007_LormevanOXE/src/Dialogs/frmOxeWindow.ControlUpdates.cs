@@ -101,7 +101,7 @@ namespace Lormevan.OXE.Dialogs
         /// registered does nothing. The window is registered only when CreateOxeWindow returns a
         /// container; otherwise nothing is stored.
         /// </summary>
-        private void CreateAndAddOxeWindow2(int windowId)
+        private void CreateAndAddOxeWindow(int windowId)
         {
             TraceLog("CreateAndAddOxeWindow()::{0}", windowId);
             try

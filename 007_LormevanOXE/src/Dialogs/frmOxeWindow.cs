@@ -516,7 +516,7 @@ namespace Lormevan.OXE.Dialogs
                         // The entry is re-created whenever it is missing, including right after
                         // the deletion above. The index lookups below rely on the window existing
                         // at this point.
-                        CreateAndAddOxeWindow2(controlWindowId);
+                        CreateAndAddOxeWindow(controlWindowId);
                     }
 
                     // The window is marked clean before the incoming values are applied.
