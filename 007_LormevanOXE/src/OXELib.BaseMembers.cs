@@ -308,7 +308,7 @@ namespace Lormevan.OXE
                                 {
                                     return directoryResult;
                                 }
-                                DebugOutput2(LogLevels.LogDebug, "Search:CallByName:Timeout waiting for response");
+                                DebugOutput(LogLevels.LogDebug, "Search:CallByName:Timeout waiting for response");
                                 return new UnifiedDirectoryResult();
                             }
                         }
@@ -592,7 +592,7 @@ namespace Lormevan.OXE
                 // ShowOxeWindow calls do nothing.
                 if (!deviceNames.ContainsKey(ext.CallId))
                 {
-                    DebugOutput2(LogLevels.LogWarning, "Can't find file definition for function {0}, dialog can't be shown.", ext.CallId);
+                    DebugOutput(LogLevels.LogWarning, "Can't find file definition for function {0}, dialog can't be shown.", ext.CallId);
                     return;
                 }
                 string fileName = Path.Combine("OXEFiles", deviceNames[ext.CallId]);

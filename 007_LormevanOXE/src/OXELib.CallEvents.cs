@@ -647,7 +647,7 @@ namespace Lormevan.OXE
             builder.AppendFormat("trans_id:{0}{1}", header.trans_id, Environment.NewLine);
             builder.AppendLine("****************************************************");
 
-            DebugOutput2(SessionTraceLevel, builder.ToString());
+            DebugOutput(SessionTraceLevel, builder.ToString());
 
             string message = string.Format("Session terminated by PCX [{0}]", cause);
 

@@ -371,7 +371,7 @@ namespace Lormevan.OXE
                     sb.AppendFormat("trans_id:{0}{1}", abcaApiMessageHeader.trans_id, Environment.NewLine);
                     sb.AppendLine("****************************************************");
 
-                    DebugOutput2(LogLevels.Debug, sb.ToString());
+                    DebugOutput(LogLevels.Debug, sb.ToString());
 
                     if (traceEnabled) 
                         AddMaintenanceStatistics(OXEMaintenanceType.NetworkTimeOut, abcaStatus);

@@ -165,7 +165,7 @@ namespace Lormevan.OXE
                     if (splitTest.Length == 1 && SearchByFirstnameFirst)
                         return false;
 
-                    DebugOutput2(LogLevels.Information, "CallByName()::>{0}<, ByFirstName: {1}", value, SearchByFirstnameFirst);
+                    DebugOutput(LogLevels.Information, "CallByName()::>{0}<, ByFirstName: {1}", value, SearchByFirstnameFirst);
 
                     var search = new UnifiedDirectorySearchParser().Parse(value, WellKnownSearchType.LocalDirectory);
                     if (abcaClient.SendAbcaCallByName(search, messageFlags, SearchByFirstnameFirst))
@@ -850,7 +850,7 @@ namespace Lormevan.OXE
             // restarts until five failures in a row, after which the queue is emptied and the
             // counter reset.
             failureCount++;
-            DebugOutput2(LogLevels.Warning, "HandleAbcaDownload()::Failure! Failed to get {0}, cause:{1}. Restarting download...",
+            DebugOutput(LogLevels.Warning, "HandleAbcaDownload()::Failure! Failed to get {0}, cause:{1}. Restarting download...",
                          currentFileName, info.Cause);
 
             #region Failed download response...

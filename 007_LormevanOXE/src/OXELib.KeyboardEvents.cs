@@ -110,7 +110,7 @@ namespace Lormevan.OXE
         /// </summary>
         private void OnKeyboardLost(object sender, string message)
         {
-            DebugOutput2(LogLevels.Warning, "keyboard_OnKeyboardLost()::{0}, trying to reinitialize it...", message);
+            DebugOutput(LogLevels.Warning, "keyboard_OnKeyboardLost()::{0}, trying to reinitialize it...", message);
             callMonitor.ResetAndStartTimer();
         }
 

@@ -82,7 +82,7 @@ namespace Lormevan.OXE
                     }
                 }
             }
-            DebugOutput2(LogLevels.Debug, "ToUnifiedDirectoryResult()::Returning {0} unified items", answer.Count);
+            DebugOutput(LogLevels.Debug, "ToUnifiedDirectoryResult()::Returning {0} unified items", answer.Count);
             return answer;
         }
         void LogUnifiedDirectoryDetails(IUnifiedDirectoryResultItem item)
@@ -103,7 +103,7 @@ namespace Lormevan.OXE
             }
             catch { }
             output.AppendLine("---------------------------------------------------");
-            DebugOutput2(LogLevels.Debug, output.ToString());
+            DebugOutput(LogLevels.Debug, output.ToString());
         }
 
         #region DEBUG MESSAGES...
@@ -156,7 +156,7 @@ namespace Lormevan.OXE
                 sb.AppendLine(e.InnerException.StackTrace);
             }
 
-            DebugOutput2(LogLevels.Error, sb.ToString());
+            DebugOutput(LogLevels.Error, sb.ToString());
         }
 
         /// <summary>
@@ -166,15 +166,15 @@ namespace Lormevan.OXE
         internal void LogVerbose(string text, params object[] args)
         {
             // Verbose messages are written at Warning level and info messages at Debug level.
-            DebugOutput2(LogLevels.Warning, text, args);
+            DebugOutput(LogLevels.Warning, text, args);
         }
 
         internal void LogInfo(string text, params object[] args)
         {
-            DebugOutput2(LogLevels.Debug, text, args);
+            DebugOutput(LogLevels.Debug, text, args);
         }
 
-        internal void DebugOutput2(LogLevels level, string text, params object[] args)
+        internal void DebugOutput(LogLevels level, string text, params object[] args)
         {
             try
             {

@@ -150,7 +150,7 @@ namespace Lormevan.OXE
             // If registration fails, the failure is only logged and the toolbar stays built but
             // unregistered.
             if (!operatorEngine.RegisterToolbar(fButtonToolBar, null))
-                DebugOutput2(LogLevels.Error, "!!ERROR!! -  Failed to register F-Button Toolbar!!");
+                DebugOutput(LogLevels.Error, "!!ERROR!! -  Failed to register F-Button Toolbar!!");
         }
 
         private void OnFKeyContextMenuEdit(object sender, EventArgs e)
@@ -272,7 +272,7 @@ namespace Lormevan.OXE
             }
 
             if (!operatorEngine.RegisterToolbar(softKeyStrip, null))
-                DebugOutput2(LogLevels.Error, "!!ERROR!! - Failed to register S-Button Toolbar!!");
+                DebugOutput(LogLevels.Error, "!!ERROR!! - Failed to register S-Button Toolbar!!");
         }
 
         private void OnSButtonToolBarResize(object sender, EventArgs e)
@@ -295,7 +295,7 @@ namespace Lormevan.OXE
 
         private void OnFButtonClick(object sender, EventArgs e)
         {
-            DebugOutput2(LogLevels.Verbose, "OnFButton_Click()");
+            DebugOutput(LogLevels.Verbose, "OnFButton_Click()");
             // A direct cast throws for a sender of any other type, so the null check below only
             // covers a null sender.
             ToolStripButtonEx button = (ToolStripButtonEx) sender;

@@ -399,7 +399,7 @@ internal class PhoneKeyboard
         var error = string.Empty;
         if (!InitKeyboard2(oldKeyboardHandle, out error))
         {
-            oxeLibrary.DebugOutput2(LogLevels.INFORMATION,
+            oxeLibrary.DebugOutput(LogLevels.INFORMATION,
                 "tmrReinitKeyboard_Elapsed()::InitKeyboard() failed ({0}), retry count is {1}/{2}",
                 error, tryReinitKeyboardCount + 1, MAX_KEYBOARD_UNPLUGGED_RETRY);
             tryReinitKeyboardCount++;
@@ -415,7 +415,7 @@ internal class PhoneKeyboard
             
             return;
         }
-        oxeLibrary.DebugOutput2(LogLevels.INFORMATION,
+        oxeLibrary.DebugOutput(LogLevels.INFORMATION,
             "tmrReinitKeyboard_Elapsed()::InitKeyboard() succeeded, retry count is {0}/{1}",
             tryReinitKeyboardCount + 1, MAX_KEYBOARD_UNPLUGGED_RETRY);
         tryReinitKeyboardCount = 0;
@@ -494,11 +494,11 @@ internal class PhoneKeyboard
                         // Key up events carry 0x100000000 added to the key code
                         if (!(keyPressStruct.KeyCode > 0x100000000))
                         {
-                            oxeLibrary.DebugOutput2(LogLevels.DEBUG, "AlcPhoneKeyboard::VKCode:{0} (KeyDown)", keyPressStruct.KeyCode);
+                            oxeLibrary.DebugOutput(LogLevels.DEBUG, "AlcPhoneKeyboard::VKCode:{0} (KeyDown)", keyPressStruct.KeyCode);
                         }
                         else
                         {
-                            oxeLibrary.DebugOutput2(LogLevels.DEBUG, "AlcPhoneKeyboard::VKCode:{0} (KeyUp)", keyPressStruct.KeyCode);
+                            oxeLibrary.DebugOutput(LogLevels.DEBUG, "AlcPhoneKeyboard::VKCode:{0} (KeyUp)", keyPressStruct.KeyCode);
                             // Only key-up events are reported. The flag is subtracted to recover
                             // the key code before it is cast to HidKey. Key-down events are only
                             // logged.
@@ -511,7 +511,7 @@ internal class PhoneKeyboard
                         gcHandle.Free();
                         int lastError = Marshal.GetLastWin32Error();
 
-                        oxeLibrary.DebugOutput2(LogLevels.INFORMATION,
+                        oxeLibrary.DebugOutput(LogLevels.INFORMATION,
                             "AlcPhoneKeyboard::DeviceIOControl returned false (Error: {0}), is keyboard unplugged?",
                             lastError);
 
@@ -528,7 +528,7 @@ internal class PhoneKeyboard
                     oxeLibrary.LogException(ex);
                 }
             }
-            oxeLibrary.DebugOutput2(LogLevels.DEBUG, "AlcPhoneKeyboard::ReadKeyEventThread():: Exiting thread...");
+            oxeLibrary.DebugOutput(LogLevels.DEBUG, "AlcPhoneKeyboard::ReadKeyEventThread():: Exiting thread...");
         }
         catch (Exception ex)
         {
