@@ -316,7 +316,7 @@ namespace Lormevan.OXE
         /// </summary>
         /// <param name="fileName">The file to delete</param>
         /// <returns>Returns true on success</returns>
-        private bool DeleteFileFromStore2(string fileName)
+        private bool DeleteFileFromStore(string fileName)
         {
             return DeleteStoreFiles(fileName, false);
         }
@@ -512,8 +512,8 @@ namespace Lormevan.OXE
             // includeSystemFiles set to true makes ValidateEntireStore2 skip the GSVC and MSG
             // checks, because those two are deleted just below and downloaded again.
             includeSystemFiles = true;
-            var msgFileExist = DeleteFileFromStore2("MSG");
-            DeleteFileFromStore2("GSVC");
+            var msgFileExist = DeleteFileFromStore("MSG");
+            DeleteFileFromStore("GSVC");
             SetDownloadQueue(new[] { "MSG", "GSVC" });
         }
 
@@ -679,7 +679,7 @@ namespace Lormevan.OXE
                                     // ones.
                                     if (!ValidateEntireStore2())
                                     {
-                                        DeleteFileFromStore2(string.Empty);
+                                        DeleteFileFromStore(string.Empty);
                                     }
                                 }
                                 else if (FileExistsInStore(currentFileName))
@@ -739,7 +739,7 @@ namespace Lormevan.OXE
                                     // ones, since the other tables are taken to depend on the
                                     // extension list.
                                     if (currentFileName == "EXT") DeleteStoreFiles(string.Empty, true);
-                                    else DeleteFileFromStore2(currentFileName);
+                                    else DeleteFileFromStore(currentFileName);
                                     #endregion
                                 }
                             }
@@ -866,7 +866,7 @@ namespace Lormevan.OXE
 
             // An empty name deletes every stored file, so a failed transfer never leaves a mix of
             // old and new tables behind.
-            DeleteFileFromStore2(string.Empty);
+            DeleteFileFromStore(string.Empty);
             if (failureCount < 5)
             {
                 ResetDownloadState();
