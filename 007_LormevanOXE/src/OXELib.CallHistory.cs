@@ -153,7 +153,7 @@ namespace Lormevan.OXE
 
         }
 
-        void GetAppointmentFunctionId2()
+        void GetAppointmentFunctionId()
         {
             this.LogVerbose("GetAppointmentFunctionId()");
 

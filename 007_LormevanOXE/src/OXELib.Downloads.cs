@@ -707,7 +707,7 @@ namespace Lormevan.OXE
                                         {
                                             LoadOxeWindowTexts2();
                                             GetMiniMessageFunctionId2();
-                                            GetAppointmentFunctionId2();
+                                            GetAppointmentFunctionId();
                                             GetGuideServiceFunctionIds2();
                                             // When GSVC already matches, the remaining queue is
                                             // dropped, so the files after it are not fetched in
@@ -789,7 +789,7 @@ namespace Lormevan.OXE
                                             break;
 
                                         case "RDV":
-                                            GetAppointmentFunctionId2();
+                                            GetAppointmentFunctionId();
                                             break;
                                     }
                                 }
