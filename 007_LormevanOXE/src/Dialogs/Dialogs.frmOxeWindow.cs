@@ -963,7 +963,7 @@ namespace Lormevan.OXE.Dialogs
 					actionInformation.ActionId = Abca.Abca.T_WIN_WINDOW_ACTION_ID.E_WIN_BUTTON_CLICKED;
 					actionInformation.PushedControlId = controlProperties.CtrlCommonProperties.ControlId;
 					actionInformation.ButtonCancelAttribute = controlProperties.CtrlButtonProperties.ExtButtAttrCancel;
-					actionInformation.ControlValues = this.GetControlValues2(windowId, controlProperties.CtrlCommonProperties.ControlId);
+					actionInformation.ControlValues = this.GetControlValues(windowId, controlProperties.CtrlCommonProperties.ControlId);
 					bool flag = this.windowInfos.ContainsKey(windowId);
 					if (flag)
 					{

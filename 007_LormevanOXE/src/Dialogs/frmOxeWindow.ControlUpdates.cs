@@ -23,7 +23,7 @@ namespace Lormevan.OXE.Dialogs
         /// SEND_ELT_IF_MODIF adds it only when a value is already stored for it in controlValues.
         /// If there are no actions, the result is empty.
         /// </summary>
-        private Dictionary<int, frmOxeWindow.ActionInformation.ControlValue> GetControlValues2(int wndId, int pushedCtrl)
+        private Dictionary<int, frmOxeWindow.ActionInformation.ControlValue> GetControlValues(int wndId, int pushedCtrl)
         {
             var actionDefinitions = GetWindowActions(wndId, pushedCtrl);
             var controlsToSend = new List<int>();
