@@ -197,7 +197,7 @@ namespace Lormevan.OXE
             }
         }
 
-        void GetGuideServiceFunctionIds2()
+        void GetGuideServiceFunctionIds()
         {
             this.LogVerbose("GetGuideServiceFunctionIds()");
 

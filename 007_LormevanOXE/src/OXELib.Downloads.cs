@@ -708,7 +708,7 @@ namespace Lormevan.OXE
                                             LoadOxeWindowTexts2();
                                             GetMiniMessageFunctionId2();
                                             GetAppointmentFunctionId();
-                                            GetGuideServiceFunctionIds2();
+                                            GetGuideServiceFunctionIds();
                                             // When GSVC already matches, the remaining queue is
                                             // dropped, so the files after it are not fetched in
                                             // this pass.
@@ -773,11 +773,11 @@ namespace Lormevan.OXE
                                             break;
                                         case "GSVC":
                                             LoadOxeWindowTexts2();
-                                            GetGuideServiceFunctionIds2();
+                                            GetGuideServiceFunctionIds();
                                             break;
 
                                         case "GUID":
-                                            GetGuideServiceFunctionIds2();
+                                            GetGuideServiceFunctionIds();
                                             break;
 
                                         case "MESS":
