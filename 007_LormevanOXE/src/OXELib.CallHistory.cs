@@ -100,7 +100,7 @@ namespace Lormevan.OXE
             }
         }
 
-        void GetMiniMessageFunctionId2()
+        void GetMiniMessageFunctionId()
         {
             this.LogVerbose("GetMiniMessageFunctionId()");
 

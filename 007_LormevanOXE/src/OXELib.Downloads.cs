@@ -706,7 +706,7 @@ namespace Lormevan.OXE
                                         if (currentFileName == "GSVC")
                                         {
                                             LoadOxeWindowTexts2();
-                                            GetMiniMessageFunctionId2();
+                                            GetMiniMessageFunctionId();
                                             GetAppointmentFunctionId();
                                             GetGuideServiceFunctionIds();
                                             // When GSVC already matches, the remaining queue is
@@ -781,7 +781,7 @@ namespace Lormevan.OXE
                                             break;
 
                                         case "MESS":
-                                            GetMiniMessageFunctionId2();
+                                            GetMiniMessageFunctionId();
                                             break;
 
                                         case "MSG":
