@@ -499,7 +499,7 @@ namespace Lormevan.OXE
                 return false;
             }
             callMonitor = new PhoneKeyboard(this, CultureInfo.CurrentCulture);
-            if (!callMonitor.InitKeyboard2(mainForm.Handle, out e)) return false;
+            if (!callMonitor.InitKeyboard(mainForm.Handle, out e)) return false;
             callMonitor.KeyReleased += new PhoneKeyboard.KeyEventHandler(this.OnKeyboardEvent);
             callMonitor.ReadFailed += new PhoneKeyboard.KeyboardErrorHandler(this.OnKeyboardLost);
             callMonitor.KeyboardLost += new PhoneKeyboard.KeyboardErrorHandler(this.ShowFatalKeyboardError);

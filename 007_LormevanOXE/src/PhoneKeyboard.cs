@@ -212,7 +212,7 @@ internal class PhoneKeyboard
     /// The reader thread starts only if both calls succeed. Returns false with a reason in error
     /// otherwise.
     /// </summary>
-    public bool InitKeyboard2(IntPtr previousHandle, out string error)
+    public bool InitKeyboard(IntPtr previousHandle, out string error)
     {
         oldKeyboardHandle = previousHandle;
         error = string.Empty;
@@ -287,7 +287,7 @@ internal class PhoneKeyboard
 
     /// <summary>
     /// This only reaches a reader thread that is already running. A thread started later by
-    /// InitKeyboard2 uses the culture given to the constructor.
+    /// InitKeyboard uses the culture given to the constructor.
     /// </summary>
     public void SetCulture(CultureInfo ci)
     {
@@ -397,7 +397,7 @@ internal class PhoneKeyboard
     {
         tmrReinitKeyboard.Stop();
         var error = string.Empty;
-        if (!InitKeyboard2(oldKeyboardHandle, out error))
+        if (!InitKeyboard(oldKeyboardHandle, out error))
         {
             oxeLibrary.DebugOutput(LogLevels.INFORMATION,
                 "tmrReinitKeyboard_Elapsed()::InitKeyboard() failed ({0}), retry count is {1}/{2}",
@@ -424,7 +424,7 @@ internal class PhoneKeyboard
     /// <summary>
     /// Returns the existing handle if one is open. Otherwise it opens the device with no access
     /// rights, read sharing (1) and open-existing (3). It throws with the Win32 error code if the
-    /// open fails, and InitKeyboard2 relies on that throw.
+    /// open fails, and InitKeyboard relies on that throw.
     /// </summary>
     public IntPtr OpenDevice()
     {
