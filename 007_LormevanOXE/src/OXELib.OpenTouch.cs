@@ -200,7 +200,7 @@ namespace Lormevan.OXE
         #endregion
 
         #region Interface Methods
-        private void InvokeDirectoryLookup2()
+        private void InvokeDirectoryLookup()
         {
             try
             {

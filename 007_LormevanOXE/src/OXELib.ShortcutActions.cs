@@ -478,7 +478,7 @@ namespace Lormevan.OXE
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa22aaf")
             {
                 // Runs with no key or mode condition.
-                this.InvokeDirectoryLookup2();
+                this.InvokeDirectoryLookup();
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21zha")
             {
