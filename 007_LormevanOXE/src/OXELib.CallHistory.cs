@@ -258,7 +258,7 @@ namespace Lormevan.OXE
             }
         }
 
-        void LoadMiniMessageTexts2()
+        void LoadMiniMessageTexts()
         {
             this.LogVerbose("LoadMiniMessageTexts()");
 

@@ -785,7 +785,7 @@ namespace Lormevan.OXE
                                             break;
 
                                         case "MSG":
-                                            LoadMiniMessageTexts2();
+                                            LoadMiniMessageTexts();
                                             break;
 
                                         case "RDV":
