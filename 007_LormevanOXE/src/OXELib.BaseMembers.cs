@@ -526,7 +526,7 @@ namespace Lormevan.OXE
         /// <summary>
         /// Method to load operator windows texts from file
         /// </summary>
-        private void LoadOxeWindowTexts2()
+        private void LoadOxeWindowTexts()
         {
             LogVerbose("LoadOxeWindowTexts()");
             if (!FileExistsInStore("GSVC"))

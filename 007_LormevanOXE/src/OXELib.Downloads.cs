@@ -705,7 +705,7 @@ namespace Lormevan.OXE
                                         abcaClient.SendAbcaDownLoadStopRequest(downloadType);
                                         if (currentFileName == "GSVC")
                                         {
-                                            LoadOxeWindowTexts2();
+                                            LoadOxeWindowTexts();
                                             GetMiniMessageFunctionId();
                                             GetAppointmentFunctionId();
                                             GetGuideServiceFunctionIds();
@@ -772,7 +772,7 @@ namespace Lormevan.OXE
                                             }
                                             break;
                                         case "GSVC":
-                                            LoadOxeWindowTexts2();
+                                            LoadOxeWindowTexts();
                                             GetGuideServiceFunctionIds();
                                             break;
 
@@ -838,7 +838,7 @@ namespace Lormevan.OXE
                 if (WriteFileToStore(currentFileName))
                     if (currentFileName == "GSVC")
                     {
-                        LoadOxeWindowTexts2();
+                        LoadOxeWindowTexts();
                     }
 
                 ProcessDownloadQueue();
