@@ -183,14 +183,14 @@ namespace Lormevan.OXE
             LogVerbose("NumberLookup() - Looking up {0} of type {1}", number, deviceType);
             // The lookup is flagged as public when the device type maps to DeviceType.Public, and
             // the result is routed back by call id.
-            NumberLookup m_numberLookup = new NumberLookup(number, OnNumberLookupComplete2, callId) { IsPublicDevice = HandleCall(deviceType) == DeviceType.Public };
+            NumberLookup m_numberLookup = new NumberLookup(number, OnNumberLookupComplete, callId) { IsPublicDevice = HandleCall(deviceType) == DeviceType.Public };
             operatorEngine.NumberLookup(m_numberLookup);
         }
         private void StartPresenceLookup(string number, int callId)
         {
             LogInfo("PresenceLookup() - Looking up {0}", number);
             // While OpenTouch is ready, presence is queried through the ICS API. The result comes
-            // back through OnRichPresenceComplete, which hands it to OnNumberLookupComplete2.
+            // back through OnRichPresenceComplete, which hands it to OnNumberLookupComplete.
             if (apiState == ApiState.Ready)
             {
                 icsFactory.Api.QueryRichPresence(new OpenTouchPresenceLookup
@@ -202,10 +202,10 @@ namespace Lormevan.OXE
             }
             else
             {
-                operatorEngine.PresenceLookup(new NumberLookup(number, OnNumberLookupComplete2, callId));
+                operatorEngine.PresenceLookup(new NumberLookup(number, OnNumberLookupComplete, callId));
             }
         }
-        private void OnNumberLookupComplete2(NumberLookup numberLookup)
+        private void OnNumberLookupComplete(NumberLookup numberLookup)
         {
             LogVerbose("OnNumberLookupComplete()");
             try

@@ -123,7 +123,7 @@ namespace Lormevan.OXE
                                 if (numberLookupInfo.DeliveredByInformation != null)
                                 {
                                     NumberLookup numberLookup2 = new NumberLookup(numberLookupInfo.Number, null, lookup.CallId, numberLookupInfo);
-                                    OnNumberLookupComplete2(numberLookup2);
+                                    OnNumberLookupComplete(numberLookup2);
                                 }
                                 break;
                             case PresenceLookupPurpose.Manual:
