@@ -249,8 +249,8 @@ namespace Lormevan.OXE
                     // only create our factory once...
                     icsFactory = IcsFactory.Instance;
                     icsFactory.Init(false, new IcsFallbackLogger(), machineSettings.OpenTouchSettings);
-                    icsFactory.ApiReady -= OnOpenTouchApiReady2;
-                    icsFactory.ApiReady += OnOpenTouchApiReady2;
+                    icsFactory.ApiReady -= OnOpenTouchApiReady;
+                    icsFactory.ApiReady += OnOpenTouchApiReady;
                     icsFactory.ApiShutdown -= OnOpenTouchApiShutdown2;
                     icsFactory.ApiShutdown += OnOpenTouchApiShutdown2;
                     icsFactory.InitializationError -= OnOpenTouchInitializationError2;
@@ -462,7 +462,7 @@ namespace Lormevan.OXE
             catch { }
         }
 
-        private void OnOpenTouchApiReady2(object sender, EventArgs e)
+        private void OnOpenTouchApiReady(object sender, EventArgs e)
         {
             foreach (var entry in IcsFactory.Instance.Api.Urls)
             {
