@@ -251,8 +251,8 @@ namespace Lormevan.OXE
                     icsFactory.Init(false, new IcsFallbackLogger(), machineSettings.OpenTouchSettings);
                     icsFactory.ApiReady -= OnOpenTouchApiReady;
                     icsFactory.ApiReady += OnOpenTouchApiReady;
-                    icsFactory.ApiShutdown -= OnOpenTouchApiShutdown2;
-                    icsFactory.ApiShutdown += OnOpenTouchApiShutdown2;
+                    icsFactory.ApiShutdown -= OnOpenTouchApiShutdown;
+                    icsFactory.ApiShutdown += OnOpenTouchApiShutdown;
                     icsFactory.InitializationError -= OnOpenTouchInitializationError2;
                     icsFactory.InitializationError += OnOpenTouchInitializationError2;
 
@@ -279,7 +279,7 @@ namespace Lormevan.OXE
             }
         }
 
-        private void OnOpenTouchApiShutdown2(object sender, EventArgs e)
+        private void OnOpenTouchApiShutdown(object sender, EventArgs e)
         {
             LogInfo("OnOpenTouchApiShutdown():: ");
 
