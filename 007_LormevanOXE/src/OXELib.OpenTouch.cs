@@ -264,8 +264,8 @@ namespace Lormevan.OXE
                     icsFactory.NotificationReceived += OnOpenTouchNotification2;
                     icsFactory.RichPresenceLoginFailed -= OnOpenTouchRichPresenceLoginFailed2;
                     icsFactory.RichPresenceLoginFailed += OnOpenTouchRichPresenceLoginFailed2;
-                    icsFactory.ConversationUsersReceived -= OnOpenTouchConversationUsers2;
-                    icsFactory.ConversationUsersReceived += OnOpenTouchConversationUsers2;
+                    icsFactory.ConversationUsersReceived -= OnOpenTouchConversationUsers;
+                    icsFactory.ConversationUsersReceived += OnOpenTouchConversationUsers;
                     // The method returns here without the second Init; the state becomes Ready,
                     // Stopped or stays Initializing depending on which factory event fires next.
                     apiState = ApiState.Initializing;
@@ -295,7 +295,7 @@ namespace Lormevan.OXE
             apiState = ApiState.Stopped;
         }
 
-        private void OnOpenTouchConversationUsers2(object sender, ApiUsersEventArgs e)
+        private void OnOpenTouchConversationUsers(object sender, ApiUsersEventArgs e)
         {
             LogInfo("OnOpenTouchConversationUsers()::Count: {0}", e.Users.Count);
             UpdateOpenTouchConversationUsers2(e);
