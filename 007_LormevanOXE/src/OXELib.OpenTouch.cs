@@ -253,8 +253,8 @@ namespace Lormevan.OXE
                     icsFactory.ApiReady += OnOpenTouchApiReady;
                     icsFactory.ApiShutdown -= OnOpenTouchApiShutdown;
                     icsFactory.ApiShutdown += OnOpenTouchApiShutdown;
-                    icsFactory.InitializationError -= OnOpenTouchInitializationError2;
-                    icsFactory.InitializationError += OnOpenTouchInitializationError2;
+                    icsFactory.InitializationError -= OnOpenTouchInitializationError;
+                    icsFactory.InitializationError += OnOpenTouchInitializationError;
 
                     icsFactory.RichPresenceReceived -= OnRichPresenceComplete;
                     icsFactory.RichPresenceReceived += OnRichPresenceComplete;
@@ -539,7 +539,7 @@ namespace Lormevan.OXE
             }
         }
 
-        private void OnOpenTouchInitializationError2(object sender, IcsApiInitializationErrorArg e)
+        private void OnOpenTouchInitializationError(object sender, IcsApiInitializationErrorArg e)
         {
             LogInfo("OnOpenTouchInitializationError()::Error initializing api: {0}", e.Error);
             apiState = ApiState.Stopped;
