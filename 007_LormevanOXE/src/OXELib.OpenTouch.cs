@@ -260,8 +260,8 @@ namespace Lormevan.OXE
                     icsFactory.RichPresenceReceived += OnRichPresenceComplete;
                     icsFactory.TelephonicPresenceReceived -= OnTelephonicPresenceComplete;
                     icsFactory.TelephonicPresenceReceived += OnTelephonicPresenceComplete;
-                    icsFactory.NotificationReceived -= OnOpenTouchNotification2;
-                    icsFactory.NotificationReceived += OnOpenTouchNotification2;
+                    icsFactory.NotificationReceived -= OnOpenTouchNotification;
+                    icsFactory.NotificationReceived += OnOpenTouchNotification;
                     icsFactory.RichPresenceLoginFailed -= OnOpenTouchRichPresenceLoginFailed2;
                     icsFactory.RichPresenceLoginFailed += OnOpenTouchRichPresenceLoginFailed2;
                     icsFactory.ConversationUsersReceived -= OnOpenTouchConversationUsers;
@@ -426,7 +426,7 @@ namespace Lormevan.OXE
         /// </summary>
         /// <param name="sender">event source</param>
         /// <param name="e">presence object containing device that changed etc.</param>
-        private void OnOpenTouchNotification2(object sender, NotificationServerCompleteArg e)
+        private void OnOpenTouchNotification(object sender, NotificationServerCompleteArg e)
         {
             if (mainForm != null)
             {
@@ -436,7 +436,7 @@ namespace Lormevan.OXE
                     // through Invoke on the form's thread and returns, so the presence is posted
                     // to the engine only once, from the UI thread. When no form exists it runs on
                     // the calling thread.
-                    mainForm.Invoke(new Action<object, NotificationServerCompleteArg>(OnOpenTouchNotification2), sender, e);
+                    mainForm.Invoke(new Action<object, NotificationServerCompleteArg>(OnOpenTouchNotification), sender, e);
                     return;
                 }
             }
