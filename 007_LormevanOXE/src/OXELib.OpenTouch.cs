@@ -262,8 +262,8 @@ namespace Lormevan.OXE
                     icsFactory.TelephonicPresenceReceived += OnTelephonicPresenceComplete;
                     icsFactory.NotificationReceived -= OnOpenTouchNotification;
                     icsFactory.NotificationReceived += OnOpenTouchNotification;
-                    icsFactory.RichPresenceLoginFailed -= OnOpenTouchRichPresenceLoginFailed2;
-                    icsFactory.RichPresenceLoginFailed += OnOpenTouchRichPresenceLoginFailed2;
+                    icsFactory.RichPresenceLoginFailed -= OnOpenTouchRichPresenceLoginFailed;
+                    icsFactory.RichPresenceLoginFailed += OnOpenTouchRichPresenceLoginFailed;
                     icsFactory.ConversationUsersReceived -= OnOpenTouchConversationUsers;
                     icsFactory.ConversationUsersReceived += OnOpenTouchConversationUsers;
                     // The method returns here without the second Init; the state becomes Ready,
@@ -289,7 +289,7 @@ namespace Lormevan.OXE
             apiState = ApiState.Stopped;
         }
 
-        private void OnOpenTouchRichPresenceLoginFailed2(object sender, RichPresenceLoginFailedEventArg e)
+        private void OnOpenTouchRichPresenceLoginFailed(object sender, RichPresenceLoginFailedEventArg e)
         {
             LogInfo("OnOpenTouchRichPresenceLoginFailed()::{0}", e.Reason);
             apiState = ApiState.Stopped;
