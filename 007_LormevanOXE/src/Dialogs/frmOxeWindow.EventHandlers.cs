@@ -312,7 +312,7 @@ namespace Lormevan.OXE.Dialogs
                         {
                             // The textbox type is passed so that the parser can accept compact
                             // time input.
-                            var parsed_date = ParseDateTimeInput2(user_input, abc.CtrlTextboxProperties.TextBoxType);
+                            var parsed_date = ParseDateTimeInput(user_input, abc.CtrlTextboxProperties.TextBoxType);
                             TraceLog("TextBox_TextChanged()::DateTime parsed as {0}", parsed_date);
                             // When the text does not parse, nothing is stored or removed. The
                             // value already stored for this control stays in place until the text
@@ -343,7 +343,7 @@ namespace Lormevan.OXE.Dialogs
                         }
                         else
                         {
-                            var parsed_date = ParseDateTimeInput2(user_input, abc.CtrlTextboxProperties.TextBoxType);
+                            var parsed_date = ParseDateTimeInput(user_input, abc.CtrlTextboxProperties.TextBoxType);
                             TraceLog("TextBox_TextChanged()::DateTime parsed as {0}", parsed_date);
                             if (parsed_date != DateTime.MinValue)
                             {
@@ -399,7 +399,7 @@ namespace Lormevan.OXE.Dialogs
         /// </summary>
         /// <param name="user_input">User input value</param>
         /// <param name="format">Expected format ("yyyy-mm-dd" for this method. Other date formats might be supported</param>
-        private DateTime ParseDateTimeInput2(string user_input, OxeWindowDefinition.OxeWindowsControlDefinition.TextBoxControlInfo.TextBoxControlType format)
+        private DateTime ParseDateTimeInput(string user_input, OxeWindowDefinition.OxeWindowsControlDefinition.TextBoxControlInfo.TextBoxControlType format)
         {
             try
             {
@@ -419,7 +419,7 @@ namespace Lormevan.OXE.Dialogs
                         int time_val;
                         if (int.TryParse(user_input, out time_val) && time_val < 2400)
                         {
-                            return ParseDateTimeInput2(string.Format("{0}:{1}", user_input.Substring(0, 2), user_input.Substring(2, 2)), format);
+                            return ParseDateTimeInput(string.Format("{0}:{1}", user_input.Substring(0, 2), user_input.Substring(2, 2)), format);
                         }
                     }
                 }
