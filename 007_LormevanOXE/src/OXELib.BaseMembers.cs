@@ -579,7 +579,7 @@ namespace Lormevan.OXE
             }
         }
 
-        private void PrepareOxeWindowDialog2(E_WIN_EXTENSION ext)
+        private void PrepareOxeWindowDialog(E_WIN_EXTENSION ext)
         {
             try
             {

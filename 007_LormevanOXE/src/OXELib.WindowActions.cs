@@ -164,7 +164,7 @@ namespace Lormevan.OXE
             switch (msg.ActionId)
             {
                 case Lormevan.OXE.Abca.Abca.T_WIN_WINDOW_ACTION_ID.E_WIN_OPEN_EXTENSION:
-                    this.PrepareOxeWindowDialog2(msg);
+                    this.PrepareOxeWindowDialog(msg);
                     break;
                 case Lormevan.OXE.Abca.Abca.T_WIN_WINDOW_ACTION_ID.E_WIN_CLOSE_EXTENSION:
                     this.CloseOxeWindow();
