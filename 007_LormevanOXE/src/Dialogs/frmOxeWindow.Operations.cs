@@ -980,7 +980,7 @@ namespace Lormevan.OXE.Dialogs
         /// <summary>
         /// Method which is used to clean up some stuff, better do that before sending anything to the PBX.
         /// </summary>
-        private void RemoveActionControlValues2(int windowId)
+        private void RemoveActionControlValues(int windowId)
         {
             TraceLog("RemoveActionControlValues()::{0}", windowId);
             // Removing an unknown window is a no-op.
