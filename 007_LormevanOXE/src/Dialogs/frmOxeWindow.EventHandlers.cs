@@ -247,7 +247,7 @@ namespace Lormevan.OXE.Dialogs
                     }
 
                     // List selection did changed
-                    SendActionsToControls2(window_id, ctl_id, tab_control.SelectedIndex);
+                    SendActionsToControls(window_id, ctl_id, tab_control.SelectedIndex);
                 }
             }
             catch (Exception ex)
@@ -567,7 +567,7 @@ namespace Lormevan.OXE.Dialogs
                     // List selection did changed
                     if (item_id >= 0)
                     {
-                        SendActionsToControls2(window_id, control_id, item_id);
+                        SendActionsToControls(window_id, control_id, item_id);
                     }
                 }
             }
@@ -682,7 +682,7 @@ namespace Lormevan.OXE.Dialogs
                 }
 
                 // Combo selection did changed
-                SendActionsToControls2(window_id, combo_ctl_id, combobox_state);
+                SendActionsToControls(window_id, combo_ctl_id, combobox_state);
             }
         }
 
@@ -763,7 +763,7 @@ namespace Lormevan.OXE.Dialogs
             }
 
             // Dependent controls receive the same 1 or 0 that was stored.
-            SendActionsToControls2(window_id, control_id, checkbox.Checked == true ? 1 : 0);
+            SendActionsToControls(window_id, control_id, checkbox.Checked == true ? 1 : 0);
             EnableWindowControls(window_id);
         }
 

@@ -1037,7 +1037,7 @@ namespace Lormevan.OXE.Dialogs
         /// <param name="windowId">The Window Id.</param>
         /// <param name="controlId">The Id of the control the actions are bound to.</param>
         /// <param name="value">The value handed to the actions.</param>
-        private void SendActionsToControls2(int windowId, int controlId, int value)
+        private void SendActionsToControls(int windowId, int controlId, int value)
         {
             if (!this.windowInfos.ContainsKey(windowId))
                 return;

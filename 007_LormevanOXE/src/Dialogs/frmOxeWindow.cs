@@ -679,7 +679,7 @@ namespace Lormevan.OXE.Dialogs
                                                             // before the on-screen selection changes, and it is
                                                             // passed on even when the index is out of range for
                                                             // the control.
-                                                            SendActionsToControls2(controlWindowId, id, val);
+                                                            SendActionsToControls(controlWindowId, id, val);
 
                                                             if (refControl is ComboBox)
                                                             {
