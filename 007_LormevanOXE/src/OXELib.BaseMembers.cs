@@ -212,7 +212,7 @@ namespace Lormevan.OXE
             AddMonitoredDevices(tt);
             if (apiState == ApiState.Ready)
             {
-                StartOpenTouchDeviceMonitoring2();
+                StartOpenTouchDeviceMonitoring();
             }
         }
 

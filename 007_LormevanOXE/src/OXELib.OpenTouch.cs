@@ -486,10 +486,10 @@ namespace Lormevan.OXE
             if (apiState != ApiState.Ready)
                 return;
 
-            StartOpenTouchDeviceMonitoring2();
+            StartOpenTouchDeviceMonitoring();
         }
 
-        private void StartOpenTouchDeviceMonitoring2()
+        private void StartOpenTouchDeviceMonitoring()
         {
             List<string> apiFriendlyList;
             lock (ExcludedIdentifiers)
