@@ -230,7 +230,7 @@ namespace Lormevan.OXE
         #endregion
 
         #region OpenTouch Integration
-        private void StartOpenTouchIntegration2()
+        private void StartOpenTouchIntegration()
         {
             try
             {

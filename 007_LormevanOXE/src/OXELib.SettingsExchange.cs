@@ -234,7 +234,7 @@ namespace Lormevan.OXE
 					// checked for a change.
 					bool refreshMoveToDestination = CompareAbcaComSettings(machineSettings?.AbcaSettings, osc.Settings.AbcaSettings) != 0;
 					machineSettings = osc.Settings;
-					if (!string.IsNullOrEmpty(machineSettings.OpenTouchSettings.LocatorHostname)) StartOpenTouchIntegration2();
+					if (!string.IsNullOrEmpty(machineSettings.OpenTouchSettings.LocatorHostname)) StartOpenTouchIntegration();
 					if (refreshMoveToDestination)
 					{
 						int totalListCount = machineSettings?.AbcaSettings?.Devices?.Count ?? 0;
@@ -312,7 +312,7 @@ namespace Lormevan.OXE
 			// A missing machine document yields default settings under the OxeMachineSettings
 			// name, and no device is started.
 			this.machineSettings = OxeMachineSettings.FromSettingsDocument(savedSettings ?? new EldaNix.Operator.Interfaces.Storage.SettingsDocument(nameof(OxeMachineSettings), Array.Empty<SettingsElement>(), false), AbcaComRegistry.LoadSettings());
-			if (!string.IsNullOrEmpty(machineSettings.OpenTouchSettings.LocatorHostname)) StartOpenTouchIntegration2();
+			if (!string.IsNullOrEmpty(machineSettings.OpenTouchSettings.LocatorHostname)) StartOpenTouchIntegration();
 			int serverListCount = machineSettings?.AbcaSettings?.Devices?.Count ?? 0;
 			if (serverListCount > 0)
 			{
