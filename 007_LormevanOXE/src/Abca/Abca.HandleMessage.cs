@@ -177,7 +177,7 @@ namespace Lormevan.OXE.Abca
                                 {
                                     sessionOpen = true;
                                     invalidPCXVersionHandler?.Invoke(this, T_SW_SOFTWARE.E_SW_VERSION_4, info.PbxSwType);
-                                    StopSession2(info.Session, T_AI_APPL_ID.E_AI_SBC);
+                                    StopSession(info.Session, T_AI_APPL_ID.E_AI_SBC);
                                     return;
                                 }
                             }
@@ -188,7 +188,7 @@ namespace Lormevan.OXE.Abca
                                 // refused.
                                 if (sessionOpen)
                                 {
-                                    StopSession2(info.Session, T_AI_APPL_ID.E_AI_BLF);
+                                    StopSession(info.Session, T_AI_APPL_ID.E_AI_BLF);
                                     return;
                                 }
                             }

@@ -50,14 +50,14 @@ namespace Lormevan.OXE.Abca
             // es_initialized so the close block below picks it up.
             if (protocolState == SessionState.es_sessionstarted)
             {
-                stopped = StopSession2(TSESSION_NAME.SS_SBC_EXTENDED, T_AI_APPL_ID.E_AI_SBC);
+                stopped = StopSession(TSESSION_NAME.SS_SBC_EXTENDED, T_AI_APPL_ID.E_AI_SBC);
                 logger("Stop()::StopSession({0}) returned {1}", TSESSION_NAME.SS_SBC_EXTENDED, stopped);
                 protocolState = SessionState.es_initialized;
             }
 
             if (pendingState == SessionState.es_sessionstarted)
             {
-                stopped = StopSession2(TSESSION_NAME.SS_SBC_BLF, T_AI_APPL_ID.E_AI_BLF);
+                stopped = StopSession(TSESSION_NAME.SS_SBC_BLF, T_AI_APPL_ID.E_AI_BLF);
                 logger("Stop()::StopSession({0}) returned {1}", TSESSION_NAME.SS_SBC_BLF, stopped);
                 pendingState = SessionState.es_initialized;
             }

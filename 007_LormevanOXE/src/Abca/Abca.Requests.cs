@@ -39,7 +39,7 @@ namespace Lormevan.OXE.Abca
             return SendMessage(session, TABCA_MESSAGES.M_START_SESSION, BuildStartSessionPayload(session, version));
         }
 
-        private bool StopSession2(TSESSION_NAME session, T_AI_APPL_ID applId)
+        private bool StopSession(TSESSION_NAME session, T_AI_APPL_ID applId)
         {
             return SendMessage(session, TABCA_MESSAGES.M_STOP_SESSION, GetCloseSessionData(applId));
         }
