@@ -773,7 +773,7 @@ namespace Lormevan.OXE
                 }
 
                 // Convert the directory entries to unified directory entries
-                directoryResult = ToUnifiedDirectoryResult2(directory.Directory);
+                directoryResult = ToUnifiedDirectoryResult(directory.Directory);
 
                 // Reset the directory
                 directory = new Abca.Abca.TABCA_DIRECTORY();
@@ -797,7 +797,7 @@ namespace Lormevan.OXE
                 }
                 else
                 {
-                    directoryResult = ToUnifiedDirectoryResult2(directory.Directory);
+                    directoryResult = ToUnifiedDirectoryResult(directory.Directory);
                     directory = new Abca.Abca.TABCA_DIRECTORY();
                     abcaClient.SendAbcaAlarm(Abca.Abca.T_AT_ALARM_TYPE.E_AT_DIRECTORY, Abca.Abca.T_ET_EVENT_TYPE.E_ET_CLOSE_ABORT);
                     directoryDone.Set();

@@ -25,7 +25,7 @@ namespace Lormevan.OXE
 {
     public partial class OXELib : IPresenceProvider, IEldaNixBase, ISearchableDirectory, ICallhandler, IOperatorFeature, IDisposable
     {
-        UnifiedDirectoryResult ToUnifiedDirectoryResult2(List<TABCA_DIRECTORY.DirInfo> abc_entries)
+        UnifiedDirectoryResult ToUnifiedDirectoryResult(List<TABCA_DIRECTORY.DirInfo> abc_entries)
         {
             LogInfo("ToUnifiedDirectoryResult()");
             // A null or empty input list gives an empty result, not null.
