@@ -421,7 +421,7 @@ namespace Lormevan.OXE
             try
             {
                 string dialString = e.Item.Number;
-                TryMakeCall2(dialString);
+                TryMakeCall(dialString);
             }
             catch
             {

@@ -258,7 +258,7 @@ namespace Lormevan.OXE
         /// </summary>
         /// <param name="phonenumber"></param>
         /// <returns>success/failed</returns>
-        private bool TryMakeCall2(string phonenumber)
+        private bool TryMakeCall(string phonenumber)
         {
             // The number is stored as the current entry first, because TryPlaceCall reads it back
             // from the engine.

@@ -308,7 +308,7 @@ namespace Lormevan.OXE
                     {
                         var number = FindReturnNumber();
                         if (!string.IsNullOrEmpty(number))
-                            TryMakeCall2(number);
+                            TryMakeCall(number);
                     }
                     break;
                 }

@@ -96,7 +96,7 @@ namespace Lormevan.OXE
                     var da = this.FindReturnNumber();
 
                     //---
-                    if (!string.IsNullOrEmpty(da)) this.TryMakeCall2(da);
+                    if (!string.IsNullOrEmpty(da)) this.TryMakeCall(da);
                 }
             }
             else if (callbackID == "a0d7dd18-1d82-4760-b81e-cc0a2fa21aaa")
