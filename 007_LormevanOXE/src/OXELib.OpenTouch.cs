@@ -298,7 +298,7 @@ namespace Lormevan.OXE
         private void OnOpenTouchConversationUsers(object sender, ApiUsersEventArgs e)
         {
             LogInfo("OnOpenTouchConversationUsers()::Count: {0}", e.Users.Count);
-            UpdateOpenTouchConversationUsers2(e);
+            UpdateOpenTouchConversationUsers(e);
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace Lormevan.OXE
         /// and stop abc-a monitoring for those numbers.
         /// </summary>
         /// <param name="e">OpenTouch users</param>
-        private void UpdateOpenTouchConversationUsers2(ApiUsersEventArgs e)
+        private void UpdateOpenTouchConversationUsers(ApiUsersEventArgs e)
         {
             // The same lock guards ContainsConversationUser, so lookups never see the set
             // half-updated.
