@@ -220,7 +220,7 @@ namespace Lormevan.OXE
         /// Validates if the store is complete
         /// </summary>
         /// <returns>true if complete</returns>
-        private bool ValidateEntireStore2()
+        private bool ValidateEntireStore()
         {
             LogVerbose("ValidateEntireStore()");
 
@@ -509,7 +509,7 @@ namespace Lormevan.OXE
         /// </summary>
         private void ScheduleMessageDownloads()
         {
-            // includeSystemFiles set to true makes ValidateEntireStore2 skip the GSVC and MSG
+            // includeSystemFiles set to true makes ValidateEntireStore skip the GSVC and MSG
             // checks, because those two are deleted just below and downloaded again.
             includeSystemFiles = true;
             var msgFileExist = DeleteFileFromStore("MSG");
@@ -677,7 +677,7 @@ namespace Lormevan.OXE
                                     // Before MSG starts, an incomplete store is wiped entirely so
                                     // that a partial set of tables is never kept alongside fresh
                                     // ones.
-                                    if (!ValidateEntireStore2())
+                                    if (!ValidateEntireStore())
                                     {
                                         DeleteFileFromStore(string.Empty);
                                     }
