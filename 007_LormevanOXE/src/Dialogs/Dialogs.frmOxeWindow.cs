@@ -889,7 +889,7 @@ namespace Lormevan.OXE.Dialogs
 		/// send-if-modified and the window is dirty; otherwise false, including for unknown
 		/// windows.
 		/// </summary>
-		private bool WillSendElementActionsToPbx2(int windowId, int controlId)
+		private bool WillSendElementActionsToPbx(int windowId, int controlId)
 		{
 			this.TraceLog("WillSendElementActionsToPbx()::{0}/{1}", new object[] { windowId, controlId });
 			bool flag = !this.windowInfos.ContainsKey(windowId);
@@ -956,7 +956,7 @@ namespace Lormevan.OXE.Dialogs
 				this.TraceLog("Button_Click()::ActionCount:{0}", new object[] { this.windowInfos[windowId].ControlContainer.WindowActions.Count });
 				// A button sends only when it is marked to send its action, or when a window
 				// action names it.
-				if (controlProperties != null && controlProperties.CtrlButtonProperties != null && (controlProperties.CtrlButtonProperties.ActionSentToPbx || this.WillSendElementActionsToPbx2(windowId, controlProperties.CtrlCommonProperties.ControlId)))
+				if (controlProperties != null && controlProperties.CtrlButtonProperties != null && (controlProperties.CtrlButtonProperties.ActionSentToPbx || this.WillSendElementActionsToPbx(windowId, controlProperties.CtrlCommonProperties.ControlId)))
 				{
 					frmOxeWindow.ActionInformation actionInformation = new frmOxeWindow.ActionInformation();
 					actionInformation.WindowId = windowId;
