@@ -336,7 +336,7 @@ namespace EldaNix.Branevo.Operator {
       }
     }
 
-    private void YourThread() {
+    private void LogWindowsTheme() {
       var foo = new WindowsThemeInfo();
       WriteToLog("Current windows theme is {0}:{1}", foo.Name, foo.Color);
     }
