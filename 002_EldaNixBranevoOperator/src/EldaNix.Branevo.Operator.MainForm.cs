@@ -337,8 +337,8 @@ namespace EldaNix.Branevo.Operator {
     }
 
     private void LogWindowsTheme() {
-      var foo = new WindowsThemeInfo();
-      WriteToLog("Current windows theme is {0}:{1}", foo.Name, foo.Color);
+      var themeInfo = new WindowsThemeInfo();
+      WriteToLog("Current windows theme is {0}:{1}", themeInfo.Name, themeInfo.Color);
     }
     private void SetupBigLabelFeature() {
       queueBar.AddQueueView(new QueueView() { }, 0);
