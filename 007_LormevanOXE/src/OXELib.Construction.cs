@@ -136,8 +136,8 @@ namespace Lormevan.OXE
             primaryServer.OnMessage += HandleServerMessage;
 
             // Initialize the IPv6 make call server when supported
-            isDebugMode = System.Net.Sockets.Socket.OSSupportsIPv6;
-            if (isDebugMode) 
+            isIPv6Supported = System.Net.Sockets.Socket.OSSupportsIPv6;
+            if (isIPv6Supported) 
             {
                 secondaryServer = new IpServer(new System.Net.IPEndPoint(System.Net.IPAddress.IPv6Loopback, 7777), false);
                 secondaryServer.MaxConnections = 1;
@@ -194,7 +194,7 @@ namespace Lormevan.OXE
                 bool ipv6 = e.IpEndPoint.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6;
                 string cmd_type = cmd[0].ToLower().Trim();
                 byte[] ack = Encoding.Default.GetBytes("4059 ACK");
-                if (ipv6 && isDebugMode) secondaryServer.Send(e.Index, ack); else if (!ipv6) primaryServer.Send(e.Index, ack);
+                if (ipv6 && isIPv6Supported) secondaryServer.Send(e.Index, ack); else if (!ipv6) primaryServer.Send(e.Index, ack);
                 switch (cmd_type)
                 {
                     case "makecall":

@@ -891,7 +891,7 @@ namespace Lormevan.OXE
         }
 
         /// <summary>
-        /// Starting always restarts: a running server is stopped first. secondaryServer is handled only when isDebugMode
+        /// Starting always restarts: a running server is stopped first. secondaryServer is handled only when isIPv6Supported
         /// is set. Exceptions are logged and not rethrown, so if primaryServer fails to start, secondaryServer is left
         /// untouched.
         /// </summary>
@@ -911,7 +911,7 @@ namespace Lormevan.OXE
                     if (this.primaryServer.IsStarted) this.primaryServer.Stop();
                     this.primaryServer.Start();
                     //---
-                    if (this.isDebugMode)
+                    if (this.isIPv6Supported)
                     {
                         //---
                         if (this.secondaryServer.IsStarted) this.secondaryServer.Stop();
@@ -925,7 +925,7 @@ namespace Lormevan.OXE
                     this.LogVerbose("SetCGIMakeCallServerState()::Stopping server");
                     if (this.primaryServer.IsStarted) this.primaryServer.Stop();
                     //---
-                    if (this.isDebugMode)
+                    if (this.isIPv6Supported)
                     {
                         //---
                         if (this.secondaryServer.IsStarted) this.secondaryServer.Stop();

@@ -81,7 +81,7 @@ namespace Lormevan.OXE
         private readonly IpServer primaryServer;
         private readonly IpServer secondaryServer;
         private Abca.Abca.T_FS_FEATURE_STATE featureState;
-        private readonly bool isDebugMode;
+        private readonly bool isIPv6Supported;
         private readonly Dictionary<string, Tuple<string, DateTime>> nameCache;
         private readonly List<string> activeNumbers;
         private const int InfiniteTimeout = 2147483647;
