@@ -127,7 +127,7 @@ namespace Lormevan.OXE
             RegisterDefaultShortcuts();
 
             // Initialize TCP server to allow make call function
-            primaryServer = new IpServer(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 7777), false);
+            primaryServer = new IpServer(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, ServerPort), false);
             primaryServer.MaxConnections = 1;
             primaryServer.OnConnected += HandleServerConnected;
             primaryServer.OnDisconnected += HandleServerDisconnected;
@@ -139,7 +139,7 @@ namespace Lormevan.OXE
             isIPv6Supported = System.Net.Sockets.Socket.OSSupportsIPv6;
             if (isIPv6Supported) 
             {
-                secondaryServer = new IpServer(new System.Net.IPEndPoint(System.Net.IPAddress.IPv6Loopback, 7777), false);
+                secondaryServer = new IpServer(new System.Net.IPEndPoint(System.Net.IPAddress.IPv6Loopback, ServerPort), false);
                 secondaryServer.MaxConnections = 1;
                 secondaryServer.OnConnected += HandleServerConnected;
                 secondaryServer.OnDisconnected += HandleServerDisconnected;
