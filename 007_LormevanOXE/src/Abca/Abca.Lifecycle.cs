@@ -198,10 +198,10 @@ namespace Lormevan.OXE.Abca
             // therefore neither restart the timer nor stop the sessions again.
             if (heartbeatTimer.Enabled)
             {
-                logger("StartReconnect({0})::Reconnect pending...", 10000);
+                logger("StartReconnect({0})::Reconnect pending...", AbcaWatchdogTimerLength);
                 return;
             }
-            logger("StartReconnect({0})::Stopping abca sessions, reconnect timer started...", 10000);
+            logger("StartReconnect({0})::Stopping abca sessions, reconnect timer started...", AbcaWatchdogTimerLength);
             StartResponseTimer();
             // The timer is started before the sessions are stopped. This leaves the pending flag
             // set while Stop runs.
