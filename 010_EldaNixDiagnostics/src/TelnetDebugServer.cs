@@ -19,7 +19,7 @@ namespace EldaNix.Diagnostics
 		private List<DebugCommand> myCommands;
 		private List<string> myCommandsText;
 		private LocalDataStoreSlot dataSlot;
-		private byte[] sendEchoBuffer = {(byte)255, (byte)251, (byte)1,(byte)255, (byte)252, (byte)24,(byte)255, (byte)251, (byte)3};
+		private byte[] sendEchoBuffer = {255, 251, 1,255, 252, 24,255, 251, 3};
 		private byte[] recvBuffer;
 		private MemoryStream ms;
 		private byte[] appPrompt = Encoding.Default.GetBytes(" >");
@@ -353,7 +353,7 @@ namespace EldaNix.Diagnostics
 
 		private byte[] Quit(params string[] parameters)
 		{
-			return new byte[1]{(byte)0};
+			return new byte[1]{0};
 		}
 
 		private byte[] ClearScreen(params string[] parameters)
