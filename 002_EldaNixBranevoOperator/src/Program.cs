@@ -226,8 +226,7 @@ namespace EldaNix.Branevo.Operator
 						string value = keyValuePair[keyValuePair.Length - 1];
 						try
 						{
-							LogLevels thelogLevel = (LogLevels)Enum.Parse(typeof(LogLevels), value, true);
-							return thelogLevel;
+							return (LogLevels)Enum.Parse(typeof(LogLevels), value, true);
 						}
 						catch
 						{

@@ -396,8 +396,7 @@ namespace EldaNix.Rainbow
         /// </summary>
         internal static IRainbowGeolocation Convert(Geolocation geolocation)
         {
-            var ret = new RainbowGeolocation() { Altitude = geolocation.Altitude, Datum = geolocation.Datum, Latitude = geolocation.Latitude, Longitude = geolocation.Longitude };
-            return ret;
+            return new RainbowGeolocation() { Altitude = geolocation.Altitude, Datum = geolocation.Datum, Latitude = geolocation.Latitude, Longitude = geolocation.Longitude };
         }
 
         /// <summary>
@@ -405,8 +404,7 @@ namespace EldaNix.Rainbow
         /// </summary>
         internal static Geolocation Convert(IRainbowGeolocation geolocation)
         {
-            var ret = new Geolocation() { Altitude = geolocation.Altitude, Datum = geolocation.Datum, Latitude = geolocation.Latitude, Longitude = geolocation.Longitude };
-            return ret;
+            return new Geolocation() { Altitude = geolocation.Altitude, Datum = geolocation.Datum, Latitude = geolocation.Latitude, Longitude = geolocation.Longitude };
         }
 
         /// <summary>

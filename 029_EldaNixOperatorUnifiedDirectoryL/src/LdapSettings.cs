@@ -680,8 +680,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
             // The XML is written indented and with its declaration. FromXml accepts this output as
             // version 2.
-            var xml = xDoc.ToString(SaveOptions.None);
-            return xml;
+            return xDoc.ToString(SaveOptions.None);
         }
 
         /// <summary>

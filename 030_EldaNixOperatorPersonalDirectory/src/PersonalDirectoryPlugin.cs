@@ -400,8 +400,7 @@ namespace EldaNix.Operator.PersonalDirectory
             PersonalDirectoryFactory.Instance.UserSettings.SearchEnabled = SearchEnabled;
             // The document is named by the plugin's UUID, matching SettingsDocumentName, so it
             // comes back on the next start.
-            var document = UserSettings.CreateSettingsDocument(UniqueUUID, PersonalDirectoryFactory.Instance.UserSettings);
-            return document;
+            return UserSettings.CreateSettingsDocument(UniqueUUID, PersonalDirectoryFactory.Instance.UserSettings);
         }
 
         /// <summary>

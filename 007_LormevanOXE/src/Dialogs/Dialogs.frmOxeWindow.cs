@@ -895,14 +895,12 @@ namespace Lormevan.OXE.Dialogs
 			bool flag = !this.windowInfos.ContainsKey(windowId);
 			if (flag)
 			{
-				bool result = false;
-				return result;
+				return false;
 			}
 			bool flag2 = this.windowInfos[windowId].ControlContainer.WindowActions == null || !(this.windowInfos[windowId].ControlContainer.WindowActions.Count > 0);
 			if (flag2)
 			{
-				bool result = false;
-				return result;
+				return false;
 			}
 			int num = 0;
 			while (num < this.windowInfos[windowId].ControlContainer.WindowActions.Count)
@@ -918,14 +916,12 @@ namespace Lormevan.OXE.Dialogs
 						bool flag5 = this.windowInfos[windowId].ControlContainer.WindowActions[num].ActionType == Abca.Abca.T_EXT_ACTION.EXT_ACTION_SEND_ELT_ALWAYS;
 						if (flag5)
 						{
-							bool result = true;
-							return result;
+							return true;
 						}
 						bool flag6 = this.windowInfos[windowId].ControlContainer.WindowActions[num].ActionType == Abca.Abca.T_EXT_ACTION.EXT_ACTION_SEND_ELT_IF_MODIF && this.windowInfos[windowId].IsDirty;
 						if (flag6)
 						{
-							bool result = true;
-							return result;
+							return true;
 						}
 					}
 				}

@@ -169,8 +169,7 @@ namespace EldaNix.Integration.ICS.OT.Api
             if (string.IsNullOrEmpty(url))
                 url = $"http://{Environment.MachineName}:33080/";
 
-            EndpointAddress address = new EndpointAddress(url);
-            return address;
+            return new EndpointAddress(url);
         }
 
         void OnRequestQueueTimerElapsed(object sender, ElapsedEventArgs e)

@@ -49,8 +49,7 @@ namespace EldaNix.Operator.ImportExport.Common
             try
             {
                 var serializedString = o.ToJson();
-                var payloadBytes = Encoder.GetBytes(serializedString);
-                return payloadBytes;
+                return Encoder.GetBytes(serializedString);
             }
             catch
             {
