@@ -184,22 +184,22 @@ namespace Lormevan.OXE
 
                     // An empty or whitespace entry skips validation and is still sent, as an empty
                     // key value.
-                    string teaxtValue = dialog.ToString().Trim();
-                    if (!string.IsNullOrEmpty(teaxtValue))
+                    string textValue = dialog.ToString().Trim();
+                    if (!string.IsNullOrEmpty(textValue))
                     {
                         // A non-empty entry must pass IsValidKeySequence, otherwise nothing is
                         // sent and the entry is only logged.
-                        bool isValidMcdu = IsValidKeySequence(teaxtValue);
+                        bool isValidMcdu = IsValidKeySequence(textValue);
                         if (!isValidMcdu)
                         {
-                            LogInfo("OnFKeyContextMenuEdit_Click()::Bad mcdu entered for FKey >{0}<", teaxtValue);
+                            LogInfo("OnFKeyContextMenuEdit_Click()::Bad mcdu entered for FKey >{0}<", textValue);
                             return;
                         }
                     }
 
                     // Sends the new number for this key to the exchange. Any exception from the
                     // dialog or the send is swallowed by the empty catch below.
-                    abcaClient.SendAbcaProgKeyUpdate(keyIndex, teaxtValue);
+                    abcaClient.SendAbcaProgKeyUpdate(keyIndex, textValue);
                 }
             }
             catch
