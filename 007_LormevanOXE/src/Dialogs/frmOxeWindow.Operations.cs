@@ -282,7 +282,7 @@ namespace Lormevan.OXE.Dialogs
                     // trailing pair names a text table entry.
                     int size = elts[x].ShortValues.Length;
                     string tmp = elts[x].Value;
-                    string tmp0 = string.Empty;
+                    string textKey = string.Empty;
                     string tmp1 = string.Empty;
 
                     // On labels, buttons and group boxes, the first element replaces the text and
@@ -302,13 +302,13 @@ namespace Lormevan.OXE.Dialogs
                             // A text table key is built from two short values as "major.minor".
                             // For example, values 12 and 3 give the key "12.3". A key that is
                             // missing leaves the text unchanged.
-                            tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                            if (this.oxeTextTable.ContainsKey(tmp0))
+                            textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                            if (this.oxeTextTable.ContainsKey(textKey))
                             {
                                 if (addToExiStingList)
-                                    child.Text += this.oxeTextTable[tmp0];
+                                    child.Text += this.oxeTextTable[textKey];
                                 else
-                                    child.Text = this.oxeTextTable[tmp0];
+                                    child.Text = this.oxeTextTable[textKey];
                             }
                         }
                         addToExiStingList = true;
@@ -359,10 +359,10 @@ namespace Lormevan.OXE.Dialogs
                             {
                                 // Without state and three values, the layout is control, text
                                 // major, text minor, and the text from the table is appended.
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
                                 {
-                                    index1 = cb.Items.Add(this.oxeTextTable[tmp0]);
+                                    index1 = cb.Items.Add(this.oxeTextTable[textKey]);
                                 }
                             }
                         }
@@ -373,18 +373,18 @@ namespace Lormevan.OXE.Dialogs
                                 // With state and four values, the layout is control, text major,
                                 // text minor, state. The text is appended, not inserted.
                                 controlProps.State = elts[x].ShortValues[3];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    index1 = cb.Items.Add(this.oxeTextTable[tmp0]);
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    index1 = cb.Items.Add(this.oxeTextTable[textKey]);
                             }
                             else
                             {
                                 // Without state and four values, the layout is control, position,
                                 // text major, text minor.
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
                                 {
-                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[tmp0]);
+                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[textKey]);
                                     index1 = elts[x].ShortValues[1];
                                 }
                             }
@@ -397,10 +397,10 @@ namespace Lormevan.OXE.Dialogs
                                 // layout is control, position, text major, text minor, state.
                                 // Without state, the element is ignored.
                                 controlProps.State = elts[x].ShortValues[4];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
                                 {
-                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[tmp0]);
+                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[textKey]);
                                     index1 = elts[x].ShortValues[1];
                                 }
                             }
@@ -442,9 +442,9 @@ namespace Lormevan.OXE.Dialogs
                             {
                                 // When the text key is missing, nothing is added and index1 keeps
                                 // its previous value.
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    index1 = cb.Items.Add(this.oxeTextTable[tmp0]);
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    index1 = cb.Items.Add(this.oxeTextTable[textKey]);
                             }
                         }
                         else if (size == 4)
@@ -452,16 +452,16 @@ namespace Lormevan.OXE.Dialogs
                             if (hasState)
                             {
                                 controlProps.State = elts[x].ShortValues[3];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    index1 = cb.Items.Add(this.oxeTextTable[tmp0]);
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    index1 = cb.Items.Add(this.oxeTextTable[textKey]);
                             }
                             else
                             {
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
                                 {
-                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[tmp0]);
+                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[textKey]);
                                     index1 = elts[x].ShortValues[1];
                                 }
                             }
@@ -471,10 +471,10 @@ namespace Lormevan.OXE.Dialogs
                             if (hasState)
                             {
                                 controlProps.State = elts[x].ShortValues[4];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
                                 {
-                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[tmp0]);
+                                    cb.Items.Insert(elts[x].ShortValues[1], this.oxeTextTable[textKey]);
                                     index1 = elts[x].ShortValues[1];
                                 }
                             }
@@ -523,9 +523,9 @@ namespace Lormevan.OXE.Dialogs
                             {
                                 // When the text key is missing, the page is still added, with an
                                 // empty caption.
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    page.Text = this.oxeTextTable[tmp0];
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    page.Text = this.oxeTextTable[textKey];
                                 tc.TabPages.Add(page);
                             }
                         }
@@ -534,16 +534,16 @@ namespace Lormevan.OXE.Dialogs
                             if (hasState)
                             {
                                 controlProps.State = elts[x].ShortValues[3];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    page.Text = this.oxeTextTable[tmp0];
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    page.Text = this.oxeTextTable[textKey];
                                 tc.TabPages.Add(page);
                             }
                             else
                             {
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    page.Text = this.oxeTextTable[tmp0];
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    page.Text = this.oxeTextTable[textKey];
                                 tc.TabPages.Insert(elts[x].ShortValues[1], page);
                             }
                         }
@@ -552,9 +552,9 @@ namespace Lormevan.OXE.Dialogs
                             if (hasState)
                             {
                                 controlProps.State = elts[x].ShortValues[4];
-                                tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                if (this.oxeTextTable.ContainsKey(tmp0))
-                                    page.Text = this.oxeTextTable[tmp0];
+                                textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                if (this.oxeTextTable.ContainsKey(textKey))
+                                    page.Text = this.oxeTextTable[textKey];
                                 tc.TabPages.Insert(elts[x].ShortValues[1], page);
                             }
                         }
@@ -620,14 +620,14 @@ namespace Lormevan.OXE.Dialogs
                                         // With state and no icon, four values are control, text
                                         // major, text minor, state. Five values add a position in
                                         // second place.
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
-                                            AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, -1, elts[x].ShortValues[3]);
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
+                                            AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, -1, elts[x].ShortValues[3]);
                                         break;
                                     case 5:
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
-                                            AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, elts[x].ShortValues[1], elts[x].ShortValues[4]);
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
+                                            AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, elts[x].ShortValues[1], elts[x].ShortValues[4]);
                                         break;
                                     default:
                                         break;
@@ -656,19 +656,19 @@ namespace Lormevan.OXE.Dialogs
                                             item.ImageIndex = elts[x].ShortValues[2];
                                         break;
                                     case 4:
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
                                         {
-                                            item = AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, -1);
+                                            item = AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, -1);
                                             if (item != null)
                                                 item.ImageIndex = elts[x].ShortValues[3];
                                         }
                                         break;
                                     case 5:
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
                                         {
-                                            item = AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, elts[x].ShortValues[1]);
+                                            item = AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, elts[x].ShortValues[1]);
                                             if (item != null)
                                                 item.ImageIndex = elts[x].ShortValues[4];
                                         }
@@ -690,14 +690,14 @@ namespace Lormevan.OXE.Dialogs
                                         AddListViewItem(ref luv, tmp, hasCols, elts[x].ShortValues[1]);
                                         break;
                                     case 3:
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
-                                            AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, -1);
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[1], elts[x].ShortValues[2]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
+                                            AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, -1);
                                         break;
                                     case 4:
-                                        tmp0 = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
-                                        if (this.oxeTextTable.ContainsKey(tmp0))
-                                            AddListViewItem(ref luv, this.oxeTextTable[tmp0], hasCols, elts[x].ShortValues[1]);
+                                        textKey = string.Format("{0}.{1}", elts[x].ShortValues[2], elts[x].ShortValues[3]);
+                                        if (this.oxeTextTable.ContainsKey(textKey))
+                                            AddListViewItem(ref luv, this.oxeTextTable[textKey], hasCols, elts[x].ShortValues[1]);
                                         break;
                                     default:
                                         break;
