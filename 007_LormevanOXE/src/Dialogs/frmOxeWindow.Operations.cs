@@ -283,7 +283,6 @@ namespace Lormevan.OXE.Dialogs
                     int size = elts[x].ShortValues.Length;
                     string tmp = elts[x].Value;
                     string textKey = string.Empty;
-                    string tmp1 = string.Empty;
 
                     // On labels, buttons and group boxes, the first element replaces the text and
                     // every later element appends to it. Element sizes other than 1 or 3 still
