@@ -4,15 +4,15 @@
 # Arguments are passed to the program (e.g. /loglevel:High). Run as root (it writes under /usr/share).
 set -euo pipefail
 cd "$(dirname "$0")"
-for p in 002_EldaNixBranevoOperator/EldaNix.Branevo.Operator.csproj 007_LormevanOXE/Lormevan.OXE.csproj \
-         005_BRAVOTECRainbow/BRAVOTEC.Rainbow.csproj 006_EldaNixCallNotifier/EldaNix.CallNotifier.csproj \
-         008_EldaNixPresenceHandler/EldaNix.PresenceHandler.csproj 017_EldaNixOperatorStatistics/EldaNix.Operator.Statistics.csproj \
-         030_EldaNixOperatorPersonalDirectory/EldaNix.Operator.PersonalDirectory.csproj \
-         029_EldaNixOperatorUnifiedDirectoryL/EldaNix.Operator.UnifiedDirectory.LDAP.csproj; do
+for p in EldaNix.Branevo.Operator/EldaNix.Branevo.Operator.csproj Lormevan.OXE/Lormevan.OXE.csproj \
+         BRAVOTEC.Rainbow/BRAVOTEC.Rainbow.csproj EldaNix.CallNotifier/EldaNix.CallNotifier.csproj \
+         EldaNix.PresenceHandler/EldaNix.PresenceHandler.csproj EldaNix.Operator.Statistics/EldaNix.Operator.Statistics.csproj \
+         EldaNix.Operator.PersonalDirectory/EldaNix.Operator.PersonalDirectory.csproj \
+         EldaNix.Operator.UnifiedDirectory.LDAP/EldaNix.Operator.UnifiedDirectory.LDAP.csproj; do
     dotnet build "$p" -nologo -v q -clp:ErrorsOnly
 done
 export MONO_IOMAP=all
-program=002_EldaNixBranevoOperator/bin/Debug/net48
+program=EldaNix.Branevo.Operator/bin/Debug/net48
 base=/usr/share/EvvaTix/4059EE
 rm -rf "$base/Features" "$base/Plugins"
 # place PART KIND FOLDER: the part's assembly renamed to .KIND, with what its output adds to the program's folder.
@@ -27,14 +27,14 @@ place() {
         [ "$b" = "$name.dll" ] || [ -e "$program/$b" ] || cp "$f" "$dest/"
     done
 }
-place 007_LormevanOXE Lormevan.OXE feature "$base/Features/OXE"
-place 005_BRAVOTECRainbow BRAVOTEC.Rainbow plugin "$base/Plugins/Rainbow"
-place 006_EldaNixCallNotifier EldaNix.CallNotifier plugin "$base/Plugins/CallNotifier"
-place 008_EldaNixPresenceHandler EldaNix.PresenceHandler plugin "$base/Plugins/PresenceHandler"
-place 017_EldaNixOperatorStatistics EldaNix.Operator.Statistics plugin "$base/Plugins/Statistics"
-place 030_EldaNixOperatorPersonalDirectory EldaNix.Operator.PersonalDirectory plugin "$base/Plugins/PersonalDirectory"
-if [ -f 029_EldaNixOperatorUnifiedDirectoryL/bin/Debug/net48/EldaNix.Operator.UnifiedDirectory.LDAP.dll ]; then
-    place 029_EldaNixOperatorUnifiedDirectoryL EldaNix.Operator.UnifiedDirectory.LDAP plugin "$base/Plugins/LDAP"
+place Lormevan.OXE Lormevan.OXE feature "$base/Features/OXE"
+place BRAVOTEC.Rainbow BRAVOTEC.Rainbow plugin "$base/Plugins/Rainbow"
+place EldaNix.CallNotifier EldaNix.CallNotifier plugin "$base/Plugins/CallNotifier"
+place EldaNix.PresenceHandler EldaNix.PresenceHandler plugin "$base/Plugins/PresenceHandler"
+place EldaNix.Operator.Statistics EldaNix.Operator.Statistics plugin "$base/Plugins/Statistics"
+place EldaNix.Operator.PersonalDirectory EldaNix.Operator.PersonalDirectory plugin "$base/Plugins/PersonalDirectory"
+if [ -f EldaNix.Operator.UnifiedDirectory.LDAP/bin/Debug/net48/EldaNix.Operator.UnifiedDirectory.LDAP.dll ]; then
+    place EldaNix.Operator.UnifiedDirectory.LDAP EldaNix.Operator.UnifiedDirectory.LDAP plugin "$base/Plugins/LDAP"
 fi
 cd "$program"
 exec mono EldaNix.Branevo.Operator.exe "$@"
