@@ -323,9 +323,9 @@ namespace Lormevan.OXE.Abca
             /// ignored. If the same element occurs more than once, the last one wins because each
             /// one overwrites the field.
             /// </summary>
-            private void ParseElements(AbcaMessage e)
+            private void ParseElements(AbcaMessage message)
             {
-                foreach (var v in e.mListElement)
+                foreach (var v in message.mListElement)
                 {
                     // Elements with no value are skipped, so the field keeps its default.
                     if (v.Data == null)
@@ -719,9 +719,9 @@ namespace Lormevan.OXE.Abca
             /// each add one entry, in message order. Scalar elements overwrite each other, so the
             /// last one wins.
             /// </summary>
-            private void ParseWaitElements(AbcaMessage e)
+            private void ParseWaitElements(AbcaMessage message)
             {
-                foreach (var v in e.mListElement)
+                foreach (var v in message.mListElement)
                 {
                     var data = (byte[])v.Data;
 
