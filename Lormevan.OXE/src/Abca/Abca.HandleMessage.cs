@@ -10,28 +10,28 @@ namespace Lormevan.OXE.Abca
         /// decoded. SS_SBC_EXTENDED updates protocolState and SS_SBC_BLF updates pendingState
         /// throughout, and the later steps branch on those two values.
         /// </summary>
-        private unsafe void HandleMessage(MessageFrame e)
+        private unsafe void HandleMessage(MessageFrame frame)
         {
             Log("ABCA MsgHeader: appName:{0}, msgId:{1}, sessState:{2}, sessStatus:{3}, transId:{4}",
-                e.Header.app_name,
-                e.Header.message_id,
-                e.Header.sess_state,
-                e.Header.sess_status,
-                e.Header.trans_id);
+                frame.Header.app_name,
+                frame.Header.message_id,
+                frame.Header.sess_state,
+                frame.Header.sess_status,
+                frame.Header.trans_id);
 
             // An open acknowledgement is handled from the header alone. It can still fall through
             // to the status check and payload handling below, unless a branch returns.
-            if (e.Header.message_id == TABCA_MESSAGES.M_OPEN_SESSION_ACK)
+            if (frame.Header.message_id == TABCA_MESSAGES.M_OPEN_SESSION_ACK)
             {
                 // Stopping the keep-alive timer only on open acknowledgement means it is meant to
                 // run while an open request is outstanding.
                 StopKeepAliveTimer();
-                Log("M_OPEN_SESSION_ACK::Session:{0}, L3Status:{1}", e.Header.app_name, e.Header.sess_status);
-                switch (e.Header.app_name)
+                Log("M_OPEN_SESSION_ACK::Session:{0}, L3Status:{1}", frame.Header.app_name, frame.Header.sess_status);
+                switch (frame.Header.app_name)
                 {
                     case TSESSION_NAME.SS_SBC_EXTENDED:
                         protocolState = SessionState.Opened;
-                        switch (e.Header.sess_status)
+                        switch (frame.Header.sess_status)
                         {
                             case L3STATUS.L3OK:
                                 // The BLF session is opened only after the extended session opens
@@ -64,13 +64,13 @@ namespace Lormevan.OXE.Abca
             // A non-OK status closes the session unless monitoring is on or the frame is a
             // directory acknowledgement. For directory replies a failure status is treated as a
             // lookup result, not a session failure.
-            if (e.Header.sess_status != L3STATUS.L3OK)
+            if (frame.Header.sess_status != L3STATUS.L3OK)
             {
                 if (!monitoring
-                    && e.Header.message_id != TABCA_MESSAGES.M_DIR_QUERY_ACK
-                    && e.Header.message_id != TABCA_MESSAGES.M_DIR_GET_INFO_ACK)
+                    && frame.Header.message_id != TABCA_MESSAGES.M_DIR_QUERY_ACK
+                    && frame.Header.message_id != TABCA_MESSAGES.M_DIR_GET_INFO_ACK)
                 {
-                    switch (e.Header.app_name)
+                    switch (frame.Header.app_name)
                     {
                         case TSESSION_NAME.SS_SBC_EXTENDED:
                             protocolState = SessionState.Closed;
@@ -83,16 +83,16 @@ namespace Lormevan.OXE.Abca
                 }
                 // Subscribers see every non-OK header, including the ones exempted from closing
                 // above.
-                sessionStateHandler?.Invoke(this, e.Header);
+                sessionStateHandler?.Invoke(this, frame.Header);
             }
 
             // The first payload byte doubles as the message length, as logged below. A zero
             // length, like an empty or null payload, means there is nothing to decode.
-            if (e.Payload == null || e.Payload.Length == 0 || e.Payload[0] == 0)
+            if (frame.Payload == null || frame.Payload.Length == 0 || frame.Payload[0] == 0)
                 return;
 
-            var message = new AbcaMessage(oxeLibrary, e.Payload);
-            Log("OnABCA::MessageId:{0}, Msglen:{1}", message.MessageId, e.Payload[0]);
+            var message = new AbcaMessage(oxeLibrary, frame.Payload);
+            Log("OnABCA::MessageId:{0}, Msglen:{1}", message.MessageId, frame.Payload[0]);
 
             switch (message.MessageId)
             {
@@ -108,7 +108,7 @@ namespace Lormevan.OXE.Abca
                             if (element.InfoElement == TABCA_ELEMENTS.E_CAUSE)
                                 cause = (T_C_CAUSE)((byte[])element.Data)[0];
                         }
-                        switch (e.Header.app_name)
+                        switch (frame.Header.app_name)
                         {
                             case TSESSION_NAME.SS_SBC_EXTENDED:
                                 protocolState = SessionState.Closed;
@@ -119,15 +119,15 @@ namespace Lormevan.OXE.Abca
                         }
                         // The acknowledgement is sent before listeners are told and before local
                         // cleanup runs.
-                        SendAbcaTerminateSessionAck(e.Header.app_name);
-                        terminateSessionHandler?.Invoke(this, cause, e.Header);
+                        SendAbcaTerminateSessionAck(frame.Header.app_name);
+                        terminateSessionHandler?.Invoke(this, cause, frame.Header);
                         HandleSessionClosed();
                         break;
                     }
 
                 case TABCA_MESSAGES.M_START_SESSION_ACK:
                     {
-                        var info = new TABCA_STARTSESSION_ACK_INFO { Session = e.Header.app_name };
+                        var info = new TABCA_STARTSESSION_ACK_INFO { Session = frame.Header.app_name };
                         foreach (AbcaMessage.AbcaElement element in message.Elements)
                         {
                             // Elements without data are skipped. Fields they would set keep their
@@ -196,8 +196,8 @@ namespace Lormevan.OXE.Abca
                             // Association begins the sequence association, device info, time sync
                             // and wait for call. Each later step is sent from the acknowledgement
                             // of the one before it.
-                            SendAbcaAssociateDevice(e.Header.app_name, associatedDevice);
-                            switch (e.Header.app_name)
+                            SendAbcaAssociateDevice(frame.Header.app_name, associatedDevice);
+                            switch (frame.Header.app_name)
                             {
                                 case TSESSION_NAME.SS_SBC_EXTENDED:
                                     protocolState = SessionState.Started;
@@ -208,9 +208,9 @@ namespace Lormevan.OXE.Abca
                             }
                             // readyHandler fires here for the BLF side once it has started; the
                             // extended side is ready on its first waiting-call event.
-                            if (e.Header.app_name == TSESSION_NAME.SS_SBC_BLF)
+                            if (frame.Header.app_name == TSESSION_NAME.SS_SBC_BLF)
                             {
-                                readyHandler?.Invoke(this, e.Header.app_name);
+                                readyHandler?.Invoke(this, frame.Header.app_name);
                             }
                         }
                         // Listeners always get the parsed info, including for non-normal causes.
@@ -220,8 +220,8 @@ namespace Lormevan.OXE.Abca
                     }
 
                 case TABCA_MESSAGES.M_STOP_SESSION_ACK:
-                    Log("M_STOP_SESSION_ACK::" + e.Header.app_name.ToString());
-                    switch (e.Header.app_name)
+                    Log("M_STOP_SESSION_ACK::" + frame.Header.app_name.ToString());
+                    switch (frame.Header.app_name)
                     {
                         // The stop acknowledgement drives the actual close of the matching
                         // session. Other session names are ignored, and so is the late
@@ -246,7 +246,7 @@ namespace Lormevan.OXE.Abca
                         var cause = T_C_CAUSE.E_C_NORMAL;
                         // When the header status is not OK, the elements are ignored and nothing
                         // is associated.
-                        if (e.Header.sess_status == L3STATUS.L3OK)
+                        if (frame.Header.sess_status == L3STATUS.L3OK)
                         {
                             foreach (AbcaMessage.AbcaElement element in message.Elements)
                             {
@@ -258,7 +258,7 @@ namespace Lormevan.OXE.Abca
                                 {
                                     case TABCA_ELEMENTS.E_CAUSE:
                                         cause = (T_C_CAUSE)data[0];
-                                        Log("AssociatedDevice[{0}] :: Cause is {1}", e.Header.app_name, cause);
+                                        Log("AssociatedDevice[{0}] :: Cause is {1}", frame.Header.app_name, cause);
                                         break;
                                     case TABCA_ELEMENTS.E_ASSOC_DEV:
                                         // On the extended session the returned device name
@@ -266,14 +266,14 @@ namespace Lormevan.OXE.Abca
                                         // if no earlier element in this message carried a
                                         // non-normal cause. Element order matters: a cause after
                                         // E_ASSOC_DEV has no effect here.
-                                        if (e.Header.app_name == TSESSION_NAME.SS_SBC_EXTENDED)
+                                        if (frame.Header.app_name == TSESSION_NAME.SS_SBC_EXTENDED)
                                         {
                                             associatedDevice = DefaultEncoding.GetString(data);
                                             Log("AssociatedDevice :: {0}", associatedDevice);
                                             if (cause == T_C_CAUSE.E_C_NORMAL)
-                                                SendAbcaDeviceInfo(e.Header.app_name, associatedDevice);
+                                                SendAbcaDeviceInfo(frame.Header.app_name, associatedDevice);
                                         }
-                                        else if (e.Header.app_name == TSESSION_NAME.SS_SBC_BLF || e.Header.app_name == TSESSION_NAME.SS_BLF)
+                                        else if (frame.Header.app_name == TSESSION_NAME.SS_SBC_BLF || frame.Header.app_name == TSESSION_NAME.SS_BLF)
                                         {
                                             // On BLF sessions the associated value is kept as
                                             // hostPort and handed to listeners, not stored as
@@ -310,12 +310,12 @@ namespace Lormevan.OXE.Abca
                         }
                         // Key info elements are processed even on a non-OK status. Only the next
                         // request depends on the status.
-                        if (e.Header.sess_status == L3STATUS.L3OK)
+                        if (frame.Header.sess_status == L3STATUS.L3OK)
                         {
                             if (keyItems > 0)
-                                SendAbcaDeviceInfo(e.Header.app_name, associatedDevice);
+                                SendAbcaDeviceInfo(frame.Header.app_name, associatedDevice);
                             else
-                                SendAbcaTimeSync(e.Header.app_name);
+                                SendAbcaTimeSync(frame.Header.app_name);
                         }
                         break;
                     }
@@ -326,8 +326,8 @@ namespace Lormevan.OXE.Abca
                         if (element.InfoElement == TABCA_ELEMENTS.E_DATE_TIME)
                             OnDateTimeElement(element);
                     }
-                    if (e.Header.sess_status == L3STATUS.L3OK)
-                        SendAbcaWaitForCallEvent(e.Header.app_name, T_LIST_NUMBER.E_LIST_NEXT_CALL);
+                    if (frame.Header.sess_status == L3STATUS.L3OK)
+                        SendAbcaWaitForCallEvent(frame.Header.app_name, T_LIST_NUMBER.E_LIST_NEXT_CALL);
                     break;
 
                 case TABCA_MESSAGES.M_DIR_QUERY_ACK:
@@ -396,7 +396,7 @@ namespace Lormevan.OXE.Abca
 
                 case TABCA_MESSAGES.M_DEVICE_STATUS_ACK:
                     {
-                        Log("M_DEVICE_STATUS_ACK::" + e.Header.app_name.ToString());
+                        Log("M_DEVICE_STATUS_ACK::" + frame.Header.app_name.ToString());
                         var statusAck = new TABCA_DEVICE_STATUS_ACK_INFO();
                         foreach (AbcaMessage.AbcaElement element in message.Elements)
                         {
@@ -614,7 +614,7 @@ namespace Lormevan.OXE.Abca
                         // The extended session is always used here, whatever session carried the
                         // event.
                         SendAbcaWaitForCallEvent(TSESSION_NAME.SS_SBC_EXTENDED, T_LIST_NUMBER.E_LIST_CAMP_ON);
-                        readyHandler?.Invoke(this, e.Header.app_name);
+                        readyHandler?.Invoke(this, frame.Header.app_name);
                     }
                     break;
 
@@ -908,7 +908,7 @@ namespace Lormevan.OXE.Abca
                 case TABCA_MESSAGES.M_CHECK_SESSION:
                     // Session checks from the exchange are answered at once on the same session.
                     // This is the only reply sent for them.
-                    SendAbcaCheckSessionAck(e.Header.app_name);
+                    SendAbcaCheckSessionAck(frame.Header.app_name);
                     break;
 
                 default:
