@@ -243,13 +243,13 @@ namespace Lormevan.OXE
             return sd.Status.DeviceType == 0 ? null : sd;
         }
 
-        private void PostMonitorAck(TABCA_DEV_MONITOR_ACK_INFO e)
+        private void PostMonitorAck(TABCA_DEV_MONITOR_ACK_INFO ack)
         {
             try
             {
                 // Parse failures and engine failures are logged, not rethrown, so one bad
                 // acknowledgement does not stop the caller.
-                var sd = ParseMonitorAck(e);
+                var sd = ParseMonitorAck(ack);
                 if (sd != null)
                 {
                     operatorEngine.PostPresenceData(sd);
