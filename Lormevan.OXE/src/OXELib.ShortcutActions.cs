@@ -655,10 +655,10 @@ namespace Lormevan.OXE
         /// <summary>
         /// Order matters here. An established consultation is completed first, then an alerting
         /// one. Only after that is a new transfer started. The destination is lastMessage2 when lastMessage2 is
-        /// non-empty, and e is then ignored. Both callers in this file pass an empty e, so in
+        /// non-empty, and destination is then ignored. Both callers in this file pass an empty destination, so in
         /// practice only lastMessage2 can supply a destination.
         /// </summary>
-        private bool TransferThroughContactCenter(string e = "")
+        private bool TransferThroughContactCenter(string destination = "")
         {
             //---
             this.LogVerbose("TransferThroughContactCenter()");
@@ -687,7 +687,7 @@ namespace Lormevan.OXE
             bool h = !string.IsNullOrEmpty(this.lastMessage2);
 
             //---
-            var f = (h == true) ? this.lastMessage2 : e;
+            var f = (h == true) ? this.lastMessage2 : destination;
 
             //---
             if (this.IsAgentCallActive() == true)
@@ -840,23 +840,23 @@ namespace Lormevan.OXE
 
         #region Data
 
-        private void DumpAbcaComSettings(AbcaComSettings e)
+        private void DumpAbcaComSettings(AbcaComSettings settings)
         {
             var ef = new StringBuilder("DumpAbcaComSettings" + Environment.NewLine);
-            ef.AppendFormat("AbcaComPath:{0}{1}", e.AbcaComPath,
+            ef.AppendFormat("AbcaComPath:{0}{1}", settings.AbcaComPath,
                                                   Environment.NewLine);
-            ef.AppendFormat("AbcaComTraceLevel:{0}{1}", e.TraceLevels,
+            ef.AppendFormat("AbcaComTraceLevel:{0}{1}", settings.TraceLevels,
                                                         Environment.NewLine);
             // The DirectoryNumber label logs LegacyDeviceNumber.
-            ef.AppendFormat("DirectoryNumber:{0}{1}", e.LegacyDeviceNumber,
+            ef.AppendFormat("DirectoryNumber:{0}{1}", settings.LegacyDeviceNumber,
                                                       Environment.NewLine);
-            ef.AppendFormat("LegacyHostName:{0}{1}", e.LegacyHostName,
+            ef.AppendFormat("LegacyHostName:{0}{1}", settings.LegacyHostName,
                                                      Environment.NewLine);
-            ef.AppendFormat("LegacyHostnameOptional1:{0}{1}", e.LegacyHostnameOptional1,
+            ef.AppendFormat("LegacyHostnameOptional1:{0}{1}", settings.LegacyHostnameOptional1,
                                                               Environment.NewLine);
-            ef.AppendFormat("LegacyHostnameOptional2:{0}{1}", e.LegacyHostnameOptional2,
+            ef.AppendFormat("LegacyHostnameOptional2:{0}{1}", settings.LegacyHostnameOptional2,
                                                               Environment.NewLine);
-            ef.AppendFormat("Transport:{0}{1}", e.L2Protocol,
+            ef.AppendFormat("Transport:{0}{1}", settings.L2Protocol,
                                                 Environment.NewLine);
 
             //---
@@ -960,39 +960,39 @@ namespace Lormevan.OXE
         /// <summary>
         /// If either argument is null the result is -1, even when both are null. So 0 means both
         /// are non-null and match. Fields are compared in a fixed order and the first difference
-        /// wins. AbcaComPath on e must be non-null, or CompareTo throws.
+        /// wins. AbcaComPath on settings must be non-null, or CompareTo throws.
         /// </summary>
-        private int CompareAbcaComSettings(AbcaComSettings e, AbcaComSettings m)
+        private int CompareAbcaComSettings(AbcaComSettings settings, AbcaComSettings other)
         {
             //---
-            if (e == null) return -1;
-            if (m == null) return -1;
+            if (settings == null) return -1;
+            if (other == null) return -1;
 
             //---
             int g;
-            g = e.ComportIndex.CompareTo(m.ComportIndex);
+            g = settings.ComportIndex.CompareTo(other.ComportIndex);
             if (g != 0) return g;
 
             //---
-            g = e.Devices.Count.CompareTo(m.Devices.Count);
+            g = settings.Devices.Count.CompareTo(other.Devices.Count);
             // Device counts are compared first, then Except checks the contents. Except ignores
             // order and duplicates, so {A, A, B} against {A, B, B} has equal counts of 3 and an
             // empty difference, and the two count as equal.
             if (g != 0) return g;
 
             //---
-            if (e.Devices.Except(m.Devices).Any()) return -1;
+            if (settings.Devices.Except(other.Devices).Any()) return -1;
 
             //---
-            g = e.L2Protocol.CompareTo(m.L2Protocol);
+            g = settings.L2Protocol.CompareTo(other.L2Protocol);
             if (g != 0) return g;
 
             //---
-            g = e.AbcaComPath.CompareTo(m.AbcaComPath);
+            g = settings.AbcaComPath.CompareTo(other.AbcaComPath);
             if (g != 0) return g;
 
             //---
-            return e.TraceLevels.CompareTo(m.TraceLevels);
+            return settings.TraceLevels.CompareTo(other.TraceLevels);
         }
         #endregion
     }
