@@ -487,19 +487,19 @@ namespace Lormevan.OXE
         /// <summary>
         /// Initializes the USB keyboard attached to the main window
         /// </summary>
-        /// <param name="e">Error message when initialization failed</param>
+        /// <param name="errorMessage">Error message when initialization failed</param>
         /// <returns>Result if operation was a success or not</returns>
-        private bool InitializeKeyboard(out string e)
+        private bool InitializeKeyboard(out string errorMessage)
         {
-            e = string.Empty;
+            errorMessage = string.Empty;
 
             if (mainForm == null || mainForm.Handle == IntPtr.Zero)
             {
-                e = "Invalid parent, can't initialize keyboard";
+                errorMessage = "Invalid parent, can't initialize keyboard";
                 return false;
             }
             callMonitor = new PhoneKeyboard(this, CultureInfo.CurrentCulture);
-            if (!callMonitor.InitKeyboard(mainForm.Handle, out e)) return false;
+            if (!callMonitor.InitKeyboard(mainForm.Handle, out errorMessage)) return false;
             callMonitor.KeyReleased += new PhoneKeyboard.KeyEventHandler(this.OnKeyboardEvent);
             callMonitor.ReadFailed += new PhoneKeyboard.KeyboardErrorHandler(this.OnKeyboardLost);
             callMonitor.KeyboardLost += new PhoneKeyboard.KeyboardErrorHandler(this.ShowFatalKeyboardError);
