@@ -123,14 +123,14 @@ internal class KeyboardUtility
 	/// keyboard is absent.
 	/// </summary>
 	[Obsolete("Use AlcPhoneKeyboard class instead. Using the utility dll will cause a msgbox to popup when lormevan keyboard is absent", true)]
-	public bool InstallKeyboard(IntPtr e)
+	public bool InstallKeyboard(IntPtr windowHandle)
 	{
 		bool result;
 		try
 		{
 			// The native calls report success as a value above zero; zero or negative means
 			// failure.
-			result = (KeyboardUtility.NativeInstall(e, true) > 0L);
+			result = (KeyboardUtility.NativeInstall(windowHandle, true) > 0L);
 		}
 		catch
 		{
@@ -151,12 +151,12 @@ internal class KeyboardUtility
 		{
 		}
 	}
-	public bool SetKeyLed(KeyboardUtility.VirtualKey e, KeyboardUtility.LedState m)
+	public bool SetKeyLed(KeyboardUtility.VirtualKey key, KeyboardUtility.LedState state)
 	{
 		bool result;
 		try
 		{
-			result = (KeyboardUtility.NativeSetLed((uint)e, (uint)m) > 0L);
+			result = (KeyboardUtility.NativeSetLed((uint)key, (uint)state) > 0L);
 		}
 		catch
 		{
@@ -164,12 +164,12 @@ internal class KeyboardUtility
 		}
 		return result;
 	}
-	public bool SetAllLeds(KeyboardUtility.LedState e)
+	public bool SetAllLeds(KeyboardUtility.LedState state)
 	{
 		bool result;
 		try
 		{
-			result = (KeyboardUtility.NativeSetAllLed((uint)e) > 0L);
+			result = (KeyboardUtility.NativeSetAllLed((uint)state) > 0L);
 		}
 		catch
 		{
@@ -177,12 +177,12 @@ internal class KeyboardUtility
 		}
 		return result;
 	}
-	public bool SetStandardLed(KeyboardUtility.LedState e)
+	public bool SetStandardLed(KeyboardUtility.LedState state)
 	{
 		bool result;
 		try
 		{
-			result = (KeyboardUtility.NativeSetStandardLed((uint)e) > 0L);
+			result = (KeyboardUtility.NativeSetStandardLed((uint)state) > 0L);
 		}
 		catch
 		{
