@@ -26,20 +26,20 @@ namespace Lormevan.OXE
         private const LogLevels SessionTraceLevel = (LogLevels)1;
         private const OXEMaintenanceType SessionMaintenanceType = (OXEMaintenanceType)4;
 
-        #region private void SendCallNotification(ref Abca.Abca.AbcaCallHandlingMessage e)
+        #region private void SendCallNotification(ref Abca.Abca.AbcaCallHandlingMessage callData)
         /// <summary>
         /// Creates a CallNotification object and passes it to the OpEngine
         /// </summary>
-        /// <param name="e">Pass a ref to the  AbcaCallHandlingMessage</param>
-        private void SendCallNotification(ref Abca.Abca.AbcaCallHandlingMessage e)
+        /// <param name="callData">Pass a ref to the  AbcaCallHandlingMessage</param>
+        private void SendCallNotification(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             string msg = "Notify()::{0}";
-            LogInfo(msg, e.MessageId);
+            LogInfo(msg, callData.MessageId);
 
             try
             {
                 CallNotification notification = new CallNotification();
-                switch (e.MessageId)
+                switch (callData.MessageId)
                 {
                     case Abca.Abca.TABCA_MESSAGES.M_CALL_CAMP_ON_EVT:
                         //NOT SUPPORTED
@@ -88,65 +88,65 @@ namespace Lormevan.OXE
                 // nothing is sent to the operator engine for them.
                 if (notification.Event != null)
                 {
-                    notification.Event.CallId.ID = e.CallId;
+                    notification.Event.CallId.ID = callData.CallId;
 
-                    notification.Event.Cause.Cause = e.Cause.ToString();
+                    notification.Event.Cause.Cause = callData.Cause.ToString();
 
                     // Unknown condition, characteristics and device status are left unset rather
                     // than sent as the text of the unknown value.
-                    if (e.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_NOT_DEFINED)
-                        notification.Event.CallCondition.CallCondition = e.CallCondition.ToString();
+                    if (callData.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_NOT_DEFINED)
+                        notification.Event.CallCondition.CallCondition = callData.CallCondition.ToString();
 
-                    if (e.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
-                        notification.Event.CallCharacteristics.CallCharacteristics = e.CallCharacteristics.ToString();
+                    if (callData.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
+                        notification.Event.CallCharacteristics.CallCharacteristics = callData.CallCharacteristics.ToString();
 
-                    if (e.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
-                        notification.Event.DeviceState.DeviceState = e.DeviceStatus.ToString();
+                    if (callData.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
+                        notification.Event.DeviceState.DeviceState = callData.DeviceStatus.ToString();
 
-                    if (!string.IsNullOrEmpty(e.CallingDevice))
-                        notification.Event.CallingDevice.CallingDevice.DeviceNumber = e.CallingDevice;
+                    if (!string.IsNullOrEmpty(callData.CallingDevice))
+                        notification.Event.CallingDevice.CallingDevice.DeviceNumber = callData.CallingDevice;
 
-                    if (!string.IsNullOrEmpty(e.CallingUsername))
-                        notification.Event.CallingDevice.CallingDevice.DeviceName = e.CallingUsername;
+                    if (!string.IsNullOrEmpty(callData.CallingUsername))
+                        notification.Event.CallingDevice.CallingDevice.DeviceName = callData.CallingUsername;
 
-                    if (!string.IsNullOrEmpty(e.CalledDevice))
-                        notification.Event.CalledDevice.CalledDevice.DeviceNumber = e.CalledDevice;
+                    if (!string.IsNullOrEmpty(callData.CalledDevice))
+                        notification.Event.CalledDevice.CalledDevice.DeviceNumber = callData.CalledDevice;
 
-                    if (!string.IsNullOrEmpty(e.CalledUsername))
-                        notification.Event.CalledDevice.CalledDevice.DeviceName = e.CalledUsername;
+                    if (!string.IsNullOrEmpty(callData.CalledUsername))
+                        notification.Event.CalledDevice.CalledDevice.DeviceName = callData.CalledUsername;
 
-                    if (!string.IsNullOrEmpty(e.CalledGroupNumber))
-                        notification.Event.GroupDevice.GroupDevice.DeviceNumber = e.CalledGroupNumber;
+                    if (!string.IsNullOrEmpty(callData.CalledGroupNumber))
+                        notification.Event.GroupDevice.GroupDevice.DeviceNumber = callData.CalledGroupNumber;
 
-                    if (!string.IsNullOrEmpty(e.Entity))
-                        notification.Event.Entity.Name = e.Entity;
+                    if (!string.IsNullOrEmpty(callData.Entity))
+                        notification.Event.Entity.Name = callData.Entity;
 
-                    if (!string.IsNullOrEmpty(e.FirstRedirName))
-                        notification.Event.FirstRedirectingDevice.FirstRedirectingDevice.DeviceName = e.FirstRedirName;
+                    if (!string.IsNullOrEmpty(callData.FirstRedirName))
+                        notification.Event.FirstRedirectingDevice.FirstRedirectingDevice.DeviceName = callData.FirstRedirName;
 
-                    if (!string.IsNullOrEmpty(e.FirstRedirNumber))
-                        notification.Event.FirstRedirectingDevice.FirstRedirectingDevice.DeviceNumber = e.FirstRedirNumber;
+                    if (!string.IsNullOrEmpty(callData.FirstRedirNumber))
+                        notification.Event.FirstRedirectingDevice.FirstRedirectingDevice.DeviceNumber = callData.FirstRedirNumber;
 
-                    if (!string.IsNullOrEmpty(e.LastRedirName))
-                        notification.Event.LastRedirectingDevice.LastRedirectingDevice.DeviceName = e.LastRedirName;
+                    if (!string.IsNullOrEmpty(callData.LastRedirName))
+                        notification.Event.LastRedirectingDevice.LastRedirectingDevice.DeviceName = callData.LastRedirName;
 
-                    if (!string.IsNullOrEmpty(e.LastRedirNumber))
-                        notification.Event.LastRedirectingDevice.LastRedirectingDevice.DeviceNumber = e.LastRedirNumber;
+                    if (!string.IsNullOrEmpty(callData.LastRedirNumber))
+                        notification.Event.LastRedirectingDevice.LastRedirectingDevice.DeviceNumber = callData.LastRedirNumber;
 
                     // If the PCX provides any trunk device information send it to the OpEngine
-                    if (!string.IsNullOrEmpty(e.TrunkGroupName))
-                        notification.Event.TrunkDevice.TrunkGroupName = e.TrunkGroupName;
+                    if (!string.IsNullOrEmpty(callData.TrunkGroupName))
+                        notification.Event.TrunkDevice.TrunkGroupName = callData.TrunkGroupName;
 
-                    if (!string.IsNullOrEmpty(e.TrunkGroupSelector))
-                        notification.Event.TrunkDevice.TrunkGroupSelector = e.TrunkGroupSelector;
+                    if (!string.IsNullOrEmpty(callData.TrunkGroupSelector))
+                        notification.Event.TrunkDevice.TrunkGroupSelector = callData.TrunkGroupSelector;
 
                     // A negative TrunkId means no trunk information, so only zero and above are
                     // forwarded.
-                    if (e.TrunkId >= 0)
-                        notification.Event.TrunkDevice.TrunkId = e.TrunkId;
+                    if (callData.TrunkId >= 0)
+                        notification.Event.TrunkDevice.TrunkId = callData.TrunkId;
 
-                    if (!string.IsNullOrEmpty(e.UserData))
-                        notification.Event.UserData.Data = e.UserData;
+                    if (!string.IsNullOrEmpty(callData.UserData))
+                        notification.Event.UserData.Data = callData.UserData;
 
                     LogInfo("Notify()::Calling op engine...");
                     operatorEngine.NotifyCallEvent(notification);
@@ -528,16 +528,16 @@ namespace Lormevan.OXE
         /// <summary>
         /// Checks whether the called device or the called user name holds characters that are not valid key characters
         /// </summary>
-        /// <param name="e">The call handling message</param>
+        /// <param name="callData">The call handling message</param>
         /// <returns>True if the called party cannot be resolved</returns>
-        private bool IsUnresolvedCallee(Abca.Abca.AbcaCallHandlingMessage e)
+        private bool IsUnresolvedCallee(Abca.Abca.AbcaCallHandlingMessage callData)
         {
             // Empty called fields count as resolvable; only non-empty values with invalid key
             // characters mark the callee as unresolved.
-            if (e.CalledDevice.Length > 0 && !AreValidKeyChars(e.CalledDevice, false))
+            if (callData.CalledDevice.Length > 0 && !AreValidKeyChars(callData.CalledDevice, false))
                 return true;
 
-            return e.CalledUsername.Length > 0 && !AreValidKeyChars(e.CalledUsername, false);
+            return callData.CalledUsername.Length > 0 && !AreValidKeyChars(callData.CalledUsername, false);
         }
         #endregion
 
