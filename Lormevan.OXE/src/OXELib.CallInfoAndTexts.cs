@@ -27,18 +27,18 @@ namespace Lormevan.OXE
         /// after that does the device status switch run. The result can be null, and then no state
         /// icon is merged.
         /// </summary>
-        private Image ResolveCallImage(ref Abca.Abca.AbcaCallHandlingMessage e, string theme)
+        private Image ResolveCallImage(ref Abca.Abca.AbcaCallHandlingMessage callData, string theme)
         {
             Image icon = null;
 
-            if (e.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ONHOLD_EVT)
+            if (callData.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ONHOLD_EVT)
                 return FindImage("CallWindow.State.Pause", theme);
 
             // On failure, the listed causes show the off-hook icon. Any other cause, including one
             // not listed, falls back to on-hook.
-            if (e.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_FAILED_EVT)
+            if (callData.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_FAILED_EVT)
             {
-                switch (e.Cause)
+                switch (callData.Cause)
                 {
                     case Abca.Abca.T_C_CAUSE.E_C_CH_BAD_CODE:
                     case Abca.Abca.T_C_CAUSE.E_C_CH_INACCESS_MOBILE:
@@ -52,11 +52,11 @@ namespace Lormevan.OXE
 
             // Established calls prefer a condition icon. Only chained and charge-meter conditions
             // give one, so every other condition shows the conversation icon.
-            if (e.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ESTAB_EVT)
-                return ResolveConditionImage(e.CallCondition, theme) ??
+            if (callData.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ESTAB_EVT)
+                return ResolveConditionImage(callData.CallCondition, theme) ??
                     FindImage("CallWindow.State.Conversation", theme);
 
-            switch (e.DeviceStatus)
+            switch (callData.DeviceStatus)
             {
                 case Abca.Abca.T_DS_STATUS.E_DS_SS_HW_OOS:
                 case Abca.Abca.T_DS_STATUS.E_DS_SS_SW_OOS:
@@ -112,7 +112,7 @@ namespace Lormevan.OXE
                 case Abca.Abca.T_DS_STATUS.E_DS_SS_CONN_OPER:
                     // An operator connection shows the chain icon only for a chained call,
                     // otherwise conversation.
-                    if (e.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_CHAINED_CALL)
+                    if (callData.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_CHAINED_CALL)
                         icon = FindImage("CallWindow.State.Chain", theme);
                     else
                         icon = FindImage("CallWindow.State.Conversation", theme);
@@ -146,8 +146,8 @@ namespace Lormevan.OXE
                 // An undefined status falls back to the condition icon first, then to the
                 // chain-call image taken from the call characteristics.
                 case Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED:
-                    icon = ResolveConditionImage(e.CallCondition, theme) ??
-                        GetChainCallImage(e.CallCharacteristics, theme);
+                    icon = ResolveConditionImage(callData.CallCondition, theme) ??
+                        GetChainCallImage(callData.CallCharacteristics, theme);
                     break;
             }
 
@@ -159,11 +159,11 @@ namespace Lormevan.OXE
         /// and any value not listed, returns null so callers can fall back with ??. Adding a case
         /// here changes the icon for established and undefined-status messages.
         /// </summary>
-        private Image ResolveConditionImage(T_CC_CONDIT e, string theme)
+        private Image ResolveConditionImage(T_CC_CONDIT condition, string theme)
         {
             Image img = null;
 
-            switch (e)
+            switch (condition)
             {
                 case T_CC_CONDIT.E_CC_CHAINED_CALL:
                     return FindImage("CallWindow.State.Chain", theme);
@@ -221,21 +221,21 @@ namespace Lormevan.OXE
         /// only when both the type image and the state image exist, and stays null otherwise.
         /// Exceptions are logged, not rethrown.
         /// </summary>
-        private void ComposeCallImages(ref Abca.Abca.AbcaCallHandlingMessage e, Image defaultImage,
+        private void ComposeCallImages(ref Abca.Abca.AbcaCallHandlingMessage callData, Image defaultImage,
             out Image deviceImg, out Image mergeImg)
         {
             // Images are looked up per active color profile, so the icons follow the current
             // theme.
             string theme = ColorProfile.ActiveProfile.Name;
-            deviceImg = GetDeviceImage(e.DeviceType, defaultImage, theme);
+            deviceImg = GetDeviceImage(callData.DeviceType, defaultImage, theme);
             mergeImg = null;
 
             try
             {
                 if (deviceImg != null)
                 {
-                    var typeImg = GetCallImage(ref e, theme);
-                    var stateImg = ResolveCallImage(ref e, theme);
+                    var typeImg = GetCallImage(ref callData, theme);
+                    var stateImg = ResolveCallImage(ref callData, theme);
 
                     if (typeImg != null && stateImg != null)
                     {
@@ -303,7 +303,7 @@ namespace Lormevan.OXE
         /// called party fills CallingNumber.
         /// </summary>
         [Obsolete]
-        private CallInfo BuildLegacyCallInfo(ref CallWindowPanel e)
+        private CallInfo BuildLegacyCallInfo(ref CallWindowPanel panel)
         {
             try
             {
@@ -315,25 +315,25 @@ namespace Lormevan.OXE
                 c.CallAction = EldaNix.Operator.Interfaces.EventSink.Callhandling.CallAction.Connected;
                 c.CallDirection = CallDirection.None;
                 c.CalledNumber = string.Empty;
-                c.CallID = e.currentMessage.CallId.ToString();
+                c.CallID = panel.currentMessage.CallId.ToString();
 
-                if (!string.IsNullOrEmpty(e.currentMessage.CalledDevice))
+                if (!string.IsNullOrEmpty(panel.currentMessage.CalledDevice))
                 {
-                    c.CallingNumber = e.currentMessage.CalledDevice;
-                    c.Name = e.currentMessage.CalledUsername;
+                    c.CallingNumber = panel.currentMessage.CalledDevice;
+                    c.Name = panel.currentMessage.CalledUsername;
                 }
-                else if (!string.IsNullOrEmpty(e.currentMessage.CalledUsername))
+                else if (!string.IsNullOrEmpty(panel.currentMessage.CalledUsername))
                 {
                     // A username starting with a digit is treated as a number rather than a name.
-                    if (Char.IsNumber(e.currentMessage.CalledUsername[0]))
+                    if (Char.IsNumber(panel.currentMessage.CalledUsername[0]))
                     {
-                        c.CallingNumber = e.currentMessage.CalledUsername;
+                        c.CallingNumber = panel.currentMessage.CalledUsername;
                         c.Name = string.Empty;
                     }
                     else
                     {
                         c.CallingNumber = string.Empty;
-                        c.Name = e.currentMessage.CalledUsername;
+                        c.Name = panel.currentMessage.CalledUsername;
                     }
                 }
 
@@ -497,46 +497,46 @@ namespace Lormevan.OXE
         /// first redirection "Desk"/"300", last number "400" give "Reception 200&lt;&lt;Desk 300
         /// (&gt;400)".
         /// </summary>
-        private string BuildCalledPartyText(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private string BuildCalledPartyText(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             StringBuilder name = new StringBuilder();
 
-            if (!string.IsNullOrEmpty(e.CalledUsername))
+            if (!string.IsNullOrEmpty(callData.CalledUsername))
             {
                 // When the device string contains the username, the device alone is shown so the
                 // same digits do not appear twice.
-                name.Append(e.CalledDevice.Contains(e.CalledUsername) ? e.CalledDevice : e.CalledUsername);
+                name.Append(callData.CalledDevice.Contains(callData.CalledUsername) ? callData.CalledDevice : callData.CalledUsername);
             }
-            else if (!string.IsNullOrEmpty(e.CalledGroupNumber))
+            else if (!string.IsNullOrEmpty(callData.CalledGroupNumber))
             {
-                name.Append(e.CalledGroupNumber);
+                name.Append(callData.CalledGroupNumber);
             }
 
-            if (!string.IsNullOrEmpty(e.CalledDevice))
+            if (!string.IsNullOrEmpty(callData.CalledDevice))
             {
-                if (string.IsNullOrEmpty(e.CalledUsername) ||
-                    !e.CalledDevice.Contains(e.CalledUsername))
+                if (string.IsNullOrEmpty(callData.CalledUsername) ||
+                    !callData.CalledDevice.Contains(callData.CalledUsername))
                 {
                     // The separating blank is added only when something was already written.
-                    name.AppendFormat("{0}{1}", (name.Length == 0) ? string.Empty : " ", e.CalledDevice);
+                    name.AppendFormat("{0}{1}", (name.Length == 0) ? string.Empty : " ", callData.CalledDevice);
                 }
             }
 
-            if (!string.IsNullOrEmpty(e.FirstRedirName) || !string.IsNullOrEmpty(e.FirstRedirNumber))
+            if (!string.IsNullOrEmpty(callData.FirstRedirName) || !string.IsNullOrEmpty(callData.FirstRedirNumber))
             {
                 name.Append("<<");
 
-                if (!string.IsNullOrEmpty(e.FirstRedirName)) name.Append(e.FirstRedirName);
-                if (!string.IsNullOrEmpty(e.FirstRedirNumber)) name.AppendFormat(" {0}", e.FirstRedirNumber);
+                if (!string.IsNullOrEmpty(callData.FirstRedirName)) name.Append(callData.FirstRedirName);
+                if (!string.IsNullOrEmpty(callData.FirstRedirNumber)) name.AppendFormat(" {0}", callData.FirstRedirNumber);
             }
 
-            if (!string.IsNullOrEmpty(e.LastRedirName) || !string.IsNullOrEmpty(e.LastRedirNumber))
+            if (!string.IsNullOrEmpty(callData.LastRedirName) || !string.IsNullOrEmpty(callData.LastRedirNumber))
             {
-                if (!string.IsNullOrEmpty(e.LastRedirName)) name.AppendFormat(" (>{0}", e.LastRedirName);
+                if (!string.IsNullOrEmpty(callData.LastRedirName)) name.AppendFormat(" (>{0}", callData.LastRedirName);
                 // The closing parenthesis is always written once the last-redirect part has
                 // started. The opening " (>" comes from whichever of name or number appears first.
-                if (!string.IsNullOrEmpty(e.LastRedirNumber))
-                    name.AppendFormat("{0}{1})", (string.IsNullOrEmpty(e.LastRedirName)) ? " (>" : " ", e.LastRedirNumber);
+                if (!string.IsNullOrEmpty(callData.LastRedirNumber))
+                    name.AppendFormat("{0}{1})", (string.IsNullOrEmpty(callData.LastRedirName)) ? " (>" : " ", callData.LastRedirNumber);
                 else
                     name.Append(")");
             }
@@ -544,14 +544,14 @@ namespace Lormevan.OXE
             return name.ToString();
         }
 
-        private string GetEntity(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private string GetEntity(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
-            return !string.IsNullOrEmpty(e.Entity)
-                ? e.Entity
+            return !string.IsNullOrEmpty(callData.Entity)
+                ? callData.Entity
                 : string.Empty;
         }
 
-        private string GetDeviceStatusText(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private string GetDeviceStatusText(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             try
             {
@@ -560,8 +560,8 @@ namespace Lormevan.OXE
                 // empty text.
                 string escapePrefix = "Abca.T_DS_STATUS.";
 
-                if (e.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
-                    return generalResources.GetString(escapePrefix + e.DeviceStatus.ToString());
+                if (callData.DeviceStatus != Abca.Abca.T_DS_STATUS.E_DS_NOT_DEFINED)
+                    return generalResources.GetString(escapePrefix + callData.DeviceStatus.ToString());
             }
             catch
             {
@@ -571,17 +571,17 @@ namespace Lormevan.OXE
             return string.Empty;
         }
 
-        private string GetMessageText(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private string GetMessageText(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             try
             {
                 // The key is built from the message id name. A cause of zero means no cause, so
                 // nothing is appended.
-                string simpleText = generalResources.GetString("Abca.TABCA_MESSAGES." + e.MessageId);
+                string simpleText = generalResources.GetString("Abca.TABCA_MESSAGES." + callData.MessageId);
 
-                if (e.Cause != 0)
+                if (callData.Cause != 0)
                 {
-                    simpleText += string.Format(" - {0}", GetCauseText(e.Cause));
+                    simpleText += string.Format(" - {0}", GetCauseText(callData.Cause));
                 }
 
                 return simpleText;
@@ -592,12 +592,12 @@ namespace Lormevan.OXE
             }
         }
 
-        private string GetCauseText(Abca.Abca.T_C_CAUSE e)
+        private string GetCauseText(Abca.Abca.T_C_CAUSE cause)
         {
             try
             {
                 string escapePrefix = "Abca.T_C_CAUSE.";
-                return generalResources.GetString(escapePrefix + e.ToString());
+                return generalResources.GetString(escapePrefix + cause.ToString());
             }
             catch
             {
@@ -609,7 +609,7 @@ namespace Lormevan.OXE
         /// Joins condition, characteristics and user data with ", ". Undefined or empty parts are
         /// skipped, so no leading or doubled separators appear. Any failure gives empty text.
         /// </summary>
-        private string GetCallConditionText(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private string GetCallConditionText(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             try
             {
@@ -619,25 +619,25 @@ namespace Lormevan.OXE
 
                 bool append = false;
 
-                if (e.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_NOT_DEFINED)
+                if (callData.CallCondition != Abca.Abca.T_CC_CONDIT.E_CC_NOT_DEFINED)
                 {
-                    conditionsClean.Append(generalResources.GetString(escapePrefixCondition + e.CallCondition));
+                    conditionsClean.Append(generalResources.GetString(escapePrefixCondition + callData.CallCondition));
                     append = true;
                 }
 
-                if (e.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
+                if (callData.CallCharacteristics != Abca.Abca.T_CC_CHAR.E_CCH_NOT_DEFINED)
                 {
                     if (append) conditionsClean.Append(", ");
 
-                    conditionsClean.Append(generalResources.GetString(escapePrefixCharacteristic + e.CallCharacteristics));
+                    conditionsClean.Append(generalResources.GetString(escapePrefixCharacteristic + callData.CallCharacteristics));
                     append = true;
                 }
 
-                if (!string.IsNullOrEmpty(e.UserData))
+                if (!string.IsNullOrEmpty(callData.UserData))
                 {
                     if (append) conditionsClean.Append(", ");
 
-                    conditionsClean.Append(e.UserData);
+                    conditionsClean.Append(callData.UserData);
                     append = true;
                 }
 
