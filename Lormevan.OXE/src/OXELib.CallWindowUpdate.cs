@@ -108,17 +108,17 @@ namespace Lormevan.OXE
         /// <summary>
         /// The HasNumericCallee
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
-        private Boolean HasNumericCallee(ref Abca.Abca.AbcaCallHandlingMessage e)
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        private Boolean HasNumericCallee(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             // Message id 26 with an idle device status never counts as a numeric callee, whatever
             // the called fields hold. This check runs before the message switch, so it applies
             // regardless of the message type below.
-            if (e.MessageId == (Abca.Abca.TABCA_MESSAGES)26 && e.DeviceStatus == Abca.Abca.T_DS_STATUS.E_DS_SS_IDLE)
+            if (callData.MessageId == (Abca.Abca.TABCA_MESSAGES)26 && callData.DeviceStatus == Abca.Abca.T_DS_STATUS.E_DS_SS_IDLE)
             {
                 return false;
             }
-            switch (e.MessageId)
+            switch (callData.MessageId)
             {
                 // Only delivered, established, reserved and on-hold events can have a numeric
                 // callee. Every other message returns false.
@@ -130,16 +130,16 @@ namespace Lormevan.OXE
                     // Only the first character is tested, so a value like "2001" counts as numeric
                     // and "Reception" does not. The username is tried first, but a digit-led
                     // called device is enough on its own.
-                    if (e.CalledUsername.Length > 0)
+                    if (callData.CalledUsername.Length > 0)
                     {
-                        if (char.IsDigit(e.CalledUsername[0]))
+                        if (char.IsDigit(callData.CalledUsername[0]))
                         {
                             return true;
                         }
                     }
-                    if (e.CalledDevice.Length > 0)
+                    if (callData.CalledDevice.Length > 0)
                     {
-                        if (char.IsDigit(e.CalledDevice[0]))
+                        if (char.IsDigit(callData.CalledDevice[0]))
                         {
                             return true;
                         }
@@ -154,61 +154,61 @@ namespace Lormevan.OXE
         /// <summary>
         /// The HandleCallDefault
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <returns>The <see cref="bool"/></returns>
-        private bool HandleCallDefault(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private bool HandleCallDefault(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             // Default path for live calls: not a fake call and no lookup result.
-            return HandleCall(ref e, false);
+            return HandleCall(ref callData, false);
         }
 
         /// <summary>
         /// The HandleCall
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <param name="isFakeCall">The isFakeCall<see cref="bool"/></param>
         /// <returns>The <see cref="bool"/></returns>
-        private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage e, bool isFakeCall)
+        private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage callData, bool isFakeCall)
         {
-            return HandleCall(ref e, isFakeCall, (NumberLookupInfo)null);
+            return HandleCall(ref callData, isFakeCall, (NumberLookupInfo)null);
         }
 
         /// <summary>
         /// The HandleCall
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <param name="isFakeCall">The isFakeCall<see cref="bool"/></param>
         /// <param name="lookupResult">The lookupResult<see cref="NumberLookupInfo"/></param>
         /// <returns>The <see cref="bool"/></returns>
-        private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage e, bool isFakeCall, NumberLookupInfo lookupResult)
+        private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage callData, bool isFakeCall, NumberLookupInfo lookupResult)
         {
             // Always updates with no business marking and no tint image.
-            return UpdateCallWindow(ref e, isFakeCall, false, lookupResult, (Image)null);
+            return UpdateCallWindow(ref callData, isFakeCall, false, lookupResult, (Image)null);
         }
 
         /// <summary>
         /// The UpdateCallWindow
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <param name="isFakeCall">The isFakeCall<see cref="bool"/></param>
         /// <param name="isBusinessMarked">The isBusinessMarked<see cref="bool"/></param>
         /// <param name="lookupResult">The lookupResult<see cref="NumberLookupInfo"/></param>
         /// <returns>The <see cref="bool"/></returns>
-        private bool UpdateCallWindow(ref Abca.Abca.AbcaCallHandlingMessage e, bool isFakeCall, bool isBusinessMarked, NumberLookupInfo lookupResult, Image tint)
+        private bool UpdateCallWindow(ref Abca.Abca.AbcaCallHandlingMessage callData, bool isFakeCall, bool isBusinessMarked, NumberLookupInfo lookupResult, Image tint)
         {
             // The window is chosen in this order: the one matching the call id, then the
             // reservation window in X731_CONNECT mode, then the active window, then a redirect
             // window. The method returns true only when the match came from the call id or the
             // redirect search. A reservation or active window still gets updated, but the result
             // stays false.
-            CallWindowEx<Abca.Abca.AbcaCallHandlingMessage> winForCall = FindCallWindowById(e.CallId);
+            CallWindowEx<Abca.Abca.AbcaCallHandlingMessage> winForCall = FindCallWindowById(callData.CallId);
             bool result = winForCall != null;
-            bool flag1 = HasNumericCallee(ref e);
-            bool isRinging = IsNumericDeviceType(ref e);
+            bool flag1 = HasNumericCallee(ref callData);
+            bool isRinging = IsNumericDeviceType(ref callData);
             // Both caller flags are computed against the window found by call id, which may be
             // null, before any fallback window replaces it.
-            bool flag2 = IsUnidentifiedCaller(ref winForCall, ref e);
-            bool flag3 = IsUnnamedCaller(ref winForCall, ref e);
+            bool flag2 = IsUnidentifiedCaller(ref winForCall, ref callData);
+            bool flag3 = IsUnnamedCaller(ref winForCall, ref callData);
             if (apiState == ApiState.Ready && winForCall == null)
             {
                 winForCall = GetReservationWindow();
@@ -216,8 +216,8 @@ namespace Lormevan.OXE
                 {
                     // The reservation window adopts this call's message and id, so the next event
                     // for the same call finds it by id.
-                    winForCall.CallObject = e;
-                    winForCall.CallId = e.CallId;
+                    winForCall.CallObject = callData;
+                    winForCall.CallId = callData.CallId;
                 }
             }
             if (winForCall == null)
@@ -226,11 +226,11 @@ namespace Lormevan.OXE
                 // The active window is re-keyed to this call id. Later events then match it
                 // directly.
                 if (winForCall != null)
-                    winForCall.CallId = e.CallId;
+                    winForCall.CallId = callData.CallId;
             }
             if (winForCall == null)
             {
-                winForCall = FindRedirectCallWindow(ref e);
+                winForCall = FindRedirectCallWindow(ref callData);
                 result = winForCall != null;
             }
             // When no window can be found, nothing is updated and no lookup, presence or queue
@@ -238,16 +238,16 @@ namespace Lormevan.OXE
             if (winForCall == null)
                 return false;
             winForCall.IsFakeCall = isFakeCall;
-            winForCall.IsActive = IsCallActive(ref e);
+            winForCall.IsActive = IsCallActive(ref callData);
             // For an unidentified caller, slot 1 and slots 6 to 9 keep their earlier text, so a
             // previous identification is not wiped by a later bare event.
             if (!flag2)
-                winForCall.SetCallInfo(1, BuildCalledPartyText(ref e));
+                winForCall.SetCallInfo(1, BuildCalledPartyText(ref callData));
             if (!flag3)
-                winForCall.SetCallInfo(2, GetEntity(ref e));
-            winForCall.SetCallInfo(3, GetDeviceStatusText(ref e));
-            winForCall.SetCallInfo(4, GetMessageText(ref e));
-            winForCall.SetCallInfo(5, GetCallConditionText(ref e));
+                winForCall.SetCallInfo(2, GetEntity(ref callData));
+            winForCall.SetCallInfo(3, GetDeviceStatusText(ref callData));
+            winForCall.SetCallInfo(4, GetMessageText(ref callData));
+            winForCall.SetCallInfo(5, GetCallConditionText(ref callData));
             // A lookup carrying delivered-by information fills the name with its logo and the
             // optional field. It also cancels the presence lookup further down.
             if (lookupResult != null && lookupResult.DeliveredByInformation != null)
@@ -263,16 +263,16 @@ namespace Lormevan.OXE
                 winForCall.SetCallInfo(8, string.Empty);
                 winForCall.SetCallInfo(9, string.Empty);
             }
-            winForCall.CallObject = e;
+            winForCall.CallObject = callData;
             Image statusImage2 = (Image)null;
             // When the message has no defined device type but the window already shows a status
             // image, the current device-type image is passed on. This keeps the icon from being
             // lost.
-            if (winForCall.StatusImage != null && e.DeviceType == Abca.Abca.T_DT_DEV_TYPE.E_DT_NOT_DEFINED)
+            if (winForCall.StatusImage != null && callData.DeviceType == Abca.Abca.T_DT_DEV_TYPE.E_DT_NOT_DEFINED)
             {
                 statusImage2 = winForCall.DeviceTypeImage;
             }
-            ComposeCallImages(ref e, statusImage2, out Image calledImage, out Image secondImage);
+            ComposeCallImages(ref callData, statusImage2, out Image calledImage, out Image secondImage);
             // The status image is replaced only when composition yields a called image. Otherwise
             // the old image stays.
             if (calledImage != null)
@@ -283,23 +283,23 @@ namespace Lormevan.OXE
                 string str = string.Empty;
                 // Only digit-led values are treated as numbers. An empty or null string is skipped
                 // by the IsNullOrEmpty check.
-                if (!string.IsNullOrEmpty(e.FirstRedirNumber) && char.IsDigit(e.FirstRedirNumber[0]))
+                if (!string.IsNullOrEmpty(callData.FirstRedirNumber) && char.IsDigit(callData.FirstRedirNumber[0]))
                 {
-                    str = e.FirstRedirNumber;
+                    str = callData.FirstRedirNumber;
                 }
                 // The called device takes priority over the called username when both start with a
                 // digit.
-                if (!string.IsNullOrEmpty(e.CalledDevice) && char.IsDigit(e.CalledDevice[0]))
+                if (!string.IsNullOrEmpty(callData.CalledDevice) && char.IsDigit(callData.CalledDevice[0]))
                 {
-                    newCalled = e.CalledDevice;
+                    newCalled = callData.CalledDevice;
                 }
-                else if (!string.IsNullOrEmpty(e.CalledUsername) && char.IsDigit(e.CalledUsername[0]))
+                else if (!string.IsNullOrEmpty(callData.CalledUsername) && char.IsDigit(callData.CalledUsername[0]))
                 {
-                    newCalled = e.CalledUsername;
+                    newCalled = callData.CalledUsername;
                 }
                 if (ccEnabled)
                 {
-                    if (e.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_RESERV_EVT)
+                    if (callData.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_RESERV_EVT)
                     {
                         // For reservation, the first redirect number wins over the called number.
                         // For example, with a redirect number of "3100" and a called number of
@@ -308,10 +308,10 @@ namespace Lormevan.OXE
                         string newCall = string.IsNullOrEmpty(str) ? newCalled : str;
                         if (IsValidKeySequence(newCall))
                         {
-                            ReserveNumber(e, newCall);
+                            ReserveNumber(callData, newCall);
                         }
                     }
-                    else if (e.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ESTAB_EVT)
+                    else if (callData.MessageId == Abca.Abca.TABCA_MESSAGES.M_CALL_ESTAB_EVT)
                     {
                         // Once the call is established, the reserved number is cleared, so it
                         // applies to one reservation only.
@@ -329,12 +329,12 @@ namespace Lormevan.OXE
                 // The number lookup needs both a digit-led called value and a numeric callee as
                 // judged by HasNumericCallee, which also depends on the message type.
                 if (!string.IsNullOrEmpty(newCalled) && flag1)
-                    LookupNumberByType(newCalled, e.CallId, e.DeviceType);
+                    LookupNumberByType(newCalled, callData.CallId, callData.DeviceType);
             }
             // Presence is looked up for CalledDevice even when the number shown came from the
             // username.
             if (isRinging && winForCall.CallObject != null)
-                StartPresenceLookup(e.CalledDevice, e.CallId);
+                StartPresenceLookup(callData.CalledDevice, callData.CallId);
             // Queue states are refreshed after every update that found a window, whether or not
             // the call id matched.
             UpdateQueueStates();
@@ -344,20 +344,20 @@ namespace Lormevan.OXE
         /// <summary>
         /// The ReserveNumber
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <param name="newCall">The newCall<see cref="string"/></param>
-        private void ReserveNumber(Abca.Abca.AbcaCallHandlingMessage e, string newCall)
+        private void ReserveNumber(Abca.Abca.AbcaCallHandlingMessage callData, string newCall)
         {
             // Only reservation events may store a reserved number. Any other message leaves
             // lastMessage untouched.
-            if (e.MessageId != Abca.Abca.TABCA_MESSAGES.M_CALL_RESERV_EVT)
+            if (callData.MessageId != Abca.Abca.TABCA_MESSAGES.M_CALL_RESERV_EVT)
             {
                 return;
             }
             // This list is not the same as the one in the category mapping. It also admits
             // ANALOGUE_LED and operator sets, and it excludes trunks, public lines, V24, VT100 and
             // the Opus and Telic types.
-            switch (e.DeviceType)
+            switch (callData.DeviceType)
             {
                 case Abca.Abca.T_DT_DEV_TYPE.E_DT_HUNT_GRP:
                 case Abca.Abca.T_DT_DEV_TYPE.E_DT_ACD_GRP:
@@ -408,7 +408,7 @@ namespace Lormevan.OXE
                     break;
                 default:
                     // A rejected type leaves any earlier reserved number in place.
-                    LogInfo("Will not reserve number '{0}' for CC, bad type:{1}", (object)newCall, (object)e.DeviceType);
+                    LogInfo("Will not reserve number '{0}' for CC, bad type:{1}", (object)newCall, (object)callData.DeviceType);
                     return;
             }
             // lastMessage holds the number reserved for the contact center until an established
@@ -419,13 +419,13 @@ namespace Lormevan.OXE
         /// <summary>
         /// The IsCallActive
         /// </summary>
-        /// <param name="e">The e<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
+        /// <param name="callData">The callData<see cref="Abca.Abca.AbcaCallHandlingMessage"/></param>
         /// <returns>The <see cref="bool"/></returns>
-        private bool IsCallActive(ref Abca.Abca.AbcaCallHandlingMessage e)
+        private bool IsCallActive(ref Abca.Abca.AbcaCallHandlingMessage callData)
         {
             // Delivered, established, retrieved, transferred, initiated and camp-on events mark
             // the call window as active.
-            switch (e.MessageId)
+            switch (callData.MessageId)
             {
                 case Abca.Abca.TABCA_MESSAGES.M_CALL_DELIVD_EVT:
                 case Abca.Abca.TABCA_MESSAGES.M_CALL_ESTAB_EVT:
@@ -438,7 +438,7 @@ namespace Lormevan.OXE
                 // A reservation is active only while the extension is ringing. Any other device
                 // status leaves it inactive.
                 case Abca.Abca.TABCA_MESSAGES.M_CALL_RESERV_EVT:
-                    if (e.DeviceStatus == Abca.Abca.T_DS_STATUS.E_DS_SS_EXT_RING)
+                    if (callData.DeviceStatus == Abca.Abca.T_DS_STATUS.E_DS_SS_EXT_RING)
                     {
                         return true;
                     }
