@@ -23,7 +23,7 @@ namespace Lormevan.OXE
     public partial class OXELib
         : IPresenceProvider, ISearchableDirectory
     {
-        private Abca.Abca.AbcaCallHandlingMessage BuildCallHandlingMessage(PresenceRichPresenceCompleteArg e, ContactProfile m)
+        private Abca.Abca.AbcaCallHandlingMessage BuildCallHandlingMessage(PresenceRichPresenceCompleteArg e, ContactProfile profile)
         {
             // An out-of-service device gets a call-failed message with an inaccessible-station
             // cause. Every other status gets a reservation event carrying forwarding, condition
@@ -41,7 +41,7 @@ namespace Lormevan.OXE
                 ,   CallCondition = GetCallCondition(ref e)
                 ,   CallType = GetCallType(ref e)
                 ,   CalledDevice = GetPhoneNumber(ref e)
-                ,   CalledUsername = string.Format("{0} {1}", m.SurName, m.FirstName)
+                ,   CalledUsername = string.Format("{0} {1}", profile.SurName, profile.FirstName)
                 ,   Entity = string.Empty
                 ,   UserData = GetUserData(ref e)
                 };
@@ -56,7 +56,7 @@ namespace Lormevan.OXE
                 , CallCondition = GetCallCondition(ref e)
                 , CallType = GetCallType(ref e)
                 , CalledDevice = GetPhoneNumber(ref e)
-                , CalledUsername = string.Format("{0} {1}", m.SurName, m.FirstName)
+                , CalledUsername = string.Format("{0} {1}", profile.SurName, profile.FirstName)
                 , Entity = string.Empty
                 , Cause = Abca.Abca.T_C_CAUSE.E_C_CH_INACCESS_STN
                 }
@@ -342,23 +342,23 @@ namespace Lormevan.OXE
             }
         }
 
-        private void HandleDeviceStatusAck(Abca.Abca.TABCA_DEVICE_STATUS_ACK_INFO e)
+        private void HandleDeviceStatusAck(Abca.Abca.TABCA_DEVICE_STATUS_ACK_INFO ack)
         {
-            LogInfo("Device Status: Cause {0}", e.Cause);
-            LogInfo("Device Status: Devices {0}", e.DeviceCount);
-            LogInfo("Device Status: Total devices {0}", e.DeviceCountTotal);
-            if(e.DeviceInfo != null)
-            {   LogInfo("Device Status: DeviceId {0}", e.DeviceInfo.DeviceId);
-                LogInfo("Device Status: DeviceType {0}", e.DeviceInfo.DeviceType);
-                LogInfo("Device Status: DeviceStatus {0}", e.DeviceInfo.DeviceStatus);
+            LogInfo("Device Status: Cause {0}", ack.Cause);
+            LogInfo("Device Status: Devices {0}", ack.DeviceCount);
+            LogInfo("Device Status: Total devices {0}", ack.DeviceCountTotal);
+            if(ack.DeviceInfo != null)
+            {   LogInfo("Device Status: DeviceId {0}", ack.DeviceInfo.DeviceId);
+                LogInfo("Device Status: DeviceType {0}", ack.DeviceInfo.DeviceType);
+                LogInfo("Device Status: DeviceStatus {0}", ack.DeviceInfo.DeviceStatus);
             }
             
             var o = new StatusData();
             // Only cause 0 with device info counts as success. Any other reply still completes the
             // snapshot, with a null status and no identifier.
-            if(e.Cause == 0 && e.DeviceInfo != null)
-                 {   o.Identifier = e.DeviceInfo.DeviceId;
-                     o.Status.TelStatus = MapTelStatus(e.DeviceInfo.DeviceStatus);
+            if(ack.Cause == 0 && ack.DeviceInfo != null)
+                 {   o.Identifier = ack.DeviceInfo.DeviceId;
+                     o.Status.TelStatus = MapTelStatus(ack.DeviceInfo.DeviceStatus);
                  }
             else o.Status = null;
             
