@@ -118,7 +118,7 @@ namespace Lormevan.OXE.Objects
         /// Decides whether a call event should start the external program, depending on device
         /// type, message and device status.
         /// </summary>
-        public static bool ValidateCallCondition(OxeUserSettings settings, AbcaCallHandlingMessage m, DeviceType deviceType)
+        public static bool ValidateCallCondition(OxeUserSettings settings, AbcaCallHandlingMessage callData, DeviceType deviceType)
         {
             var internalCall = settings.OptAppLaunchInternalCalls;
             if (internalCall)
@@ -129,15 +129,15 @@ namespace Lormevan.OXE.Objects
                 // to the operator.
                 if (isInternal)
                 {
-                    if (m.MessageId == TABCA_MESSAGES.M_CALL_ESTAB_EVT)
+                    if (callData.MessageId == TABCA_MESSAGES.M_CALL_ESTAB_EVT)
                     {
-                        if (m.DeviceStatus == T_DS_STATUS.E_DS_SS_CONN_OPER)
+                        if (callData.DeviceStatus == T_DS_STATUS.E_DS_SS_CONN_OPER)
                             return true;
                     }
 
-                    if (m.MessageId == TABCA_MESSAGES.M_CALL_RESERV_EVT)
+                    if (callData.MessageId == TABCA_MESSAGES.M_CALL_RESERV_EVT)
                     {
-                        switch (m.DeviceStatus)
+                        switch (callData.DeviceStatus)
                         {
                             case T_DS_STATUS.E_DS_SS_EXT_RING:
                             case T_DS_STATUS.E_DS_TL_RING_OPERATOR:
@@ -154,9 +154,9 @@ namespace Lormevan.OXE.Objects
             var externalCall = settings.OptAppLaunchExternalCalls && deviceType == DeviceType.Public;
 
             if (externalCall)
-                if (m.MessageId == TABCA_MESSAGES.M_CALL_ESTAB_EVT)
+                if (callData.MessageId == TABCA_MESSAGES.M_CALL_ESTAB_EVT)
                 {
-                    if (m.DeviceStatus == T_DS_STATUS.E_DS_SS_CONN_OPER)
+                    if (callData.DeviceStatus == T_DS_STATUS.E_DS_SS_CONN_OPER)
                         return true;
                 }
             return false;
@@ -166,7 +166,7 @@ namespace Lormevan.OXE.Objects
         /// Builds a launcher from settings and the message; returns null when no path is configured
         /// or no argument was added.
         /// </summary>
-        public static LauncherDetails CreateLauncher(OxeUserSettings settings, AbcaCallHandlingMessage m)
+        public static LauncherDetails CreateLauncher(OxeUserSettings settings, AbcaCallHandlingMessage callData)
         {
             if (!string.IsNullOrEmpty(settings.AppLaunchPath))
             {
@@ -178,7 +178,7 @@ namespace Lormevan.OXE.Objects
                 {
                     // The number comes from CalledDevice when numeric, otherwise CalledUsername
                     // when numeric, otherwise empty.
-                    var number = m.CalledDevice.IsNumeric() ? m.CalledDevice : (m.CalledUsername.IsNumeric() ? m.CalledUsername : string.Empty);
+                    var number = callData.CalledDevice.IsNumeric() ? callData.CalledDevice : (callData.CalledUsername.IsNumeric() ? callData.CalledUsername : string.Empty);
                     // An empty value is still added when the settings allow empty arguments.
                     if (!string.IsNullOrEmpty(number) || settings.OptAppLaunchAllowEmptyArgs)
                     {
@@ -189,16 +189,16 @@ namespace Lormevan.OXE.Objects
                 {
                     // The name prefers a non-empty, non-numeric CalledDevice, then a non-numeric
                     // CalledUsername.
-                    var name = !string.IsNullOrEmpty(m.CalledDevice) && !m.CalledDevice.IsNumeric() ? m.CalledDevice : !m.CalledUsername.IsNumeric() ? m.CalledUsername : string.Empty;
+                    var name = !string.IsNullOrEmpty(callData.CalledDevice) && !callData.CalledDevice.IsNumeric() ? callData.CalledDevice : !callData.CalledUsername.IsNumeric() ? callData.CalledUsername : string.Empty;
                     if (!string.IsNullOrEmpty(name) || settings.OptAppLaunchAllowEmptyArgs)
                     {
                         launcher.Arguments.Add(new Tuple<string, string>(settings.AppLaunchArgName, name.Escape()));
                     }
 
                 }
-                if (settings.OptAppLaunchArgTypeEntity && (!string.IsNullOrEmpty(m.Entity) || settings.OptAppLaunchAllowEmptyArgs))
+                if (settings.OptAppLaunchArgTypeEntity && (!string.IsNullOrEmpty(callData.Entity) || settings.OptAppLaunchAllowEmptyArgs))
                 {
-                    launcher.Arguments.Add(new Tuple<string, string>(settings.AppLaunchArgEntity, m.Entity.Escape()));
+                    launcher.Arguments.Add(new Tuple<string, string>(settings.AppLaunchArgEntity, callData.Entity.Escape()));
                 }
 
                 // Returning null when no argument was added stops the program from being started
@@ -217,11 +217,11 @@ namespace Lormevan.OXE.Objects
             ThreadPool.QueueUserWorkItem(LauncherThread, details);
         }
 
-        private static void LauncherThread(object e)
+        private static void LauncherThread(object state)
         {
             try
             {
-                var launcher = (LauncherDetails)e;
+                var launcher = (LauncherDetails)state;
                 // A path that does not exist is skipped without any trace output.
                 if (File.Exists(launcher.Path))
                 {
