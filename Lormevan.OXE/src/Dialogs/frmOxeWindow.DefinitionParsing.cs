@@ -318,9 +318,9 @@ namespace Lormevan.OXE.Dialogs
 				/// Matching is exact and case-sensitive. An unknown keyword gives None, which makes
 				/// the whole definition fail.
 				/// </summary>
-				private OxeWindowsControlDefinition.ControlTypes ParseControlType(string e)
+				private OxeWindowsControlDefinition.ControlTypes ParseControlType(string keyword)
 				{
-					switch (e)
+					switch (keyword)
 					{
 					case "EDIT":
 						return OxeWindowsControlDefinition.ControlTypes.TextBox;
@@ -359,13 +359,13 @@ namespace Lormevan.OXE.Dialogs
 				/// The token is used as a key into the text table. When there is no table, no
 				/// entry, or an empty token, the token itself is returned unchanged.
 				/// </summary>
-				private string ResolveText(string e, ref Dictionary<string, string> m)
+				private string ResolveText(string token, ref Dictionary<string, string> textTable)
 				{
-					if (m != null && !string.IsNullOrEmpty(e) && m.ContainsKey(e))
+					if (textTable != null && !string.IsNullOrEmpty(token) && textTable.ContainsKey(token))
 					{
-						return m[e];
+						return textTable[token];
 					}
-					return e;
+					return token;
 				}
 				/// <summary>
 				/// Bit 1 sets Visible and bit 2 sets Enabled.
@@ -626,17 +626,17 @@ namespace Lormevan.OXE.Dialogs
 					/// TwoPointLower, bit 8 alone gives TwoPointBigger, and both give
 					/// FourPointBigger. For example, flags 24 give FourPointBigger.
 					/// </summary>
-					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextSize GetTextSize(int e)
+					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextSize GetTextSize(int flags)
 					{
-						if ((e & 8) == 0 && (e & 16) == 0)
+						if ((flags & 8) == 0 && (flags & 16) == 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextSize.Current;
 						}
-						if ((e & 8) == 0 && (e & 16) > 0)
+						if ((flags & 8) == 0 && (flags & 16) > 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextSize.TwoPointLower;
 						}
-						if ((e & 8) > 0 && (e & 16) == 0)
+						if ((flags & 8) > 0 && (flags & 16) == 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextSize.TwoPointBigger;
 						}
@@ -647,13 +647,13 @@ namespace Lormevan.OXE.Dialogs
 					/// constructor default of Left. Bit 64 alone gives Right, and any value with
 					/// bit 32 gives Left.
 					/// </summary>
-					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextAlignment GetTextAlignment(int e)
+					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextAlignment GetTextAlignment(int flags)
 					{
-						if ((e & 32) == 0 && (e & 64) == 0)
+						if ((flags & 32) == 0 && (flags & 64) == 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextAlignment.Center;
 						}
-						if ((e & 32) == 0 && (e & 64) > 0)
+						if ((flags & 32) == 0 && (flags & 64) > 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextAlignment.Right;
 						}
@@ -663,17 +663,17 @@ namespace Lormevan.OXE.Dialogs
 					/// With neither bit the colour is Black. Bit 256 alone gives White, bit 128
 					/// alone gives Gray, and both give BlackWhite3D.
 					/// </summary>
-					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextColor GetTextColor(int e)
+					private OxeWindowsControlDefinition.LabelControlInfo.LabelTextColor GetTextColor(int flags)
 					{
-						if ((e & 128) == 0 && (e & 256) == 0)
+						if ((flags & 128) == 0 && (flags & 256) == 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextColor.Black;
 						}
-						if ((e & 128) == 0 && (e & 256) > 0)
+						if ((flags & 128) == 0 && (flags & 256) > 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextColor.White;
 						}
-						if ((e & 128) > 0 && (e & 256) == 0)
+						if ((flags & 128) > 0 && (flags & 256) == 0)
 						{
 							return OxeWindowsControlDefinition.LabelControlInfo.LabelTextColor.Gray;
 						}
