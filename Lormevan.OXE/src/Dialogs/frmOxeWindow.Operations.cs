@@ -19,14 +19,14 @@ namespace Lormevan.OXE.Dialogs
         /// <summary>
         /// Method which is invoked to handle the ABCA command adding items to the lists of a window.
         /// </summary>
-        /// <param name="e">The Data decoded from the ABCA command.</param>
-        public void AddLists(E_WIN_WINDOW e)
+        /// <param name="command">The Data decoded from the ABCA command.</param>
+        public void AddLists(E_WIN_WINDOW command)
         {
             try
             {
-                TraceLog("AddLists()::{0}", e.Function);
+                TraceLog("AddLists()::{0}", command.Function);
 
-                int windowId = e.Function;
+                int windowId = command.Function;
                 // The window is marked as not safe for disposal before its controls are filled.
                 // Nothing in this method sets the flag back.
                 if (windowInfos.ContainsKey(windowId))
@@ -37,9 +37,9 @@ namespace Lormevan.OXE.Dialogs
 
                 // When the window or its first control cannot be resolved, the whole command is
                 // dropped and no element is applied.
-                if (!ValidateWindowAndControl(e, out child, out controlProps))
+                if (!ValidateWindowAndControl(command, out child, out controlProps))
                     return;
-                AddLists(windowId, child, controlProps, e.Elts);
+                AddLists(windowId, child, controlProps, command.Elts);
             }
             catch (Exception exc)
             {
@@ -51,16 +51,16 @@ namespace Lormevan.OXE.Dialogs
         /// Method which is invoked to handle the ABCA command changing the attributes of controls.
         /// Each element is {control id, attribute mask, attribute values}, as ApplyAttributesToControls reads them.
         /// </summary>
-        /// <param name="e">The Data decoded from the ABCA command.</param>
-        public void UpdateData(E_WIN_WINDOW e)
+        /// <param name="command">The Data decoded from the ABCA command.</param>
+        public void UpdateData(E_WIN_WINDOW command)
         {
             try
             {
-                TraceLog("UpdateData()::{0}", e.Function);
-                foreach (E_WIN_WINDOW.WIN_ELT elt in e.Elts)
+                TraceLog("UpdateData()::{0}", command.Function);
+                foreach (E_WIN_WINDOW.WIN_ELT elt in command.Elts)
                 {
                     if (elt.ShortValues != null && elt.ShortValues.Length >= 3)
-                        ApplyAttributesToControls(e.Function, elt.ShortValues[0], elt.ShortValues[1], elt.ShortValues[2]);
+                        ApplyAttributesToControls(command.Function, elt.ShortValues[0], elt.ShortValues[1], elt.ShortValues[2]);
                 }
             }
             catch (Exception exc)
@@ -73,22 +73,22 @@ namespace Lormevan.OXE.Dialogs
         /// Method which is invoked to handle the ABCA commands emptying the lists named by the elements
         /// (one per distinct control id) and, when addLists is set, filling them again from the elements.
         /// </summary>
-        /// <param name="e">The Data decoded from the ABCA command.</param>
+        /// <param name="command">The Data decoded from the ABCA command.</param>
         /// <param name="addLists">Whether the elements are added once the lists are emptied.</param>
-        public void ReplaceLists(E_WIN_WINDOW e, bool addLists = true)
+        public void ReplaceLists(E_WIN_WINDOW command, bool addLists = true)
         {
             try
             {
-                TraceLog("ReplaceLists()::{0}, Add:{1}", e.Function, addLists);
+                TraceLog("ReplaceLists()::{0}, Add:{1}", command.Function, addLists);
                 Control child = null;
                 OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties controlProps = null;
-                if (!ValidateWindowAndControl(e, out child, out controlProps))
+                if (!ValidateWindowAndControl(command, out child, out controlProps))
                     return;
                 OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties props;
-                foreach (int controlId in e.Elts.Select(elt => elt.ShortValues[0]).Distinct())
-                    ClearListControl(FindChild(controlId, e.Function, out props));
+                foreach (int controlId in command.Elts.Select(elt => elt.ShortValues[0]).Distinct())
+                    ClearListControl(FindChild(controlId, command.Function, out props));
                 if (addLists)
-                    AddLists(e.Function, child, controlProps, e.Elts);
+                    AddLists(command.Function, child, controlProps, command.Elts);
             }
             catch (Exception exc)
             {
@@ -99,13 +99,13 @@ namespace Lormevan.OXE.Dialogs
         /// <summary>
         /// Method which is invoked to handle the ABCA command emptying every list of a window.
         /// </summary>
-        /// <param name="e">The Data decoded from the ABCA command.</param>
-        public void DeleteAllData(E_WIN_WINDOW e)
+        /// <param name="command">The Data decoded from the ABCA command.</param>
+        public void DeleteAllData(E_WIN_WINDOW command)
         {
-            TraceLog("DeleteAllData()::{0}", e.Function);
-            if (!this.windowInfos.ContainsKey(e.Function) || this.windowInfos[e.Function].ControlContainer == null)
+            TraceLog("DeleteAllData()::{0}", command.Function);
+            if (!this.windowInfos.ContainsKey(command.Function) || this.windowInfos[command.Function].ControlContainer == null)
                 return;
-            foreach (Control control in this.windowInfos[e.Function].ControlContainer.Controls)
+            foreach (Control control in this.windowInfos[command.Function].ControlContainer.Controls)
                 ClearListControl(control);
         }
 
@@ -132,14 +132,14 @@ namespace Lormevan.OXE.Dialogs
         /// named by the first short value of its first element.
         /// </summary>
         /// <returns>True when both exist.</returns>
-        private bool ValidateWindowAndControl(E_WIN_WINDOW e, out Control child, out OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties controlProps)
+        private bool ValidateWindowAndControl(E_WIN_WINDOW command, out Control child, out OxeWindowDefinition.OxeWindowsControlDefinition.ControlProperties controlProps)
         {
             child = null;
             controlProps = null;
-            if (!this.windowInfos.ContainsKey(e.Function) || e.Elts == null || e.Elts.Count == 0
-                || e.Elts[0].ShortValues == null || e.Elts[0].ShortValues.Length == 0)
+            if (!this.windowInfos.ContainsKey(command.Function) || command.Elts == null || command.Elts.Count == 0
+                || command.Elts[0].ShortValues == null || command.Elts[0].ShortValues.Length == 0)
                 return false;
-            child = FindChild(e.Elts[0].ShortValues[0], e.Function, out controlProps);
+            child = FindChild(command.Elts[0].ShortValues[0], command.Function, out controlProps);
             return child != null && controlProps != null;
         }
 

@@ -437,12 +437,12 @@ namespace Lormevan.OXE.Dialogs
 
         }
 
-        public void CheckControlFlags(E_WIN_WINDOW e)
+        public void CheckControlFlags(E_WIN_WINDOW command)
         {
             try
             {
-                // This loop always runs once, over the single window id e.Function.
-                foreach (int controlWindowId in new int[] { e.Function })
+                // This loop always runs once, over the single window id command.Function.
+                foreach (int controlWindowId in new int[] { command.Function })
                 {
                     if (this.windowInfos.ContainsKey(controlWindowId))
                     {
@@ -464,22 +464,22 @@ namespace Lormevan.OXE.Dialogs
             }
         }
 
-        public void PrepareWindow(E_WIN_WINDOW e)
+        public void PrepareWindow(E_WIN_WINDOW command)
         {
-            PrepareWindow(e, false);
+            PrepareWindow(command, false);
         }
         /// <summary>
         /// With bringToFront set, every other window is marked disposable. Without it, only this
         /// window's flag is cleared. A window whose flag is still raised is deleted and rebuilt
         /// from its definition before values are applied.
         /// </summary>
-        public void PrepareWindow(E_WIN_WINDOW e, bool bringToFront)
+        public void PrepareWindow(E_WIN_WINDOW command, bool bringToFront)
         {
             try
             {
-                TraceLog("PrepareWindow()::WinId:{0}, bringToFront:{1}", new object[] { e.Function, bringToFront });
+                TraceLog("PrepareWindow()::WinId:{0}, bringToFront:{1}", new object[] { command.Function, bringToFront });
 
-                foreach (int controlWindowId in new int[] { e.Function })
+                foreach (int controlWindowId in new int[] { command.Function })
                 {
                     if (bringToFront)
                     {
@@ -547,7 +547,7 @@ namespace Lormevan.OXE.Dialogs
                                         string refText = string.Empty;
 
                                         // Check every element of the update button flags
-                                        for (int i = 0; i < e.Elts.Count; i++)
+                                        for (int i = 0; i < command.Elts.Count; i++)
                                         {
                                             // In each element, ShortValues[0] is the target
                                             // control id, and the array length chooses the
@@ -556,14 +556,14 @@ namespace Lormevan.OXE.Dialogs
                                             // keyed "a.b"; for example, 12 and 4 give "12.4". A
                                             // key that is not in the table leaves the text
                                             // unchanged.
-                                            if (e.Elts[i].ShortValues != null && e.Elts[i].ShortValues.Length > 0)
+                                            if (command.Elts[i].ShortValues != null && command.Elts[i].ShortValues.Length > 0)
                                             {
-                                                int p1 = e.Elts[i].ShortValues[0];
+                                                int p1 = command.Elts[i].ShortValues[0];
 
                                                 if (p1 == id)
                                                 {
-                                                    int eltCount = e.Elts[i].ShortValues.Length;
-                                                    string eltStrValue = e.Elts[i].Value;
+                                                    int eltCount = command.Elts[i].ShortValues.Length;
+                                                    string eltStrValue = command.Elts[i].Value;
                                                     string refTextKey = string.Empty;
 
                                                     // Labels, buttons and group boxes accept only a
@@ -580,7 +580,7 @@ namespace Lormevan.OXE.Dialogs
                                                         else if (eltCount == 3)
                                                         {
                                                             // This is a text id
-                                                            refTextKey = string.Format("{0}.{1}", e.Elts[i].ShortValues[1], e.Elts[i].ShortValues[2]);
+                                                            refTextKey = string.Format("{0}.{1}", command.Elts[i].ShortValues[1], command.Elts[i].ShortValues[2]);
 
                                                             if (this.oxeTextTable.ContainsKey(refTextKey))
                                                                 refText = this.oxeTextTable[refTextKey];
@@ -598,9 +598,9 @@ namespace Lormevan.OXE.Dialogs
                                                                 // field text unchanged.
                                                                 if (eltCount == 4)
                                                                 {
-                                                                    int day = e.Elts[i].ShortValues[1];
-                                                                    int month = e.Elts[i].ShortValues[2];
-                                                                    int year = e.Elts[i].ShortValues[3];
+                                                                    int day = command.Elts[i].ShortValues[1];
+                                                                    int month = command.Elts[i].ShortValues[2];
+                                                                    int year = command.Elts[i].ShortValues[3];
 
                                                                     if (month >= 1 && month <= 12 && day >= 1 && day <= 31 && year > 0)
                                                                     {
@@ -614,9 +614,9 @@ namespace Lormevan.OXE.Dialogs
                                                             {
                                                                 if (eltCount == 4)
                                                                 {
-                                                                    int hour = e.Elts[i].ShortValues[1];
-                                                                    int minute = e.Elts[i].ShortValues[2];
-                                                                    int second = e.Elts[i].ShortValues[3];
+                                                                    int hour = command.Elts[i].ShortValues[1];
+                                                                    int minute = command.Elts[i].ShortValues[2];
+                                                                    int second = command.Elts[i].ShortValues[3];
 
                                                                     if (hour >= 0 && hour <= 24 && minute >= 0 && minute <= 59 && second >= 0 && second <= 59)
                                                                     {
@@ -638,7 +638,7 @@ namespace Lormevan.OXE.Dialogs
                                                                 else if (eltCount == 3)
                                                                 {
                                                                     // This is a text id
-                                                                    refTextKey = string.Format("{0}.{1}", e.Elts[i].ShortValues[1], e.Elts[i].ShortValues[2]);
+                                                                    refTextKey = string.Format("{0}.{1}", command.Elts[i].ShortValues[1], command.Elts[i].ShortValues[2]);
 
                                                                     if (this.oxeTextTable.ContainsKey(refTextKey))
                                                                         refText = this.oxeTextTable[refTextKey];
@@ -656,13 +656,13 @@ namespace Lormevan.OXE.Dialogs
                                                         else if (eltCount == 2 || eltCount == 4)
                                                         {
                                                             if (refControl is RadioOxe)
-                                                                ((RadioOxe)refControl).Checked = e.Elts[i].ShortValues[1] == 1;
+                                                                ((RadioOxe)refControl).Checked = command.Elts[i].ShortValues[1] == 1;
                                                             else if (refControl is CheckBox)
-                                                                ((CheckOxe)refControl).Checked = e.Elts[i].ShortValues[1] == 1;
+                                                                ((CheckOxe)refControl).Checked = command.Elts[i].ShortValues[1] == 1;
 
                                                             if (eltCount == 4)
                                                             {
-                                                                refTextKey = string.Format("{0}.{1}", e.Elts[i].ShortValues[2], e.Elts[i].ShortValues[3]);
+                                                                refTextKey = string.Format("{0}.{1}", command.Elts[i].ShortValues[2], command.Elts[i].ShortValues[3]);
 
                                                                 if (this.oxeTextTable.ContainsKey(refTextKey))
                                                                     refText = this.oxeTextTable[refTextKey];
@@ -673,7 +673,7 @@ namespace Lormevan.OXE.Dialogs
                                                     {
                                                         if (eltCount == 2)
                                                         {
-                                                            int val = e.Elts[i].ShortValues[1];
+                                                            int val = command.Elts[i].ShortValues[1];
 
                                                             // The value is passed on to the stored action values
                                                             // before the on-screen selection changes, and it is
@@ -721,9 +721,9 @@ namespace Lormevan.OXE.Dialogs
                                                             // Check if the value is legit
                                                             ListViewOxe refList = (ListViewOxe)refControl;
 
-                                                            if (refList.Items.Count >= e.Elts[i].ShortValues[1] &&
-                                                                e.Elts[i].ShortValues[1] > 0)
-                                                                refList.SelectedIndex = (int)e.Elts[i].ShortValues[1];
+                                                            if (refList.Items.Count >= command.Elts[i].ShortValues[1] &&
+                                                                command.Elts[i].ShortValues[1] > 0)
+                                                                refList.SelectedIndex = (int)command.Elts[i].ShortValues[1];
                                                         }
                                                     }
                                                     else if (refControl is TrackBar)
@@ -731,7 +731,7 @@ namespace Lormevan.OXE.Dialogs
                                                         if (eltCount == 2)
                                                         {
                                                             TrackBar refTrack = (TrackBar)refControl;
-                                                            int newValue = e.Elts[i].ShortValues[1];
+                                                            int newValue = command.Elts[i].ShortValues[1];
 
                                                             refTrack.Value = newValue;
 
@@ -754,7 +754,7 @@ namespace Lormevan.OXE.Dialogs
                                                                 // Tag must be a TVNode. The first node whose Id
                                                                 // matches is selected.
                                                                 TVNode refTag = (TVNode)refTree.Nodes[indNode].Tag;
-                                                                if (refTag.Id == e.Elts[i].ShortValues[1])
+                                                                if (refTag.Id == command.Elts[i].ShortValues[1])
                                                                 {
                                                                     refTree.SelectedNode = refTree.Nodes[indNode];
                                                                     break;
@@ -813,7 +813,7 @@ namespace Lormevan.OXE.Dialogs
                             if (this.modalDialogs.ContainsKey(controlWindowId))
                                 this.modalDialogs.Remove(controlWindowId);
 
-                            DeleteWindow(e.Function);
+                            DeleteWindow(command.Function);
                         }
                     }
                     else
