@@ -198,9 +198,9 @@ namespace Lormevan.OXE.Dialogs
             /// This reads only the first entry of ActionValues, so the array must have at least one
             /// element or the access throws.
             /// </summary>
-            internal bool MatchesAction(OxeWindowDefinition.OxeWindowActionDefinition e)
+            internal bool MatchesAction(OxeWindowDefinition.OxeWindowActionDefinition action)
             {
-                return e.ActionValues[0] == this.expectedValue;
+                return action.ActionValues[0] == this.expectedValue;
             }
         }
 
