@@ -50,19 +50,19 @@ namespace Lormevan.OXE.Dialogs
             set => textBoxDescription.Text = value;
         }
 
-        private void InitializeLocalization(ComponentResourceManager e)
+        private void InitializeLocalization(ComponentResourceManager resources)
         {
             // The title and the device label use the same resource key.
-            Text = e.GetString("Settings.Connection.Devices");
-            labelDevice.Text = e.GetString("Settings.Connection.Devices");
-            labelDescription.Text = e.GetString("Settings.Connection.Description");
-            buttonOk.Text = e.GetString("Settings.Button.OK");
-            buttonCancel.Text = e.GetString("Settings.Button.Cancel");
+            Text = resources.GetString("Settings.Connection.Devices");
+            labelDevice.Text = resources.GetString("Settings.Connection.Devices");
+            labelDescription.Text = resources.GetString("Settings.Connection.Description");
+            buttonOk.Text = resources.GetString("Settings.Button.OK");
+            buttonCancel.Text = resources.GetString("Settings.Button.Cancel");
         }
 
-        private void InitializeColors(ColorProfile e)
+        private void InitializeColors(ColorProfile profile)
         {
-            ColorProfile.ApplyProfile(this, ref e);
+            ColorProfile.ApplyProfile(this, ref profile);
         }
 
         private void HandleShowPasswordCheckedChanged(object sender, EventArgs e)
