@@ -196,11 +196,11 @@ namespace EldaNix.Integration.ICS.OT.Api
 
         #region MethodsPrivate
 
-        void HandleRequest(UserStateModifiedRequest e)
+        void HandleRequest(UserStateModifiedRequest request)
         {
             // With no subscriber the request is dropped.
             if (OnNotification != null)
-                OnNotification.Invoke(this, e);
+                OnNotification.Invoke(this, request);
         }
         #endregion // MethodsPrivate
 
