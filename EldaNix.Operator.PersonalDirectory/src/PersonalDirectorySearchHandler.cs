@@ -32,8 +32,7 @@ namespace EldaNix.Operator.PersonalDirectory
     {
       var regexPattern = WildcardToRegex(pattern);
 
-      var result = Regex.IsMatch(input, regexPattern, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
-      return result;
+      return Regex.IsMatch(input, regexPattern, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
     }
 
     /// <summary>

@@ -531,14 +531,13 @@ namespace EldaNix.Operator.ContactCard.Presenters
 
         private IItemSelector CreateItemSelector(int columnIndex, int rowIndex, List<IContactCardItem> items)
         {
-            var rv = new ItemSelector
+            return new ItemSelector
             {
                 Resources = _resources,
                 RowIndex = rowIndex,
                 ColumnIndex = columnIndex,
                 Items = items
             };
-            return rv;
         }
 
         /// <summary>
@@ -791,8 +790,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
                     }
                 }
             }
-            var rv = panels.Cast<IItemView>().ToList();
-            return rv;
+            return panels.Cast<IItemView>().ToList();
         }
 
         private List<IItemViewContainer> GetItemContainers()
