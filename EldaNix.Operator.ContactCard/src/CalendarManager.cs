@@ -102,7 +102,7 @@ namespace EldaNix.Operator.ContactCard
         Trace.WriteLine($"CalendarManager::Requesting calendar items for {identifier} between {startDate} and {startDate.AddDays(days)}");
 
         var uri = $"http://{(isIpv6 ? "[" : string.Empty)}{PresenceServiceHost}{(isIpv6 ? "]" : string.Empty)}:{PresenceServicePort}/Calendar";
-        var responseString = uri.PostJsonToUrl((object)calendarRequest, request =>
+        var responseString = uri.PostJsonToUrl(calendarRequest, request =>
         {
           // Five second timeout; the request blocks the calling thread until then.
           request.Timeout = 5000;

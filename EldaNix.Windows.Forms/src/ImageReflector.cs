@@ -23,7 +23,7 @@ namespace EldaNix.Windows.Forms
 
             // The canvas is twice the source height so the mirrored copy fits below the original,
             // e.g. 100x40 gives 100x80.
-            var erg = new Bitmap(image.Width, (int)(image.Height * 2));
+            var erg = new Bitmap(image.Width, image.Height * 2);
             var g = Graphics.FromImage(erg);
             // Set rendering so it is smooth
             g.SmoothingMode = SmoothingMode.AntiAlias;

@@ -73,7 +73,7 @@ namespace Lormevan.OXE
 
         public bool OnMessageNotificationClicked()
         {
-            operatorEngine.HideMessageNotification((EldaNix.Operator.Interfaces.IEldaNixBase)this);
+            operatorEngine.HideMessageNotification(this);
             return true;
         }
 

@@ -411,7 +411,7 @@ namespace Lormevan.OXE
         {
             EldaNix.Windows.Forms.Lists.PhoneListItemActivatedArgs args = e;
             if (args == null) return;
-            if ((object)args.Item == null) return;
+            if (args.Item == null) return;
             // Items without a number are not dialled.
             if (e.Item.Number.Length <= 0) return;
 

@@ -170,7 +170,7 @@ namespace Lormevan.OXE
         /// <returns>The <see cref="bool"/></returns>
         private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage callData, bool isFakeCall)
         {
-            return HandleCall(ref callData, isFakeCall, (NumberLookupInfo)null);
+            return HandleCall(ref callData, isFakeCall, null);
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace Lormevan.OXE
         private bool HandleCall(ref Abca.Abca.AbcaCallHandlingMessage callData, bool isFakeCall, NumberLookupInfo lookupResult)
         {
             // Always updates with no business marking and no tint image.
-            return UpdateCallWindow(ref callData, isFakeCall, false, lookupResult, (Image)null);
+            return UpdateCallWindow(ref callData, isFakeCall, false, lookupResult, null);
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace Lormevan.OXE
                 winForCall.SetCallInfo(9, string.Empty);
             }
             winForCall.CallObject = callData;
-            Image statusImage2 = (Image)null;
+            Image statusImage2 = null;
             // When the message has no defined device type but the window already shows a status
             // image, the current device-type image is passed on. This keeps the icon from being
             // lost.
@@ -319,7 +319,7 @@ namespace Lormevan.OXE
                         string contactCenterQueue = this.operatorEngine.ContactCenterQueue;
                         if (!string.IsNullOrEmpty(contactCenterQueue))
                         {
-                            LogInfo("Applying Contact Center Info:{0}", (object)contactCenterQueue);
+                            LogInfo("Applying Contact Center Info:{0}", contactCenterQueue);
                             // The queue name overwrites slot 7, including any optional field
                             // written from a lookup result above.
                             winForCall.SetCallInfo(7, contactCenterQueue);
@@ -404,11 +404,11 @@ namespace Lormevan.OXE
                 case Abca.Abca.T_DT_DEV_TYPE.E_DT_NOE_C:
                 case Abca.Abca.T_DT_DEV_TYPE.E_DT_NOE_D:
                 case Abca.Abca.T_DT_DEV_TYPE.E_DT_SIP_EXTENSION:
-                    LogInfo("Preserving reserved number '{0}' for CC", (object)newCall);
+                    LogInfo("Preserving reserved number '{0}' for CC", newCall);
                     break;
                 default:
                     // A rejected type leaves any earlier reserved number in place.
-                    LogInfo("Will not reserve number '{0}' for CC, bad type:{1}", (object)newCall, (object)callData.DeviceType);
+                    LogInfo("Will not reserve number '{0}' for CC, bad type:{1}", newCall, callData.DeviceType);
                     return;
             }
             // lastMessage holds the number reserved for the contact center until an established

@@ -590,7 +590,7 @@ namespace Lormevan.OXE
 
             if (startSessionInfo.Session == TSESSION_NAME.SS_SBC_EXTENDED)
             {
-                int abcaMinor = (int)startSessionInfo.AbcaVersion & 0xFF;
+                int abcaMinor = startSessionInfo.AbcaVersion & 0xFF;
                 LogVerbose("abca_OnAbcaStartSessionAck()::OXE abca minor version is {0}", abcaMinor);
                 heldQueueEnabled = abcaMinor > 0x01;
                 if (heldQueueEnabled) LogInfo("abca_OnAbcaStartSessionAck()::Transfer enhancement is enabled.");

@@ -40,9 +40,9 @@ namespace Lormevan.OXE
                 }
                 // Results without an ObjectPair user state are dropped; the pair carries the
                 // contact profile first and the lookup second.
-                if (((PresenceCompleteArg)e).UserState is ObjectPair)
+                if (e.UserState is ObjectPair)
                 {
-                    ObjectPair pair = (ObjectPair)((PresenceCompleteArg)e).UserState;
+                    ObjectPair pair = (ObjectPair)e.UserState;
                     EldaNix.Integration.ICS.OT.Api.ContactProfile.ContactProfile contactProfile = (EldaNix.Integration.ICS.OT.Api.ContactProfile.ContactProfile)pair.First;
                     // When the pair has no lookup object a default one is used, so Purpose and
                     // Number still have values for logging and the switch.
@@ -53,14 +53,14 @@ namespace Lormevan.OXE
                     }
                     LogInfo("OnOpenTouchRichPresence()::UserId: {0}", e.UserId);
                     LogInfo("OnOpenTouchRichPresence()::Purpose: {0}", lookup.Purpose);
-                    LogInfo("OnOpenTouchRichPresence()::Returned {0}", ((PresenceCompleteArg)e).Success ? "Success" : "Failure");
+                    LogInfo("OnOpenTouchRichPresence()::Returned {0}", e.Success ? "Success" : "Failure");
                     // Success alone is not enough; an empty user id is handled as a failed lookup.
-                    if (((PresenceCompleteArg)e).Success && string.IsNullOrEmpty(e.UserId) == false)
+                    if (e.Success && string.IsNullOrEmpty(e.UserId) == false)
                     {
                         // Kept for later use; EndCurrentCall sets it back to null.
-                        devicePresence = ((PresencePresenceCompleteArg)e).Presence;
+                        devicePresence = e.Presence;
                         DumpPresence(e);
-                        NumberLookupInfo numberLookupInfo = BuildNumberLookupInfo(((PresencePresenceCompleteArg)e).Presence.Presence);
+                        NumberLookupInfo numberLookupInfo = BuildNumberLookupInfo(e.Presence.Presence);
                         switch (lookup.Purpose)
                         {
                             case PresenceLookupPurpose.GetContact:
@@ -69,7 +69,7 @@ namespace Lormevan.OXE
                                     LogCallInfo(Call);
                                     // On an immediate forward, external or local, no routing icon
                                     // is shown in the call window.
-                                    Image phoneStateImage = (Call.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_EXT_FORWD_IMMED || Call.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_LOCAL_FORWD_IMMED) ? null : BuildPresenceImage(((PresencePresenceCompleteArg)e).Presence);
+                                    Image phoneStateImage = (Call.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_EXT_FORWD_IMMED || Call.CallCondition == Abca.Abca.T_CC_CONDIT.E_CC_LOCAL_FORWD_IMMED) ? null : BuildPresenceImage(e.Presence);
                                     UpdateCallWindow(ref Call, true, true, numberLookupInfo, phoneStateImage);
                                     ShowCallMenu(ref Call);
                                     if (hasCallNotifierPlugin)
@@ -128,7 +128,7 @@ namespace Lormevan.OXE
                                 break;
                             case PresenceLookupPurpose.Manual:
                                 LogInfo("OnOpenTouchRichPresence():Applying presence to contact card...");
-                                operatorEngine.OnGetPresenceSnapshotComplete(BuildStatusData(e.PhoneNumber, ((PresencePresenceCompleteArg)e).Presence));
+                                operatorEngine.OnGetPresenceSnapshotComplete(BuildStatusData(e.PhoneNumber, e.Presence));
                                 break;
                         }
                     }
@@ -550,36 +550,36 @@ namespace Lormevan.OXE
             StringBuilder stringBuilder = new StringBuilder(Environment.NewLine + "---- DumpOpenTouchPresence ----" + Environment.NewLine);
             try
             {
-                if (((PresencePresenceCompleteArg)p1).Presence != null)
+                if (p1.Presence != null)
                 {
                     stringBuilder.AppendFormat("PhoneNumber:{0}", string.IsNullOrEmpty(p1.PhoneNumber) ? string.Empty : p1.PhoneNumber).AppendLine();
-                    stringBuilder.AppendFormat("IsForwarded:{0}", ((PresencePresenceCompleteArg)p1).Presence.IsForwarded).AppendLine();
+                    stringBuilder.AppendFormat("IsForwarded:{0}", p1.Presence.IsForwarded).AppendLine();
                     // A zero IM presence value is left out of the dump.
-                    if (((PresencePresenceCompleteArg)p1).Presence.Presence.ImPresence.imPresence != 0)
+                    if (p1.Presence.Presence.ImPresence.imPresence != 0)
                     {
-                        stringBuilder.AppendFormat("ImPresence:{0}", ((PresencePresenceCompleteArg)p1).Presence.Presence.ImPresence.imPresence).AppendLine();
+                        stringBuilder.AppendFormat("ImPresence:{0}", p1.Presence.Presence.ImPresence.imPresence).AppendLine();
                     }
-                    if (string.IsNullOrEmpty(((PresencePresenceCompleteArg)p1).Presence.Presence.Note) == false)
+                    if (string.IsNullOrEmpty(p1.Presence.Presence.Note) == false)
                     {
-                        stringBuilder.AppendFormat("Note:{0}", ((PresencePresenceCompleteArg)p1).Presence.Presence.Note).AppendLine();
+                        stringBuilder.AppendFormat("Note:{0}", p1.Presence.Presence.Note).AppendLine();
                     }
-                    if (((PresencePresenceCompleteArg)p1).Presence.HasPhoneState)
+                    if (p1.Presence.HasPhoneState)
                     {
-                        stringBuilder.AppendFormat("PhoneState:{0}", ((PresencePresenceCompleteArg)p1).Presence.PhoneState).AppendLine();
+                        stringBuilder.AppendFormat("PhoneState:{0}", p1.Presence.PhoneState).AppendLine();
                     }
                     // With a routing state the dump shows the routing forward destination; without
                     // one it shows the older forward and availability fields.
-                    if (((PresencePresenceCompleteArg)p1).Presence.HasRoutingState)
+                    if (p1.Presence.HasRoutingState)
                     {
-                        stringBuilder.AppendFormat("FwdDestinationType:{0}", ((PresencePresenceCompleteArg)p1).Presence.RoutingForwardDestinationType).AppendLine();
-                        stringBuilder.AppendFormat("FwdDestinationNr:{0}", ((PresencePresenceCompleteArg)p1).Presence.RoutingForwardDestinationNumber).AppendLine();
+                        stringBuilder.AppendFormat("FwdDestinationType:{0}", p1.Presence.RoutingForwardDestinationType).AppendLine();
+                        stringBuilder.AppendFormat("FwdDestinationNr:{0}", p1.Presence.RoutingForwardDestinationNumber).AppendLine();
                     }
                     else
                     {
-                        stringBuilder.AppendFormat("FwdType:{0}", ((PresencePresenceCompleteArg)p1).Presence.ForwardType).AppendLine();
-                        stringBuilder.AppendFormat("FwdTargetType:{0}", ((PresencePresenceCompleteArg)p1).Presence.ForwardTargetType).AppendLine();
-                        stringBuilder.AppendFormat("TargetNr:{0}", ((PresencePresenceCompleteArg)p1).Presence.TargetNumber).AppendLine();
-                        stringBuilder.AppendFormat("TelephonicAvailability:{0}", ((PresencePresenceCompleteArg)p1).Presence.TelephonicAvailability).AppendLine();
+                        stringBuilder.AppendFormat("FwdType:{0}", p1.Presence.ForwardType).AppendLine();
+                        stringBuilder.AppendFormat("FwdTargetType:{0}", p1.Presence.ForwardTargetType).AppendLine();
+                        stringBuilder.AppendFormat("TargetNr:{0}", p1.Presence.TargetNumber).AppendLine();
+                        stringBuilder.AppendFormat("TelephonicAvailability:{0}", p1.Presence.TelephonicAvailability).AppendLine();
                     }
                 }
                 stringBuilder.AppendLine("------------");

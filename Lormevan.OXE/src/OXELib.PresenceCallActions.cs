@@ -199,7 +199,7 @@ namespace Lormevan.OXE
             {
                 // This starts from the raw value 0. Availabilities without a case below return
                 // that value unchanged.
-                Abca.Abca.T_DS_STATUS retval = (Abca.Abca.T_DS_STATUS)UNKNOWN;
+                Abca.Abca.T_DS_STATUS retval = UNKNOWN;
 
                 switch (e.Presence.TelephonicAvailability)
                 {

@@ -652,7 +652,7 @@ namespace EldaNix.Operator.ContactCard.Presenters
         {
             // The size is cut to a whole number before saving, for example 9.75 becomes 9, while
             // the view still gets the exact font.
-            UserSettings.FontSize = (float)(int)font.Size;
+            UserSettings.FontSize = (int)font.Size;
 
             _resultViewContainer.ApplicationFont = font;
         }

@@ -30,7 +30,7 @@ namespace EldaNix.Windows.Forms.Dialogs
         public DialogResult ShowDialog()
         {
             bool writing = _action == KeyboardSchemaAction.Save || _action == KeyboardSchemaAction.Export;
-            using (FileDialog dlg = writing ? (FileDialog)new SaveFileDialog() : new OpenFileDialog())
+            using (FileDialog dlg = writing ? new SaveFileDialog() : new OpenFileDialog())
             {
                 dlg.FileName = DefaultFileName;
                 dlg.DefaultExt = "xml";

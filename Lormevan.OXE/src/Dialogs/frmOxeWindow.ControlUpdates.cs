@@ -215,7 +215,7 @@ namespace Lormevan.OXE.Dialogs
                     ButtonOxe b = (ButtonOxe)newButton;
                     if (b.Visible && b.Enabled)
                     {
-                        this.AcceptButton = (IButtonControl)b;
+                        this.AcceptButton = b;
                     }
                 }
             }

@@ -723,7 +723,7 @@ namespace Lormevan.OXE.Dialogs
 
                                                             if (refList.Items.Count >= command.Elts[i].ShortValues[1] &&
                                                                 command.Elts[i].ShortValues[1] > 0)
-                                                                refList.SelectedIndex = (int)command.Elts[i].ShortValues[1];
+                                                                refList.SelectedIndex = command.Elts[i].ShortValues[1];
                                                         }
                                                     }
                                                     else if (refControl is TrackBar)

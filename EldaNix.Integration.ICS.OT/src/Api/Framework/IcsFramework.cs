@@ -92,7 +92,7 @@ namespace EldaNix.Integration.ICS.OT.Api.Framework
                     return;
                 }
                 var response = loginCompleted.Result;
-                RaiseLoginComplete(response.fwSessionId, (int) response.resultCode == 0 && !String.IsNullOrEmpty(response.fwSessionId), new ObjectPair("", userState), response.comment);
+                RaiseLoginComplete(response.fwSessionId, response.resultCode == 0 && !String.IsNullOrEmpty(response.fwSessionId), new ObjectPair("", userState), response.comment);
             }
             catch (Exception e)
             {

@@ -68,7 +68,7 @@ namespace EldaNix.Integration.ICS.OT.Api.Locator
                 Trace.WriteLine("Locate: Getting json from " + url);
                 // An empty or null body is silently ignored: neither a completed nor an error
                 // event is raised.
-                var json = url.GetJsonFromUrl(webClient => webClient.Timeout = TimeoutHttpRequest, (Action<HttpWebResponse>)null);
+                var json = url.GetJsonFromUrl(webClient => webClient.Timeout = TimeoutHttpRequest, null);
                 if (!string.IsNullOrEmpty(json))
                 {
                     var serverInfo = json.FromJson<ApiServerInfo>();

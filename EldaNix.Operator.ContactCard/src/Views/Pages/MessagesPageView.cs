@@ -176,11 +176,11 @@ namespace EldaNix.Operator.ContactCard.Views.Pages
         private void OnResize(object sender, EventArgs e)
         {
             // Set timestamp column to 20% of the width
-            columnHeaderTimeStamp.Width = (int)((float)this.Width * 0.20);
+            columnHeaderTimeStamp.Width = (int)(this.Width * 0.20);
             // Set subject column to 30% of the width
-            columnHeaderSubject.Width = (int)((float)this.Width * 0.30);
+            columnHeaderSubject.Width = (int)(this.Width * 0.30);
             // Set body column to 50% of the width
-            columnHeaderBody.Width = (int)((float)this.Width * 0.50);
+            columnHeaderBody.Width = (int)(this.Width * 0.50);
         }
 
         protected override void Dispose(bool disposing)

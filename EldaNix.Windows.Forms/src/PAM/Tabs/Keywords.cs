@@ -128,7 +128,7 @@ namespace EldaNix.Windows.Forms.PAM.Tabs
 				}
 
 				// Assign Label var and point the button at the new entry
-				ButtonItem label = (ButtonItem) items[index].Label;
+				ButtonItem label = items[index].Label;
 				label.Text = value.Text;
 				label.Tag = value;
 				value.Label = label;
