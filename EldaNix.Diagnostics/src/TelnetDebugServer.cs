@@ -20,8 +20,6 @@ namespace EldaNix.Diagnostics
 		private List<string> myCommandsText;
 		private LocalDataStoreSlot dataSlot;
 		private byte[] sendEchoBuffer = {255, 251, 1,255, 252, 24,255, 251, 3};
-		private byte[] recvBuffer;
-		private MemoryStream ms;
 		private byte[] appPrompt = Encoding.Default.GetBytes(" >");
 		private readonly object listLock = new object();
 

@@ -89,15 +89,15 @@ namespace EldaNix.Presence.Base.Model
 			// and colours are written as signed ARGB integers, so white is -1.
 			return string.Format(
 				"<StatusData firstName=\"{0}\" lastName=\"{1}\" identifier=\"{2}\" location=\"{3}\" defcolor=\"{4}\" devcolor=\"{5}\" txtcolor=\"{6}\" locked=\"{7}\" tabId=\"{8}\" tabTitle=\"{9}\">{10}</StatusData>",
-				Firstname != null ? XmlString.HtmlEncode(Firstname) : string.Empty,
-				Lastname != null ? XmlString.HtmlEncode(Lastname) : string.Empty,
-				Identifier != null ? XmlString.HtmlEncode(Identifier) : string.Empty,
+				XmlString.HtmlEncode(Firstname),
+				XmlString.HtmlEncode(Lastname),
+				XmlString.HtmlEncode(Identifier),
 				LocationToString(Location),
 				UseDefaultColor,
 				DeviceColor.ToArgb(),
 				TextColor.ToArgb(),
 				Locked.ToString(CultureInfo.InvariantCulture),
-				TabIdentifier != null ? XmlString.HtmlEncode(TabIdentifier) : string.Empty,
+				XmlString.HtmlEncode(TabIdentifier),
 				TabTitle != null ? XmlString.HtmlEncode(TabTitle) : string.Empty,
 				Status.ToXml());
 		}

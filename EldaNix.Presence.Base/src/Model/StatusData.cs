@@ -144,7 +144,7 @@ namespace EldaNix.Presence.Base.Model
         public virtual string ToXml()
         {
             return string.Format("<StatusData identifier=\"{0}\" isDefault=\"{1}\">{2}</StatusData>",
-                System.Security.SecurityElement.Escape(this.Identifier), this.IsDefault, this.Status.ToXml());
+                XmlString.HtmlEncode(this.Identifier), this.IsDefault, this.Status.ToXml());
         }
         public static string GenerateXML(StatusData[] items, string encodingName, bool addXmlHeader)
         {
