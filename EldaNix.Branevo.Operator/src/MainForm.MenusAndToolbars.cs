@@ -326,14 +326,14 @@ namespace EldaNix.Branevo.Operator
                 // receive the last input.
                 if (Win32.GetForegroundWindow() != handle)
                 {
-                    IntPtr timeout = (IntPtr)0;
-                    Win32.SystemParametersInfo(Win32.SPI_GETFOREGROUNDLOCKTIMEOUT, 0, timeout, 0);
+                    int timeout = 0;
+                    Win32.SystemParametersInfo(Win32.SPI_GETFOREGROUNDLOCKTIMEOUT, 0, ref timeout, 0);
                     Win32.SystemParametersInfo(Win32.SPI_SETFOREGROUNDLOCKTIMEOUT, 0, (IntPtr)0, Win32.SPIF_SENDWININICHANGE);
 
                     Win32.BringWindowToTop(handle);
                     Win32.SetForegroundWindow(handle);
 
-                    Win32.SystemParametersInfo(Win32.SPI_SETFOREGROUNDLOCKTIMEOUT, 0, timeout, Win32.SPIF_SENDWININICHANGE);
+                    Win32.SystemParametersInfo(Win32.SPI_SETFOREGROUNDLOCKTIMEOUT, 0, (IntPtr)timeout, Win32.SPIF_SENDWININICHANGE);
                 }
 
                 // The previous foreground window is recorded only when it belongs to another

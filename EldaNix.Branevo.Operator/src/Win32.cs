@@ -77,6 +77,9 @@ namespace EldaNix.Branevo.Operator
         public static extern bool SystemParametersInfo(int uiAction, int uiParam, IntPtr pvParam, int fWinIni);
 
         [DllImport("user32.dll")]
+        public static extern bool SystemParametersInfo(int uiAction, int uiParam, ref int pvParam, int fWinIni);
+
+        [DllImport("user32.dll")]
         public static extern bool ChangeWindowMessageFilterEx(IntPtr hWnd, int msg, int action, IntPtr pChangeFilterStruct);
 
         [DllImport("netapi32.dll", CharSet = CharSet.Unicode)]
