@@ -156,7 +156,7 @@ namespace EldaNix.Branevo.Operator
                                     hotKeys.RemoveAt(pos);
                                     try
                                     {
-                                        Win32.RegisterHotKey(Handle, hotkey.Identifier, 0, 0);
+                                        Win32.UnregisterHotKey(Handle, hotkey.Identifier);
                                     }
                                     catch { }
 
