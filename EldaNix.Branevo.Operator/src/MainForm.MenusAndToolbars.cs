@@ -120,7 +120,10 @@ namespace EldaNix.Branevo.Operator
                 // The hotkey is kept only when Windows accepts the registration. A combination
                 // already taken by another application is not stored.
                 if (Win32.RegisterHotKey(Handle, hotkey.Identifier, (int)hotkey.ModifierKeys, (int)hotkey.Key))
+                {
                     hotKeys.Add(hotkey);
+                    return true;
+                }
             }
             catch (Exception x)
             {
