@@ -263,5 +263,24 @@ namespace EldaNix.Tests
             Assert.Contains("Unload", handler.Calls);
             form.RegisterFeatureControl(plugin.BaseHandler, LoadedFeatures.ToolbarButton, new BasicPamPage());
         }
+
+        [Fact]
+        public void ActionNodeIsRemovedPastATopLevelNodeOfAnotherOwner()
+        {
+            var plugin = new Fake((m, a) => m == "get_SettingsDocumentName" ? "plugin" : null, typeof(IEldaNixBase)).As<IEldaNixBase>();
+            var feature = new Fake((m, a) => m == "get_SettingsDocumentName" ? "doc" : null, typeof(IEldaNixBase)).As<IEldaNixBase>();
+            var tree = new TreeView();
+            var form = Form(("navigationTree", tree), ("leftSplitter", new DevComponents.DotNetBar.ExpandableSplitter()));
+
+            // With no feature node yet, the plugin's node is placed at the top level.
+            Assert.False(form.RegisterActionNode(plugin, new TreeNode { Tag = "plugin action" }));
+            var featureNode = new TreeNode { Tag = new CallhandlingSet(null, feature, null) };
+            tree.Nodes.Add(featureNode);
+            var action = new TreeNode();
+            Assert.True(form.RegisterActionNode(feature, action));
+
+            Assert.True(form.RemoveActionNode(feature, action));
+            Assert.Empty(featureNode.Nodes);
+        }
     }
 }

@@ -129,6 +129,8 @@ namespace EldaNix.Branevo.Operator
             {
                 if (navigationTree.Nodes[i].Tag == null)
                     continue;
+                if (!(navigationTree.Nodes[i].Tag is FeatureSetBase))
+                    continue;
 
                 FeatureSetBase cBase = (FeatureSetBase)navigationTree.Nodes[i].Tag;
                 if (cBase.BaseHandler.SettingsDocumentName != self.SettingsDocumentName)
