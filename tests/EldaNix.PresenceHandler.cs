@@ -330,6 +330,38 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void EditItemDialogCancelLeavesTheTileAsItWas()
+        {
+            Start();
+            WhenShown(f => f is ItemDialog, f =>
+            {
+                Field<TextBox>(f, "textBoxDescription").Text = "Reception";
+                foreach (var id in new[] { "2001", "2002" })
+                {
+                    Field<TextBox>(f, "textBoxIdentifier").Text = id;
+                    Field<Button>(f, "buttonAdd").PerformClick();
+                }
+                Field<Button>(f, "buttonOk").PerformClick();
+            });
+            Click("Add item");
+            var tile = Panel.BlfItems.Single();
+
+            // The user makes 2002 the default, then cancels.
+            WhenShown(f => f is ItemDialog, f =>
+            {
+                Field<ComboBox>(f, "comboBoxDevices").SelectedIndex = 1;
+                var isDefault = Field<CheckBox>(f, "checkBoxIsDefaultDevice");
+                isDefault.Focus();
+                isDefault.Checked = true;
+                Field<Button>(f, "buttonCancel").PerformClick();
+            });
+            Click("Edit", tile.ContextMenuStrip);
+
+            Assert.Same(tile, Panel.BlfItems.Single());
+            Assert.Equal(new[] { true, false }, tile.Devices.Select(x => x.IsDefault));
+        }
+
+        [Fact]
         public void AddItemDialogExtensionIsMonitored()
         {
             Start();

@@ -82,9 +82,8 @@ namespace EldaNix.PresenceHandler.Dialogs
         /// <param name="item">The entry to be modified.</param>
         public void SetItem(BLFItem<List<StatusData>> item)
         {
-            // The list is copied but its StatusData elements are the same objects, so add and
-            // remove stay local to the dialog, while IsDefault and Identifier changes also show
-            // through the caller's list.
+            // The list and its StatusData elements are copied, so add, remove, IsDefault and
+            // Identifier changes stay local to the dialog.
             _item = CloneItem(item);
             // The combo box lists devices in this order, and PopulateDeviceList selects index 0,
             // so the first identifier in sort order is selected on open.
@@ -116,7 +115,7 @@ namespace EldaNix.PresenceHandler.Dialogs
             var result = item.Clone();
             if (item.Devices != null)
             {
-                result.Devices = item.Devices.ToArray().ToList();
+                result.Devices = item.Devices.Select(x => x.Clone()).ToList();
             }
             return result;
         }
