@@ -251,6 +251,12 @@ namespace EldaNix.Tests
                 alice.Name = "Alice Smith";
                 var row = view.Items.Cast<ListViewItem>().Single(i => i.Tag == alice);
                 Assert.Equal(new[] { "2001", "Alice Smith" }, new[] { row.SubItems[1].Text, row.SubItems[2].Text });
+
+                // With no group left the list is empty, and stays so when no group is made active.
+                list.Groups = new System.Collections.Generic.List<PhoneListGroup>();
+                Assert.Empty(view.Items);
+                list.ActiveGroup = null;
+                Assert.Empty(view.Items);
             }
         }
 

@@ -233,7 +233,7 @@ namespace EldaNix.Windows.Forms.Lists
 
             lstNumbers.Items.Clear();
 
-            var data = group.Items;
+            var data = group?.Items;
 
             if (data == null || !(data.Count > 0)) return;
 
