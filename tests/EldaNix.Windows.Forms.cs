@@ -261,6 +261,28 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void PhoneListNoLongerShowsAGroupReplacedOrRemoved()
+        {
+            var list = new PhoneList(new KeyStrings());
+            using (Host(list))
+            {
+                var view = list.Controls.OfType<ListView>().Single();
+                string[] Numbers() => view.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+                var calls = new PhoneListGroup("Calls", null);
+                var missed = new PhoneListGroup("Missed", null);
+                list.RegisterGroup(calls);
+                list.RegisterGroup(missed);
+                missed.AddItem(new PhoneListItem("2001", "Alice", PhoneListItem.PhoneListCallType.Missed));
+                calls.AddItem(new PhoneListItem("2002", "Bob", PhoneListItem.PhoneListCallType.Incoming));
+                Assert.Equal(new[] { "2001" }, Numbers());
+
+                list.RemoveGroup(missed);
+                missed.AddItem(new PhoneListItem("2003", "Carol", PhoneListItem.PhoneListCallType.Missed));
+                Assert.DoesNotContain("2003", Numbers());
+            }
+        }
+
+        [Fact]
         public void PopupAlertShowsItsTextAndRunsTheClickedAction()
         {
             using (var alert = new PopupAlert { Title = "Missed call", Message = "Alice 2001" })

@@ -157,6 +157,7 @@ namespace EldaNix.Windows.Forms.Lists
             if (group == null) return;
 
             // register our event handlers
+            RemoveGroup(_group);
             group.ItemsChanged += OnGroupItemsChanged;
 
             // add it to our local group container
@@ -169,6 +170,7 @@ namespace EldaNix.Windows.Forms.Lists
         /// <param name="group"></param>
         public void RemoveGroup(PhoneListGroup group)
         {
+            if (_group != null) _group.ItemsChanged -= OnGroupItemsChanged;
             _group = null;
         }
 
