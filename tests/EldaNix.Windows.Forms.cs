@@ -15,6 +15,7 @@ using EldaNix.Windows.Forms.Imaging;
 using EldaNix.Windows.Forms.Lists;
 using EldaNix.Windows.Forms.PAM;
 using EldaNix.Windows.Forms.PAM.AbsenceManagement;
+using EldaNix.Windows.Forms.PAM.Messaging;
 using EldaNix.Windows.Forms.PAM.Specific;
 using EldaNix.Windows.Forms.PAM.Tabs;
 using Xunit;
@@ -364,6 +365,24 @@ namespace EldaNix.Tests
                 dialog.Controls.OfType<Button>().Single(b => b.Text == "Send").PerformClick();
                 Assert.Equal("Please call Alice", sent);
                 Assert.Equal(1, priority);
+            }
+        }
+
+        [Fact]
+        public void SendMessageControlPutsTheCaretAtTheMarkerAndRemovesItOnlyWhenAsked()
+        {
+            var control = new SendMessageControl();
+            using (Host(control))
+            {
+                var box = Descendants(control).OfType<RichTextBox>().Single();
+                control.Message = "Hi {x}!";
+                control.SetFocusToMessageInputAt("{x}", false);
+                Assert.Equal("Hi {x}!", control.Message);
+                Assert.Equal(3, box.SelectionStart);
+
+                control.SetFocusToMessageInputAt("{x}", true);
+                Assert.Equal("Hi !", control.Message);
+                Assert.Equal(3, box.SelectionStart);
             }
         }
 

@@ -106,9 +106,9 @@ namespace EldaNix.Windows.Forms.PAM.Messaging
         #region Public Methods
 
         /// <summary>
-        /// Removes the first occurrence of targetData from the message and leaves the caret where
-        /// it stood. For example, text "Hi {x}!" with target "{x}" becomes "Hi !" with the caret at
-        /// 3. When the target is absent, nothing happens, not even focus.
+        /// Puts the caret at the first occurrence of targetData in the message, removing it when
+        /// removeTarget is set. For example, text "Hi {x}!" with target "{x}" becomes "Hi !" with
+        /// the caret at 3. When the target is absent, nothing happens, not even focus.
         /// </summary>
         public void SetFocusToMessageInputAt(string targetData, bool removeTarget)
         {
@@ -120,7 +120,7 @@ namespace EldaNix.Windows.Forms.PAM.Messaging
                 if(index >= 0)
                 {
                     this.txtMessage.Focus();
-                    this.txtMessage.Select(index, targetData.Length);
+                    this.txtMessage.Select(index, removeTarget ? targetData.Length : 0);
                     this.txtMessage.SelectedText = "";
                     this.txtMessage.SelectionStart = index;
                 }
