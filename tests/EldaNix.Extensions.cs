@@ -93,7 +93,8 @@ namespace EldaNix.Tests
 
                 Assert.Equal(HttpStatusCode.OK, baseUrl.GetResponseStatus());
                 Assert.Equal(HttpStatusCode.NotFound, baseUrl.AppendPath("missing").GetResponseStatus());
-                Assert.Equal(string.Empty, baseUrl.AppendPath("missing").GetJsonFromUrl());
+                // An error status is thrown, not taken for an empty body.
+                Assert.Equal(HttpStatusCode.NotFound, Assert.Throws<WebException>(() => baseUrl.AppendPath("missing").GetJsonFromUrl()).GetStatus());
             }
             finally
             {

@@ -52,8 +52,8 @@ namespace EldaNix.Extensions {
                 }
             }
 
-            // Every failure, HTTP error statuses included, is swallowed here and ends as an empty
-            // string; only request setup and body writing above can throw.
+            // Every failure, HTTP error statuses included, is thrown to the caller, so it is never
+            // taken for an empty body; an error status's response is released first.
             try {
                 using (var response = httpReq.GetResponse()) {
                     using (var stream = response.GetResponseStream()) {
@@ -69,7 +69,8 @@ namespace EldaNix.Extensions {
                 }
             } catch (WebException e) {
                 e.Response?.Dispose();
-            } catch { }
+                throw;
+            }
 
             return string.Empty;
         }

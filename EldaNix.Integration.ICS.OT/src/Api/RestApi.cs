@@ -784,8 +784,8 @@ namespace EldaNix.Integration.ICS.OT.Api
                                 }
                             }
                         });
-                // PostJsonToUrl answers an error status (a 401 for a session the server no longer
-                // holds) with "" and no response: it counts as a failure too.
+                // An error status (a 401 for a session the server no longer holds) comes as a
+                // WebException; a response the filter never saw counts as a failure too.
                 if (!answered) throw new WebException("No keep alive response");
             }
             catch (Exception ex)

@@ -155,8 +155,8 @@ namespace EldaNix.Integration.ICS.OT.Api.Locator
         }
 
         /// <summary>
-        /// GetJsonFromUrl without its catch-all: an error status such as the 401 challenge comes out as the
-        /// WebException that GetSessionUrls answers.
+        /// GetJsonFromUrl without its release of an error response: an error status such as the 401 challenge
+        /// comes out as the WebException whose response GetSessionUrls reads.
         /// </summary>
         private static string GetJson(string url, Action<HttpWebRequest> requestFilter, Action<HttpWebResponse> responseFilter)
         {
