@@ -255,6 +255,20 @@ namespace EldaNix.Tests
         }
 
         [Fact]
+        public void AFailedSessionOpenIsReportedAndInitialisesAgainTenSecondsLater()
+        {
+            // The server turns the session open away while 007 starts the integration again.
+            _ot.Server.Command("rest busy");
+            _ot.Ready.Reset();
+            _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
+            Assert.True(_ot.Errors.TryTake(out var error, Wait));
+            Assert.IsType<System.Net.WebException>(error.Error);
+
+            _ot.Server.Command("rest on");
+            Assert.True(_ot.Ready.Wait(Wait));
+        }
+
+        [Fact]
         public void AWrongPasswordIsReportedAsInvalidCredentialsAndNotRetried()
         {
             _ot.Settings.AdminPassword = "wrong";

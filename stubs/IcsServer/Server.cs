@@ -19,7 +19,8 @@
 // getTelephonicAvailability; IcsNotifier subscribe, unsubscribe, ping. A changed state is then posted to the
 // subscriber's notificationUrl as onUserStateModified.
 // Anything else answers 404; with "rest off" the REST root answers 404 too (the client's SOAP fallback), with
-// "rest down" it lists no current version (the client reports an initialisation error).
+// "rest down" it lists no current version (the client reports an initialisation error), with "rest busy" the session
+// open (POST 1.0/sessions) answers 503.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,7 +39,7 @@ namespace IcsServer
     public class Server
     {
         public const string Commands = "Commands: state <login> FREE|BUSY, device <login> IN_SERVICE|OUT_OF_SERVICE, " +
-                                       "presence <login> <im value>, message <text>, rest on|off|down";
+                                       "presence <login> <im value>, message <text>, rest on|off|down|busy";
 
         private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Locator = "http://www.lormevan-lucent.com/wsp/ns/2009/10/01/ics/locator";
@@ -290,6 +291,7 @@ namespace IcsServer
                     response.AddHeader("WWW-Authenticate", "Basic realm=\"IcsServer\"");
                     status = 401;
                 }
+                else if (path == "/api/rest/1.0/sessions" && method == "POST" && _rest == "busy") status = 503;
                 else if (path == "/api/rest/1.0/sessions" && method == "POST")
                     body = new
                     {

@@ -660,8 +660,8 @@ namespace EldaNix.Integration.ICS.OT.Api
 
         /// <summary>
         /// Opens the API session. Contact profile, presence and notifier are initialised, and the
-        /// keep-alive timer started, only when a response parses into session details. Otherwise
-        /// the failure is only logged.
+        /// keep-alive timer started, only when a response parses into session details. A failed
+        /// request is logged and reported as an initialisation error, as a failed location is.
         /// </summary>
         private void OpenSession(object state)
         {
@@ -709,6 +709,7 @@ namespace EldaNix.Integration.ICS.OT.Api
             catch (Exception ex)
             {
                 DebugOutput(ex.ToString());
+                OnInitializationError(this, ex);
             }
         }
 
