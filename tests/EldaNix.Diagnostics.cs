@@ -71,6 +71,23 @@ namespace EldaNix.Tests
             }
         }
 
+        // A server whose first address is IPv6, as the local machine on a dual-stack host.
+        [Fact]
+        public void UdpPortWriterSendsTraceLinesToAnIPv6Server()
+        {
+            using (var receiver = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 0)))
+            {
+                receiver.Client.ReceiveTimeout = 5000;
+                int port = ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
+                var writer = new UdpPortWriter("ServerAddress=::1, Port=" + port);
+                Assert.Equal("::1", writer.ServerAddress);
+                writer.WriteLine("trace over udp");
+                IPEndPoint from = null;
+                Assert.Equal("trace over udp" + Environment.NewLine, Encoding.Default.GetString(receiver.Receive(ref from)));
+                writer.Close();
+            }
+        }
+
         private static string ReadUntil(NetworkStream stream, StringBuilder seen, string text)
         {
             var buffer = new byte[4096];

@@ -99,9 +99,9 @@ namespace EldaNix.Diagnostics
             try
             {
                 // The client is created on the first message, which is also what locks
-                // ServerAddress and Port.
+                // ServerAddress and Port; its socket takes the endpoint's address family.
                 if (connectionClient == null)
-                    connectionClient = new UdpClient();
+                    connectionClient = new UdpClient(ipe.AddressFamily);
                 // Encoding.Default is the machine's ANSI code page, so the viewer must decode the
                 // bytes the same way.
                 byte[] sendBytes = Encoding.Default.GetBytes(str);
