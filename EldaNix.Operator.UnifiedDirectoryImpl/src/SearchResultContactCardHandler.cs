@@ -288,16 +288,13 @@ namespace EldaNix.Operator.UnifiedDirectoryImpl
             try
             {
                 stream = new MemoryStream(bytes);
+                // The image reads from the stream for its lifetime, so it is closed only when decoding fails.
                 return Image.FromStream(stream);
             }
             catch
             {
-                return null;
-            }
-            finally
-            {
-                // The stream is closed after Image.FromStream returns.
                 stream?.Close();
+                return null;
             }
         }
 
