@@ -244,9 +244,11 @@ namespace EldaNix.Tests
         private static void WaitFor(Func<bool> done) { for (var i = 0; i < 400 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); } }
 
         // The machine settings page as the settings dialog shows it, once it has fetched the schema.
-        private static LdapSettingsControl ShowSettingsPage(LdapPlugin plugin, Form form)
+        private static LdapSettingsControl ShowSettingsPage(LdapPlugin plugin, Form form) => ShowSettingsPage(plugin, form, out _);
+
+        private static LdapSettingsControl ShowSettingsPage(LdapPlugin plugin, Form form, out IEnumerable<SettingsControlInfo> controls)
         {
-            Assert.True(plugin.GetSettingsControls(out var controls));
+            Assert.True(plugin.GetSettingsControls(out controls));
             var page = (LdapSettingsControl)controls.Single(c => c.Scope == SettingsScope.Machine).Control;
             form.Controls.Add(page);
             form.Show();
@@ -319,6 +321,21 @@ namespace EldaNix.Tests
                 for (var i = 0; i < 20 && Search(plugin, "Smith", timeout: 500).Count == 0; i++) { }
                 Assert.Equal("sn", page.Settings.Searchables.Single(s => s.SearchType == WellKnownSearchType.Surname).LdapAttributeName);
                 Assert.Equal("John Smith", Assert.Single(Search(plugin, "Smith")).GetValue(WellKnownSearchType.Cn));
+            }
+        }
+
+        [Fact]
+        public void MachinePageIsAppliedWithTheUserPage()
+        {
+            RequireSlapd();
+            var plugin = Start(new Engine(), new LdapSettings { LdapServer = Slapd, LdapBaseDn = "dc=example,dc=com" });
+            using (var form = new Form())
+            {
+                // Both pages handed back as the plugin gives them, the user page first.
+                var page = ShowSettingsPage(plugin, form, out var pages);
+                page.Settings.SizeLimit = 7;
+                plugin.OnSettingsControlsChanged(pages);
+                Assert.Equal(7, LdapSettings.FromSettingsDocument(plugin.OnRequestMachineSettings(false)).SizeLimit);
             }
         }
 

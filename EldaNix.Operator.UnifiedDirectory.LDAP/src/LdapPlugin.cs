@@ -227,10 +227,6 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
                         OnMachineSettingsChanged(settings);
                     }
-                    // Only the first LDAP control in the sequence is handled. A machine control
-                    // listed before the user control means user changes are not applied in this
-                    // call.
-                    break;
                 }
                 else if (info.Control is LdapUserSettingsControl ldapUserControl)
                 {
@@ -239,7 +235,6 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                     {
                         OnUserSettingsChanged(settings);
                     }
-                    break;
                 }
             }
         }
