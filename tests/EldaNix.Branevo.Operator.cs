@@ -282,5 +282,28 @@ namespace EldaNix.Tests
             Assert.True(form.RemoveActionNode(feature, action));
             Assert.Empty(featureNode.Nodes);
         }
+
+        [Fact]
+        public void ToolbarButtonControlIsShownOnItsOwnersPageUntilRemoved()
+        {
+            // The owner is a key of the form's page list, so it equals itself.
+            IEldaNixBase owner = null;
+            owner = new Fake((m, a) => m == "get_SettingsDocumentName" ? "doc" : m == "Equals" ? (object)ReferenceEquals(a[0], owner) : null, typeof(IEldaNixBase)).As<IEldaNixBase>();
+            object New(string field) => Activator.CreateInstance(typeof(MainForm).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
+            var pam = new PAMContainer();
+            var form = Form(("pamContainer", pam), ("_basicControls", New("_basicControls")), ("_callArrivedHandlers", New("_callArrivedHandlers")));
+
+            var button = new Label();
+            Assert.True(form.RegisterFeatureControl(owner, LoadedFeatures.ToolbarButton, button));
+            Assert.True(pam.GoToPage("doc"));
+            Assert.Same(button.Parent, pam.ActivePage);
+
+            // Removed by its owner, it can be registered again; unloading the plugin takes the page away too.
+            Assert.True(form.RemoveFeatureControl(owner, LoadedFeatures.ToolbarButton, button));
+            Assert.Equal(0, pam.PageCount);
+            Assert.True(form.RegisterFeatureControl(owner, LoadedFeatures.ToolbarButton, new Label()));
+            Call(form, "UnloadPlugin", new PluginBase(owner, Plugin(LoadedFeatures.ToolbarButton).Plugin));
+            Assert.Equal(0, pam.PageCount);
+        }
     }
 }

@@ -499,7 +499,7 @@ namespace EldaNix.Branevo.Operator
 
                         if (oldTabPage != null)
                         {
-                            pamContainer.Controls.Remove(oldTabPage);
+                            pamContainer.RemoveControl(oldTabPage);
                         }
 
                         _basicControls.Remove(plugin.BaseHandler);

@@ -549,15 +549,15 @@ namespace EldaNix.Branevo.Operator
                     }
                 case LoadedFeatures.ToolbarButton:
                     {
-                        // The control is placed inside a page named after the owner, and then the
-                        // control itself is passed to the PAM panel.
+                        // The control is placed inside a page named after the owner, and the page
+                        // is passed to the PAM panel.
                         var page = new BasicPamPage { Dock = DockStyle.Fill, Name = owner.SettingsDocumentName };
                         page.Controls.Add(newControl);
                         // _basicPages.Add throws if the same owner registers a ToolbarButton
                         // control a second time. Removal clears that entry, so the owner can
                         // register again.
                         _basicControls.Add(owner, page);
-                        return pamContainer.AddControl(newControl);
+                        return pamContainer.AddControl(page);
                     }
                 case LoadedFeatures.MeetMeOptions:
                 case LoadedFeatures.SearchAdapter:
@@ -622,11 +622,11 @@ namespace EldaNix.Branevo.Operator
                         // registration put the control under a page named after the owner's
                         // settings document name. Only the first match is removed, together with
                         // the owner's entry in _basicPages.
-                        foreach (Control c in pamContainer.Controls)
+                        foreach (Control c in _basicControls.Values)
                         {
                             if (c.Name == owner.SettingsDocumentName)
                             {
-                                pamContainer.Controls.Remove(c);
+                                pamContainer.RemoveControl(c);
                                 _basicControls.Remove(owner);
                                 return true;
                             }
