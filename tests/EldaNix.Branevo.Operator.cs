@@ -305,5 +305,19 @@ namespace EldaNix.Tests
             Call(form, "UnloadPlugin", new PluginBase(owner, Plugin(LoadedFeatures.ToolbarButton).Plugin));
             Assert.Equal(0, pam.PageCount);
         }
+
+        [Fact]
+        public void PamPageLeavesThePanelWhenRemoved()
+        {
+            var owner = new Fake((m, a) => m == "get_SettingsDocumentName" ? "doc" : null, typeof(IEldaNixBase)).As<IEldaNixBase>();
+            var pam = new PAMContainer();
+            var form = Form(("pamContainer", pam));
+            var page = new BasicPamPage();
+
+            Assert.True(form.RegisterFeatureControl(owner, LoadedFeatures.PAM, page));
+            Assert.True(form.RemoveFeatureControl(owner, LoadedFeatures.PAM, page));
+            Assert.Equal(0, pam.PageCount);
+            Assert.False(pam.GoToPage("doc"));
+        }
     }
 }

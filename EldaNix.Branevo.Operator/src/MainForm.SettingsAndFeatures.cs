@@ -607,7 +607,7 @@ namespace EldaNix.Branevo.Operator
                     callhandlingPanel.Visible = callhandlingSplitter.Visible = callhandlingPanel.Controls.Count > 0;
                     return true;
                 case LoadedFeatures.PAM:
-                    pamContainer.Controls.Remove(controlToRemove);
+                    pamContainer.RemoveControl(controlToRemove);
                     return true;
                 case LoadedFeatures.ChatBox:
                 case LoadedFeatures.Tertiary:
