@@ -17,6 +17,7 @@ using EldaNix.Operator.Interfaces.Features;
 using EldaNix.Operator.Interfaces.Storage;
 using EldaNix.Operator.Interfaces.ThirdParty;
 using EldaNix.SystemLicense;
+using EldaNix.Windows.Forms;
 using EldaNix.Windows.Forms.PAM;
 using Xunit;
 
@@ -318,6 +319,20 @@ namespace EldaNix.Tests
             Assert.True(form.RemoveFeatureControl(owner, LoadedFeatures.PAM, page));
             Assert.Equal(0, pam.PageCount);
             Assert.False(pam.GoToPage("doc"));
+        }
+
+        [Fact]
+        public void SearchTypeGoesToTheTextboxOfThatType()
+        {
+            var strip = new MultiTextboxStrip<KeyValueItem>();
+            strip.AddTextbox(null, "Any");
+            strip.AddTextbox(new KeyValueItem("Name", WellKnownSearchType.FullName), "Name");
+            strip.AddTextbox(new KeyValueItem("Phone", WellKnownSearchType.Phone), "Phone");
+            var form = Form(("searchTextboxStrip", strip));
+
+            var phone = new KeyValueItem("Mobile or desk", WellKnownSearchType.Phone);
+            Assert.True(form.SelectSearchType(phone));
+            Assert.Equal(new[] { null, "Name", "Mobile or desk" }, strip.Textboxes.Select(t => t.Value?.Text));
         }
     }
 }

@@ -134,12 +134,13 @@ namespace EldaNix.Branevo.Operator
                 return false;
 
             var index = 0;
-            // The index only advances for textboxes that have a Value, so after a textbox with a
-            // null Value is skipped, index no longer matches the textbox's position in the list.
+            // The index advances for every textbox, those with a null Value too, so it stays the
+            // textbox's position in the list.
             foreach (var tb in searchTextboxStrip.Textboxes)
             {
                 if (tb.Value == null)
                 {
+                    index++;
                     continue;
                 }
 
