@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -333,6 +334,21 @@ namespace EldaNix.Tests
             var phone = new KeyValueItem("Mobile or desk", WellKnownSearchType.Phone);
             Assert.True(form.SelectSearchType(phone));
             Assert.Equal(new[] { null, "Name", "Mobile or desk" }, strip.Textboxes.Select(t => t.Value?.Text));
+        }
+
+        [Fact]
+        public void SearchInputLocationIsOnTheScreen()
+        {
+            var strip = new MultiTextboxStrip<KeyValueItem> { Location = new Point(30, 40), Size = new Size(500, 30) };
+            strip.AddTextbox(new KeyValueItem("Name", WellKnownSearchType.FullName), "Name");
+            using (var window = new Form { ClientSize = new Size(600, 200) })
+            {
+                window.Controls.Add(strip);
+                window.Show();
+                Application.DoEvents();
+                var box = strip.Textboxes[0];
+                Assert.Equal(window.PointToScreen(new Point(30 + box.Left, 40 + box.Top)), Form(("searchTextboxStrip", strip)).CallAndSearchInputLocation);
+            }
         }
     }
 }

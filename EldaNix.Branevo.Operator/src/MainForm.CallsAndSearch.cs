@@ -339,9 +339,9 @@ namespace EldaNix.Branevo.Operator
                 if (searchTextboxStrip == null || searchTextboxStrip.ActiveTextbox == null)
                     return Point.Empty;
 
-                // The textbox location is relative to its parent, so the converted point is only a
-                // screen point when the textbox sits directly on the form.
-                return PointToScreen(searchTextboxStrip.ActiveTextbox.Location);
+                // The textbox location is relative to its parent, the search strip, so the strip
+                // converts it.
+                return searchTextboxStrip.PointToScreen(searchTextboxStrip.ActiveTextbox.Location);
             }
         }
 
