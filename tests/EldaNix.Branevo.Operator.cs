@@ -350,5 +350,14 @@ namespace EldaNix.Tests
                 Assert.Equal(window.PointToScreen(new Point(30 + box.Left, 40 + box.Top)), Form(("searchTextboxStrip", strip)).CallAndSearchInputLocation);
             }
         }
+
+        [Fact]
+        public void FeatureSetLibraryIsFoundByItsFullName()
+        {
+            var library = typeof(PAMContainer).Assembly;
+            var form = Form(("_externalAssemblies", new List<Assembly> { typeof(FactAttribute).Assembly, library }));
+            Assert.Same(library, Call(form, "OnSatelliteAssemblyRequired", null, new ResolveEventArgs(library.FullName)));
+            Assert.Null(Call(form, "OnSatelliteAssemblyRequired", null, new ResolveEventArgs("Other, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null")));
+        }
     }
 }

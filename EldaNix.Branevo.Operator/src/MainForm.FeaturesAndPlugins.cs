@@ -165,7 +165,7 @@ namespace EldaNix.Branevo.Operator
         private Assembly OnSatelliteAssemblyRequired(object sender, ResolveEventArgs args)
         {
             //Find matching assembly
-            return this._externalAssemblies.FirstOrDefault(a => a.GetName().Name == args.Name);
+            return this._externalAssemblies.FirstOrDefault(a => a.GetName().Name == new AssemblyName(args.Name).Name);
         }
 
         /// <summary>
