@@ -180,7 +180,8 @@ namespace EldaNix.Tests
                 T Ui<T>(Func<T> f) => (T)dialog.Invoke(f);
                 try
                 {
-                    dialog = Wait(() => Application.OpenForms.OfType<ImportSettingsDialog>().FirstOrDefault(f => f.Visible));
+                    // Invoke needs the window handle, which the dialog can lack for a moment after it turns visible.
+                    dialog = Wait(() => Application.OpenForms.OfType<ImportSettingsDialog>().FirstOrDefault(f => f.Visible && f.IsHandleCreated));
                     using (var udp = Udp(1000))
                         Send(udp, Helpers.Serialize(new Offer
                         {
