@@ -55,32 +55,19 @@ namespace EldaNix.Tests
             try { Directory.Delete(writer.FilePath, true); } catch (IOException) { }
         }
 
-        [Fact]
-        public void UdpPortWriterSendsTraceLinesToLoopbackPort()
+        // Also a server whose first address is IPv6, as the local machine on a dual-stack host.
+        [Theory]
+        [InlineData("127.0.0.1")]
+        [InlineData("::1")]
+        public void UdpPortWriterSendsTraceLinesToLoopbackPort(string address)
         {
-            using (var receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            using (var receiver = new UdpClient(new IPEndPoint(IPAddress.Parse(address), 0)))
             {
                 receiver.Client.ReceiveTimeout = 5000;
                 int port = ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
-                var writer = new UdpPortWriter("ServerAddress=127.0.0.1, Port=" + port);
+                var writer = new UdpPortWriter("ServerAddress=" + address + ", Port=" + port);
                 Assert.Equal(port, writer.Port);
-                writer.WriteLine("trace over udp");
-                IPEndPoint from = null;
-                Assert.Equal("trace over udp" + Environment.NewLine, Encoding.Default.GetString(receiver.Receive(ref from)));
-                writer.Close();
-            }
-        }
-
-        // A server whose first address is IPv6, as the local machine on a dual-stack host.
-        [Fact]
-        public void UdpPortWriterSendsTraceLinesToAnIPv6Server()
-        {
-            using (var receiver = new UdpClient(new IPEndPoint(IPAddress.IPv6Loopback, 0)))
-            {
-                receiver.Client.ReceiveTimeout = 5000;
-                int port = ((IPEndPoint)receiver.Client.LocalEndPoint).Port;
-                var writer = new UdpPortWriter("ServerAddress=::1, Port=" + port);
-                Assert.Equal("::1", writer.ServerAddress);
+                Assert.Equal(address, writer.ServerAddress);
                 writer.WriteLine("trace over udp");
                 IPEndPoint from = null;
                 Assert.Equal("trace over udp" + Environment.NewLine, Encoding.Default.GetString(receiver.Receive(ref from)));
