@@ -239,32 +239,21 @@ namespace EldaNix.Tests
             Assert.True(_ot.Ready.Wait(Wait));
         }
 
-        [Fact]
-        public void AnInitialisationErrorIsReportedAndInitialisesAgainTenSecondsLater()
+        // The server lists no current REST version (down), or turns the session open away (busy), while 007 starts
+        // the integration again.
+        [Theory]
+        [InlineData("rest down", typeof(InvalidOperationException))]
+        [InlineData("rest busy", typeof(System.Net.WebException))]
+        public void AnInitialisationErrorIsReportedAndInitialisesAgainTenSecondsLater(string command, Type errorType)
         {
-            // The server lists no current REST version while 007 starts the integration again.
-            _ot.Server.Command("rest down");
+            _ot.Server.Command(command);
             _ot.Ready.Reset();
             _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
             Assert.True(_ot.Errors.TryTake(out var error, Wait));
-            Assert.IsType<InvalidOperationException>(error.Error);
+            Assert.IsType(errorType, error.Error);
 
             _ot.Server.Command("rest on");
             Assert.False(_ot.Ready.Wait(TimeSpan.FromSeconds(8)));
-            Assert.True(_ot.Ready.Wait(Wait));
-        }
-
-        [Fact]
-        public void AFailedSessionOpenIsReportedAndInitialisesAgainTenSecondsLater()
-        {
-            // The server turns the session open away while 007 starts the integration again.
-            _ot.Server.Command("rest busy");
-            _ot.Ready.Reset();
-            _ot.Factory.Init(true, new IcsFallbackLogger(), _ot.Settings);
-            Assert.True(_ot.Errors.TryTake(out var error, Wait));
-            Assert.IsType<System.Net.WebException>(error.Error);
-
-            _ot.Server.Command("rest on");
             Assert.True(_ot.Ready.Wait(Wait));
         }
 
