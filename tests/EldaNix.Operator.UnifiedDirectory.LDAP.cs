@@ -205,6 +205,16 @@ namespace EldaNix.Tests
             Assert.Equal("Jane Smithers", Assert.Single(Search(plugin, "4711")).GetValue(WellKnownSearchType.Cn));
             Assert.Equal("John Smith", Assert.Single(Search(plugin, "0049301234567")).GetValue(WellKnownSearchType.Cn));
             Assert.Empty(Search(plugin, "Nobody"));
+
+            // Each caller keeps the list it was handed: hits that come in after its search timed out, and the next
+            // search, leave it as it was.
+            lock (engine.Logged) engine.Logged.Clear();
+            var timedOut = plugin.Search(new UnifiedDirectorySearchQuery("Smith", UnifiedSearchType.Default, WellKnownSearchType.SearchAll) { Timeout = 0 });
+            SpinWait.SpinUntil(() => { lock (engine.Logged) return engine.Logged.Any(l => l.Contains("OnLdapSearchComplete()::Adding 1")); }, 5000);
+            Assert.Empty(timedOut);
+            var found = plugin.Search(new UnifiedDirectorySearchQuery("Smith", UnifiedSearchType.Default, WellKnownSearchType.SearchAll) { Timeout = 5000 });
+            Assert.Empty(Search(plugin, "Nobody"));
+            Assert.Single(found);
         }
 
         [Fact]

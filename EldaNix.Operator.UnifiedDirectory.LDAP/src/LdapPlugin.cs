@@ -1061,18 +1061,19 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
 
         public UnifiedDirectoryResult Search(UnifiedDirectorySearchQuery query)
         {
-            // _results is cleared here and filled later by LDAP callbacks under the same lock, so
-            // the caller always gets the shared list object rather than a copy.
+            // _results is cleared here and filled later by LDAP callbacks under the same lock; each
+            // caller gets a copy. A search still waiting for its results keeps them.
             lock (_results)
 			{
-				_results.Clear();
+				if (!isSearching)
+					_results.Clear();
 
                 if (ownerForm == null ||
                     operatorEngine == null ||
                     string.IsNullOrEmpty(ldapHelper?.Settings?.LdapServer) ||
                     (SearchEnabled == false))
                 {
-                    return _results;
+                    return new UnifiedDirectoryResult(_results);
                 }
             }
 
@@ -1083,7 +1084,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                 WriteToLog(@"Ignoring search, server recovery pending...");
                 lock (_results)
                 {
-                    return _results;
+                    return new UnifiedDirectoryResult(_results);
                 }
             }
 
@@ -1094,7 +1095,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                 WriteToLog(@"Ignoring search, response pending...");
                 lock (_results)
                 {
-                    return _results;
+                    return new UnifiedDirectoryResult();
                 }
             }
 
@@ -1111,7 +1112,10 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                     {
                         WriteToLog(@"Ignoring search, tags not supported here...");
 
-                        return _results;
+                        lock (_results)
+                        {
+                            return new UnifiedDirectoryResult(_results);
+                        }
                     }
                 }
             }
@@ -1205,7 +1209,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
                 {
                     lock (_results)
                     {
-                        return _results;
+                        return new UnifiedDirectoryResult(_results);
                     }
                 }
 
@@ -1231,7 +1235,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
             {
                 lock (_results)
                 {
-                    return _results;
+                    return new UnifiedDirectoryResult(_results);
                 }
             }
 
@@ -1289,7 +1293,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
             {
                 isSearching = false;
 
-                return _results;
+                return new UnifiedDirectoryResult(_results);
             }
         }
 		
