@@ -206,15 +206,51 @@ namespace EldaNix.Tests
             Assert.Equal("John Smith", Assert.Single(Search(plugin, "0049301234567")).GetValue(WellKnownSearchType.Cn));
             Assert.Empty(Search(plugin, "Nobody"));
 
-            // Each caller keeps the list it was handed: hits that come in after its search timed out, and the next
-            // search, leave it as it was.
-            lock (engine.Logged) engine.Logged.Clear();
-            var timedOut = plugin.Search(new UnifiedDirectorySearchQuery("Smith", UnifiedSearchType.Default, WellKnownSearchType.SearchAll) { Timeout = 0 });
-            SpinWait.SpinUntil(() => { lock (engine.Logged) return engine.Logged.Any(l => l.Contains("OnLdapSearchComplete()::Adding 1")); }, 5000);
-            Assert.Empty(timedOut);
+            // Each caller keeps the list it was handed: the next search leaves it as it was.
             var found = plugin.Search(new UnifiedDirectorySearchQuery("Smith", UnifiedSearchType.Default, WellKnownSearchType.SearchAll) { Timeout = 5000 });
             Assert.Empty(Search(plugin, "Nobody"));
             Assert.Single(found);
+        }
+
+        [Fact]
+        public void AnswerToATimedOutSearchStaysOutOfTheNextSearch()
+        {
+            RequireSlapd();
+            var plugin = Start(new Engine(), new LdapSettings { LdapServer = "127.0.0.1:" + SlowSlapd(1000), LdapBaseDn = "dc=example,dc=com" });
+            for (var i = 0; i < 10 && Search(plugin, "Smith", timeout: 3000).Count == 0; i++) { }
+
+            Assert.Empty(Search(plugin, "Smith", timeout: 300));
+            Assert.Empty(Search(plugin, "Nobody", timeout: 3000));
+            Assert.Single(Search(plugin, "Smith", timeout: 3000));
+        }
+
+        // slapd behind a proxy that holds each of its answers back, as a slow directory server does; gives the port.
+        private static int SlowSlapd(int delay)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    var client = listener.AcceptTcpClient();
+                    var server = new TcpClient("127.0.0.1", 3890);
+                    Forward(client.GetStream(), server.GetStream(), 0);
+                    Forward(server.GetStream(), client.GetStream(), delay);
+                }
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        private static void Forward(System.IO.Stream from, System.IO.Stream to, int delay)
+        {
+            new Thread(() =>
+            {
+                var buffer = new byte[65536];
+                int read;
+                try { while ((read = from.Read(buffer, 0, buffer.Length)) > 0) { Thread.Sleep(delay); to.Write(buffer, 0, read); } }
+                catch (System.IO.IOException) { }
+            }) { IsBackground = true }.Start();
         }
 
         [Fact]

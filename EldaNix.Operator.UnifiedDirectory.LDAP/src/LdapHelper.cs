@@ -187,17 +187,17 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP {
         /// </summary>
         public void AbortAsync() {
             TraceMessage("Aborting request..");
-            ThreadPool.QueueUserWorkItem(Abort);
+            ThreadPool.QueueUserWorkItem(Abort, _currentRequest);
         }
 
         private void Abort(object o) {
-            // Abort runs on the thread pool. A request that has already completed or been replaced
-            // may throw, and that is only traced.
-            if (_currentRequest == null)
+            // Abort runs on the thread pool, on the request that was current when it was asked
+            // for. A request that has already completed may throw, and that is only traced.
+            if (o == null)
                 return;
             try {
                 //abort only applies to ASYNC calls!
-                _ldapConnection.Abort(_currentRequest);
+                _ldapConnection.Abort((IAsyncResult)o);
             }
             catch (Exception ex) {
                 TraceMessage("Abort()::Can't abort request: {0}", ex.Message);

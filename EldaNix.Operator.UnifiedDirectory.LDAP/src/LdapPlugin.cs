@@ -1261,11 +1261,13 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
             int timeout = query.Timeout;
 			// Blocks the calling thread until OnLdapSearchComplete or OnLdapException sets
 			// mreSearch, or until query.Timeout milliseconds pass. On timeout, partial results
-			// already added by OnLdapGotPartialResults are still returned.
+			// already added by OnLdapGotPartialResults are still returned, and the request is
+			// aborted so that its later answers do not land in the next search.
 			if (!mreSearch.WaitOne(timeout))
 			{
                 WriteToLog("Ldap query timed out ({0}ms) waiting for response...", timeout);
                 lastSearchQuery = null;
+                ldapHelper.AbortAsync();
             }
 			else
 			{
