@@ -1093,10 +1093,7 @@ namespace EldaNix.Operator.UnifiedDirectory.LDAP
             if (isSearching)
             {
                 WriteToLog(@"Ignoring search, response pending...");
-                lock (_results)
-                {
-                    return new UnifiedDirectoryResult();
-                }
+                return new UnifiedDirectoryResult();
             }
 
             if ((query.QueryInfos != null) && (query.QueryInfos.Any()))
